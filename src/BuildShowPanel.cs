@@ -1,0 +1,6 @@
+using UnityEngine;
+/// <summary>
+/// Panel with no behaviour beyond BasePanel.
+/// </summary>
+public class BuildShowPanel : BasePanel {
+}

@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Exchange rates keyed by currency type id. A duplicate id throws during load.
+/// </summary>
+public class CurrencyPool : IDatabase
+{
+    private static Dictionary<byte, CurrencyRateInfo> currencyRateTable = new Dictionary<byte, CurrencyRateInfo>();
+
+    public override IEnumerator Read()
+    {
+        currencyRateTable.Clear();
+
+        CurrencyRateInfo currencyRateInfo = new CurrencyRateInfo();
+        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(currencyRateInfo, "Data/exchange"));
+
+        List<object> data = XmlHelper.GetInstance().alList;
+        foreach (object obj in data)
+        {
+            currencyRateInfo = (CurrencyRateInfo)obj;
+            currencyRateTable.Add(currencyRateInfo.currencyTypeId, currencyRateInfo);
+        }
+    }
+
+    public override IEnumerator ReRead()
+    {
+        // Read is started but not awaited, so lookups may return null until it finishes.
+        GameManager.GetInstance().StartCoroutine(Read());
+        yield break;
+    }
+
+    public static CurrencyRateInfo GetCurrencyRateInfo(byte typeId)
+    {
+        if (currencyRateTable.ContainsKey(typeId))
+        {
+            return currencyRateTable[typeId];
+        }
+      
+        return null;
+    }
+}

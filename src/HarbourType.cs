@@ -1,0 +1,7 @@
+/// <summary>
+/// Only one harbour type exists.
+/// </summary>
+public enum HarbourType
+{
+    NORMAL = 1,
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityRuntimeFramework;
+
+/// <summary>
+/// Marks whether a MonoBehaviour acts as a singleton.
+/// </summary>
+interface ISingletonMonoBehaviour
+{
+    bool isSingletonObject
+    {
+        get;
+    }
+}

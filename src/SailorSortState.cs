@@ -1,0 +1,8 @@
+/// <summary>
+/// SHIP_HOUSE = 1.
+/// </summary>
+public enum SailorSortState : byte
+{
+    SHIP_HOUSE = 1,
+    SCHOOL = 2
+}

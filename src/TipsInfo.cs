@@ -1,0 +1,8 @@
+/// <summary>
+/// One loading tip row.
+/// </summary>
+public class TipsInfo
+{
+    public int id;
+    public string describe;
+}
