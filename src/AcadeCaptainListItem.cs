@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Ixlarel.Net;
-using Ixlarel.Asset;
-using Ixlarel.Asset.ResourceLoad;
 using System.Collections;
-using ProtoBuf;
-using Ixlarel.Config;
 
 /// <summary>
 /// Paged captain list for the academy, filtered by the nation toggles and holding the mode that

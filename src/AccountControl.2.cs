@@ -3,9 +3,6 @@ using System;
 using System.Collections;
 using System.Net.Sockets;
 using UnityEngine;
-using GameClientNet.Domain;
-using GameClientNet.Logic.Protocal;
-using GameClientNet.Domain.HostileBuild;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using GameClientNet;
-using zlib;
 
 public partial class AccountControl : MonoBehaviour 
 {

@@ -1,6 +1,4 @@
 using GameClientNet;
-using GameClientNet.Domain.Forge;
-using Protocol.MSG;
 using System.Collections.Generic;
 using UnityEngine;
 using Util;

@@ -1,8 +1,4 @@
 using UnityEngine;
-using Ixlarel.Asset.ResourceLoad;
-using Ixlarel.Asset;
-using Ixlarel.Config;
-using Ixlarel.Net;
 
 public class AnimationFinish : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GameClientNet;
-using Protocol;
 using Util;
 /// <summary>
 /// Arena message sender and parser. Requests use odd ids, and ProcessMessage routes each reply id

@@ -1,5 +1,3 @@
-using image;
-using protocol;
 using UnityEngine;
 
 /// <summary>

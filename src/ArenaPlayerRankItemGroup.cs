@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using protocol;
 using UnityEngine;
 
 public class ArenaPlayerRankItemGroup : MonoBehaviour {

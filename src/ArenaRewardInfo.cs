@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using protocol;
 using UnityEngine;
 
 public class ArenaRewardInfo {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using protocol;
 
 public class ArenaRewardItem : MonoBehaviour  {
 	

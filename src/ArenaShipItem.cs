@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using image;
-using protocol;
 using UnityEngine;
 
 /// <summary>

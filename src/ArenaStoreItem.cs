@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine.UI;
-using image;
-using protocol;
 using UnityEngine;
 
 /// <summary>

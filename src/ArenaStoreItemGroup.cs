@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine.UI;
-using protocol;
 using UnityEngine;
 
 public class ArenaStoreItemGroup : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GARBEZO;
 
 //背包物品控制器
 public class BackpackController: IHandler

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GARBEZO;
 
 public class BackpackItem : MonoBehaviour, IItemValue 
 {

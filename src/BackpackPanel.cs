@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GARBEZO;
 using System.Collections.Generic;
 
 public class BackpackPanel : BasePanel

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Ixlarel.Config;
-using Ixlarel.Net;
-using Ixlarel.Asset;
-using Ixlarel.Asset.ResourceLoad;
 
 /// <summary>
 /// Captain cell in the academy list, also used to pick a captain for rank promotion.

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Ixlarel.Config;
-using Ixlarel.Net;
-using Ixlarel.Asset;
-using Ixlarel.Asset.ResourceLoad;
 
 /// <summary>
 /// Read-only captain cell that opens a goods detail tip when clicked.

@@ -1,7 +1,3 @@
-using ProtoBuf;
-using Ixlarel.Config;
-using Ixlarel.Asset;
-using Ixlarel.Asset.ResourceLoad;
 
 /// <summary>
 /// Light state and cost lookup for one recruit tier.

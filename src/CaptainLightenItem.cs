@@ -1,8 +1,4 @@
 using UnityEngine;
-using Ixlarel.Net;
-using Ixlarel.Config;
-using Ixlarel.Asset;
-using Ixlarel.Asset.ResourceLoad;
 
 /// <summary>
 /// One recruit tier button; the border, icon and buttons depend on the tier, whether it is lit and

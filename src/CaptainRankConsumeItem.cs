@@ -1,10 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Ixlarel.Config;
-using Ixlarel.Asset;
-using Ixlarel.Asset.ResourceLoad;
-using Ixlarel.Net;
-using ProtoBuf;
 
 /// <summary>
 /// One slot among the items a rank promotion consumes: a captain, a backpack item, captain points

@@ -2,7 +2,6 @@ using System.Xml.Serialization;
 
 using UnityEngine;
 using System.Collections.Generic;
-using zlib;
 
 /// <summary>
 /// 船长升阶Item

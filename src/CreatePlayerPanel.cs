@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Common.Utils;
 using GameClientNet;
 using System.Text.RegularExpressions;
 

@@ -1,4 +1,3 @@
-using UnityRuntimeFramework;
 /// <summary>
 /// Force is a forced jump, Normal an ordinary one.
 /// </summary>

@@ -1,8 +1,6 @@
-using Proto;
 using GameClientNet;
 using System;
 using Util;
-using LuaInterface;
 
 public class GuideAction : IAction
 {

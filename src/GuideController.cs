@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using GameClientNet;
-using LuaInterface;
-using Proto;
 using UnityEngine;
 
 /// <summary>

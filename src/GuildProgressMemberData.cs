@@ -1,4 +1,3 @@
-using GameClientNet.Info;
 using UnityEngine;
 public class GuildProgressMemberData {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityRuntimeFramework;
 
 /// <summary>
 /// Marks whether a MonoBehaviour acts as a singleton.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using GameEntity;
 
 public class MailController : IHandler
 {

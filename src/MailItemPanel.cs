@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GameEntity;
 
 public class MailItemPanel : BasePanel
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using Cross;
 using GameClientNet;
 using UnityEngine;
 

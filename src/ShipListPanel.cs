@@ -1,5 +1,4 @@
 using System.Collections;
-using protocol;
 using UnityEngine;
 
 public class ShipListPanel : BasePanel {

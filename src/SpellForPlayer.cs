@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using UnityEngine.SceneManagement;
-using Cross;
 using UnityEngine.UI;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Util;
-using Protocol;
 using System;
 
 /// <summary>

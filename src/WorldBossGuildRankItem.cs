@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Protocol;
 public class WorldBossGuild
 {
     public int damage;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Renvoro;
 
 /// <summary>
 /// 安卓游龙sdk
@@ -179,7 +178,7 @@ public class YouLongGameSDK : MonoBehaviour
 	{
 		get
 		{
-			return (ChongZhiController)GameManager.GetInstance().GetPlayer().GetHandler(Renvoro.HandlerType.ChongZhi);
+			return (ChongZhiController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ChongZhi);
 		}
 	}
 

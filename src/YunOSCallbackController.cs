@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Renvoro;
 using UnityEngine;
 
 /// <summary>

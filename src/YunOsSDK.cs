@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using Renvoro;
 using System;
 
 /// <summary>
@@ -107,7 +106,7 @@ public class YunOsSDK : MonoBehaviour
 	{
 		get
 		{
-			return (ChongZhiController)GameManager.GetInstance().GetPlayer().GetHandler(Renvoro.HandlerType.ChongZhi);
+			return (ChongZhiController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ChongZhi);
 		}
 	}
 

@@ -1,0 +1,73 @@
+/// <summary>
+/// Activity message ids (ActivityAction): each Msg_NNNN is NNNN, requests odd, replies even.
+/// </summary>
+public static class MsgUas2c
+{
+    public const ushort Msg_2 = 2;
+    public const ushort Msg_5601 = 5601;
+    public const ushort Msg_5602 = 5602;
+    public const ushort Msg_5603 = 5603;
+    public const ushort Msg_5611 = 5611;
+    public const ushort Msg_5612 = 5612;
+    public const ushort Msg_5613 = 5613;
+    public const ushort Msg_5614 = 5614;
+    public const ushort Msg_5621 = 5621;
+    public const ushort Msg_5622 = 5622;
+    public const ushort Msg_5623 = 5623;
+    public const ushort Msg_5625 = 5625;
+    public const ushort Msg_5631 = 5631;
+    public const ushort Msg_5632 = 5632;
+    public const ushort Msg_5633 = 5633;
+    public const ushort Msg_5634 = 5634;
+    public const ushort Msg_5651 = 5651;
+    public const ushort Msg_5652 = 5652;
+    public const ushort Msg_5653 = 5653;
+    public const ushort Msg_5654 = 5654;
+    public const ushort Msg_5661 = 5661;
+    public const ushort Msg_5662 = 5662;
+    public const ushort Msg_5663 = 5663;
+    public const ushort Msg_5664 = 5664;
+    public const ushort Msg_5701 = 5701;
+    public const ushort Msg_5702 = 5702;
+    public const ushort Msg_5703 = 5703;
+    public const ushort Msg_5704 = 5704;
+    public const ushort Msg_5705 = 5705;
+    public const ushort Msg_5706 = 5706;
+    public const ushort Msg_5707 = 5707;
+    public const ushort Msg_5708 = 5708;
+    public const ushort Msg_5709 = 5709;
+    public const ushort Msg_5710 = 5710;
+    public const ushort Msg_5711 = 5711;
+    public const ushort Msg_5712 = 5712;
+    public const ushort Msg_5713 = 5713;
+    public const ushort Msg_5714 = 5714;
+    public const ushort Msg_5715 = 5715;
+    public const ushort Msg_5716 = 5716;
+    public const ushort Msg_5717 = 5717;
+    public const ushort Msg_5718 = 5718;
+    public const ushort Msg_5719 = 5719;
+    public const ushort Msg_5720 = 5720;
+    public const ushort Msg_5721 = 5721;
+    public const ushort Msg_5722 = 5722;
+    public const ushort Msg_5723 = 5723;
+    public const ushort Msg_5724 = 5724;
+    public const ushort Msg_5725 = 5725;
+    public const ushort Msg_5727 = 5727;
+    public const ushort Msg_5728 = 5728;
+    public const ushort Msg_5729 = 5729;
+    public const ushort Msg_5730 = 5730;
+    public const ushort Msg_5741 = 5741;
+    public const ushort Msg_5742 = 5742;
+    public const ushort Msg_5743 = 5743;
+    public const ushort Msg_5744 = 5744;
+    public const ushort Msg_5745 = 5745;
+    public const ushort Msg_5801 = 5801;
+    public const ushort Msg_5802 = 5802;
+    public const ushort Msg_5803 = 5803;
+    public const ushort Msg_5804 = 5804;
+    public const ushort Msg_5901 = 5901;
+    public const ushort Msg_5902 = 5902;
+    public const ushort Msg_5903 = 5903;
+    public const ushort Msg_5905 = 5905;
+    public const ushort Msg_5906 = 5906;
+}

@@ -1,0 +1,177 @@
+// Stand-in for the Unity engine: Resources (files under Assets/Resources, prefabs made from MonoBehaviour types) and TextAsset.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset() : this(new byte[0]) { }
+        internal TextAsset(byte[] data) { this.data = data; }
+
+        public byte[] bytes { get { return data; } }
+        public string text { get { return new StreamReader(new MemoryStream(data)).ReadToEnd(); } }
+    }
+
+    public static class Resources
+    {
+        const int PrefabDepth = 3, ArrayParts = 8;
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static Dictionary<string, Type> behaviours;
+        static int assembliesSeen;
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string last = path.Substring(path.LastIndexOf('/') + 1);
+            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+            {
+                TextAsset file = LoadFile(path, last);
+                if (file != null) return file;
+            }
+            if (systemTypeInstance.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(systemTypeInstance))
+            {
+                GameObject prefab = Prefab(path, last);
+                if (prefab != null)
+                    return systemTypeInstance.IsAssignableFrom(typeof(GameObject)) ? prefab : prefab.GetComponent(systemTypeInstance);
+            }
+            // Missing art is a blank placeholder.
+            if (typeof(Texture).IsAssignableFrom(systemTypeInstance) && systemTypeInstance.IsAssignableFrom(typeof(Texture2D)))
+            {
+                Texture2D blank = new Texture2D(2, 2);
+                blank.name = last;
+                return blank;
+            }
+            return null;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
+
+        internal static void ClearCache() { prefabs.Clear(); }
+
+        // Application.dataPath/Resources/<path>.<any extension>, matched without regard to case as on a device.
+        static TextAsset LoadFile(string path, string last)
+        {
+            string dir = Path.Combine(Application.dataPath, "Resources");
+            string[] parts = path.Split('/');
+            for (int i = 0; i < parts.Length - 1 && dir != null; i++)
+                dir = Directory.Exists(dir) ? Match(Directory.GetDirectories(dir), parts[i], false) : null;
+            if (dir == null || !Directory.Exists(dir)) return null;
+            string file = Match(Directory.GetFiles(dir), last, true);
+            if (file == null) return null;
+            TextAsset asset = new TextAsset(File.ReadAllBytes(file));
+            asset.name = last;
+            return asset;
+        }
+
+        static string Match(string[] entries, string name, bool withoutExtension)
+        {
+            Array.Sort(entries, StringComparer.Ordinal);
+            string found = null;
+            foreach (string e in entries)
+            {
+                if (withoutExtension && e.EndsWith(".meta")) continue;
+                string n = withoutExtension ? Path.GetFileNameWithoutExtension(e) : Path.GetFileName(e);
+                if (n == name) return e;
+                if (found == null && string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) found = e;
+            }
+            return found;
+        }
+
+        // A prefab made on the spot when the last segment names a MonoBehaviour type; cached per path.
+        static GameObject Prefab(string path, string last)
+        {
+            GameObject prefab;
+            if (prefabs.TryGetValue(path, out prefab) && prefab) return prefab;
+            Type type = BehaviourType(last);
+            if (type == null) return null;
+            EngineLoop.buildingAssets++;
+            try
+            {
+                prefab = new GameObject(last);
+                Fill(prefab.AddComponent(type), 1);
+            }
+            finally { EngineLoop.buildingAssets--; }
+            prefabs[path] = prefab;
+            return prefab;
+        }
+
+        static Type BehaviourType(string name)
+        {
+            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            if (behaviours == null || assemblies.Length != assembliesSeen)
+            {
+                behaviours = new Dictionary<string, Type>();
+                assembliesSeen = assemblies.Length;
+                foreach (Assembly a in assemblies)
+                {
+                    Type[] types;
+                    try { types = a.GetTypes(); }
+                    catch (ReflectionTypeLoadException e) { types = e.Types; }
+                    foreach (Type t in types)
+                        if (t != null && !t.IsAbstract && !t.ContainsGenericParameters && typeof(MonoBehaviour).IsAssignableFrom(t)
+                            && (!behaviours.ContainsKey(t.Name) || t.Namespace == null))
+                            behaviours[t.Name] = t;
+                }
+            }
+            Type found;
+            return behaviours.TryGetValue(name, out found) ? found : null;
+        }
+
+        // Empty GameObject/Component fields (and arrays or lists of them) get child objects named after the field.
+        static void Fill(Component c, int level)
+        {
+            if (level > PrefabDepth) return;
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Cloner.Serialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
+                    Type ft = f.FieldType;
+                    if (Part(ft))
+                    {
+                        if (!(f.GetValue(c) as Object)) f.SetValue(c, MakePart(c, f.Name, ft, level));
+                    }
+                    else if (ft.IsArray && Part(ft.GetElementType()))
+                    {
+                        Array a = f.GetValue(c) as Array;
+                        if (a == null || a.Length == 0) a = Array.CreateInstance(ft.GetElementType(), ArrayParts);
+                        for (int i = 0; i < a.Length; i++)
+                            if (!(a.GetValue(i) as Object)) a.SetValue(MakePart(c, f.Name + i, ft.GetElementType(), level), i);
+                        f.SetValue(c, a);
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Part(ft.GetGenericArguments()[0]))
+                    {
+                        IList list = (IList)f.GetValue(c) ?? (IList)Activator.CreateInstance(ft);
+                        if (list.Count == 0) for (int i = 0; i < ArrayParts; i++) list.Add(null);
+                        for (int i = 0; i < list.Count; i++)
+                            if (!(list[i] as Object)) list[i] = MakePart(c, f.Name + i, ft.GetGenericArguments()[0], level);
+                        f.SetValue(c, list);
+                    }
+                }
+        }
+
+        static bool Part(Type t)
+        {
+            return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract
+                && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour));
+        }
+
+        static Object MakePart(Component owner, string name, Type type, int level)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(owner.transform, false);
+            if (type == typeof(GameObject)) return child;
+            if (type == typeof(Transform)) return child.transform;
+            Component part = child.AddComponent(type);
+            Fill(part, level + 1);
+            return part;
+        }
+    }
+}
