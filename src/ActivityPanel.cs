@@ -326,4 +326,6 @@ public class ActivityPanel : BasePanel
 		// The VIP level was stored when the tip opened and is cast to byte for the request.
 		vipController.ApplyBuyVipGift((byte)selectVipLv);
 	}
+
+	public List<GameObject> GuideBtn_list = new List<GameObject> { null, null };
 }

@@ -81,5 +81,6 @@ public enum ActivityType : byte
 
     Diamond_Weekly_Cared = 73,// 钻石周卡	
     Top_up_Ranking = 74,//充值排行
+    None = NULL, FirstIAPReward = PURCHASE_FRIST, CONTINUOUS_RECHARGE = 65,
 
 }

@@ -83,7 +83,7 @@ public class BuildViewManager : MonoBehaviour {
 
 	//推镜头动画
 	public void CameraEnd(){
-		CameraMovePath (lastPaths,2f,true);
+		CameraMovePath (lastPaths,2f,true,false);
 	}
 
 	//设置动画值

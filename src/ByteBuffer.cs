@@ -74,6 +74,11 @@ namespace Util
             value = (ushort)ReadLittle(2);
         }
 
+        public void ReadUInt16(out int value)
+        {
+            value = (ushort)ReadLittle(2);
+        }
+
         public void ReadInt32(out int value)
         {
             value = (int)ReadLittle(4);

@@ -197,7 +197,7 @@ public class CaptainIcon : MonoBehaviour
 
     private OfficerInfo info;
 
-    public void SetValue(OfficerInfo t_Info,byte promoteLv, byte rankLv, int width = 0, int height = 0)
+    public void SetValue(OfficerInfo t_Info,byte promoteLv = 0, byte rankLv = 0, int width = 0, int height = 0)
     {
         //根据是否存在该军长初始化装备界面信息
         if (t_Info != null)

@@ -51,6 +51,7 @@ public enum ChannelType
     Android_VK = 1003,         //VK
     Android_Ucube = 1004,      //U立方
     Android_RusChengYou = 1005,//俄罗斯成由
+    Android_RusPrivaLor = 1006,
 
     IOS_Facebook = 1011,
     IOS_VK = 1012,

@@ -389,7 +389,7 @@ public class TestBtn : MonoBehaviour
     public void CatchCap()
     {
         RewardData rd = new RewardData();
-        rd.rewardType = (byte)RewardType.RewardCaptain;
+        rd.rewardType = (byte)RewardType.CAPTAIN;
         OfficerHandler controller = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Officer) as OfficerHandler;
         Officer captain = controller.NewOfficer(10, 6611);
         rd.rewardId = 6611;
@@ -402,7 +402,7 @@ public class TestBtn : MonoBehaviour
     public void CatchSailor()
     {
         RewardData rd = new RewardData();
-        rd.rewardType = (byte)RewardType.RewardSailor;
+        rd.rewardType = (byte)RewardType.SAILOR;
         SailorData man = new SailorData();
         man.id = 1234;
         man.infoId = 8002;

@@ -1,0 +1,10 @@
+/// <summary>
+/// Background music by name, for the screens before the player exists.
+/// </summary>
+public static class AudioController
+{
+    public static void PlayMusic(string name)
+    {
+        MusicManager.instance.PlayMusic(name);
+    }
+}

@@ -1,0 +1,44 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// After a stage fight: the captains of the fleet that fought, each animating the exp it gained.
+/// </summary>
+public class BattleReportPanel : BasePanel
+{
+    public UIGrid captainGrid;
+    private UIItemListPool captainItemPool = new UIItemListPool();
+
+    private ShipHouseController shipHouseController
+    {
+        get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ShipHouse) as ShipHouseController; }
+    }
+
+    public override IEnumerator Init()
+    {
+        captainItemPool.Init(Config.CaptainExpItem, 1, captainGrid.gameObject);
+        yield break;
+    }
+
+    public override void Refresh()
+    {
+        base.Refresh();
+        List<Officer> captains = new List<Officer>();
+        if (shipHouseController.WarShipTeam != null)
+        {
+            foreach (AbsWarship ship in shipHouseController.WarShipTeam.GetShipList())
+            {
+                if (ship.GetCaptain() != null)
+                    captains.Add(ship.GetCaptain());
+            }
+        }
+        captainItemPool.Refresh(captains);
+        captainGrid.Reposition();
+    }
+
+    public void OnClose()
+    {
+        ReturnBack();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A battleship; fights as every ship does.
+/// </summary>
+public class BattleWarship : AbsWarship
+{
+}

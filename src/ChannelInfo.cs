@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of the channel table (Data/channel), found by its code.
+/// </summary>
+public class ChannelInfo
+{
+    public int id;
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// The exit dialog (Prefabs/Items/ExitDialog): OK quits, Cenal closes it.
+/// </summary>
+public class ExitAppliton : MonoBehaviour
+{
+    private static ExitAppliton instance;
+
+    public UILabel contentLabel;
+
+    public static ExitAppliton GetInstance()
+    {
+        return instance;
+    }
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+        }
+    }
+
+    public void OnOk()
+    {
+        Application.Quit();
+    }
+
+    public void Cenal()
+    {
+        instance = null;
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Queued by an unlock check (Temp_GuideList); holds other guides back while it runs.
+/// </summary>
+public class GuideForCaptainPromation : AbsGuide
+{
+    public override void DoGuide(GuideType type)
+    {
+        if (type == GetGuideType())
+        {
+            guideController.CanGuide = false;
+            base.DoGuide(type);
+        }
+    }
+
+    public override IEnumerator Judge(int step)
+    {
+        if (guideController.guidestep == 2201)
+        {
+            // Reported done at the first step, so leaving midway does not offer it again.
+            guideController.FinishGuideOnServer(GuideType.CaptainPromotion);
+        }
+        else if (guideController.guidestep == 2203)
+        {
+            // The button is highlighted only once the panel is open.
+            while (PanelManager.GetInstance().GetPanel(Config.CaptainPromotePanel) == null)
+            {
+                yield return null;
+            }
+        }
+        else if (guideController.guidestep == 2205)
+        {
+            guideController.Temp_GuideList.Remove(this);
+            guideController.FinishGuideOnClient(GuideType.CaptainPromotion);
+            guideController.CanGuide = true;
+        }
+        yield break;
+    }
+
+    public override GuideType GetGuideType()
+    {
+        return GuideType.CaptainPromotion;
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Queued by an unlock check (Temp_GuideList); holds other guides back while it runs.
+/// </summary>
+public class GuideForCaptainRank : AbsGuide
+{
+    public override void DoGuide(GuideType type)
+    {
+        if (type == GetGuideType())
+        {
+            guideController.CanGuide = false;
+            base.DoGuide(type);
+        }
+    }
+
+    public override IEnumerator Judge(int step)
+    {
+        if (guideController.guidestep == 3301)
+        {
+            // Reported done at the first step, so leaving midway does not offer it again.
+            guideController.FinishGuideOnServer(GuideType.CaptainRank);
+        }
+        else if (guideController.guidestep == 3303)
+        {
+            // The button is highlighted only once the panel is open.
+            while (PanelManager.GetInstance().GetPanel(Config.ManagCaptainSailorPanel) == null)
+            {
+                yield return null;
+            }
+        }
+        else if (guideController.guidestep == 3305)
+        {
+            guideController.Temp_GuideList.Remove(this);
+            guideController.FinishGuideOnClient(GuideType.CaptainRank);
+            guideController.CanGuide = true;
+        }
+        yield break;
+    }
+
+    public override GuideType GetGuideType()
+    {
+        return GuideType.CaptainRank;
+    }
+}

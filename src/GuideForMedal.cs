@@ -1,0 +1,46 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Queued by an unlock check (Temp_GuideList); holds other guides back while it runs.
+/// </summary>
+public class GuideForMedal : AbsGuide
+{
+    public override void DoGuide(GuideType type)
+    {
+        if (type == GetGuideType())
+        {
+            guideController.CanGuide = false;
+            base.DoGuide(type);
+        }
+    }
+
+    public override IEnumerator Judge(int step)
+    {
+        if (guideController.guidestep == 2801)
+        {
+            // Reported done at the first step, so leaving midway does not offer it again.
+            guideController.FinishGuideOnServer(GuideType.Medal);
+        }
+        else if (guideController.guidestep == 2803)
+        {
+            // The button is highlighted only once the panel is open.
+            while (PanelManager.GetInstance().GetPanel(Config.MedalPanel) == null)
+            {
+                yield return null;
+            }
+        }
+        else if (guideController.guidestep == 2805)
+        {
+            guideController.Temp_GuideList.Remove(this);
+            guideController.FinishGuideOnClient(GuideType.Medal);
+            guideController.CanGuide = true;
+        }
+        yield break;
+    }
+
+    public override GuideType GetGuideType()
+    {
+        return GuideType.Medal;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A light cruiser; fights as every ship does.
+/// </summary>
+public class LcruiserWarship : AbsWarship
+{
+}

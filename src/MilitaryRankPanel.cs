@@ -1,0 +1,92 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Military rank screen: own rank and exploit, the enemies to fight, the avoid-war choices and
+/// the spy tip for a chosen enemy.
+/// </summary>
+public class MilitaryRankPanel : BasePanel
+{
+    public UILabel labRanking;
+    public UILabel labExploit;
+    public UILabel labFightTimes;
+    public GameObject spyTipObj;
+    public UILabel labSpyName;
+    public UILabel labSpyPower;
+    public GameObject avoidWarObj;
+
+    private int avoidIndex = -1;
+    private GameObject avoidSelectObj;
+
+    public override IEnumerator Show()
+    {
+        spyTipObj.SetActive(false);
+        avoidWarObj.SetActive(false);
+        militaryRankController.ApplyMilitaryRankData();
+        militaryRankController.ApplyMilitaryRankEnemyList();
+        yield break;
+    }
+
+    public override void Refresh()
+    {
+        base.Refresh();
+        MilitaryRankController.MilitaryRankData data = militaryRankController.militaryRankData;
+        labRanking.text = data.ranking.ToString();
+        labExploit.text = data.exploit + "/" + data.promoteExploit;
+        labFightTimes.text = data.fightTimes.ToString();
+    }
+
+    /// <summary>
+    /// Selects avoid-war choice `index`; its item is marked by the toggle under it.
+    /// </summary>
+    public void CheckAvoidIndex(int index, GameObject itemObj)
+    {
+        if (avoidSelectObj != null && avoidSelectObj != itemObj)
+        {
+            SetToggle(avoidSelectObj, false);
+        }
+        avoidIndex = index;
+        avoidSelectObj = itemObj;
+        SetToggle(itemObj, true);
+    }
+
+    private static void SetToggle(GameObject obj, bool value)
+    {
+        UIToggle toggle = obj.GetComponent<UIToggle>();
+        if (toggle != null)
+        {
+            toggle.value = value;
+        }
+    }
+
+    /// <summary>
+    /// Shows the enemy chosen in MilitaryRankController.selectPlayerData.
+    /// </summary>
+    public void ShowSpyOnTip()
+    {
+        MilitaryPlayerData data = militaryRankController.selectPlayerData;
+        if (data == null)
+        {
+            return;
+        }
+        labSpyName.text = data.playerName;
+        labSpyPower.text = data.fightPower.ToString();
+        spyTipObj.SetActive(true);
+    }
+
+    public void OnCloseSpyTip()
+    {
+        spyTipObj.SetActive(false);
+    }
+
+    public void OnClose()
+    {
+        PanelManager.GetInstance().ShowPreviousWindow();
+    }
+
+    private MilitaryRankController militaryRankController
+    {
+        get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.MILITARY_RANK) as MilitaryRankController; }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A unit whose upgrade or repair is counting down.
+/// </summary>
+public class UnitTimeCountData
+{
+    public UnitDecorator unit;
+}

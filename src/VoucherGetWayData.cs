@@ -1,0 +1,5 @@
+public class VoucherGetWayData
+{
+    public VoucherGetWay way;
+    public byte count;
+}
