@@ -1,0 +1,50 @@
+using System.Threading;
+using Server;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    // The scene as the host makes it: the root with the start scripts, and the UI root.
+    public static GameManager Boot()
+    {
+        EngineLoop.Reset();
+        GameObject ui = new GameObject("UIRoot", typeof(UIRoot));
+        GameObject main = new GameObject("Main", typeof(StarController), typeof(AccountControl), typeof(NetGameObject));
+        ui.transform.SetParent(main.transform);
+        GameManager gm = main.AddComponent<GameManager>();
+        gm.uiRoot = ui.GetComponent<UIRoot>();
+        return gm;
+    }
+
+    public static bool RunUntil(System.Func<bool> done, int frames = 2000)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineLoop.Step();
+            Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    [Fact]
+    public void GameBootsToTheStartPanelWithTheServerList()
+    {
+        LoginServer login = new LoginServer("/getServerList {\"list\":[{\"logicid\":7,\"logicname\":\"Harbour\",\"logicip\":\"127.0.0.1:18081\",\"status2\":1}]}", 18080);
+        login.Start();
+        try
+        {
+            Boot();
+            StartPanel panel = null;
+            Assert.True(RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.StartPanel) as StartPanel) != null
+                && panel.loadLabel.text == "100%" && panel.label_server.text == "Harbour"));
+            Assert.True(panel.gameObject.activeInHierarchy);
+            Assert.Equal(1f, panel.loadSlider.value);
+            Assert.Equal(7, AccountControl.GetInstance().currentServerId);
+        }
+        finally
+        {
+            login.Stop();
+        }
+    }
+}
