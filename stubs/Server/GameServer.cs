@@ -162,6 +162,9 @@ namespace Server
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void Serve(TcpClient c)

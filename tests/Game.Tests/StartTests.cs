@@ -17,6 +17,16 @@ public class StartTests
         return gm;
     }
 
+    // Booted, with the player and its handlers made as a log-in makes them (no server: the test feeds replies).
+    public static Player InGame()
+    {
+        Boot();
+        EngineLoop.Step();
+        Player player = GameManager.GetInstance().NewPlayer();
+        player.InitHandlers();
+        return player;
+    }
+
     public static bool RunUntil(System.Func<bool> done, int frames = 2000)
     {
         for (int i = 0; i < frames && !done(); i++)
