@@ -1,9 +1,25 @@
-using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 // The engine stand-in is one static world: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class TestSetup
+{
+    // The tables are the repository's, wherever the build puts the test binaries.
+    [ModuleInitializer]
+    internal static void Init()
+    {
+        Application.dataPath = Path.GetFullPath(Path.Combine(Here(), "..", "..", "..", "Assets"));
+    }
+
+    static string Here([CallerFilePath] string file = "")
+    {
+        return file;
+    }
+}
 
 public class EngineTests
 {
