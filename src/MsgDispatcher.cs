@@ -25,9 +25,9 @@ public static class MsgDispatcher
 
     static MsgDispatcher()
     {
-        // One line per Action: the ids it takes, and its class (static GetInstance(), and
-        // ProcessMessage(ushort, ByteBuffer)). A request id is odd, its reply the next even id.
-        // A new Action sends and takes ids in the range given to it here.
+        // One line per class that takes replies: an Action, or a controller that takes its own;
+        // it needs a static GetInstance() and ProcessMessage(ushort, ByteBuffer). A request id is
+        // odd and its reply the next even id. A new one takes a free block of 100 and adds its line.
         Register(1701, 1799, "BackpackAction");
         Register(2701, 2799, "GuideAction");
         Register(3001, 3099, "MailAction");
@@ -37,37 +37,39 @@ public static class MsgDispatcher
         Register(5401, 5499, "SailorAction");
         Register(5601, 5999, "ActivityAction");
         Register(6101, 6199, "WorldBossAction");
-        // Ids LimitActivityAction does not take fall through to FundAction: FundAction uses 6251-6299.
+        // Ids LimitActivityAction does not take fall through to FundAction, which uses 6251-6299.
         Register(6201, 6299, "LimitActivityAction");
         Register(7101, 7199, "ArtBookAction");
         Register(8201, 8299, "ActiveRrewardAction");
         Register(8901, 8999, "PersistTimeAction");
-        Register(10001, 10099, "ChampionGameAction");
-        Register(10101, 10199, "ChatAction");
         Register(10201, 10299, "ClimbingAction");
-        Register(10301, 10399, "CodeAction");
-        Register(10401, 10499, "ConstructionAction");
-        Register(10501, 10599, "CrossNationUnionWarAction");
-        Register(10601, 10699, "FriendAction");
-        Register(10701, 10799, "GuankaAction");
-        Register(10801, 10899, "GuildAction");
-        Register(10901, 10999, "GuildGuankaAction");
-        Register(11001, 11099, "MedalAction");
-        Register(11101, 11199, "OfficerAction");
-        Register(11201, 11299, "PlayerAction");
-        Register(11301, 11399, "ResourceGuankaAction");
-        Register(11401, 11499, "SchoolAction");
         Register(11501, 11599, "ShareMissionAction");
         Register(11601, 11699, "ShipBluePrintsAction");
         Register(11701, 11799, "ShipFactoryAction");
-        Register(11801, 11899, "ShipHouseAction");
         Register(11901, 11999, "ShopAction");
+        Register(41001, 41099, "PlayerAction");
+        Register(42001, 42099, "OfficerAction");
+        Register(42101, 42199, "SchoolAction");
+        Register(42201, 42299, "ShipHouseAction");
+        Register(42301, 42399, "ConstructionAction");
+        Register(43001, 43099, "GuankaAction");
+        Register(43101, 43199, "GuildGuankaAction");
+        Register(43201, 43299, "ResourceGuankaAction");
+        Register(43301, 43399, "ChampionGameAction");
+        Register(43401, 43499, "CodeAction");
+        Register(43501, 43599, "CrossServerWarController");
+        Register(43601, 43699, "GuildWarManager");
+        Register(44001, 44099, "StoredValueRankingAction");
+        Register(44101, 44199, "VipController");
+        Register(44201, 44299, "LimitCaptainController");
+        Register(46001, 46099, "GuildAction");
+        Register(46101, 46199, "ChatAction");
+        Register(46201, 46299, "FriendAction");
+        Register(46301, 46399, "CrossNationUnionWarAction");
+        Register(46401, 46499, "MilitaryRankController");
     }
 
-    /// <summary>
-    /// Adds a range; actionClass is a class of this assembly, or an assembly-qualified name.
-    /// </summary>
-    public static void Register(int first, int last, string actionClass)
+    private static void Register(int first, int last, string actionClass)
     {
         Entry entry = new Entry();
         entry.first = first;

@@ -90,7 +90,7 @@ public static class Program
         GameObject camera = new GameObject("Camera", typeof(Camera), typeof(UICamera));
         camera.tag = "MainCamera";
         camera.transform.SetParent(ui.transform);
-        GameObject main = new GameObject("Main", typeof(StarController), typeof(AccountControl), typeof(NetGameObject));
+        GameObject main = new GameObject("Main", typeof(StarController), typeof(AccountControl), typeof(NetGameObject), typeof(TimeManager));
         ui.transform.SetParent(main.transform);
         main.AddComponent<GameManager>().uiRoot = ui.GetComponent<UIRoot>();
     }

@@ -1,60 +1,15 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using GameClientNet;
 using Server;
+using UnityEngine;
 using Util;
 using Xunit;
 
 public class NetworkTests : IDisposable
 {
-    /// <summary>
-    /// Takes the place of an Action while none of the game's compiles: the same GetInstance and
-    /// ProcessMessage shape, with a switch that parses one reply, throws on one id, passes on the rest.
-    /// </summary>
-    public class EchoAction
-    {
-        private static readonly EchoAction instance = new EchoAction();
-        public readonly List<string> got = new List<string>();
-
-        public static EchoAction GetInstance()
-        {
-            return instance;
-        }
-
-        public void ProcessMessage(ushort msgId, ByteBuffer readBytes)
-        {
-            switch (msgId)
-            {
-                case 60002:
-                    int n;
-                    string s;
-                    readBytes.ReadInt32(out n);
-                    readBytes.ReadStringByInt16(out s);
-                    got.Add(n + " " + s + " on " + Environment.CurrentManagedThreadId);
-                    break;
-                case 60004:
-                    throw new Exception("Not Find Receive Function,ID = " + msgId);
-                default:
-                    got.Add("passed on " + msgId);
-                    break;
-            }
-        }
-    }
-
-    static NetworkTests()
-    {
-        MsgDispatcher.Register(60001, 60099, typeof(EchoAction).AssemblyQualifiedName);
-    }
-
     private GameServer server;
-    private readonly List<string> got = EchoAction.GetInstance().got;
-    private readonly int thread = Environment.CurrentManagedThreadId;
-
-    public NetworkTests()
-    {
-        got.Clear();
-    }
 
     public void Dispose()
     {
@@ -71,39 +26,65 @@ public class NetworkTests : IDisposable
         server = new GameServer(script);
         server.Start();
         NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Until(() => !NetManager.GetInstance().IsConnecting());
+        for (int i = 0; i < 500 && NetManager.GetInstance().IsConnecting(); i++)
+        {
+            Thread.Sleep(10);
+        }
         Assert.True(NetManager.GetInstance().Connected);
     }
 
-    private static void Until(Func<bool> done)
+    private static MailController Mails()
     {
-        for (int i = 0; i < 500 && !done(); i++)
-        {
-            NetMsg.RecvMsg();
-            Thread.Sleep(10);
-        }
+        return (MailController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.MAIL);
+    }
+
+    // The scene booted, and the player with its handlers as a log-in makes them.
+    private static void InGame()
+    {
+        GameManager gm = StartTests.Boot();
+        gm.gameObject.AddComponent<TimeManager>();
+        EngineLoop.Step();
+        gm.NewPlayer().InitHandlers();
     }
 
     [Fact]
-    public void RequestReachesServerAndItsReplyReachesTheAction()
+    public void MailRequestIsAnsweredIntoTheMailControllerByTheFrameLoop()
     {
-        Connect("connect 60002 i:0 t:welcome\n60001 60002 i:42 t:hello%20sea");
-        Until(() => got.Count == 1);
-        ByteBuffer request = new ByteBuffer();
-        request.WriteInt32(7);
-        NetMsg.SendMsg(60001, request);
-        Until(() => got.Count == 2);
-        Assert.Equal(new[] { "0 welcome on " + thread, "42 hello sea on " + thread }, got);
+        InGame();
+        Connect("3001 3002 b:1 b:2 i:77 b:0 l:1700000000 t:2|Harbour%20news");
+        MailAction.GetInstance().ApplyMail();
+        // Each frame NetGameObject.Update drains the queue (NetMsg.RecvMsg) on this thread.
+        Assert.True(StartTests.RunUntil(() => Mails().GetMailList() != null && Mails().GetMailList().Count == 1));
+        MailInfo mail = Mails().GetMailList()[0];
+        Assert.Equal(77, mail.MailID);
+        Assert.Equal(1700000000L, mail.lTime);
+        Assert.Equal("Harbour news", mail.mailTitle.GetTip());
     }
 
     [Fact]
     public void IdsNoActionTakesGoWhereTheCodeSendsThem()
     {
-        // 61000 is in no Action's range; 60006 falls to the Action's default; 60004 makes it throw.
-        Connect("60001 61000 b:1\n60001 60006 b:1\n60001 60004\n60001 60002 i:1 t:x");
-        NetMsg.SendMsg(60001);
-        Until(() => got.Count == 2);
-        Assert.Equal(new[] { "passed on 60006", "1 x on " + thread }, got);
+        InGame();
+        // 60000: no Action's range. 3006: MailAction's range, its default throws. 6299: LimitActivityAction
+        // hands it to FundAction, whose default logs it. The mail after them still arrives.
+        Connect("3001 60000 b:1\n3001 3006 b:1\n3001 6299\n3001 3002 b:1 b:2 i:5 b:0 l:0 t:2|x");
+        TextWriter stdout = Console.Out, stderr = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        Console.SetError(log);
+        try
+        {
+            MailAction.GetInstance().ApplyMail();
+            Assert.True(StartTests.RunUntil(() => Mails().GetMailList() != null && Mails().GetMailList().Count == 1));
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+            Console.SetError(stderr);
+        }
+        Assert.Contains("No Action takes message 60000", log.ToString());
+        Assert.Contains("MailAction failed on message 3006: System.Exception: Not Find Receive Function,ID = 3006", log.ToString());
+        Assert.Contains("Not found msgid 6299", log.ToString());
     }
 
     [Fact]
@@ -111,7 +92,10 @@ public class NetworkTests : IDisposable
     {
         Connect("");
         server.Stop();
-        Until(() => !NetManager.GetInstance().Connected);
+        for (int i = 0; i < 500 && NetManager.GetInstance().Connected; i++)
+        {
+            Thread.Sleep(10);
+        }
         Assert.False(NetManager.GetInstance().Connected);
     }
 
@@ -129,6 +113,6 @@ public class NetworkTests : IDisposable
         buffer.ReadStringByInt16(out s);
         Assert.Equal(-2, n);
         Assert.Equal("é", s);
-        Assert.Throws<System.IO.EndOfStreamException>(() => buffer.ReadByte(out byte b));
+        Assert.Throws<EndOfStreamException>(() => buffer.ReadByte(out byte b));
     }
 }

@@ -10,7 +10,7 @@ public class StartTests
     {
         EngineLoop.Reset();
         GameObject ui = new GameObject("UIRoot", typeof(UIRoot));
-        GameObject main = new GameObject("Main", typeof(StarController), typeof(AccountControl), typeof(NetGameObject));
+        GameObject main = new GameObject("Main", typeof(StarController), typeof(AccountControl), typeof(NetGameObject), typeof(TimeManager));
         ui.transform.SetParent(main.transform);
         GameManager gm = main.AddComponent<GameManager>();
         gm.uiRoot = ui.GetComponent<UIRoot>();
