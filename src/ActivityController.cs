@@ -415,10 +415,16 @@ public class ActivityController : IHandler
         RefreshPanel();
     }
 
-    // A claimed tier leaves its list.
+    // A claimed tier leaves its list and shows what it gave (the server credits it).
     private void RemoveRewardData(ActivityType type, ushort id)
     {
-        GetActivityRewardData((ushort)type).RemoveAll(d => d.id == id);
+        List<ActivityRewardData> list = GetActivityRewardData((ushort)type);
+        ActivityRewardData claimed = list.Find(d => d.id == id);
+        if (claimed != null)
+        {
+            list.Remove(claimed);
+            TipManager.GetInstance().ShowAddItemTip(claimed.GetRewardList());
+        }
         MusicManager.instance.Play(AudioConfig.UI_Award_BT, null);
         RefreshPanel();
     }

@@ -7,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BattleReportPanel : BasePanel
 {
+    public UILabel labResult;
     public UIGrid captainGrid;
     private UIItemListPool captainItemPool = new UIItemListPool();
 
@@ -24,6 +25,8 @@ public class BattleReportPanel : BasePanel
     public override void Refresh()
     {
         base.Refresh();
+        BattleController battle = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE) as BattleController;
+        labResult.text = battle.IsWin ? "Victory" : "Defeat";
         List<Officer> captains = new List<Officer>();
         if (shipHouseController.WarShipTeam != null)
         {

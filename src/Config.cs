@@ -209,7 +209,7 @@ public class Config
     public static string WorldBossGuildRankItem = "WorldBossGuildRankItem";
     public static string WorldBossMemberItem = "WorldBossMemberItem";
     public static string WorldBossPanel = "WorldBossPanel";
-    public static string WorldBossPlayerRankItem = "WorldBossPlayerRankItem";
+    public static string WorldBossPlayerRankItem = "WorldPlayerItem";
     public static string WorldRankItem = "WorldRankItem";
 
     private static string[] NewStrings()

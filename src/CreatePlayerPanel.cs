@@ -16,6 +16,7 @@ public class CreatePlayerPanel : BasePanel
 
     public UIInput nickName;
     public GameObject ButtonDice;
+    public GameObject BtnStart;
 
     public GameObject titleObj;
     public UIFullBackgroup fullBackGroup;
@@ -64,6 +65,8 @@ public class CreatePlayerPanel : BasePanel
 
     public override IEnumerator Init()
     {
+        UIEventListener.Get(ButtonDice).onClick = delegate { OnRandomName(); };
+        UIEventListener.Get(BtnStart).onClick = delegate { OnStartGame(); };
         //统一判断,若是俄区,则隐藏"RANDOM"按钮
         if (AccountControl.GetInstance().GetAreaType() == AreaType.Russian)
         {

@@ -14,6 +14,8 @@ public class DrawBlueMapPanel : BasePanel
     public UILabel labTenCost;
     public GameObject resultObj;
     public UILabel labResult;
+    public GameObject Btn_DrawOne;
+    public GameObject Btn_DrawTen;
 
     private UIItemListPool drawItemPool = new UIItemListPool();
 
@@ -25,6 +27,8 @@ public class DrawBlueMapPanel : BasePanel
     public override IEnumerator Init()
     {
         drawItemPool.Init("DrawBlueMapItem", 1, grid.gameObject);
+        UIEventListener.Get(Btn_DrawOne).onClick = go => OnDrawOne();
+        UIEventListener.Get(Btn_DrawTen).onClick = go => OnDrawTen();
         return base.Init();
     }
 

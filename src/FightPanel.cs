@@ -15,6 +15,7 @@ public class FightPanel : BasePanel
     public GameObject captainIcon;
     public UILabel captainNameLabel;
     public UILabel spellNameLabel;
+    public GameObject btnPause;
     private PauseFightTips pauseTips;
 
     private BattleController battleController
@@ -26,6 +27,7 @@ public class FightPanel : BasePanel
     {
         IsShowPauseFight = false;
         IsShowExitFight = false;
+        UIEventListener.Get(btnPause).onClick = delegate { ExitFight(); };
         if (enemyNameLabel != null)
             enemyNameLabel.text = battleController.GetEnemyName();
         ShowCaptainIcon();
@@ -75,6 +77,16 @@ public class FightPanel : BasePanel
         GameObject prefab = Resources.Load("Prefabs/UI/PauseFightTips") as GameObject;
         GameObject go = prefab != null ? NGUITools.AddChild(gameObject, prefab) : null;
         pauseTips = go != null ? go.GetComponent<PauseFightTips>() : null;
+        if (pauseTips == null)
+            return;
+        // The menu's two buttons: give up (a loss) and back to the fight.
+        PauseFightTips tips = pauseTips;
+        GameObject btnExit = NGUITools.AddChild(go);
+        btnExit.name = "BtnExit";
+        UIEventListener.Get(btnExit).onClick = delegate { tips.Exit(); };
+        GameObject btnBack = NGUITools.AddChild(go);
+        btnBack.name = "BtnBack";
+        UIEventListener.Get(btnBack).onClick = delegate { HidePauseFight(); };
     }
 
     public void HidePauseFight()

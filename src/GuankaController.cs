@@ -47,6 +47,19 @@ public class GuankaController : IHandler
         CurrentMapInfo = GuankaPool.GetInstance().GetGuankaInfo(id);
     }
 
+    /// <summary>
+    /// Fights the stage: the battle builds the enemy fleet from its table row.
+    /// </summary>
+    public void StartGuanka(int id)
+    {
+        SelectGuanka(id);
+        if (CurrentMapInfo == null)
+            return;
+        BattleController battle = player.GetHandler(HandlerType.BATTLE) as BattleController;
+        battle.battleMode = BattleMode.GUANKA;
+        battle.StartBattle();
+    }
+
     public byte GetGuankaStar(int id)
     {
         byte star;

@@ -12,6 +12,7 @@ public class GuankaMapPanel : BasePanel
     public UILabel labStar;
     public UIToggle normalToggle;
     public UIToggle hardToggle;
+    public GameObject btnFight;
     public GuankaLevel curLevel = GuankaLevel.Normal;
 
     public static GuankaMapPanel GetInstance()
@@ -22,6 +23,7 @@ public class GuankaMapPanel : BasePanel
     public override IEnumerator Init()
     {
         instance = this;
+        UIEventListener.Get(btnFight).onClick = delegate { Fight(); };
         yield return GameManager.GetInstance().StartCoroutine(base.Init());
     }
 
@@ -33,6 +35,16 @@ public class GuankaMapPanel : BasePanel
         labStar.text = controller.GetGuankaStar().ToString();
         normalToggle.value = curLevel == GuankaLevel.Normal;
         hardToggle.value = curLevel != GuankaLevel.Normal;
+    }
+
+    /// <summary>
+    /// Fights the last stage opened.
+    /// </summary>
+    public void Fight()
+    {
+        GuankaController controller = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA) as GuankaController;
+        if (controller.MapList.Count > 0)
+            controller.StartGuanka(controller.MapList[controller.MapList.Count - 1].id);
     }
 
     public void CheckNormal()

@@ -17,11 +17,15 @@ public class LoginPanel : BasePanel
     public GameObject titleObj0;
     public UILabel label_Server;
     public UITexture titleSprite;
+    public GameObject BtnLogin;
+    public GameObject BtnRegister;
 	int serId;
 	public List< ServerInfo > accCtl = AccountControl.GetInstance().serList;
     // Use this for initialization
     void Start()
     {
+        UIEventListener.Get(BtnLogin).onClick = delegate { OnLoginClick(); };
+        UIEventListener.Get(BtnRegister).onClick = delegate { OnRegClick(); };
         loginName.value = PlayerPrefs.GetString("loginName", string.Empty);
         loginPassword.value = PlayerPrefs.GetString("loginPassword", string.Empty);
     }

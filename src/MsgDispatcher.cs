@@ -43,7 +43,7 @@ public static class MsgDispatcher
         Register(8201, 8299, "ActiveRrewardAction");
         Register(8901, 8999, "PersistTimeAction");
         Register(10201, 10299, "ClimbingAction");
-        Register(11501, 11599, "ShareMissionAction");
+        Register(11501, 11599, "ShareMissionAction+Receiver");
         Register(11601, 11699, "ShipBluePrintsAction");
         Register(11701, 11799, "ShipFactoryAction");
         Register(11901, 11999, "ShopAction");

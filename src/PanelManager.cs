@@ -84,6 +84,11 @@ public class PanelManager : MonoBehaviour
         creating.Add(panelName);
         GameObject go = NGUITools.AddChild(baseWindow, prefab);
         go.name = panelName;
+        // A panel prefab's root carries its UIPanel, as NGUI's panel prefabs do.
+        if (go.GetComponent<UIPanel>() == null)
+        {
+            go.AddComponent<UIPanel>();
+        }
         BasePanel panel = go.GetComponent<BasePanel>();
         panels[panelName] = panel;
         yield return StartCoroutine(panel.Init());

@@ -11,9 +11,13 @@ public class RegisterPanel : BasePanel
 
     public GameObject titleObj0;
     public UITexture titleSprite;
+    public GameObject BtnRegister;
+    public GameObject BtnBack;
 
     public override IEnumerator Init()
     {
+        UIEventListener.Get(BtnRegister).onClick = delegate { OnRegister(); };
+        UIEventListener.Get(BtnBack).onClick = delegate { OnBack(); };
         username.value = PlayerPrefs.GetString("loginName", string.Empty);
         password.value = PlayerPrefs.GetString("loginPassword", string.Empty);
 

@@ -30,6 +30,24 @@ public class ShareMissionAction : IAction
         }
     }
 
+    /// <summary>
+    /// What MsgDispatcher calls: it needs a GetInstance() method, and callers use the property.
+    /// </summary>
+    public class Receiver
+    {
+        private static readonly Receiver receiver = new Receiver();
+
+        public static Receiver GetInstance()
+        {
+            return receiver;
+        }
+
+        public void ProcessMessage(ushort msgId, ByteBuffer readBytes)
+        {
+            ShareMissionAction.GetInstance.ProcessMessage(msgId, readBytes);
+        }
+    }
+
     public void ProcessMessage(ushort msgId, ByteBuffer readBytes)
     {
         switch (msgId)
@@ -96,7 +114,7 @@ public class ShareMissionAction : IAction
     }
 
     /// <summary>
-    /// Wire: byte reward state (1 taken).
+    /// Wire: byte reward state (1 taken); a taken reward credits the diamonds the state named.
     /// </summary>
     public void OnGetShareMissionReward(ByteBuffer readBytes)
     {
@@ -105,6 +123,7 @@ public class ShareMissionAction : IAction
         shareMissionController.getStatue = state;
         if (state == 1)
         {
+            GameManager.GetInstance().GetPlayer().Diamond += shareMissionController.getDiaNums;
             MusicManager.instance.Play(AudioConfig.UI_Award_BT, null);
         }
         PanelManager.GetInstance().RefrushCurrentPanel();

@@ -32,6 +32,7 @@ public class ShareMissionPanel : BasePanel
     {
         // Starts the item pool with 5 slots under the grid.
         sharemissionlistPool.Init(Config.ShareMissionItem, 5, itemGrid.gameObject);
+        UIEventListener.Get(bt_Get).onClick = delegate { getReward(); };
         itemGrid.Reposition();
         return base.Init();
     }

@@ -117,25 +117,44 @@ public class ShopAction : IAction
     }
 
     /// <summary>
-    /// Wire: byte shop type, byte slot, byte result (1 bought). A bought slot leaves the list.
+    /// Wire: byte shop type, byte slot, byte result (1 bought), byte currency type, Int32 that
+    /// currency held after the buy. A bought slot leaves the list and its good is credited.
     /// </summary>
     public void OnBuyShopGoods(ByteBuffer readBytes)
     {
         byte shopType;
         byte pos;
         byte result;
+        byte currencyType;
+        int currencyLeft;
         readBytes.ReadByte(out shopType);
         readBytes.ReadByte(out pos);
         readBytes.ReadByte(out result);
+        readBytes.ReadByte(out currencyType);
+        readBytes.ReadInt32(out currencyLeft);
+        Player player = GameManager.GetInstance().GetPlayer();
+        player.SetCurrentCurrencyNum(currencyType, currencyLeft);
         if (result == 1)
         {
             ShopGoodsForPlayer goods = shopController.RemoveGoods(shopType, pos);
+            if (goods == null)
+            {
+                goods = shopNewController.GetShop((ShopType)shopType).Shop_GoodsList.Find(g => g.Pos == pos);
+            }
             shopNewController.RemoveGoods(shopType, pos);
             if (goods != null)
             {
-                List<RewardData> rewards = new List<RewardData>();
-                rewards.Add(goods.GetRewardData());
-                TipManager.GetInstance().ShowAddItem(rewards);
+                RewardData reward = goods.GetRewardData();
+                if (reward.rewardType == (byte)RewardType.ITEM)
+                {
+                    BackpackController backpack = player.GetHandler(HandlerType.Backpack) as BackpackController;
+                    backpack.AddItem(reward.rewardId, reward.rewardCount, false);
+                }
+                else if (reward.rewardType == (byte)RewardType.CURRENCY)
+                {
+                    player.SetCurrentCurrencyNum((byte)reward.rewardId, player.GetCurrentCurrencyNum((byte)reward.rewardId) + reward.rewardCount);
+                }
+                TipManager.GetInstance().ShowAddItem(new List<RewardData>() { reward });
             }
             MusicManager.instance.Play(AudioConfig.UI_Award_BT, null);
         }

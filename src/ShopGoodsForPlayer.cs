@@ -19,4 +19,22 @@ public class ShopGoodsForPlayer
         data.rewardCount = goodsNum;
         return data;
     }
+
+    /// <summary>
+    /// The price of goodsNum: the table's price at the position of that count, in the good's currency.
+    /// </summary>
+    public Currency GetPrice()
+    {
+        Currency price = new Currency();
+        if (shopGoodInfo != null)
+        {
+            price.type = (Currency.CURRENCY_TYPE)shopGoodInfo.currencyType;
+            int i = shopGoodInfo.GoodsNum_List.IndexOf(goodsNum);
+            if (i >= 0 && i < shopGoodInfo.CurrencyNum_list.Count)
+            {
+                price.restAmount = shopGoodInfo.CurrencyNum_list[i];
+            }
+        }
+        return price;
+    }
 }

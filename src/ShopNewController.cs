@@ -39,6 +39,16 @@ public class ShopNewController : IHandler
         return shop;
     }
 
+    /// <summary>
+    /// A shop tab: shows that shop at once and asks the server for its goods.
+    /// </summary>
+    public void SwitchShop(ShopType type)
+    {
+        curShopType = type;
+        ShopAction.GetInstance().ApplyShopList((byte)type);
+        PanelManager.GetInstance().RefrushCurrentPanel();
+    }
+
     public void OnApplyShop(byte shopType, ShopNew shop)
     {
         shopDic[(ShopType)shopType] = shop;

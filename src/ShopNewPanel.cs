@@ -38,6 +38,8 @@ public class ShopNewPanel : BasePanel
     private bool isInited = false;
 
     public UIToggle toggle;
+    public GameObject tabGuild;
+    public GameObject tabCaptain;
     private bool isHideCaptainStoreTip = false;
     private bool isHideUnionStoreTip = false;
 
@@ -65,6 +67,10 @@ public class ShopNewPanel : BasePanel
         // The goods grid is pooled with six item slots. Refresh reuses these slots rather than
         // creating new ones.
         itemListPool.Init(Config.ShopGoodsItem, 6, itemGrid.gameObject);
+        UIEventListener.Get(tabGuild).onClick = delegate { shopNewController.SwitchShop(ShopType.Guild); };
+        UIEventListener.Get(tabCaptain).onClick = delegate { shopNewController.SwitchShop(ShopType.Captain); };
+        UIEventListener.Get(refreshObj).onClick = delegate { ShowRefreshTips(); };
+        UIEventListener.Get(refreshTips).onClick = delegate { OnRefresh(); };
         yield break;
     }
 

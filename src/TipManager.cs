@@ -215,7 +215,7 @@ public class TipManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sells or uses the whole stack of the selected backpack item; targetId is the captain an
+    /// Sells or uses a chosen count of the selected backpack item; targetId is the captain an
     /// experience book goes to.
     /// </summary>
     public void ShowSellAndUsePropTip(bool isSell, bool isCaptainExp, int targetId)
@@ -226,18 +226,12 @@ public class TipManager : MonoBehaviour
         {
             return;
         }
-        string text = data.GetInfo().name + " x" + data.num;
-        ShowDialog(text, delegate
+        // The count popup: its OnSale / OnBatchUse send the chosen count.
+        SellItem tip = AddTip<SellItem>("SellItem");
+        if (tip != null)
         {
-            if (isSell)
-            {
-                BackpackAction.GetInstance().SellItem(data.id, data.num);
-            }
-            else
-            {
-                BackpackAction.GetInstance().ApplyBatchUseProp((ushort)data.num, (ushort)data.id, targetId);
-            }
-        }, null, true);
+            tip.ShowSellAndUsePropTip(isSell, targetId, isCaptainExp);
+        }
     }
 
     public void ShowAddItem(IList rewards)
@@ -340,6 +334,11 @@ public class TipManager : MonoBehaviour
         AnnounceTip tip = AddTip<AnnounceTip>("AnnounceTip");
         if (tip != null)
         {
+            // What the tip's prefab holds: its own UIPanel and a close button.
+            tip.gameObject.AddComponent<UIPanel>();
+            GameObject close = NGUITools.AddChild(tip.gameObject);
+            close.name = "BtnClose";
+            UIEventListener.Get(close).onClick = delegate { tip.Close(); };
             tip.Show(announceList);
         }
     }

@@ -65,7 +65,10 @@ public class Tools_UIWrapContent : UIWrapContent
         // Start and Reposition run after the children exist, so the wrap logic and grid layout
         // include them.
         Start();
-        GetComponent<UIGrid>().Reposition();
+        if (GetComponent<UIGrid>())
+        {
+            GetComponent<UIGrid>().Reposition();
+        }
         m_GameObjectList.Clear();
         for (int i = 0; i < transform.childCount; i++)
         {

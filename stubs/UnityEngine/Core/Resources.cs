@@ -77,7 +77,7 @@ namespace UnityEngine
             string found = null;
             foreach (string e in entries)
             {
-                if (withoutExtension && e.EndsWith(".meta")) continue;
+                if (withoutExtension && (e.EndsWith(".meta") || e.EndsWith(".prefab"))) continue;
                 string n = withoutExtension ? Path.GetFileNameWithoutExtension(e) : Path.GetFileName(e);
                 if (n == name) return e;
                 if (found == null && string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) found = e;
@@ -90,17 +90,40 @@ namespace UnityEngine
         {
             GameObject prefab;
             if (prefabs.TryGetValue(path, out prefab) && prefab) return prefab;
-            Type type = BehaviourType(last);
+            // A prefab file (Resources/<path>.prefab) stands for a prefab asset whose path names no type.
+            string file = Path.Combine(Application.dataPath, "Resources", path + ".prefab");
+            string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+            Type type = BehaviourType(lines.Length > 0 ? lines[0].Split(' ')[1] : last);
             if (type == null) return null;
             EngineLoop.buildingAssets++;
             try
             {
                 prefab = new GameObject(last);
                 Fill(prefab.AddComponent(type), 1);
+                foreach (string line in lines) Wire(prefab, line);
             }
             finally { EngineLoop.buildingAssets--; }
             prefabs[path] = prefab;
             return prefab;
+        }
+
+        // "<part path, or . for the root> <component type> [field=value]...": adds the component if
+        // missing and sets its fields (a GameObject field's value is a part path); "<part> inactive".
+        static void Wire(GameObject root, string line)
+        {
+            string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length < 2) return;
+            Transform t = w[0] == "." ? root.transform : root.transform.Find(w[0]);
+            if (w[1] == "inactive") { t.gameObject.SetActive(false); return; }
+            Type type = BehaviourType(w[1]) ?? typeof(Component).Assembly.GetType("UnityEngine." + w[1]);
+            Component c = t.GetComponent(type) ?? t.gameObject.AddComponent(type);
+            for (int i = 2; i < w.Length; i++)
+            {
+                string[] kv = w[i].Split('=');
+                FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                f.SetValue(c, f.FieldType == typeof(GameObject) ? (kv[1] == "." ? root : root.transform.Find(kv[1]).gameObject)
+                    : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType));
+            }
         }
 
         static Type BehaviourType(string name)
@@ -126,19 +149,21 @@ namespace UnityEngine
         }
 
         // Empty GameObject/Component fields (and arrays or lists of them) get child objects named after the field.
+        // Past PrefabDepth only the engine's and NGUI's own parts are made, so a deep widget still gets its
+        // sprites and labels while the game's components stop.
         static void Fill(Component c, int level)
         {
-            if (level > PrefabDepth) return;
+            if (level > PrefabDepth + 2) return;
             for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!Cloner.Serialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
                     Type ft = f.FieldType;
-                    if (Part(ft))
+                    if (Part(ft, level))
                     {
                         if (!(f.GetValue(c) as Object)) f.SetValue(c, MakePart(c, f.Name, ft, level));
                     }
-                    else if (ft.IsArray && Part(ft.GetElementType()))
+                    else if (ft.IsArray && Part(ft.GetElementType(), level))
                     {
                         Array a = f.GetValue(c) as Array;
                         if (a == null || a.Length == 0) a = Array.CreateInstance(ft.GetElementType(), ArrayParts);
@@ -146,7 +171,7 @@ namespace UnityEngine
                             if (!(a.GetValue(i) as Object)) a.SetValue(MakePart(c, f.Name + i, ft.GetElementType(), level), i);
                         f.SetValue(c, a);
                     }
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Part(ft.GetGenericArguments()[0]))
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Part(ft.GetGenericArguments()[0], level))
                     {
                         IList list = (IList)f.GetValue(c) ?? (IList)Activator.CreateInstance(ft);
                         if (list.Count == 0) for (int i = 0; i < ArrayParts; i++) list.Add(null);
@@ -157,10 +182,11 @@ namespace UnityEngine
                 }
         }
 
-        static bool Part(Type t)
+        static bool Part(Type t, int level)
         {
-            return t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract
-                && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour));
+            return (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract
+                && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour)))
+                && (level <= PrefabDepth || t.Assembly == typeof(Resources).Assembly);
         }
 
         static Object MakePart(Component owner, string name, Type type, int level)

@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class ArenaTests
+{
+    static ArenaController Arena()
+    {
+        return (ArenaController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Arena);
+    }
+
+    static ByteBuffer Opponents(int selfRank, params string[] names)
+    {
+        ByteBuffer b = new ByteBuffer();
+        b.WriteInt32(selfRank);
+        b.WriteByte(5);
+        b.WriteUInt16(0);
+        b.WriteByte((byte)names.Length);
+        for (int i = 0; i < names.Length; i++)
+        {
+            b.WriteInt32(900 + i);
+            b.WriteByte(1);
+            b.WriteByte(20);
+            b.WriteInt32(selfRank - 10 * (i + 1));
+            b.WriteInt32(5000 + i);
+            b.WriteStringByInt16(names[i]);
+        }
+        return new ByteBuffer(b.ToBytes());
+    }
+
+    [Fact]
+    public void ArenaShowsRankAndOpponentsThenAChallengeEndsOnTheBalancePanel()
+    {
+        StartTests.InGame();
+        MsgDispatcher.Dispatch(5302, Opponents(120, "Ann", "Bob", "Cid"));
+        PanelManager.GetInstance().ShowPanel(Config.ArenaPanel);
+        ArenaPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.ArenaPanel) as ArenaPanel) != null && panel.gameObject.activeInHierarchy, 200));
+        StartTests.RunUntil(() => panel.selfRanking.text != "", 100);
+        Assert.Equal("120", panel.selfRanking.text);
+        Assert.Equal("5/5", panel.labChallengeTime.text);
+        Assert.Equal("Bob", panel.arenaPlayerItemGroup.arenaPlayerItemList[1].labName.text);
+
+        MsgDispatcher.Dispatch(5320, End(1));
+        ArenaFightBalancePanel balance = null;
+        Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetPanel(Config.ArenaFightBalancePanel) as ArenaFightBalancePanel) != null && !balance.failObj.activeSelf, 200));
+        Assert.True(balance.sucessObj.activeSelf);
+        Assert.Equal(15, Arena().gotPvpPoint);
+    }
+
+    // The challenge's end: win flag, diamonds, best ranking, gold, arena points.
+    static ByteBuffer End(byte win)
+    {
+        ByteBuffer b = new ByteBuffer();
+        b.WriteByte(win); b.WriteUInt16(20); b.WriteInt32(110); b.WriteInt32(300); b.WriteUInt16(15);
+        return new ByteBuffer(b.ToBytes());
+    }
+
+    [Fact]
+    public void ALossShowsTheFailSide()
+    {
+        StartTests.InGame();
+        MsgDispatcher.Dispatch(5320, End(0));
+        ArenaFightBalancePanel balance = null;
+        Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetPanel(Config.ArenaFightBalancePanel) as ArenaFightBalancePanel) != null && !balance.sucessObj.activeSelf, 200));
+        Assert.True(balance.failObj.activeSelf);
+    }
+
+    [Fact]
+    public void DraggingAShipOntoAnEmptySlotMovesItInTheFleetSent()
+    {
+        Player player = StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => WarshipPool.GetWarshipInfo(10003) != null, 500));
+        ByteBuffer fleet = new ByteBuffer();
+        fleet.WriteByte(2); fleet.WriteUInt16(11); fleet.WriteUInt16(12);
+        MsgDispatcher.Dispatch(5304, new ByteBuffer(fleet.ToBytes()));
+        GameObject prefab = Resources.Load("ArenaFleetItem") as GameObject;
+        ArenaFleetItem from = Object.Instantiate(prefab).GetComponent<ArenaFleetItem>();
+        ArenaFleetItem to = Object.Instantiate(prefab).GetComponent<ArenaFleetItem>();
+        AbsWarship ship = ((WarshipController)player.GetHandler(HandlerType.WARSHIP)).NewWarShip(10003, player);
+        ship.id = 12;
+        from.SetIndex(1); from.SetItemValue(ship);
+        to.SetIndex(3); to.SetItemValue(null);
+        GameObject parent = new GameObject("fleet");
+        from.transform.SetParent(parent.transform);
+        ArenaShipItemDragDrop drag = from.gameObject.AddComponent<ArenaShipItemDragDrop>();
+        drag.cloneOnDrag = true;
+        drag.StartDragging();
+        parent.transform.GetChild(1).GetComponent<ArenaShipItemDragDrop>().StopDragging(to.gameObject);
+        Assert.Equal(new ushort[] { 11, 0, 0, 12, 0 }, Arena().GetSelfWarshipIdList().ToArray());
+    }
+
+    [Fact]
+    public void RankingListsPlayersInRankOrder()
+    {
+        Player player = StartTests.InGame();
+        ByteBuffer b = new ByteBuffer();
+        b.WriteUInt16(2);
+        foreach (string name in new[] { "Top", "Next" })
+        {
+            b.WriteByte(1); b.WriteStringByInt16(name); b.WriteByte(30); b.WriteStringByInt16("Fleet"); b.WriteInt32(9000); b.WriteInt32(name.Length);
+        }
+        b.WriteInt32(57);
+        PanelManager.GetInstance().ShowPanel(Config.RankPanel);
+        RankPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as RankPanel) != null, 200));
+        MsgDispatcher.Dispatch(5316, new ByteBuffer(b.ToBytes()));
+        string names = "";
+        foreach (Transform t in panel.grid.transform)
+        {
+            if (t.gameObject.activeSelf) names += t.GetComponent<ArenaPlayerRankItem>().labName.text + " ";
+        }
+        Assert.Equal("Top Next", names.Trim());
+        Assert.Equal(57, player.arenaRanking);
+    }
+}

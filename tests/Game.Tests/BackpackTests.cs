@@ -1,0 +1,107 @@
+using System;
+using GameClientNet;
+using Server;
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class BackpackTests : IDisposable
+{
+    const string Script = "1703 1704 s:1001\n1703 41012 b:1 b:2 i:2000\n1705 1706 s:2001 s:2\n1705 41012 b:1 b:2 i:2200";
+    GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
+    static BackpackController Bag() { return (BackpackController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Backpack); }
+
+    static ByteBuffer Reply(Action<ByteBuffer> write)
+    {
+        ByteBuffer b = new ByteBuffer();
+        write(b);
+        return new ByteBuffer(b.ToBytes());
+    }
+
+    // In game with the item table loaded and the backpack the server sends: 3 gold chests, 5 steel plates.
+    static void Filled()
+    {
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => ItemPool.GetBackPackInfo(2001) != null));
+        MsgDispatcher.Dispatch(1702, Reply(b => { b.WriteUInt16(2); b.WriteUInt16(1001); b.WriteUInt16(3); b.WriteUInt16(2001); b.WriteUInt16(5); }));
+    }
+
+    static BackpackPanel Open()
+    {
+        // After the boot has shown the start panel, as a person opens it.
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel));
+        PanelManager.GetInstance().ShowPanel(Config.BackpackPanel);
+        BackpackPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.BackpackPanel) as BackpackPanel) != null && PanelManager.GetInstance().GetCurrentPanel() == panel));
+        return panel;
+    }
+
+    [Fact]
+    public void ItemIsUsedAndTwoAreSoldThroughTheServer()
+    {
+        Filled();
+        server = new GameServer(Script);
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        BackpackPanel panel = Open();
+        Assert.Equal("Gold chest", panel.Label_Name.text);
+        Assert.Equal("3", panel.Label_Count.text);
+
+        UICamera.Notify(panel.Btn_Use, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.Label_Count.text == "2" && GameManager.GetInstance().GetPlayer().gold == 2000));
+        Assert.True(StartTests.RunUntil(() => GameObject.Find("FloatIconTip") != null));
+        Assert.Equal("GOLD +1000", GameObject.Find("FloatIconTip").GetComponent<FloatIconTip>().contentLabel.text);
+
+        UICamera.Notify(panel.ToggleList[1].gameObject, "OnClick", null);
+        Assert.Equal("Steel plate", panel.Label_Name.text);
+        UICamera.Notify(panel.Btn_Sale, "OnClick", null);
+        SellItem sell = null;
+        Assert.True(StartTests.RunUntil(() => (sell = UnityEngine.Object.FindObjectOfType<SellItem>()) != null));
+        UICamera.Notify(sell.numLabel.gameObject, "OnClick", null);
+        Assert.Equal("200", sell.label_til.text);
+        UICamera.Notify(sell.sellObj, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.Label_Count.text == "3" && GameManager.GetInstance().GetPlayer().gold == 2200));
+    }
+
+    [Fact]
+    public void SellCountStopsAtTheStackAndSellingItAllRemovesTheItem()
+    {
+        Filled();
+        Open();
+        Bag().CurData = Bag().GetData(1001);
+        TipManager.GetInstance().ShowSellAndUsePropTip(true, false, 0);
+        SellItem sell = UnityEngine.Object.FindObjectOfType<SellItem>();
+        for (int i = 0; i < 5; i++)
+        {
+            sell.AddNum();
+        }
+        Assert.Equal("3", sell.numLabel.text);
+        MsgDispatcher.Dispatch(1706, Reply(b => { b.WriteInt16(1001); b.WriteInt16(4); }));
+        Assert.Null(Bag().GetData(1001));
+        Assert.Null(Bag().CurData);
+    }
+
+    [Fact]
+    public void UsingTheLastOneRemovesItAndAnItemNotHeldIsIgnored()
+    {
+        Filled();
+        BackpackPanel panel = Open();
+        for (int i = 0; i < 3; i++)
+        {
+            MsgDispatcher.Dispatch(1704, Reply(b => b.WriteInt16(1001)));
+        }
+        Assert.Null(Bag().GetData(1001));
+        Assert.Empty(Bag().GetItemList(BackPackDataType.Item));
+        Assert.False(panel.Btn_Use.activeSelf);
+        MsgDispatcher.Dispatch(1704, Reply(b => b.WriteInt16(1001)));
+        Assert.Equal(5, Bag().GetData(2001).num);
+    }
+}

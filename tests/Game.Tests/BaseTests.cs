@@ -1,0 +1,78 @@
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class BaseTests
+{
+    static ConstructionController Buildings()
+    {
+        return (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BUILDING);
+    }
+
+    // The base as the server lists it: the headquarters (id 1) at row 102 (level 2), the shipyard (id 5) at row 501.
+    static Player Base(int gold)
+    {
+        Player player = StartTests.InGame();
+        StartTests.RunUntil(() => FunctionBuildingPool.GetInfo(501) != null, 200);
+        player.SetCurrentCurrencyNum(2, gold);
+        player.SetCurrentCurrencyNum(3, 20);
+        Dispatch(42302, 2, 1, 2, 102, 0, 5, 2, 501, 0);
+        return player;
+    }
+
+    // A building's reply: its byte id, then int32 fields (the list: a count, then byte id, byte state, two int32s each).
+    static void Dispatch(ushort id, params int[] fields)
+    {
+        ByteBuffer b = new ByteBuffer();
+        for (int i = 0; i < fields.Length; i++)
+        {
+            bool isByte = id == 42302 ? i == 0 || (i - 1) % 4 < 2 : i == 0;
+            if (isByte) b.WriteByte((byte)fields[i]); else b.WriteInt32(fields[i]);
+        }
+        MsgDispatcher.Dispatch(id, new ByteBuffer(b.ToBytes()));
+    }
+
+    static BuildFunctionItem Menu(BuildingType type)
+    {
+        BuildView view = new GameObject("BuildView", typeof(BuildView)).GetComponent<BuildView>();
+        view.SetBuildingData(Buildings().GetBuilding((int)type));
+        GameObject prefab = Resources.Load(Config.ComponentItemPath + "BuildFunctionItem") as GameObject;
+        BuildFunctionItem menu = NGUITools.AddChild(PanelManager.GetInstance().baseWindow, prefab).GetComponent<BuildFunctionItem>();
+        menu.SetItemValue(view);
+        return menu;
+    }
+
+    [Fact]
+    public void ShipyardShowsItsLevelThenAnUpgradeStartsAndFinishesAsTheServerSays()
+    {
+        Player player = Base(100);
+        BuildFunctionItem menu = Menu(BuildingType.SHIPHOUSE);
+        Assert.Equal("Shipyard  Lv.1", menu.Label_Lv.text);
+        menu.LevelUpOrCancel();
+        Assert.Equal(50, player.GetCurrentCurrencyNum(2));
+        Assert.Equal(0, player.GetCurrentCurrencyNum(3));
+
+        Dispatch(42304, 5, 501, 30);
+        IConstruction shipyard = Buildings().GetBuilding(5);
+        Assert.Equal(BuildingState.UPLEVELING, shipyard.GetBuildingState());
+        Dispatch(42306, 5, 502);
+        Assert.Equal(BuildingState.OPENED, shipyard.GetBuildingState());
+        Assert.Equal(2, shipyard.GetBuildingInfo().level);
+    }
+
+    [Fact]
+    public void UpgradeWithoutEnoughGoldOrAboveTheHeadquartersShowsATipAndPaysNothing()
+    {
+        Player player = Base(10);
+        Menu(BuildingType.SHIPHOUSE).LevelUpOrCancel();
+        Assert.NotNull(TipManager.GetInstance().panelObj.GetComponentInChildren<CurrencyToDimTip>());
+        Assert.Equal(10, player.GetCurrentCurrencyNum(2));
+
+        // At the headquarters' level the shipyard may not go higher: tip 20005 instead.
+        Dispatch(42306, 5, 502);
+        player.SetCurrentCurrencyNum(2, 1000);
+        Menu(BuildingType.SHIPHOUSE).LevelUpOrCancel();
+        Assert.Contains(TipManager.GetInstance().panelObj.GetComponentsInChildren<UILabel>(), l => l.text == "Upgrade the headquarters first");
+        Assert.Equal(1000, player.GetCurrentCurrencyNum(2));
+    }
+}

@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class BattleTests
+{
+    static BattleController Battle()
+    {
+        return (BattleController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE);
+    }
+
+    static ByteBuffer Buf(System.Action<ByteBuffer> write)
+    {
+        ByteBuffer b = new ByteBuffer();
+        write(b);
+        return new ByteBuffer(b.ToBytes());
+    }
+
+    // The player's two ships (table rows 20001, 20003), team 1 of both, stage 1 open: as at login.
+    public static void Fleet()
+    {
+        StartTests.InGame();
+        BattleController.gameState = FightStatus.End; // static: another test's battle may have left it
+        Assert.True(StartTests.RunUntil(() => WarshipPool.GetWarshipInfo(20001) != null && GuankaPool.GetInstance().GetGuankaInfo(1) != null, 500));
+        MsgDispatcher.Dispatch(4002, Buf(b =>
+        {
+            b.WriteByte(2);
+            foreach (ushort id in new ushort[] { 20001, 20003 })
+            {
+                b.WriteUInt16(id); b.WriteInt32(0); b.WriteUInt16(100);
+                b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteInt32(0); b.WriteByte(0);
+            }
+            b.WriteByte(0); b.WriteByte(0);
+        }));
+        MsgDispatcher.Dispatch(42210, Buf(b => { b.WriteByte(1); b.WriteByte(2); b.WriteUInt16(20001); b.WriteUInt16(20003); }));
+        MsgDispatcher.Dispatch(43002, Buf(b => { b.WriteInt16(1); b.WriteInt16(1); b.WriteByte(0); }));
+    }
+
+    static void StartStage()
+    {
+        Fleet();
+        ((GuankaController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA)).StartGuanka(1);
+        Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle && Battle().isCanFire, 300));
+    }
+
+    [Fact]
+    public void StageBattleRunsToAWinAndReportsThreeStars()
+    {
+        StartStage();
+        List<AbsWarship> enemies = new List<AbsWarship>(Battle().enemyFightCorps.GetShipList());
+        Assert.Equal(2, enemies.Count);
+        Assert.True(StartTests.RunUntil(() => enemies.TrueForAll(e => e.isDead), 3000));
+        Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.End, 10));
+        Assert.True(Battle().IsWin);
+        Assert.Equal(3, ((GuankaController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA)).StarNum);
+    }
+
+    [Fact]
+    public void GivingUpFromThePauseMenuIsALoss()
+    {
+        StartStage();
+        new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
+        Assert.Equal(FightStatus.End, BattleController.gameState);
+        BattleReportPanel report = null;
+        Assert.True(StartTests.RunUntil(() => (report = PanelManager.GetInstance().GetPanel(Config.BattleReportPanel) as BattleReportPanel) != null, 100));
+        Assert.False(Battle().IsWin);
+    }
+
+    [Fact]
+    public void AShellTakesAttackLessArmourAndASunkShipLeavesTheFight()
+    {
+        StartStage();
+        WarShip self = ShipController.Instance.GetShips(FightCamp.Self)[0];
+        WarShip enemy = ShipController.Instance.GetNearestEnemy(self);
+        FightProperty fp = enemy.shipData.GetFightProperty();
+        fp.reductionPercent = 5000;
+        float hp = fp.hp;
+        Shell shell = self.cannons[0].Fire(enemy);
+        Assert.True(StartTests.RunUntil(() => shell.isDamage, 600));
+        Assert.InRange(hp - fp.hp, 148.5f, 151.5f);
+        enemy.shipData.Damage(self.shipData, fp.hp);
+        Assert.False(enemy.gameObject.activeSelf);
+        Assert.NotSame(enemy, ShipController.Instance.GetNearestEnemy(self));
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using GameClientNet;
+using Server;
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class MailTests : IDisposable
+{
+    const string Script = "3001 3002 b:2 b:1 i:1 b:0 l:1700000000000 t:2|Welcome%20gift b:0 i:2 b:0 l:1700003600000 t:2|Harbour%20news\n"
+        + "3003 3004 b:1 i:1 b:1 l:1700000000000 t:2|Welcome%20gift t:2|500%20gold b:1 s:2 i:500 b:0\n"
+        + "3007 3008 i:1\n3007 41012 b:1 b:2 i:1500\n3007 3010 b:1\n"
+        + "3007 3002 b:2 b:0 i:2 b:0 l:1 t:2|Harbour%20news b:0 i:3 b:0 l:2 t:2|Fleet%20orders";
+    GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
+    static MailController Mails() { return (MailController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.MAIL); }
+
+    static MailPanel Open()
+    {
+        // After the boot has shown the start panel, as a person opens it.
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel));
+        PanelManager.GetInstance().ShowPanel(Config.MailPanel);
+        MailPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = MailPanel.GetInstance()) != null && panel.gameObject.activeInHierarchy));
+        return panel;
+    }
+
+    static string Title(MailPanel panel, int i)
+    {
+        Transform item = panel.Wrap_Mail.transform.GetChild(i);
+        return item.gameObject.activeSelf ? item.GetComponent<MailItem>().titelLabel.text : null;
+    }
+
+    [Fact]
+    public void MailboxListsReadsAndCollectsThroughTheServer()
+    {
+        StartTests.InGame();
+        server = new GameServer(Script);
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        MailPanel panel = Open();
+        Assert.True(StartTests.RunUntil(() => panel.MailCountLabel.text == "2/50"));
+        Assert.Equal("Welcome gift", Title(panel, 0));
+        Assert.Equal("Harbour news", Title(panel, 1));
+
+        UICamera.Notify(panel.Wrap_Mail.transform.GetChild(0).gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.TextLabel.text == "500 gold"));
+        Assert.True(panel.MailDetail.activeSelf);
+        Assert.Equal("500", panel.awardGrid.transform.GetChild(0).GetComponent<CurrencyOrItem>().numLabel.text);
+
+        UICamera.Notify(panel.awardBtn, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => Title(panel, 1) == "Fleet orders"));
+        Assert.Equal(1500, GameManager.GetInstance().GetPlayer().gold);
+        Assert.Null(Mails().GetMail(1));
+        Assert.False(panel.MailDetail.activeSelf);
+    }
+
+    static ByteBuffer Reply(Action<ByteBuffer> write)
+    {
+        ByteBuffer b = new ByteBuffer();
+        write(b);
+        return new ByteBuffer(b.ToBytes());
+    }
+
+    static void List(params byte[] types)
+    {
+        MsgDispatcher.Dispatch(3002, Reply(b =>
+        {
+            b.WriteByte((byte)types.Length);
+            for (int i = 0; i < types.Length; i++)
+            {
+                b.WriteByte(types[i]); b.WriteInt32(i + 1); b.WriteByte(1); b.WriteInt32(0); b.WriteInt32(0); b.WriteStringByInt16("2|m" + (i + 1));
+            }
+        }));
+    }
+
+    [Fact]
+    public void PlainMailIsDeletedButARewardMailIsKept()
+    {
+        StartTests.InGame();
+        MailPanel panel = Open();
+        List(1, 0);
+        Mails().CheckMail = Mails().GetMail(1);
+        panel.OnDeleteMail();
+        Assert.NotNull(Mails().GetMail(1));
+
+        Mails().CheckMail = Mails().GetMail(2);
+        MsgDispatcher.Dispatch(3012, Reply(b => b.WriteInt32(2)));
+        Assert.Null(Mails().GetMail(2));
+        Assert.Null(Mails().CheckMail);
+        Assert.Equal("1/50", panel.MailCountLabel.text);
+    }
+
+    [Fact]
+    public void EmptyMailboxShowsNoMail()
+    {
+        StartTests.InGame();
+        MailPanel panel = Open();
+        List(0, 0);
+        List();
+        Assert.Equal("0/50", panel.MailCountLabel.text);
+        Assert.Null(Title(panel, 0));
+    }
+}

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using GameClientNet;
+using Server;
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class OptionsTests : IDisposable
+{
+    private readonly string prefsPath = Application.persistentDataPath;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        Application.persistentDataPath = prefsPath;
+    }
+
+    static T Make<T>() where T : Component
+    {
+        GameObject prefab = Resources.Load(typeof(T).Name) as GameObject;
+        return NGUITools.AddChild(PanelManager.GetInstance().baseWindow, prefab).GetComponent<T>();
+    }
+
+    [Fact]
+    public void MusicTurnedOffInTheOptionsStopsAndStaysOffAfterARestart()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "optbase-prefs-" + Guid.NewGuid());
+        StartTests.InGame();
+        MusicManager.instance.PlayMusic(AudioConfig.BG_Main);
+        SoundOptionPanel options = Make<SoundOptionPanel>();
+        options.Init();
+        Assert.True(options.soundBg.openLable.gameObject.activeSelf);
+        options.soundBg.IsOpen = false;
+        options.ChangeSoundBg();
+        Assert.Equal(string.Empty, MusicManager.instance.curBGM);
+        Assert.True(options.soundBg.closeLabel.gameObject.activeSelf);
+
+        // A restart: the scene made anew and the settings read back from their file.
+        string path = Application.persistentDataPath;
+        Application.persistentDataPath = prefsPath;
+        PlayerPrefs.GetInt("SoundBg");
+        Application.persistentDataPath = path;
+        StartTests.InGame();
+        MusicManager.instance.PlayMusic(AudioConfig.BG_Main);
+        Assert.Equal(string.Empty, MusicManager.instance.curBGM);
+        options = Make<SoundOptionPanel>();
+        options.Init();
+        Assert.False(options.soundBg.IsOpen);
+        Assert.True(options.soundEffect.IsOpen);
+    }
+
+    [Fact]
+    public void AnnouncementsShowTheLoginServersTextAndClose()
+    {
+        LoginServer login = new LoginServer("/getAnnounce Welcome|Server opens&&Event|Double rewards", 18080);
+        login.Start();
+        try
+        {
+            StartTests.InGame();
+            GameManager.GetInstance().StartCoroutine(GameManager.GetInstance().GetAnnounce());
+            Assert.True(StartTests.RunUntil(() => AnnounceTip.GetInstance() != null, 500));
+            AnnounceItem[] items = AnnounceTip.GetInstance().announceTable.GetComponentsInChildren<AnnounceItem>();
+            // The empty record between the two '&' is skipped.
+            Assert.Equal(2, items.Length);
+            Assert.Equal("Event", items[1].titleLabel.text);
+            Assert.Equal("Double rewards\n", items[1].desLabel.text);
+            UICamera.Notify(AnnounceTip.GetInstance().transform.Find("BtnClose").gameObject, "OnClick", null);
+            Assert.Null(AnnounceTip.GetInstance());
+        }
+        finally
+        {
+            login.Stop();
+        }
+    }
+
+    // The GM test buttons' sends, read as the server reads them: length, id, body.
+    static BinaryReader Listen(out TcpListener listener)
+    {
+        listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)((IPEndPoint)listener.LocalEndpoint).Port, (int)NetType.GATEWAY_NET);
+        TcpClient client = listener.AcceptTcpClient();
+        client.ReceiveTimeout = 5000;
+        StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500);
+        return new BinaryReader(client.GetStream());
+    }
+
+    [Fact]
+    public void GmCommandTypedIntoTestBtnGoesToTheServerAndAnEmptyFieldSendsNothing()
+    {
+        StartTests.InGame();
+        TcpListener listener;
+        BinaryReader server = Listen(out listener);
+        try
+        {
+            TestBtn gm = Make<TestBtn>();
+            gm.btn3Id.value = "8001";
+            gm.btn31Id.value = "";
+            Assert.Throws<FormatException>(() => gm.Btn3());
+            gm.btn31Id.value = "1";
+            gm.Btn3();
+            Assert.Equal(new short[] { 4, 9101, 8001 }, new[] { server.ReadInt16(), server.ReadInt16(), server.ReadInt16() });
+            Assert.Equal(new short[] { 5, 9103, 8001 }, new[] { server.ReadInt16(), server.ReadInt16(), server.ReadInt16() });
+            Assert.Equal(3, server.ReadByte());
+        }
+        finally
+        {
+            listener.Stop();
+        }
+    }
+
+    [Fact]
+    public void GmQuestionListAndSendsLeftComeIntoTheGmController()
+    {
+        Player player = StartTests.InGame();
+        GmOnLineContoller gm = (GmOnLineContoller)player.GetHandler(HandlerType.GmOnline);
+        ByteBuffer b = new ByteBuffer();
+        b.WriteByte(7); b.WriteByte(1);
+        b.WriteInt32(31); b.WriteByte(1); b.WriteByte(0); b.WriteByte(2);
+        b.WriteStringByInt16("Lag"); b.WriteStringByInt16("Slow harbour"); b.WriteStringByInt16("Fixed");
+        MsgDispatcher.Dispatch(3482, new ByteBuffer(b.ToBytes()));
+        Assert.Equal(7, gm.asknums);
+        Assert.Equal("Fixed", gm.myaskinfo[0].GmReplyDesc);
+        Assert.Equal(2, gm.myaskinfo[0].askType);
+        MsgDispatcher.Dispatch(3484, new ByteBuffer(new byte[] { 6 }));
+        Assert.Equal(6, gm.asknums);
+    }
+}
