@@ -29,6 +29,11 @@ public class ActiveRrewardPanel : BasePanel
         return instance;
 	}
 
+    void Awake()
+    {
+        rewardTipObj.SetActive(false);
+    }
+
     void Start()
     {
         instance = this;

@@ -19,6 +19,12 @@ public class ActivityOpenItem : MonoBehaviour
     public UILabel nameLabel_US;
     public UILabel nameLabel2_US;
 
+    void Awake()
+    {
+        if (!GetComponent<UIToggle>()) gameObject.AddComponent<UIToggle>();
+        if (!GetComponent<UIButtonMessage>()) gameObject.AddComponent<UIButtonMessage>().functionName = "OnClickActivity";
+    }
+
     /// <summary>
     /// The byte returned here is the same value SetItemType receives, so the two round-trip.
     /// </summary>

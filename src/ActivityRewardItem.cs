@@ -30,6 +30,11 @@ public class ActivityRewardItem : MonoBehaviour, IItemValue
     private ArenaRankData arenaRankData;
     private BuildLvData buildLvData;
 
+    void Awake()
+    {
+        UIEventListener.Get(claimBtn).onClick = go => OnClaim();
+    }
+
     private ActivityController activityController
     {
         get

@@ -82,6 +82,18 @@ public class BackpackPanel : BasePanel
 
 	public override IEnumerator Init()
 	{
+		BackPackDataType[] tabs = { BackPackDataType.Item, BackPackDataType.Resoure, BackPackDataType.Part, BackPackDataType.Clip };
+		for (int i = 0; i < ToggleList.Count; i++)
+		{
+			GameObject tab = ToggleList[i].gameObject;
+			(tab.GetComponent<BackpackToggleItem>() ?? tab.AddComponent<BackpackToggleItem>()).type = tabs[Mathf.Min(i, tabs.Length - 1)];
+			UIEventListener.Get(tab).onClick = OnClickToggle;
+			tab.SetActive(i < tabs.Length);
+		}
+		if (!Panel_Backpack.GetComponent<UIDraggablePanel>()) Panel_Backpack.AddComponent<UIDraggablePanel>();
+		if (!Btn_Sale.GetComponent<BoxCollider>()) Btn_Sale.AddComponent<BoxCollider>();
+		UIEventListener.Get(Btn_Use).onClick = go => OnUse();
+		UIEventListener.Get(Btn_Sale).onClick = go => OnSale();
 		itemListPool.Init(Config.BackpackItem, MaxItem, BackpackGrid.gameObject);
 		if (backpackControler.DataList.Count > 0)
 		{

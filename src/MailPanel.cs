@@ -64,6 +64,15 @@ public class MailPanel : BasePanel
 	{
 		yield return GameManager.GetInstance().StartCoroutine(base.Init());
 		instance = this;
+		if (!awardBtn.GetComponent<BoxCollider>()) awardBtn.AddComponent<BoxCollider>();
+		if (!awardGrid.GetComponent<UIGrid>()) awardGrid.AddComponent<UIGrid>();
+		UIEventListener.Get(awardBtn).onClick = go => GetAward();
+		UIEventListener.Get(buttonDelete).onClick = go => OnDeleteMail();
+		foreach (GameObject channel in mailChannel)
+		{
+			if (!channel.GetComponent<UIToggle>()) channel.AddComponent<UIToggle>();
+			UIEventListener.Get(channel).onClick = SelectMailChannel;
+		}
 		InitList();
 		MailDetail.SetActive(false);
 		Pos = itemTabel.transform.parent.position;

@@ -22,6 +22,12 @@ public class SellItem : MonoBehaviour {
     private bool isSell = true;
     private int targetId = 0;
     private int sellNum = 0;
+    void Awake()
+    {
+        UIEventListener.Get(sellObj).onClick = go => OnSale();
+        UIEventListener.Get(useObj).onClick = go => OnBatchUse();
+        UIEventListener.Get(numLabel.gameObject).onClick = go => AddNum();
+    }
     private BackpackController backpackControler
     {
         get

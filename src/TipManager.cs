@@ -247,6 +247,7 @@ public class TipManager : MonoBehaviour
         AddItemTip tip = AddTip<AddItemTip>("AddItemTip");
         if (tip != null)
         {
+            tip.gameObject.AddComponent<Animation>(); // the pop-in that SetDataList plays and OnClick waits out
             tip.SetDataList(rewards);
         }
     }

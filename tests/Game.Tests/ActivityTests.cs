@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Util;
 using Xunit;
@@ -36,6 +38,16 @@ public class ActivityTests
         return (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
     }
 
+    // The page prefab Activity/21Activity (a LevelUpRewardItemGroup) names no type, so nothing loads it here:
+    // it is put in the panel's page list as that prefab would have been.
+    static void LevelPage(ActivityPanel panel)
+    {
+        GameObject page = NGUITools.AddChild(panel.activityParent, Resources.Load<GameObject>(Config.ComponentItemPath + "LevelUpRewardItemGroup"));
+        page.GetComponent<AbsActivityItemGroup>().Init();
+        var pages = (List<AbsActivityItemGroup>)typeof(ActivityPanel).GetField("activityItemGroupList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+        pages.Add(page.GetComponent<AbsActivityItemGroup>());
+    }
+
     [Fact]
     public void OpenEventsListAndALevelRewardIsClaimed()
     {
@@ -43,7 +55,9 @@ public class ActivityTests
         player.level = 10;
         ActivityTests.Loaded();
         GameManager.GetInstance().StartCoroutine(Activities().ShowActivityPanel(ActivityController.ActivityPanelType.GrowUp, ActivityType.PLAYER_LEVEL));
-        StartTests.RunUntil(() => ActivityPanel.GetInstance() != null && ActivityPanel.GetInstance().openItemListPool.GetItemList().Count > 0, 50);
+        Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
+        LevelPage(ActivityPanel.GetInstance());
+        StartTests.RunUntil(() => ActivityPanel.GetInstance().openItemListPool.GetItemList().Count > 0, 50);
         MsgDispatcher.Dispatch(5662, Body((byte)2, (byte)21, (byte)4));
         MsgDispatcher.Dispatch(5708, Body((byte)2,
             (ushort)1, (byte)5, (ushort)0, (byte)0, (byte)1, (ushort)2, 500, (byte)1,

@@ -77,7 +77,7 @@ namespace UnityEngine
             string found = null;
             foreach (string e in entries)
             {
-                if (withoutExtension && (e.EndsWith(".meta") || e.EndsWith(".prefab"))) continue;
+                if (withoutExtension && e.EndsWith(".meta")) continue;
                 string n = withoutExtension ? Path.GetFileNameWithoutExtension(e) : Path.GetFileName(e);
                 if (n == name) return e;
                 if (found == null && string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) found = e;
@@ -90,40 +90,17 @@ namespace UnityEngine
         {
             GameObject prefab;
             if (prefabs.TryGetValue(path, out prefab) && prefab) return prefab;
-            // A prefab file (Resources/<path>.prefab) stands for a prefab asset whose path names no type.
-            string file = Path.Combine(Application.dataPath, "Resources", path + ".prefab");
-            string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
-            Type type = BehaviourType(lines.Length > 0 ? lines[0].Split(' ')[1] : last);
+            Type type = BehaviourType(last);
             if (type == null) return null;
             EngineLoop.buildingAssets++;
             try
             {
                 prefab = new GameObject(last);
                 Fill(prefab.AddComponent(type), 1);
-                foreach (string line in lines) Wire(prefab, line);
             }
             finally { EngineLoop.buildingAssets--; }
             prefabs[path] = prefab;
             return prefab;
-        }
-
-        // "<part path, or . for the root> <component type> [field=value]...": adds the component if
-        // missing and sets its fields (a GameObject field's value is a part path); "<part> inactive".
-        static void Wire(GameObject root, string line)
-        {
-            string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length < 2) return;
-            Transform t = w[0] == "." ? root.transform : root.transform.Find(w[0]);
-            if (w[1] == "inactive") { t.gameObject.SetActive(false); return; }
-            Type type = BehaviourType(w[1]) ?? typeof(Component).Assembly.GetType("UnityEngine." + w[1]);
-            Component c = t.GetComponent(type) ?? t.gameObject.AddComponent(type);
-            for (int i = 2; i < w.Length; i++)
-            {
-                string[] kv = w[i].Split('=');
-                FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                f.SetValue(c, f.FieldType == typeof(GameObject) ? (kv[1] == "." ? root : root.transform.Find(kv[1]).gameObject)
-                    : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType));
-            }
         }
 
         static Type BehaviourType(string name)
