@@ -33,6 +33,10 @@ public class ArenaFightBalancePanel : BasePanel
 		}
 		public override IEnumerator Init ()
 		{
+				// What the prefab held: each side's widgets under it, the numbers rolling up to their value.
+				foreach (Component c in new Component[] { labWin, rankingNumWin, diamondNum, pvpPointNumWin, goldNumWin }) c.transform.parent = sucessObj.transform;
+				foreach (Component c in new Component[] { labFail, rankingNumFail, pvpPointNumFail, goldNumFail }) c.transform.parent = failObj.transform;
+				foreach (UINum n in GetComponentsInChildren<UINum>(true)) n.CanRoll = true;
 				yield return GameManager.GetInstance().StartCoroutine(base.Init ());
 		}
 

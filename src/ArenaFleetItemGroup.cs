@@ -13,7 +13,11 @@ public class ArenaFleetItemGroup : MonoBehaviour
 	private List<ushort> fleetIdList;
 	public void Init ()
 	{
-		
+		// A tap on an own slot picks the ship for it.
+		foreach (ArenaFleetItem item in arenaFleetItemList)
+		{
+			if (isSelfFleet) UIEventListener.Get(item.gameObject).onClick = go => go.GetComponent<ArenaFleetItem>().OnClickShipPos();
+		}
 	}
 
 	public void Refresh ()

@@ -68,11 +68,27 @@ public class ArenaPanel :BasePanel
 	
 	public override IEnumerator Init()
 	{
+		// What the prefab held: the store, enemy fleet and tip text sit in their popups; the buttons.
+		selfFleet.isSelfFleet = true;
+		arenaStoreItemGroup.transform.parent = arenaStoreObj.transform;
+		enemyFleet.transform.parent = arenaEnemyFleetObj.transform;
+		labTipContext.transform.parent = tipObj.transform;
+		TipsBuy.SetActive(false);
+		Button(gameObject, "BtnStore").onClick = go => ShowAndHideArenaStore();
+		Button(TipsBuy, "BtnBuy").onClick = go => OnBuy();
+		Button(TipsBuy, "BtnCancelBuy").onClick = go => CancelBuy();
 		selfFleet.Init();
 		enemyFleet.Init();
 		arenaPlayerItemGroup.Init();
 		arenaStoreItemGroup.Init();
 		yield return GameManager.GetInstance().StartCoroutine(base.Init());
+	}
+
+	public static UIEventListener Button(GameObject parent, string name)
+	{
+		GameObject button = NGUITools.AddChild(parent);
+		button.name = name;
+		return UIEventListener.Get(button);
 	}
 
 	public override IEnumerator Show ()

@@ -9,6 +9,11 @@ public class ArenaPlayerItem : MonoBehaviour,IItemValue
 	public UITexture icon;
 
 	private ArenaPlayerInfo arenaPlayerInfo;
+
+	void Awake()
+	{
+		ArenaPanel.Button(gameObject, "BtnChallenge").onClick = go => OnChallenge();
+	}
 	
 	public void SetItemValue (object item)
 	{

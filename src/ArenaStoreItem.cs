@@ -20,6 +20,11 @@ public class ArenaStoreItem : MonoBehaviour, IItemValue {
 	
 	ShopGoodsForPlayer shopGoodsForPlayer;
 
+	void Awake()
+	{
+		UIEventListener.Get(buyButtonObj).onClick = go => OnBuying();
+	}
+
 	/// <summary>
 	/// Country flag names depend on isExamineMode, which selects a separate sprite set.
 	/// </summary>

@@ -22,6 +22,8 @@ public class ArenaStoreItemGroup : MonoBehaviour {
 
 	void Start()
 	{
+		EventDelegate.Add(toggleShip.onChange, OnCheckToggle);
+		EventDelegate.Add(toggleItem.onChange, OnCheckToggle);
 		if(gmPanel != null)
 		{
 			gmPanelY = gmPanel.transform.localPosition.y;

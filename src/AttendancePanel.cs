@@ -46,6 +46,8 @@ public class AttendancePanel : BasePanel
     {
         addUpActivityPool.Init(Config.RewardItem, 1, MoneyTable.gameObject);
         continuousTimeActivityPool.Init(Config.RewardItem, 1, TimeTable.gameObject);
+        // The sign-in button, as the prefab wired it.
+        UIEventListener.Get(AttendanceButton.gameObject).onClick = go => ActivityAction.GetInstance().ApplyCheck();
 
         PersistTimeAction.GetInstance().GetPersistTimeData();
         return base.Init();

@@ -351,7 +351,7 @@ public class BackpackAction : IAction {
         readBytes.ReadUInt16(out num);
         ushort id;
         readBytes.ReadUInt16(out id);
-        backpackControler.UseData(num, id);
+        backpackControler.UseData(id, num);
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
 }

@@ -50,6 +50,10 @@ public class CaptainExpPanel : BasePanel
 		// The pool has to exist before base.Init runs, in case the base setup triggers a Refresh
 		// that fills it.
 		itemListPool.Init(Config.CaptainExpItem, 10, grid.gameObject);
+		foreach (CaptainExpItem item in grid.GetComponentsInChildren<CaptainExpItem>(true))
+		{ item.itemType = ExpItemType.CaptainUpgrate; UIEventListener.Get(item.gameObject).onClick = delegate { item.OnSelectCaptain(); }; }
+		toggleUS.value = true;
+		foreach (UIToggle t in new UIToggle[] { toggleUS, toggleUK, toggleGer, toggleJap, toggleRus }) EventDelegate.Add(t.onChange, OnCheckToggle);
 
 		yield return GameManager.GetInstance ().StartCoroutine (base.Init ());
 		// Stores the scroll panel's starting position and clip offset so ReSetPanelPos can scroll

@@ -46,6 +46,11 @@ public class CaptainForAcademyItem : MonoBehaviour, IItemValue
 	}
 
 		
+	void Start()
+	{
+		UIEventListener.Get(gameObject).onClick = delegate { ShowDetail(); };
+	}
+
 	public void SetItemValue(object item)
 	{
 		if (item != null)

@@ -19,6 +19,9 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
     public UILabel labAttack;
     public UILabel labHp;
     public UIStar captainStar;
+    public GameObject btnExp;
+    public GameObject btnPromote;
+    public GameObject btnClose;
 
     private OfficerHandler officerHandler
     {
@@ -27,6 +30,9 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
 
     public void Init()
     {
+        UIEventListener.Get(btnExp).onClick = delegate { OnExp(); };
+        UIEventListener.Get(btnPromote).onClick = delegate { OnPromote(); };
+        UIEventListener.Get(btnClose).onClick = delegate { OnClose(); };
         gameObject.SetActive(false);
     }
 

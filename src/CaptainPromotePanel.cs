@@ -20,6 +20,8 @@ public class CaptainPromotePanel : BasePanel
 	public UILabel labCaptainName;
 	public UILabel labCaptainCount;
 	public GameObject consumeObj;
+	public GameObject btnPromote;
+	public GameObject btnCloseAddCaptain;
 	private UIItemListPool captainItemPool = new UIItemListPool();
 
 
@@ -42,6 +44,11 @@ public class CaptainPromotePanel : BasePanel
 	public override IEnumerator Init()
 	{
 		captainItemPool.Init(Config.ConsumeCaptainDetailItem, 1, grid.gameObject);
+		UIEventListener.Get(btnPromote).onClick = delegate { OnPromote(); };
+		UIEventListener.Get(btnCloseAddCaptain).onClick = delegate { OnCloseAddCaptainTip(); };
+		foreach (PrometConsumeCaptainItem item in prometConsumeCaptainItemList) UIEventListener.Get(item.gameObject).onClick = delegate { ShowAddCaptainTip(); };
+		addCaptainObj.SetActive(false);
+		disPromoteTip.SetActive(false);
 		
 		return base.Init();
 	}

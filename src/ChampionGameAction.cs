@@ -43,7 +43,7 @@ public class ChampionGameAction : IAction
 
     /// <summary>
     /// My team, the enemy team (FightTeam.Read), byte bonus count, then per bonus: byte index, byte
-    /// property type, int32 value, byte adds left, int32 cost.
+    /// property type, int32 value held, int32 value one add gives, byte adds left, int32 cost.
     /// </summary>
     public void OnApplyEnter(ByteBuffer readBytes)
     {
@@ -60,6 +60,7 @@ public class ChampionGameAction : IAction
             readBytes.ReadByte(out type);
             data.fightPropertyType = (FightPropertyType)type;
             readBytes.ReadInt32(out data.tVaule);
+            readBytes.ReadInt32(out data.tCanValue);
             readBytes.ReadByte(out data.lastCount);
             readBytes.ReadInt32(out data.dim);
             controller.addBuffVauleList.Add(data);

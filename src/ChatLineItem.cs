@@ -48,7 +48,7 @@ public class ChatLineItem : MonoBehaviour, IItemValue
         {
             info.name = "[4acaff]" + msg.playername + "[-]: ";
         }
-        info.text = msg.chatstr;
+        info.text = ShieldedWordPool.CheckStr(msg.chatstr);
         return info;
     }
 

@@ -13,6 +13,11 @@ public class ChatPanel : BasePanel
     public GameObject wordObj;
     public UIGrid wordGrid;
     public WordLabelItem wordItem;
+    public GameObject btnSend;
+    public GameObject tabAll;
+    public GameObject tabWorld;
+    public GameObject tabGuild;
+    public GameObject tabPrivate;
 
     private ChatController chatController
     {
@@ -31,6 +36,11 @@ public class ChatPanel : BasePanel
             go.GetComponent<WordLabelItem>().SetItemValue(info.content);
         }
         wordGrid.Reposition();
+        UIEventListener.Get(btnSend).onClick = delegate { OnSend(); };
+        UIEventListener.Get(tabAll).onClick = delegate { OnAll(); };
+        UIEventListener.Get(tabWorld).onClick = delegate { OnWorld(); };
+        UIEventListener.Get(tabGuild).onClick = delegate { OnGuild(); };
+        UIEventListener.Get(tabPrivate).onClick = delegate { OnPrivate(); };
         return base.Init();
     }
 
@@ -89,12 +99,8 @@ public class ChatPanel : BasePanel
         {
             return;
         }
-        if (ShieldedWordPool.IsHaveShieldWorld(text))
-        {
-            TipManager.GetInstance().ShowTip(50015, null, null, null, null);
-            return;
-        }
-        chatController.SendMsg(text);
+        // Shielded words go out masked ("***").
+        chatController.SendMsg(ShieldedWordPool.CheckStr(text));
         input.value = string.Empty;
     }
 

@@ -31,6 +31,13 @@ public class CheckPlayerTip : MonoBehaviour
         }
     }
 
+    // The prefab's panels: the tip's own and the captain-and-sailors window's.
+    void Awake()
+    {
+        if (GetComponent<UIPanel>() == null) gameObject.AddComponent<UIPanel>();
+        if (CandSWin != null && CandSWin.GetComponent<UIPanel>() == null) CandSWin.AddComponent<UIPanel>();
+    }
+
     public static CheckPlayerTip GetInstance()
     {
         return instance;

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -124,20 +125,57 @@ public class ChongZhiController : IHandler
                 YouLongGameSDK.StartPay(AccountControl.GetInstance().currentServerId.ToString(), player.name, price, productName, rechargeType, goodsId);
                 break;
             default:
-                GameManager.GetInstance().StartCoroutine(PayWithoutSdk((byte)rechargeType, goodsId));
+                GameManager.GetInstance().StartCoroutine(PayInStore(info, goodsId));
                 break;
         }
     }
 
-    // Channels without a billing SDK here still place the order; payment then stays with the server.
-    private static IEnumerator PayWithoutSdk(byte index, string goodsId)
+    /// <summary>
+    /// The store's products: one a recharge entry of this platform, in entry order.
+    /// </summary>
+    public static List<GooglePlayProduct> GetProducts()
+    {
+        List<int> types = new List<int>(RechargePool.GetRechargeTable().Keys);
+        types.Sort();
+        List<GooglePlayProduct> products = new List<GooglePlayProduct>();
+        foreach (int type in types)
+        {
+            ChongZhiInfo info = RechargePool.GetChongZhiInfo(type);
+            products.Add(new GooglePlayProduct(type, info.sku, info.productId));
+        }
+        return products;
+    }
+
+    // Other channels pay in the store: an order from the login server, then the store's billing.
+    private static IEnumerator PayInStore(ChongZhiInfo info, string goodsId)
     {
         ChongZhiController controller = Instance;
-        yield return GameManager.GetInstance().StartCoroutine(controller.GetPurchasedUrlAndOrder(index, goodsId));
-        if (!string.IsNullOrEmpty(controller.orderId))
+        LoadingControl.GetInstance().StartLoading(20);
+        yield return GameManager.GetInstance().StartCoroutine(controller.GetPurchasedUrlAndOrder((byte)info.rechargeType, goodsId));
+        if (string.IsNullOrEmpty(controller.orderId))
         {
-            Debug.Log("ChongZhi: order " + controller.orderId + " placed; no billing on channel " + AccountControl.Channel);
+            GameManager.IsChongZhi = false;
+            LoadingControl.GetInstance().EndLoading(20);
+            TipManager.GetInstance().ShowTip(20074);
+            yield break;
         }
+        GooglePlayBilling.Purchase(info.productId, controller.orderId, controller.OnPurchase);
+    }
+
+    /// <summary>
+    /// The store's answer. Unpaid: tip 41025 and nothing changes. Paid: the order waits in OrderCache
+    /// until the game server, told by the store, sends the diamonds, VIP and cards.
+    /// </summary>
+    public void OnPurchase(string sku, string order, bool paid)
+    {
+        GameManager.IsChongZhi = false;
+        LoadingControl.GetInstance().EndLoading(20);
+        if (!paid)
+        {
+            TipManager.GetInstance().ShowTip(41025);
+            return;
+        }
+        OrderCache.GetInstance().AddOrder(order);
     }
 
     /// <summary>

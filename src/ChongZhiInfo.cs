@@ -8,4 +8,7 @@ public class ChongZhiInfo
     public string fuhao = string.Empty;
     public int money;
     public int dayDiamond;
+    // The store's SKU (what the player sees) and product id.
+    public string sku = string.Empty;
+    public string productId = string.Empty;
 }

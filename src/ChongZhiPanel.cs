@@ -15,21 +15,33 @@ public class ChongZhiPanel : BasePanel
     public List<UILabel> priceLabels = new List<UILabel>();
     public UILabel labVip;
     public UILabel labDiamond;
+    public UILabel labVipDes;
+    public UILabel labNextVip;
+    public GameObject btnVip;
+    public GameObject btnChongZhi;
     public GameObject providerObj;
     public List<UILabel> providerLabels = new List<UILabel>();
 
     private bool showVip;
+    private List<GooglePlayProduct> products = new List<GooglePlayProduct>();
 
     public override IEnumerator Init()
     {
         for (int i = 0; i < buyButtons.Count; i++)
         {
-            int rechargeType = i + 1;
-            UIEventListener.Get(buyButtons[i]).onClick = go => ChongZhiController.InitiatePurchase(rechargeType, string.Empty);
+            int index = i;
+            UIEventListener.Get(buyButtons[i]).onClick = go => ChongZhiController.InitiatePurchase(products[index].index, string.Empty);
         }
+        UIEventListener.Get(btnVip).onClick = go => ShowVipPanel();
+        UIEventListener.Get(btnChongZhi).onClick = go => ShowChongZhiPanel();
+        ShowProvider(new List<string>());
         yield return GameManager.GetInstance().StartCoroutine(base.Init());
     }
 
+    /// <summary>
+    /// Recharge view: button i buys the store's product i, its label the name and price. VIP view:
+    /// the level the server gave, its benefits and what the next level needs.
+    /// </summary>
     public override void Refresh()
     {
         base.Refresh();
@@ -38,15 +50,23 @@ public class ChongZhiPanel : BasePanel
         vipObj.SetActive(showVip);
         labVip.text = "VIP" + player.vipLevel;
         labDiamond.text = player.Diamond.ToString();
+        products = ChongZhiController.GetProducts();
         for (int i = 0; i < priceLabels.Count; i++)
         {
-            ChongZhiInfo info = RechargePool.GetChongZhiInfo(i + 1);
-            priceLabels[i].text = info != null ? info.fuhao + info.money : string.Empty;
+            ChongZhiInfo info = i < products.Count ? RechargePool.GetChongZhiInfo(products[i].index) : null;
+            priceLabels[i].text = info != null ? products[i].SkuName + " " + info.fuhao + info.money : string.Empty;
+            priceLabels[i].gameObject.SetActive(info != null && !showVip);
             if (i < buyButtons.Count)
             {
-                buyButtons[i].SetActive(info != null);
+                buyButtons[i].SetActive(info != null && !showVip);
             }
         }
+        VipPool.Info vip = VipPool.GetInfo(player.vipLevel);
+        VipPool.Info next = VipPool.GetInfo(player.vipLevel + 1);
+        labVipDes.text = vip != null ? vip.des : string.Empty;
+        labNextVip.text = next != null ? Config.ConfigString[6678].Replace("{1}", next.money.ToString()).Replace("{2}", "VIP" + next.id) : string.Empty;
+        labVipDes.gameObject.SetActive(showVip);
+        labNextVip.gameObject.SetActive(showVip);
     }
 
     public void ShowChongZhiPanel()

@@ -97,6 +97,10 @@ public class CrossNationIslandDetailPanel : BasePanel {
         itemListPool.Init(Config.CrossNationUnionMemberItem, 1, enemyMemberGrid.gameObject);
 
         currencyListPool.Init(Config.CurrencyOrItem, 1, currencyGrid.gameObject);
+        // The sub-views start hidden, as the prefab has them.
+        unionMemberDetail.gameObject.SetActive(false);
+        plunderObj.SetActive(false);
+        resetCDTipObj.SetActive(false);
 
         // Saves the scroll panel's start position so Show can reset the scroll each time it opens.
         initPanelPos = enemyMemberPanel.transform.localPosition;

@@ -110,7 +110,9 @@ public class CrossNationUnionWarAction : IAction
         c.resetCDTimeCost = cdCost;
         c.storeTime.currentTimeByDouble = store;
         c.fightCdTime.currentTimeByDouble = cd;
-        c.OnApplyPlunderToken(token, recover);
+        // One refresh, once the union is the selected one.
+        c.plunderToken = token;
+        c.plunderTokenRecoverTime.currentTimeByDouble = recover;
         c.OnApplyUnionDetail(islands);
     }
 

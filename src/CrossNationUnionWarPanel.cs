@@ -18,6 +18,12 @@ public class CrossNationUnionWarPanel : BasePanel
     public override IEnumerator Init()
     {
         unionItem.gameObject.SetActive(false);
+        // A union's group shows three island icons, as many as island levels.
+        while (unionItem.islandIconList.Count > 3)
+        {
+            Destroy(unionItem.islandIconList[3].gameObject);
+            unionItem.islandIconList.RemoveAt(3);
+        }
         return base.Init();
     }
 
@@ -45,7 +51,9 @@ public class CrossNationUnionWarPanel : BasePanel
         {
             GameObject go = NGUITools.AddChild(unionGrid.gameObject, unionItem.gameObject);
             go.SetActive(true);
-            go.GetComponent<CrossNationIslandItem>().SetItemValue(islands);
+            CrossNationIslandItem item = go.GetComponent<CrossNationIslandItem>();
+            item.SetItemValue(islands);
+            UIEventListener.Get(go).onClick = delegate { item.OnClickIsland(); };
         }
         unionGrid.Reposition();
     }

@@ -56,6 +56,10 @@ public class FightProperty
         if (sprite.buffAddFightProperty == null)
             sprite.buffAddFightProperty = new FightProperty();
         sprite.buffAddFightProperty.Add(this);
+        // A buff that fires later in the fight (its condition now holds) shows in the ship's values at once.
+        AbsWarship ship = sprite as AbsWarship;
+        if (ship != null)
+            ship.ReSetFightProperty();
     }
 
     public void RemoveFromSprite(MySprite sprite)

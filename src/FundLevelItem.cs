@@ -12,6 +12,11 @@ public class FundLevelItem : MonoBehaviour, IItemValue
     public GameObject disClaimObj;
     private RewardDataGroup group;
 
+    void Awake()
+    {
+        UIEventListener.Get(claimBtn).onClick = go => OnClaim();
+    }
+
     public void SetItemValue(object item)
     {
         group = item as RewardDataGroup;

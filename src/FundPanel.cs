@@ -44,6 +44,8 @@ public class FundPanel : AbsActivityItemGroup {
         // The pool starts with 4 FundLevelItem objects under fundLevelGrid; RefreshFundItem
         // resizes it to the number of reward groups.
         fundLevelPool.Init(Config.FundLevelItem, 4, this.fundLevelGrid.gameObject);
+        UIEventListener.Get(buyBtn).onClick = go => BuyFund();
+        activityType = GetActivityType();
 
         //改变位置
         Vector3 localPosition = this.panel.transform.localPosition;

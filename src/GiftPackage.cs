@@ -4,8 +4,10 @@ public class GiftPackage : MonoBehaviour
 {
 	public UIInput exchangeInput;
 	public UILabel desLabel;
+	public GameObject btnExchange;
 	private void Start()
 	{
+		UIEventListener.Get(this.btnExchange).onClick = delegate { this.Exchange(); };
 	}
 	private void Update()
 	{

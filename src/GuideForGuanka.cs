@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// First guide of the chain: leads the player into the first levels on the map.
+/// First guide of the chain: from the island to the stage map.
 /// </summary>
 public class GuideForGuanka : AbsGuide
 {
@@ -13,9 +13,10 @@ public class GuideForGuanka : AbsGuide
 
     public override IEnumerator Judge(int step)
     {
-        if (guideController.guidestep == 1001)
+        if (guideController.guidestep == 1003)
         {
-            while (PanelManager.GetInstance().GetPanel(Config.GuankaMapPanel) == null)
+            PanelManager.GetInstance().ShowPanel(Config.GuankaMapPanel);
+            while (GuankaMapPanel.GetInstance() == null)
             {
                 yield return null;
             }

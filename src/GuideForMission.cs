@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shows the mission list on the player panel and claims the first reward.
+/// Sends the new commander into the first stage from the stage map.
 /// </summary>
 public class GuideForMission : AbsGuide
 {
@@ -13,9 +13,10 @@ public class GuideForMission : AbsGuide
 
     public override IEnumerator Judge(int step)
     {
-        if (guideController.guidestep == 1301)
+        if (guideController.guidestep == 1301 && GuankaMapPanel.GetInstance() == null)
         {
-            while (PanelManager.GetInstance().GetPanel(Config.PlayerPanel) == null)
+            PanelManager.GetInstance().ShowPanel(Config.GuankaMapPanel);
+            while (GuankaMapPanel.GetInstance() == null)
             {
                 yield return null;
             }

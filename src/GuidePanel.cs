@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,7 +11,12 @@ public class GuidePanel : MonoBehaviour
 
     public UILabel textLabel;
     public GameObject Ring;
-    public GameObject target;
+    public UILabel nameLabel;
+    public UISprite npcSprite;
+    public GameObject btnNext;
+    private List<DialogueInfo> lines;
+    private int line;
+    public GameObject target { get; private set; }
 
     public static GuidePanel GetInstance()
     {
@@ -20,6 +26,11 @@ public class GuidePanel : MonoBehaviour
     void Awake()
     {
         instance = this;
+    }
+
+    void Start()
+    {
+        UIEventListener.Get(btnNext).onClick = delegate { NextLine(); };
     }
 
     void OnDestroy()
@@ -37,6 +48,10 @@ public class GuidePanel : MonoBehaviour
     {
         textLabel.text = info != null ? info.text : string.Empty;
         target = null;
+        PlotInfo plot = info != null && info.plot != 0 ? PlotPool.GetInfo(info.plot, 1) : null;
+        lines = plot != null ? plot.Dialogue_List : null;
+        line = 0;
+        ShowLine();
         GameObject panel = GameObject.Find(panelName);
         if (panel != null && !buttonName.Equals("0"))
         {
@@ -49,6 +64,8 @@ public class GuidePanel : MonoBehaviour
             return;
         }
         Ring.SetActive(true);
+        if (Ring.GetComponent<UISprite>() == null)
+            Ring.AddComponent<UISprite>().spriteName = "guide_hand";
         UIFollowTarget follow = Ring.GetComponent<UIFollowTarget>();
         if (follow == null)
         {
@@ -62,6 +79,39 @@ public class GuidePanel : MonoBehaviour
         UIEventListener listener = UIEventListener.Get(target);
         listener.onClick -= OnTargetClick;
         listener.onClick += OnTargetClick;
+    }
+
+    /// <summary>
+    /// A plot step shows its dialogue a line at a time; past the last line the guide moves on.
+    /// </summary>
+    private void ShowLine()
+    {
+        bool talking = lines != null && line < lines.Count;
+        nameLabel.gameObject.SetActive(talking);
+        npcSprite.gameObject.SetActive(talking);
+        btnNext.SetActive(talking);
+        if (!talking)
+            return;
+        DialogueInfo d = lines[line];
+        bool mine = d.Name == PlotPool.WILD_CARD[0] || d.Name == "{defaultName}";
+        nameLabel.text = mine ? GameManager.GetInstance().GetPlayer().name : d.Name;
+        npcSprite.spriteName = mine ? "player_icon" : d.npcImage;
+        textLabel.text = d.Words;
+    }
+
+    public void NextLine()
+    {
+        if (lines == null)
+            return;
+        line++;
+        ShowLine();
+        if (line >= lines.Count)
+        {
+            lines = null;
+            GuideController guide = (GuideController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUIDE);
+            if (guide.CurGuide != null)
+                guide.CurGuide.DoNextStep();
+        }
     }
 
     private void OnTargetClick(GameObject go)

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class GuidePool : IDatabase
 {
     /// <summary>
-    /// One tutorial step: the panel and button it highlights ("0" for none) and its tip kind.
+    /// One tutorial step: the panel and button it highlights ("0" for none), its tip kind and text.
     /// </summary>
     public class GuideItemInfo
     {
@@ -17,6 +17,8 @@ public class GuidePool : IDatabase
         public string panelName = "0";
         public string buttonName = "0";
         public string text = "";
+        // A plot step: the stage id whose opening dialogue (Data/plot) it plays.
+        public int plot;
     }
 
     static Dictionary<int, GuideItemInfo> itemTable = new Dictionary<int, GuideItemInfo>();

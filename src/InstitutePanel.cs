@@ -21,8 +21,14 @@ public class InstitutePanel : BasePanel
     public override IEnumerator Init()
     {
         instance = this;
+        GuideBtn_list.ForEach(go => go.SetActive(false));
         while (GuideBtn_list.Count < 4)
             GuideBtn_list.Add(null);
+        // One detail view, hidden until a project is picked; the group's own copy and prefab child are dropped.
+        projectItemGroup.projectItemDetails.gameObject.SetActive(false);
+        projectItemGroup.itemPrefab.SetActive(false);
+        projectItemGroup.projectItemDetails = projectItemDetails;
+        projectItemDetails.gameObject.SetActive(false);
         projectItemGroup.Init();
         projectItemDetails.Init();
         yield break;

@@ -27,6 +27,11 @@ public class LimitActivityButtonItem : MonoBehaviour ,IItemValue
     }
    
 
+    void Start()
+    {
+        UIEventListener.Get(gameObject).onClick = go => OnCheckToggle();
+    }
+
     public void SetItemValue(object item)
     {
         limitActivityData = (LimitActivityData)item;

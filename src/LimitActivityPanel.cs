@@ -56,6 +56,9 @@ public class LimitActivityPanel : BasePanel
 		// initialised first.
 		itemListPool.Init (Config.LimitActivityButtonItem, 8, grid.gameObject);
 		activityPool.Init (Config.LimitActivityItem, 4, activityGrid.gameObject);
+		// The limited shop's sub-view, which the panel's prefab held as a child.
+		if (activityItemGroupList.Count == 0)
+			activityItemGroupList.Add (NGUITools.AddChild (activityParent, Resources.Load<GameObject> ("LimitShopActivityItemGroup")).GetComponent<AbsActivityItemGroup> ());
 
 		// Groups created earlier by GetActivityItemGroup are re-initialised here; on a fresh panel
 		// the list is empty.

@@ -45,6 +45,11 @@ public class LimitBuyItem : MonoBehaviour
 		}
 	}
 
+	void Start()
+	{
+		UIEventListener.Get(btnObj).onClick = go => Buy ();
+	}
+
 	public void Buy()
 	{
 		LimitActivityAction.GetInstance ().BuyLimit (data);

@@ -26,6 +26,12 @@ public class LimitShopGoodsItem : MonoBehaviour
 		discountLabel.text = "-"+Mathf.Round((1-data.price*1.0f/data.orgPrice*1.0f)*100f).ToString()+"%";
 	}
 
+	void Start()
+	{
+		// The buy button the prefab wired.
+		UIEventListener.Get(priceLabel.gameObject).onClick = go => Buy ();
+	}
+
 	public void Buy()
 	{
 		LimitActivityAction.GetInstance ().BuyLimitShopGoods ((ushort)limitShopGoodsData.id);

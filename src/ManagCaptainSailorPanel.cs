@@ -12,6 +12,8 @@ public class ManagCaptainSailorPanel : BasePanel {
 	public  GameObject sailorObj;
 	public GameObject toggleRus;
 	public List<GameObject> hideButtonList; 
+	public GameObject tabCaptain;
+	public GameObject tabSailor;
     public PanelType pType = PanelType.Normal;
     
 	private static ManagCaptainSailorPanel instance;
@@ -29,7 +31,12 @@ public class ManagCaptainSailorPanel : BasePanel {
 		captainList.Init();
 		manageSailorsGroup.Init();
 		captainOperateItem.Init();
-
+		foreach (UIToggle t in new UIToggle[] { captainList.toggleUS, captainList.toggleUK, captainList.toggleJAP, captainList.toggleNAZI, captainList.toggleRus })
+		{ t.value = true; EventDelegate.Add(t.onChange, captainList.ClickOnToggle); }
+		UIEventListener.Get(captainList.btnRecruitCaptain).onClick = delegate { OnRecruitCaptain(); };
+		UIEventListener.Get(captainList.btnRecruitSailor).onClick = delegate { OnRecruitSailor(); };
+		UIEventListener.Get(tabCaptain).onClick = delegate { schoolController.manageOfficer = OfficialPosition.Captain; Refresh(); };
+		UIEventListener.Get(tabSailor).onClick = delegate { schoolController.manageOfficer = OfficialPosition.Sailor; Refresh(); };
 
 		return base.Init();
 	}

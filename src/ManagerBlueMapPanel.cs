@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +18,21 @@ public class ManagerBlueMapPanel : BasePanel
     public AircraftCarrierExchange AircraftCarrier;
     public UILabel levelLabel;
     public int selectLevel;
+    // The first blueprint of the chosen star: its ship, the pages held against those needed, and the build button.
+    public UILabel labShipName;
+    public UILabel labPages;
+    public GameObject btnBuild;
+    private WarshipConvertData curData;
+
+    private ShipFactoryController shipFactoryController
+    {
+        get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ShipFactory) as ShipFactoryController; }
+    }
+
+    private BackpackController backpackController
+    {
+        get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Backpack) as BackpackController; }
+    }
 
     public static ManagerBlueMapPanel GetInstance()
     {
@@ -38,6 +54,12 @@ public class ManagerBlueMapPanel : BasePanel
     {
         if (AircraftCarrier != null)
             AircraftCarrier.Init();
+        foreach (UIToggle t in new UIToggle[] { toggle0, toggle1, toggle2, toggle3, toggle4, toggle5 })
+        {
+            t.group = 1750;
+            EventDelegate.Add(t.onChange, delegate { if (UIToggle.current.value) OnCheckList(); });
+        }
+        UIEventListener.Get(btnBuild).onClick = delegate { OnBuild(); };
         yield break;
     }
 
@@ -63,7 +85,26 @@ public class ManagerBlueMapPanel : BasePanel
     {
         if (levelLabel != null)
             levelLabel.text = selectLevel.ToString();
+        List<WarshipConvertData> list = shipFactoryController.GetWarshipConvertData((byte)selectLevel);
+        curData = list.Count > 0 ? list[0] : null;
+        btnBuild.SetActive(curData != null && curData.IsCanBuild);
+        labShipName.text = curData != null ? curData.warshipConvertInfo.warshipName : string.Empty;
+        BackpackData pages = curData != null ? backpackController.GetData(curData.warshipConvertInfo.needPageId) : null;
+        labPages.text = curData != null ? (pages != null ? pages.num : 0) + "/" + curData.warshipConvertInfo.needPageNum : string.Empty;
         if (AircraftCarrier != null && AircraftCarrier.gameObject.activeSelf)
             AircraftCarrier.Refresh();
+    }
+
+    /// <summary>
+    /// Builds the ship when enough pages are held; too few shows the tip and sends nothing.
+    /// </summary>
+    public void OnBuild()
+    {
+        if (curData == null)
+            return;
+        if (curData.IsCanVoncert)
+            shipFactoryController.ApplyBuildShip(curData.blueMapId, 0);
+        else
+            TipManager.GetInstance().ShowTip(16024);
     }
 }

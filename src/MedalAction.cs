@@ -1,4 +1,5 @@
 using System;
+using GameClientNet;
 using Util;
 
 /// <summary>
@@ -20,7 +21,57 @@ public class MedalAction : IAction
 
     public void ProcessMessage(ushort msgId, ByteBuffer readBytes)
     {
-        throw new Exception("Not Find Receive Function,ID = " + msgId);
+        switch (msgId)
+        {
+            case 46502:
+                OnApplyMedalData(readBytes, GameManager.GetInstance().GetPlayer());
+                PanelManager.GetInstance().RefrushCurrentPanel();
+                break;
+            case 46504:
+                OnWearMedal(readBytes);
+                break;
+            default:
+                throw new Exception("Not Find Receive Function,ID = " + msgId);
+        }
+    }
+
+    /// <summary>
+    /// The player's own medals; the reply is laid out as in OnApplyMedalData.
+    /// </summary>
+    public void ApplyMedalData()
+    {
+        NetMsg.SendMsg(46501, new ByteBuffer());
+    }
+
+    /// <summary>
+    /// Puts a medal (0 takes it off) into a slot.
+    /// </summary>
+    public void ApplyWearMedal(byte slotId, ushort medalId)
+    {
+        ByteBuffer buffer = new ByteBuffer();
+        buffer.WriteByte(slotId);
+        buffer.WriteUInt16(medalId);
+        NetMsg.SendMsg(46503, buffer);
+    }
+
+    /// <summary>
+    /// Reply: result (0 done), slot, medal id.
+    /// </summary>
+    private void OnWearMedal(ByteBuffer readBytes)
+    {
+        byte result, slotId;
+        ushort medalId;
+        readBytes.ReadByte(out result);
+        if (result != 0)
+        {
+            UnityEngine.Debug.LogWarning("WearMedal failed: " + result);
+            return;
+        }
+        readBytes.ReadByte(out slotId);
+        readBytes.ReadUInt16(out medalId);
+        MedalController controller = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Medal) as MedalController;
+        controller.SetWearingMedal(slotId, medalId);
+        PanelManager.GetInstance().RefrushCurrentPanel();
     }
 
     /// <summary>

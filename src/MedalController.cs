@@ -92,4 +92,46 @@ public class MedalController : IHandler
             data.wearingMedalId = 0;
         }
     }
+
+    /// <summary>
+    /// Wears the medal in the first open slot that is empty; false (nothing sent) when it is
+    /// already worn or no open slot is free.
+    /// </summary>
+    public bool WearMedal(Medals medal)
+    {
+        if (medal == null || medal.IsWearingMedal)
+        {
+            return false;
+        }
+        MedalLimitData slot = wearingMedalsList.Find(d => d.IsOpen && d.wearingMedalId == 0);
+        if (slot == null)
+        {
+            return false;
+        }
+        MedalAction.GetInstance().ApplyWearMedal(slot.slotId, medal.id);
+        return true;
+    }
+
+    /// <summary>
+    /// The stats of every worn medal added together, by property id.
+    /// </summary>
+    public SortedDictionary<byte, int> GetWearingProperty()
+    {
+        SortedDictionary<byte, int> sum = new SortedDictionary<byte, int>();
+        foreach (MedalLimitData data in wearingMedalsList)
+        {
+            Medals medal = GetMedalByWearingId(data.wearingMedalId);
+            if (data.wearingMedalId == 0 || medal == null || medal.medalInfo == null)
+            {
+                continue;
+            }
+            foreach (byte id in medal.medalInfo.GetBasePropertyDic().Keys)
+            {
+                int old;
+                sum.TryGetValue(id, out old);
+                sum[id] = old + medal.GetLevelBasePropById(id);
+            }
+        }
+        return sum;
+    }
 }

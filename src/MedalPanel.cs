@@ -15,15 +15,27 @@ public class MedalPanel : BasePanel
     public UILabel labName;
     public UILabel labLevel;
     public UILabel labProperty;
+    public GameObject btnWear;
+    public UILabel labTotalProperty;
+    public UIGrid medalGrid;
+    public MedalItem medalItem;
 
     private MedalController medalController
     {
         get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Medal) as MedalController; }
     }
 
+    public override IEnumerator Init()
+    {
+        medalItem.gameObject.SetActive(false);
+        UIEventListener.Get(btnWear).onClick = delegate { medalController.WearMedal(medalController.selectMedal); };
+        return base.Init();
+    }
+
     public override IEnumerator Show()
     {
         detailObj.SetActive(false);
+        MedalAction.GetInstance().ApplyMedalData();
         return base.Show();
     }
 
@@ -35,6 +47,21 @@ public class MedalPanel : BasePanel
         {
             wearingItemList[i].SetItemValue(i < slots.Count ? slots[i] : null);
         }
+        DelAllItem(medalGrid);
+        foreach (Medals medal in medalController.GetLightMedalsList())
+        {
+            GameObject go = NGUITools.AddChild(medalGrid.gameObject, medalItem.gameObject);
+            go.SetActive(true);
+            go.GetComponent<MedalItem>().SetItemValue(medal);
+        }
+        medalGrid.Reposition();
+        // What the worn medals add up to.
+        StringBuilder sb = new StringBuilder();
+        foreach (KeyValuePair<byte, int> pair in medalController.GetWearingProperty())
+        {
+            sb.Append(Config.GetPropertyNameById(pair.Key)).Append(" +").Append(pair.Value).Append('\n');
+        }
+        labTotalProperty.text = sb.ToString().TrimEnd('\n');
         if (detailObj.activeSelf)
         {
             ShowMedalDetail();
@@ -53,6 +80,7 @@ public class MedalPanel : BasePanel
             return;
         }
         detailObj.SetActive(true);
+        btnWear.SetActive(!medal.IsWearingMedal);
         detailIcon.SetIcon(medal.medalInfo);
         labName.text = medal.medalInfo.name;
         labLevel.text = "Lv" + medal.level;

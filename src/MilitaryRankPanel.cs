@@ -8,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public class MilitaryRankPanel : BasePanel
 {
+    public UILabel labRank;
+    public UILabel labNextRank;
     public UILabel labRanking;
     public UILabel labExploit;
     public UILabel labFightTimes;
@@ -33,7 +35,12 @@ public class MilitaryRankPanel : BasePanel
         base.Refresh();
         MilitaryRankController.MilitaryRankData data = militaryRankController.militaryRankData;
         labRanking.text = data.ranking.ToString();
-        labExploit.text = data.exploit + "/" + data.promoteExploit;
+        MilitaryRankInfo now = MilitaryRankPool.GetMilitaryRankInfo(data.militaryRankType);
+        MilitaryRankInfo next = MilitaryRankPool.GetMilitaryRankInfo(data.militaryRankType + 1);
+        labRank.text = now != null ? now.militaryName : data.militaryRankType.ToString();
+        // The next rank and the exploit it needs; the top rank has none.
+        labNextRank.text = next != null ? next.militaryName : "-";
+        labExploit.text = next != null ? data.exploit + "/" + data.promoteExploit : data.exploit.ToString();
         labFightTimes.text = data.fightTimes.ToString();
     }
 

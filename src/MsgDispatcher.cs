@@ -67,6 +67,7 @@ public static class MsgDispatcher
         Register(46201, 46299, "FriendAction");
         Register(46301, 46399, "CrossNationUnionWarAction");
         Register(46401, 46499, "MilitaryRankController");
+        Register(46501, 46599, "MedalAction");
     }
 
     private static void Register(int first, int last, string actionClass)

@@ -18,7 +18,9 @@ public class NoticeItemGroup : MonoBehaviour
         {
             GameObject item = NGUITools.AddChild(grid.gameObject);
             item.name = "Notice" + info.id;
-            UILabel label = NGUITools.AddChild(item).AddComponent<UILabel>();
+            GameObject labelObj = NGUITools.AddChild(item);
+            labelObj.name = "label";
+            UILabel label = labelObj.AddComponent<UILabel>();
             label.text = info.title;
             UIToggle toggle = item.AddComponent<UIToggle>();
             int id = info.id;

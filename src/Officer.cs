@@ -5,7 +5,7 @@ using Util;
 /// A captain the player owns (or an enemy's, built from a reply). Its table row, rank row, fight
 /// values and skills come from infoId, rankLv, learnLv and level.
 /// </summary>
-public class Officer
+public class Officer : System.IComparable<Officer>
 {
     public const int MaxRankLv = 11;
     public const int MaxLearnLv = 3;
@@ -205,6 +205,22 @@ public class Officer
         {
             AddReceiveSpellInList(info.promotionFiveLevelSpell, 1, 1);
         }
+    }
+
+    /// <summary>
+    /// Lists order: higher quality first, then more promotion stars, higher level, older id.
+    /// </summary>
+    public int CompareTo(Officer other)
+    {
+        int q1 = officerInfo != null ? officerInfo.quality : 0;
+        int q2 = other.officerInfo != null ? other.officerInfo.quality : 0;
+        if (q1 != q2)
+            return q2.CompareTo(q1);
+        if (promotionStarlv != other.promotionStarlv)
+            return other.promotionStarlv.CompareTo(promotionStarlv);
+        if (level != other.level)
+            return other.level.CompareTo(level);
+        return id.CompareTo(other.id);
     }
 
     public List<SpellForPlayer> GetSpellList()

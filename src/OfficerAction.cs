@@ -181,6 +181,7 @@ public class OfficerAction : IAction
         if (level > officer.level)
             officerHandler.upgradeLevel = true;
         officer.SetLevelAndExp(level, exp);
+        PanelManager.GetInstance().RefrushCurrentPanel();
     }
 
     public void OnNewOfficer(ByteBuffer readBytes)

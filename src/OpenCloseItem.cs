@@ -26,6 +26,7 @@ public class OpenCloseItem : MonoBehaviour
 	}
 	private void Start()
 	{
+		UIEventListener.Get(this.scrollBar.gameObject).onClick = delegate { this.IsOpen = !this.IsOpen; };
 	}
 	private void Update()
 	{

@@ -3,8 +3,10 @@ using UnityEngine;
 public class OptionNoticePanel : BasePanel
 {
 	public NoticeItemGroup noticeItemGroup;
+	public GameObject btnClose;
 	public override IEnumerator Init()
 	{
+		UIEventListener.Get(this.btnClose).onClick = delegate { this.OnClose(); };
 		// The item group is set up before the base panel initialises.
 		this.noticeItemGroup.Init();
 		return base.Init();

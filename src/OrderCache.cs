@@ -34,4 +34,10 @@ public class OrderCache
             }
         }
     }
+
+    public void AddOrder(string order)
+    {
+        orderList.Add(order);
+        PlayerPrefs.SetString("OrderCache" + playerId, string.Join(";", orderList.ToArray()));
+    }
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's detail popup under the title bar: name, id, level with exp, VIP, fight power and
-/// military rank; the name can be changed there when that function is open.
+/// military rank; the name can be changed there when that function is open. It also holds the
+/// options: sound switches, the gift code exchange and the way to the reminder switches.
 /// </summary>
 public class PlayerDetail : MonoBehaviour
 {
@@ -15,9 +16,15 @@ public class PlayerDetail : MonoBehaviour
     public UILabel labMilitaryRank;
     public UIInput inputName;
     public GameObject changeNameObj;
+    public SoundOptionPanel soundOption;
+    public GiftPackage giftPackage;
+    public GameObject btnNotice;
+    public GameObject btnClose;
 
     public void Init()
     {
+        UIEventListener.Get(btnNotice).onClick = delegate { PanelManager.GetInstance().ShowPanel("OptionNoticePanel", false, false); };
+        UIEventListener.Get(btnClose).onClick = delegate { Close(); };
         NGUITools.SetActive(gameObject, false);
     }
 
@@ -27,6 +34,7 @@ public class PlayerDetail : MonoBehaviour
         bool canRename = player != null && player.GetOpenFunctionState(FunctionShieldType.ChangeName) == FunctionShieldState.Open;
         NGUITools.SetActive(changeNameObj, canRename);
         inputName.value = string.Empty;
+        soundOption.Init();
     }
 
     public void Refresh()

@@ -9,6 +9,7 @@ public class PlayerPanel : BasePanel
     public static PlayerPanel instance;
     public IslandPanel islandPanel;
     public bool IsLookingBuild;
+    private bool guideChecked;
 
     public override IEnumerator Init()
     {
@@ -21,6 +22,21 @@ public class PlayerPanel : BasePanel
         base.Refresh();
         if (!IsLookingBuild)
             islandPanel.buildItem.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Once the server's guide progress is in, the main screen resumes the first unfinished guide.
+    /// </summary>
+    void Update()
+    {
+        Player player = GameManager.GetInstance().GetPlayer();
+        GuideController guide = player != null ? player.GetHandler(HandlerType.GUIDE) as GuideController : null;
+        if (guideChecked || guide == null || !guide.initfinish || GuidePool.GetQueueInfo(0) == null)
+            return;
+        guideChecked = true;
+        AbsGuide next = guide.GetGuideQueue();
+        if (next != null)
+            guide.DoGuide(next.GetGuideType());
     }
 
     /// <summary>

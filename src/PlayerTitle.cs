@@ -73,6 +73,7 @@ public class PlayerTitle : MonoBehaviour
 
             instance = g.GetComponent<PlayerTitle>();
             instance.playerDetail.Init();
+            UIEventListener.Get(instance.playerIcon.gameObject).onClick = delegate { instance.OnShowPlayerDetail(); };
             NGUITools.SetActive(g, false);
 
             ChatMsgInfo chatMsgInfo = ChatPool.lastChatMsgInfo;

@@ -25,6 +25,12 @@ public class ProjectItem : MonoBehaviour, IItemValue
     private ProjectItemGroup projectItemGroup;
     private bool flag = false;
 
+    void Awake()
+    {
+        UIEventListener.Get(gameObject).onClick = go => OnShowDetail();
+        UIEventListener.Get(researchButtonObj).onClick = go => OnShowDetail();
+    }
+
 	void Update()
 	{
         // The countdown runs only while flag is set and the project is still researching; once the

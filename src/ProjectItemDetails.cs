@@ -48,6 +48,15 @@ public class ProjectItemDetails : MonoBehaviour
     private bool flag = false;
     UIItemListPool currencyListPool = new UIItemListPool();
  
+    void Awake()
+    {
+        UIEventListener.Get(lightButton).onClick = go => OnResearch();
+        UIEventListener.Get(finishButton).onClick = go => OnFinishResearch();
+        UIEventListener.Get(cancelButton).onClick = go => OnShowTip();
+        UIEventListener.Get(tipObj).onClick = go => OnCancelResearch();
+        tipObj.SetActive(false);
+    }
+
     void Update()
 	{
         // Reads the shared selection each frame, so the timer and the speed-up price follow

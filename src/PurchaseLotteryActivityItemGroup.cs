@@ -24,6 +24,10 @@ public class PurchaseLotteryActivityItemGroup : AbsActivityItemGroup
 	public override void Init()
 	{
 		gradePool.Init (Config.PurchaseLotteryGradeItem, 3, gradeItemGrid.gameObject);
+		// The prefab's buttons: the recharge button's collider, the draw and recharge clicks.
+		chongzhiBtn.AddComponent<BoxCollider> ();
+		UIEventListener.Get (canObj).onClick = go => GetReward ();
+		UIEventListener.Get (chongzhiBtn).onClick = go => ToChongZhi ();
 		purchaseLotteryDataItemPrb = ResManager.LoadExist(Config.ComponentItemPath+Config.PurchaseLotteryDataItem) as GameObject;
 		// One slot per anchor in posList; the slot index doubles as its wheel position.
 		for (int i = 0; i < posList.Count; i++) {

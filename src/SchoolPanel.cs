@@ -43,6 +43,16 @@ public class SchoolPanel : BasePanel
         instance = this;
         captainItemPool.Init(Config.CaptainItem, 1, recruitedCaptainGrid.gameObject);
         sailorItemPool.Init(Config.ShiphouseSailorItem, 1, recruitedSailorGrid.gameObject);
+        addCaptainTip.gameObject.SetActive(false);
+        for (int i = 0; i < lightenItemList.Count; i++)
+        {
+            CaptainLightenItem item = lightenItemList[i];
+            int tier = i;
+            item.lightenType = (LightenRecruitType)tier;
+            UIEventListener.VoidDelegate recruit = delegate { if (tier == 0) item.OnPrimaryRecruit(); else if (tier == 1) item.OnMiddleRecruit(); else item.OnAdvancedRecruit(); };
+            UIEventListener.Get(item.recruitButton).onClick = recruit;
+            UIEventListener.Get(item.lightButton).onClick = recruit;
+        }
         yield break;
     }
 

@@ -5,6 +5,13 @@ public class SoundOptionPanel : MonoBehaviour
 	public OpenCloseItem soundBg;
 	public OpenCloseItem soundFight;
 	public OpenCloseItem CameraRotate;
+	private void Start()
+	{
+		EventDelegate.Add(this.soundEffect.scrollBar.onChange, this.ChangeSoundEffect);
+		EventDelegate.Add(this.soundBg.scrollBar.onChange, this.ChangeSoundBg);
+		EventDelegate.Add(this.soundFight.scrollBar.onChange, this.ChangeSoundFight);
+		EventDelegate.Add(this.CameraRotate.scrollBar.onChange, this.ChangeCameraRotate);
+	}
 	public void Init()
 	{
 		// A missing key defaults to 1, so every toggle starts on for a new install. The camera

@@ -25,6 +25,7 @@ public class TimeToDimTip : MonoBehaviour
     void Awake()
     {
         instance = this;
+        UIEventListener.Get(dimLabel.gameObject).onClick = go => PayDim();
     }
 
     void OnDestroy()

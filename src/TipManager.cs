@@ -207,7 +207,7 @@ public class TipManager : MonoBehaviour
         {
             return;
         }
-        MethodInfo set = tip.GetType().GetMethod("SetTip", new Type[] { typeof(MyTime), typeof(GameObject), typeof(string), typeof(string) });
+        MethodInfo set = tip.GetType().GetMethod("SetTimeToDimTip", new Type[] { typeof(MyTime), typeof(GameObject), typeof(string), typeof(string) });
         if (set != null)
         {
             set.Invoke(tip, new object[] { time, obj, method, param });

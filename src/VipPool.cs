@@ -2,13 +2,15 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// 
+/// Data/vip: per VIP level the recharge total it needs and its benefits.
 /// </summary>
 public class VipPool : IDatabase
 {
     public class Info
     {
         public int id;
+        public int money;
+        public string des = string.Empty;
     }
 
     private static Dictionary<int, Info> table = new Dictionary<int, Info>();
@@ -23,6 +25,13 @@ public class VipPool : IDatabase
             info = (Info)obj;
             table[info.id] = info;
         }
+    }
+
+    public static Info GetInfo(int id)
+    {
+        Info info;
+        table.TryGetValue(id, out info);
+        return info;
     }
 
     public override IEnumerator ReRead()

@@ -42,7 +42,13 @@ public class WarCenterPanel : BasePanel
             ClimbingAction.GetInstance().ApplyClimbingData();
             PanelManager.GetInstance().ShowPanel(Config.ClimbingHomePanel, true, false);
         };
-        UIEventListener.Get(btnWorldBoss).onClick = delegate { PanelManager.GetInstance().ShowPanel(Config.WorldBossPanel, true, false); };
+        UIEventListener.Get(btnWorldBoss).onClick = delegate
+        {
+            // As the first commit's other ways in: the boss state and its HP (top rank) come with the panel.
+            WorldBossAction.GetInstance().ApplyInfo();
+            WorldBossAction.GetInstance().ApplyTopRank();
+            PanelManager.GetInstance().ShowPanel(Config.WorldBossPanel, true, false);
+        };
         UIEventListener.Get(btnResourceGuanka).onClick = delegate { PanelManager.GetInstance().ShowPanel(Config.ResourceGuankaPanel, true, false); };
         return base.Init();
     }

@@ -133,7 +133,11 @@ public class WarShip : MonoBehaviour
 
     void Update()
     {
-        if (BattleController.gameState != FightStatus.Battle || !isAlive || IsUseSpell || !battleController.isCanFire)
+        if (BattleController.gameState != FightStatus.Battle || !isAlive)
+            return;
+        // The buffs' trigger conditions are checked again as the fight goes on.
+        shipData.fightBuffController.UpdateBalace();
+        if (IsUseSpell || !battleController.isCanFire)
             return;
         hitTarget = ShipController.Instance.GetNearestEnemy(this);
         if (hitTarget == null)
@@ -158,6 +162,7 @@ public class WarShip : MonoBehaviour
     public void CastSpell()
     {
         shipData.rageValue = 0;
+        Debug.Log("Skill: " + shipData.shipName + " - " + shipData.spell.spellInfo.name);
         FightCorps mine = team == FightCamp.Self ? battleController.selfFightCorps : battleController.enemyFightCorps;
         StartCoroutine(shipData.spell.UseSpell(shipData, mine.GetShipList(), mine.GetEnemyFightCorps().GetShipList()));
     }

@@ -103,6 +103,7 @@ public class WarshipReformPanel : BasePanel
     public override IEnumerator Init()
     {
         stepOffset = 1f / 5f;
+        UIEventListener.Get(buttonReform).onClick = delegate { OnReform(); };
         this.RefreshPosition(this.warshipReformPosition);
         this.warShipSoulPanel.Init();
         return base.Init();

@@ -89,6 +89,12 @@ public class WorldBossGuildRankItem : MonoBehaviour, IItemValue
         return guild;
     }
 
+    // What the prefab wired: a click on a guild row opens its members.
+    void Start()
+    {
+        UIEventListener.Get(gameObject).onClick = go => Check();
+    }
+
     /// <summary>
     /// The member request is sent first, and CurGuild is set before the panel is told to show
     /// members. The members arrive later, through OnCheckGuildPlayer.

@@ -486,6 +486,21 @@ public class WorldBossPanel : BasePanel
     {
 
         instance = this;
+        // What the prefab wired: the buttons, the rank tabs, a team button, and the member and team
+        // windows being the groups themselves.
+        UIEventListener.Get(Btn_Fight).onClick = go => Fight();
+        UIEventListener.Get(Btn_AliveFree).onClick = go => Relive();
+        UIEventListener.Get(Btn_AliveMoney).onClick = go => ReliveForMoney();
+        UIEventListener.Get(tollgePlayer.gameObject).onClick = go => ShowPlayerRank();
+        UIEventListener.Get(tollgeGuild.gameObject).onClick = go => ShowGuild();
+        GameObject btnTeam = NGUITools.AddChild(BossWin);
+        btnTeam.name = "BtnTeam";
+        UIEventListener.Get(btnTeam).onClick = go => ShowTeam();
+        MemberWin = memberGroup.gameObject;
+        TeamWin = bossTeam.gameObject;
+        Btn_Fight.SetActive(false);
+        Btn_AliveFree.SetActive(false);
+        Btn_AliveMoney.SetActive(false);
         // The main page shows 5 player rows and 3 guild rows. The rank pages start with one pooled
         // item each.
         MainPlayerItemPool.Init(Config.WorldRankItem, 5, MainPlayerGrid.gameObject);

@@ -59,6 +59,8 @@ public class YueKaItemGroup : AbsActivityItemGroup {
 	
 	public override void Init ()
 	{
+		// The prefab's take button.
+		UIEventListener.Get(GetBtn).onClick = go => GetReward();
 		return;
 	}
 	

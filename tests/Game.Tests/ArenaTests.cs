@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using GameClientNet;
 using UnityEngine;
 using Util;
 using Xunit;
@@ -113,5 +116,105 @@ public class ArenaTests
         }
         Assert.Equal("Top Next", names.Trim());
         Assert.Equal(57, player.arenaRanking);
+    }
+    static ArenaPanel OpenArena()
+    {
+        PanelManager.GetInstance().ShowPanel(Config.ArenaPanel);
+        ArenaPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.ArenaPanel) as ArenaPanel) != null && panel.gameObject.activeInHierarchy, 200));
+        EngineLoop.Step();
+        return panel;
+    }
+
+    static List<ArenaStoreItem> Goods(ArenaPanel panel)
+    {
+        return new List<ArenaStoreItem>(panel.arenaStoreItemGroup.parent.GetComponentsInChildren<ArenaStoreItem>()).FindAll(i => i.gameObject.activeSelf);
+    }
+
+    static void Click(GameObject go)
+    {
+        UIEventListener.Get(go).onClick(go);
+    }
+
+    // Buy reply: shop 4, slot 1, result, currency 8 (arena points), points left.
+    static ByteBuffer Bought(byte result, int left)
+    {
+        ByteBuffer b = new ByteBuffer();
+        b.WriteByte(4); b.WriteByte(1); b.WriteByte(result); b.WriteByte(8); b.WriteInt32(left);
+        return new ByteBuffer(b.ToBytes());
+    }
+
+    [Fact]
+    public void BuyingInTheStoreLowersThePointsAndARefusedBuyKeepsThemAndTheGoods()
+    {
+        Player player = StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => ShopGoodsPool.GetMallGoodsInfo(301) != null, 500));
+        player.pvpPoint = 100;
+        ArenaPanel panel = OpenArena();
+        Click(panel.transform.Find("BtnStore").gameObject);
+        EngineLoop.Step();
+        ByteBuffer list = new ByteBuffer();
+        list.WriteByte(4); list.WriteStringByInt16("Arena"); list.WriteByte(12); list.WriteByte(0); list.WriteByte(1); list.WriteInt32(20);
+        list.WriteByte(1); list.WriteByte(1); list.WriteInt32(301); list.WriteInt32(1);
+        MsgDispatcher.Dispatch(11902, new ByteBuffer(list.ToBytes()));
+        panel.arenaStoreItemGroup.toggleItem.value = true;
+        ArenaStoreItem item = Goods(panel)[0];
+        Assert.Equal("Arena Exp Book", item.labName.text);
+        Click(item.buyButtonObj);
+        Assert.True(panel.TipsBuy.activeSelf);
+        Click(panel.TipsBuy.transform.Find("BtnBuy").gameObject);
+
+        MsgDispatcher.Dispatch(11906, Bought(0, 100));
+        EngineLoop.Step();
+        Assert.Equal("100", panel.arenaStoreItemGroup.imgNum.text);
+        Assert.Single(Goods(panel));
+
+        MsgDispatcher.Dispatch(11906, Bought(1, 40));
+        EngineLoop.Step();
+        Assert.Equal(40, player.pvpPoint);
+        Assert.Equal("40", panel.arenaStoreItemGroup.imgNum.text);
+        Assert.Empty(Goods(panel));
+    }
+
+    [Fact]
+    public void PickingAShipForAnEmptySlotSendsTheFleetWithIt()
+    {
+        Player player = StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => WarshipPool.GetWarshipInfo(20003) != null, 500));
+        WarshipController ships = (WarshipController)player.GetHandler(HandlerType.WARSHIP);
+        ships.AddWarship(20001); ships.AddWarship(20003);
+        ByteBuffer fleet = new ByteBuffer();
+        fleet.WriteByte(5); fleet.WriteUInt16(20001); fleet.WriteUInt16(0); fleet.WriteUInt16(0); fleet.WriteUInt16(0); fleet.WriteUInt16(0);
+        MsgDispatcher.Dispatch(5304, new ByteBuffer(fleet.ToBytes()));
+        ArenaPanel panel = OpenArena();
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        try
+        {
+            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)((IPEndPoint)server.LocalEndpoint).Port, (int)NetType.GATEWAY_NET);
+            TcpClient c = server.AcceptTcpClient();
+            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
+            Click(panel.selfFleet.arenaFleetItemList[1].gameObject);
+            ShipListPanel list = null;
+            Assert.True(StartTests.RunUntil(() => (list = PanelManager.GetInstance().GetCurrentPanel() as ShipListPanel) != null && list.arenaShipItemGroup.grid.transform.childCount == 1, 200));
+            list.arenaShipItemGroup.grid.transform.GetChild(0).SendMessage("OnClick");
+            byte[] frame = new byte[15];
+            c.ReceiveTimeout = 5000;
+            for (int got = 0; got < frame.Length; ) got += c.GetStream().Read(frame, got, frame.Length - got);
+            ByteBuffer sent = new ByteBuffer(frame);
+            ushort len, id, ship;
+            byte count;
+            sent.ReadUInt16(out len); sent.ReadUInt16(out id); sent.ReadByte(out count);
+            Assert.Equal(5305, id);
+            Assert.Equal(5, count);
+            List<ushort> ids = new List<ushort>();
+            for (int i = 0; i < count; i++) { sent.ReadUInt16(out ship); ids.Add(ship); }
+            Assert.Equal(new ushort[] { 20001, 20003, 0, 0, 0 }, ids.ToArray());
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
     }
 }

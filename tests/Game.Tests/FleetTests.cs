@@ -72,4 +72,67 @@ public class FleetTests
         Assert.Equal("Vanguard blueprint x2", panel.labResult.text);
         Assert.Equal("50", panel.labCost.text);
     }
+
+    // Every table of this boot is read (the pools are static: a check of one row can see the last boot's).
+    static bool Loaded()
+    {
+        StartPanel start = PanelManager.GetInstance().GetCurrentPanel() as StartPanel;
+        return start != null && start.LoginObj.activeSelf;
+    }
+
+    [Fact]
+    public void BuildingFromEnoughBlueprintPagesAddsTheShipAndTooFewShowsTheTip()
+    {
+        // The factory takes its blueprints from the table as its handler starts, so the player comes after the table.
+        StartTests.Boot();
+        Assert.True(StartTests.RunUntil(Loaded));
+        Player player = GameManager.GetInstance().NewPlayer();
+        player.InitHandlers();
+        // 1702: five steel plates, the pages both blueprints of Data/warshipConvert.xml take (3 for star 0, 10 for star 1).
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(5); }));
+        PanelManager.GetInstance().ShowPanel(Config.ManagerBlueMapPanel);
+        ManagerBlueMapPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.ManagerBlueMapPanel) as ManagerBlueMapPanel) != null && PanelManager.GetInstance().GetCurrentPanel() == panel));
+
+        UICamera.Notify(panel.toggle1.gameObject, "OnClick", null);
+        Assert.Equal("5/10", panel.labPages.text);
+        UICamera.Notify(panel.btnBuild, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => UnityEngine.Object.FindObjectOfType<FloatTip>() != null));
+        Assert.Equal("Not enough materials", UnityEngine.Object.FindObjectOfType<FloatTip>().contentLabel.text);
+
+        UICamera.Notify(panel.toggle0.gameObject, "OnClick", null);
+        Assert.Equal("5/3", panel.labPages.text);
+        Assert.False(panel.toggle1.value);
+        // 11714 the blueprint built, then 4002 the fleet with the new ship.
+        MsgDispatcher.Dispatch(11714, Body(b => b.WriteUInt16(1)));
+        MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(1); Ship(b, 20002, 100); b.WriteByte(0); b.WriteByte(0); }));
+        Assert.Equal("Raider", ((WarshipController)player.GetHandler(HandlerType.WARSHIP)).GetWarship(20002).shipName);
+    }
+
+    [Fact]
+    public void ReformWithItsDiamondsTakesTheReformTheReplyNamesAndWithoutThemSendsNothing()
+    {
+        StartTests.Boot();
+        Assert.True(StartTests.RunUntil(Loaded));
+        Player player = GameManager.GetInstance().NewPlayer();
+        player.InitHandlers();
+        MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(1); Ship(b, 20003, 100); b.WriteByte(0); b.WriteByte(0); }));
+        // 41012: one currency, diamonds (1), 150: the step to reform 1 takes 100.
+        MsgDispatcher.Dispatch(41012, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteInt32(150); }));
+        ((ShipHouseController)player.GetHandler(HandlerType.ShipHouse)).curSelectShip = ((WarshipController)player.GetHandler(HandlerType.WARSHIP)).GetWarship(20003);
+        PanelManager.GetInstance().ShowPanel("WarshipReformPanel");
+        WarshipReformPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel("WarshipReformPanel") as WarshipReformPanel) != null && PanelManager.GetInstance().GetCurrentPanel() == panel && panel.labNextAtk.text == "50"));
+
+        UICamera.Notify(panel.buttonReform, "OnClick", null);
+        Assert.Equal(50, player.GetCurrentCurrencyNum(1));
+        // 42208: ship, new reform id, points.
+        MsgDispatcher.Dispatch(42208, Body(b => { b.WriteUInt16(20003); b.WriteInt32(1); b.WriteInt32(0); }));
+        Assert.Equal("Lv1", panel.labCurLv.text);
+        Assert.Equal("120", panel.labNextAtk.text);
+
+        // The next step takes 200 diamonds: with 50 nothing is charged.
+        UICamera.Notify(panel.buttonReform, "OnClick", null);
+        Assert.Equal(50, player.GetCurrentCurrencyNum(1));
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using GameClientNet;
 using Server;
 using UnityEngine;
@@ -55,11 +56,11 @@ public class OptionsTests : IDisposable
     [Fact]
     public void AnnouncementsShowTheLoginServersTextAndClose()
     {
+        StartTests.InGame();
         LoginServer login = new LoginServer("/getAnnounce Welcome|Server opens&&Event|Double rewards", 18080);
         login.Start();
         try
         {
-            StartTests.InGame();
             GameManager.GetInstance().StartCoroutine(GameManager.GetInstance().GetAnnounce());
             Assert.True(StartTests.RunUntil(() => AnnounceTip.GetInstance() != null, 500));
             AnnounceItem[] items = AnnounceTip.GetInstance().announceTable.GetComponentsInChildren<AnnounceItem>();
@@ -127,5 +128,89 @@ public class OptionsTests : IDisposable
         Assert.Equal(2, gm.myaskinfo[0].askType);
         MsgDispatcher.Dispatch(3484, new ByteBuffer(new byte[] { 6 }));
         Assert.Equal(6, gm.asknums);
+    }
+
+    // The options as a person reaches them: the player bar's icon opens the player's detail.
+    static PlayerDetail Detail()
+    {
+        PlayerTitle title = PlayerTitle.GetInstance();
+        title.gameObject.SetActive(true);
+        UICamera.Notify(title.playerIcon.gameObject, "OnClick", null);
+        EngineLoop.Step();
+        return title.playerDetail;
+    }
+
+    [Fact]
+    public void TheMusicSwitchInThePlayersDetailStopsAndRestartsTheMusic()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "opt2-prefs-" + Guid.NewGuid());
+        StartTests.InGame();
+        MusicManager.instance.PlayMusic(AudioConfig.BG_Main);
+        OpenCloseItem music = Detail().soundOption.soundBg;
+        Assert.True(music.openLable.gameObject.activeSelf);
+        UICamera.Notify(music.scrollBar.gameObject, "OnClick", null);
+        Assert.Equal(0, PlayerPrefs.GetInt("SoundBg", 1));
+        Assert.Equal(string.Empty, MusicManager.instance.curBGM);
+        Assert.True(music.closeLabel.gameObject.activeSelf);
+        UICamera.Notify(music.scrollBar.gameObject, "OnClick", null);
+        Assert.Equal(AudioConfig.BG_Main, MusicManager.instance.curBGM);
+    }
+
+    [Fact]
+    public void AReminderSwitchedOffIsKeptAndNoLongerScheduled()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "opt2-prefs-" + Guid.NewGuid());
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel));
+        UICamera.Notify(Detail().btnNotice, "OnClick", null);
+        OptionNoticePanel panel = null;
+        UIToggle[] toggles = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as OptionNoticePanel) != null
+            && (toggles = panel.noticeItemGroup.grid.GetComponentsInChildren<UIToggle>()).Length == 2 && toggles[0].value && toggles[1].value));
+        UICamera.Notify(toggles[0].gameObject, "OnClick", null);
+        Assert.False(NotificationManager.IsOn(1));
+        // The next start schedules only the daily reminders left on (reminder 2 is a once-only one).
+        NotificationManager.GetInstance().scheduled.Clear();
+        NotificationManager.GetInstance().StartNotification();
+        Assert.Empty(NotificationManager.GetInstance().scheduled);
+        UICamera.Notify(panel.btnClose, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel));
+    }
+
+    static string Tip()
+    {
+        GameObject tip = GameObject.Find("FloatTip");
+        return tip ? tip.GetComponent<FloatTip>().contentLabel.text : null;
+    }
+
+    [Fact]
+    public void AGiftCodeGoesToTheServerAndItsReplyShowsAnEmptyOneIsNotSent()
+    {
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => TipPool.GetTipInfo(42005) != null));
+        TcpListener listener;
+        BinaryReader server = Listen(out listener);
+        try
+        {
+            GiftPackage gift = Detail().giftPackage;
+            UICamera.Notify(gift.btnExchange, "OnClick", null);
+            Assert.Equal("Please enter a gift code", Tip());
+            gift.exchangeInput.value = "GIFT-7";
+            UICamera.Notify(gift.btnExchange, "OnClick", null);
+            Assert.Equal(new short[] { 10, 3401, 6 }, new[] { server.ReadInt16(), server.ReadInt16(), server.ReadInt16() });
+            Assert.Equal("GIFT-7", Encoding.UTF8.GetString(server.ReadBytes(6)));
+            BinaryWriter reply = new BinaryWriter(server.BaseStream);
+            reply.Write((short)3); reply.Write((short)3402); reply.Write((byte)2);
+            Assert.True(StartTests.RunUntil(() => Tip() == "This gift code has already been used", 500));
+            // Exchanged, with 100 diamonds: the rewards (3406) float up.
+            reply.Write((short)3); reply.Write((short)3402); reply.Write((byte)1);
+            reply.Write((short)10); reply.Write((short)3406); reply.Write((byte)1); reply.Write((byte)1); reply.Write((short)1); reply.Write(100);
+            Assert.True(StartTests.RunUntil(() => Tip() == "Gift code exchanged" && GameObject.Find("FloatIconTip") != null, 500));
+            Assert.Equal("DIAMOND +100", GameObject.Find("FloatIconTip").GetComponent<FloatIconTip>().contentLabel.text);
+        }
+        finally
+        {
+            listener.Stop();
+        }
     }
 }

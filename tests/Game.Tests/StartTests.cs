@@ -17,17 +17,32 @@ public class StartTests
         return gm;
     }
 
-    // Booted, with the player and its handlers made as a log-in makes them (no server: the test feeds replies).
+    const string ServerList = "/getServerList {\"list\":[{\"logicid\":7,\"logicname\":\"Harbour\",\"logicip\":\"127.0.0.1:18081\",\"status2\":1}]}";
+
+    // Booted to the start panel with every table read, then the player and its handlers made as a log-in
+    // makes them (the test feeds the replies).
     public static Player InGame()
     {
-        Boot();
-        EngineLoop.Step();
+        LoginServer login = new LoginServer(ServerList, 18080);
+        login.Start();
+        try
+        {
+            Boot();
+            StartPanel panel = null;
+            Assert.True(RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.StartPanel) as StartPanel) != null
+                && panel.loadLabel.text == "100%"));
+            RunUntil(() => false, 3);
+        }
+        finally
+        {
+            login.Stop();
+        }
         Player player = GameManager.GetInstance().NewPlayer();
         player.InitHandlers();
         return player;
     }
 
-    public static bool RunUntil(System.Func<bool> done, int frames = 2000)
+    public static bool RunUntil(System.Func<bool> done, int frames = 5000)
     {
         for (int i = 0; i < frames && !done(); i++)
         {
@@ -40,7 +55,7 @@ public class StartTests
     [Fact]
     public void GameBootsToTheStartPanelWithTheServerList()
     {
-        LoginServer login = new LoginServer("/getServerList {\"list\":[{\"logicid\":7,\"logicname\":\"Harbour\",\"logicip\":\"127.0.0.1:18081\",\"status2\":1}]}", 18080);
+        LoginServer login = new LoginServer(ServerList, 18080);
         login.Start();
         try
         {

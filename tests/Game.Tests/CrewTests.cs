@@ -1,0 +1,142 @@
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class CrewTests
+{
+    static ByteBuffer Body(System.Action<ByteBuffer> write)
+    {
+        ByteBuffer b = new ByteBuffer();
+        write(b);
+        return new ByteBuffer(b.ToBytes());
+    }
+
+    // One captain as 42002, 42012 and the recruit reply write it: id, table id, level, exp, star, promotion star, learn level, rank, no skills.
+    static void Captain(ByteBuffer b, int id, short infoId, byte level)
+    {
+        b.WriteInt32(id); b.WriteInt16(infoId); b.WriteByte(level); b.WriteInt32(0);
+        b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(1); b.WriteByte(0);
+    }
+
+    // In game with the tables read and the server's captains: two Nelsons (301, ids 1 and 2) and a Togo (302, id 3).
+    static Player CrewGame()
+    {
+        // Every table of this boot is read first (the pools are static: a check of one row can see the last boot's).
+        StartTests.Boot();
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel start && start.LoginObj.activeSelf));
+        Player player = GameManager.GetInstance().NewPlayer();
+        player.InitHandlers();
+        MsgDispatcher.Dispatch(42002, Body(b => { b.WriteUInt16(3); Captain(b, 1, 301, 2); Captain(b, 2, 301, 1); Captain(b, 3, 302, 1); }));
+        return player;
+    }
+
+    static OfficerHandler Officers(Player p) { return (OfficerHandler)p.GetHandler(HandlerType.Officer); }
+
+    static T Open<T>(string name) where T : BasePanel
+    {
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel));
+        PanelManager.GetInstance().ShowPanel(name);
+        T panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(name) as T) != null && PanelManager.GetInstance().GetCurrentPanel() == panel));
+        return panel;
+    }
+
+    static CaptainPromotePanel Promote(ManagCaptainSailorPanel manage, Officer captain)
+    {
+        manage.ShowDetail(captain);
+        UICamera.Notify(manage.captainOperateItem.btnPromote, "OnClick", null);
+        CaptainPromotePanel promote = null;
+        Assert.True(StartTests.RunUntil(() => (promote = PanelManager.GetInstance().GetPanel(Config.CaptainPromotePanel) as CaptainPromotePanel) != null && PanelManager.GetInstance().GetCurrentPanel() == promote && promote.labCaptainName.text != ""));
+        return promote;
+    }
+
+    [Fact]
+    public void CaptainsAndSailorsFromTheServerShowAndAPromotionConsumesTheChosenDuplicate()
+    {
+        Player player = CrewGame();
+        // 5402: one sailor: id, table id, upgrades, six upgrade values, level.
+        MsgDispatcher.Dispatch(5402, Body(b => { b.WriteUInt16(1); b.WriteInt32(11); b.WriteUInt16(501); b.WriteByte(0); for (int i = 0; i < 6; i++) b.WriteUInt16(5); b.WriteByte(1); }));
+        // 1702: five steel plates, the item the promotion also takes.
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(5); }));
+        ManagCaptainSailorPanel manage = Open<ManagCaptainSailorPanel>(Config.ManagCaptainSailorPanel);
+        Assert.Equal("3", manage.captainList.labTotalCaptain.text);
+        Assert.Equal("Nelson", manage.captainList.captainGrid.GetComponentsInChildren<CaptainForAcademyItem>()[0].nameLabel.text);
+
+        CaptainPromotePanel promote = Promote(manage, Officers(player).GetOfficer(1));
+        Assert.Equal("110", promote.currentDetail.labAttack.text);
+        UICamera.Notify(promote.prometConsumeCaptainItemList[0].gameObject, "OnClick", null);
+        UICamera.Notify(promote.grid.GetComponentsInChildren<ConsumeCaptainDetailItem>()[0].gameObject, "OnClick", null);
+        UICamera.Notify(promote.btnCloseAddCaptain, "OnClick", null);
+        Assert.Equal("[00ff00]1/1", promote.labCaptainCount.text);
+        UICamera.Notify(promote.btnPromote, "OnClick", null);
+        Assert.False(promote.disPromoteTip.activeSelf);
+        MsgDispatcher.Dispatch(42004, Body(b => { b.WriteInt32(1); b.WriteByte(1); b.WriteUInt16(1); b.WriteInt32(2); }));
+        Assert.Equal(1, Officers(player).GetOfficer(1).promotionStarlv);
+        Assert.Null(Officers(player).GetOfficer(2));
+        Assert.True(promote.currentDetail.starList[0].activeSelf);
+
+        PanelManager.GetInstance().ShowPreviousWindow();
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() == manage));
+        UICamera.Notify(manage.tabSailor, "OnClick", null);
+        Assert.Equal("1", manage.manageSailorsGroup.labCount.text);
+        Assert.Equal("Gunner", manage.manageSailorsGroup.grid.GetComponentsInChildren<ShiphouseSailorItem>()[0].labName.text);
+    }
+
+    [Fact]
+    public void PromotionWithoutTheDuplicatesShowsTheTipAndSendsNothing()
+    {
+        Player player = CrewGame();
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(5); }));
+        ManagCaptainSailorPanel manage = Open<ManagCaptainSailorPanel>(Config.ManagCaptainSailorPanel);
+        CaptainPromotePanel promote = Promote(manage, Officers(player).GetOfficer(3));
+        Assert.Equal("[ff0000]0/1", promote.labCaptainCount.text);
+        UICamera.Notify(promote.btnPromote, "OnClick", null);
+        Assert.True(promote.disPromoteTip.activeSelf);
+        // No Togo duplicate to pick: the picker lists nothing.
+        UICamera.Notify(promote.prometConsumeCaptainItemList[0].gameObject, "OnClick", null);
+        Assert.Empty(promote.grid.GetComponentsInChildren<ConsumeCaptainDetailItem>());
+        Assert.Equal(3, Officers(player).GetOfficerList().Count);
+    }
+
+    [Fact]
+    public void ExpBookRaisesTheLevelAsTheReplySaysAndACaptainAtTheTopLevelTakesNone()
+    {
+        Player player = CrewGame();
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(3001); b.WriteUInt16(2); }));
+        BackpackController bag = (BackpackController)player.GetHandler(HandlerType.Backpack);
+        bag.CurData = bag.GetData(3001);
+        CaptainExpPanel exp = Open<CaptainExpPanel>(Config.CaptainExpPanel);
+        exp.Refresh();
+        CaptainExpItem item = exp.grid.GetComponentsInChildren<CaptainExpItem>()[0];
+        UICamera.Notify(item.gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => Object.FindObjectOfType<SellItem>() != null));
+
+        // 1714: count used, book id; 42010: captain, level, exp.
+        MsgDispatcher.Dispatch(1714, Body(b => { b.WriteUInt16(1); b.WriteUInt16(3001); }));
+        MsgDispatcher.Dispatch(42010, Body(b => { b.WriteInt32(1); b.WriteByte(4); b.WriteInt32(0); }));
+        Assert.Equal("NelsonLv.4", item.labNameLv.text);
+        Assert.Equal("x1", exp.labItemCount.text);
+        Assert.True(Officers(player).upgradeLevel == false && Officers(player).GetOfficer(1).LastLv == 2);
+
+        Object.Destroy(Object.FindObjectOfType<SellItem>().gameObject);
+        EngineLoop.Step();
+        UICamera.Notify(item.gameObject, "OnClick", null);
+        EngineLoop.Step();
+        Assert.Null(Object.FindObjectOfType<SellItem>());
+    }
+
+    [Fact]
+    public void AcademyRecruitAddsTheNewCaptainAndSailorAndShowsThem()
+    {
+        Player player = CrewGame();
+        MsgDispatcher.Dispatch(42104, Body(b => { b.WriteByte(1); b.WriteByte(0); b.WriteByte(1); b.WriteInt32(1); b.WriteByte(10); }));
+        SchoolPanel school = Open<SchoolPanel>(Config.SchoolPanel);
+        // 42108: tier, captains, sailors (id, table id, level), free diamond recruits, chance bar.
+        MsgDispatcher.Dispatch(42108, Body(b => { b.WriteByte(0); b.WriteByte(1); Captain(b, 4, 302, 1); b.WriteByte(1); b.WriteInt32(12); b.WriteUInt16(502); b.WriteByte(1); b.WriteInt32(0); b.WriteByte(20); }));
+        Assert.Equal("Togo", school.recruitedCaptainGrid.GetComponentsInChildren<CaptainItem>()[0].nameLabel.text);
+        Assert.Equal("Helmsman", school.recruitedSailorGrid.GetComponentsInChildren<ShiphouseSailorItem>()[0].labName.text);
+        Assert.Equal("0", school.labFreeNum.text);
+        Assert.NotNull(Officers(player).GetOfficer(4));
+        Assert.Equal(502, ((SailorController)player.GetHandler(HandlerType.Sailor)).GetSailorData(12).infoId);
+    }
+}

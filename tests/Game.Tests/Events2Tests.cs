@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using GameClientNet;
+using Server;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class Events2Tests : IDisposable
+{
+    GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
+    // Activity/<type>Activity names no type, so the page is put in the panel's page list as that prefab would have been.
+    static T Page<T>(BasePanel panel, GameObject parent) where T : AbsActivityItemGroup
+    {
+        T page = NGUITools.AddChild(parent, Resources.Load<GameObject>(Config.ComponentItemPath + typeof(T).Name)).GetComponent<T>();
+        page.Init();
+        ((List<AbsActivityItemGroup>)panel.GetType().GetField("activityItemGroupList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).Add(page);
+        return page;
+    }
+
+    static AttendancePanel Attendance(byte signedToday)
+    {
+        StartTests.InGame();
+        ActivityTests.Loaded();
+        PanelManager.GetInstance().ShowPanel("AttendancePanel");
+        AttendancePanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as AttendancePanel) != null, 50));
+        // Month 1 (Data/monthCheck.xml), one day signed, 1 = today not yet signed.
+        MsgDispatcher.Dispatch(5802, ActivityTests.Body((byte)1, (byte)1, signedToday));
+        return panel;
+    }
+
+    [Fact]
+    public void AttendanceSignsTheDayInOnce()
+    {
+        AttendancePanel panel = Attendance(1);
+        Assert.Equal("2", panel.monthCheckItem.labDay.text);
+        UICamera.Notify(panel.AttendanceButton.gameObject, "OnClick", null);
+        MsgDispatcher.Dispatch(5804, ActivityTests.Body((byte)1));
+        ActivityController c = (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
+        Assert.Equal(2, c.MonthCheckCount);
+        Assert.False(panel.AttendanceButton.gameObject.activeSelf);
+        Assert.Equal("2", panel.monthCheckItem.labDay.text);
+    }
+
+    [Fact]
+    public void AFailedOrDoneSignInChangesNothing()
+    {
+        AttendancePanel panel = Attendance(1);
+        MsgDispatcher.Dispatch(5804, ActivityTests.Body((byte)0));
+        Assert.True(panel.AttendanceButton.gameObject.activeSelf);
+        Assert.Equal("2", panel.monthCheckItem.labDay.text);
+        // Signed already today: the button is gone and the day signed shows.
+        MsgDispatcher.Dispatch(5802, ActivityTests.Body((byte)1, (byte)2, (byte)0));
+        Assert.False(panel.AttendanceButton.gameObject.activeSelf);
+        Assert.Equal("2", panel.monthCheckItem.labDay.text);
+    }
+
+    [Fact]
+    public void ALotteryDrawShowsItsPrize()
+    {
+        StartTests.InGame();
+        ActivityTests.Loaded();
+        LimitActivityController c = (LimitActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.LIMIT_ACTIVITY);
+        c.currentLimitActivityType = ActivityType.PURCHASE_LOTTERY;
+        PanelManager.GetInstance().ShowPanel(Config.LimitActivityPanel);
+        Assert.True(StartTests.RunUntil(() => LimitActivityPanel.GetInstance() != null, 50));
+        PurchaseLotteryActivityItemGroup page = Page<PurchaseLotteryActivityItemGroup>(LimitActivityPanel.GetInstance(), LimitActivityPanel.GetInstance().activityParent);
+        MsgDispatcher.Dispatch(MsgType.MT_RESP_LIMIT_ACTIVITY_LIST, ActivityTests.Body((byte)1,
+            (byte)46, (ushort)3, "5-1", "5-8", (byte)7, 0, 0, (byte)0, (byte)0, (byte)0, 7200, (byte)0));
+        // One tier (300 recharged): prizes at slots 0 (50 diamonds) and 3 (5000 gold), one draw left, none taken.
+        MsgDispatcher.Dispatch(MsgType.MT_RESP_PURCHASE_LOTTERY_INFO, ActivityTests.Body((byte)1, 300, (byte)2,
+            (byte)0, (byte)1, (ushort)1, 50, (byte)3, (byte)1, (ushort)2, 5000, (byte)1, (byte)0));
+        Assert.True(page.canObj.activeSelf);
+        // The draw button asks the server, which answers slot 3 and no draw left.
+        server = new GameServer("6211 6212 i:300 b:3 b:0");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        UICamera.Notify(page.canObj, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => page.fgObj.activeSelf, 500));
+        Assert.True(StartTests.RunUntil(() => !page.fgObj.activeSelf, 500));
+        Assert.Contains("+5000", string.Join("|", UnityEngine.Object.FindObjectsOfType<PropertyTextItem>().Select(p => p.label.text)));
+        Assert.True(page.GetItemByPos(3).selectObj.activeSelf);
+        Assert.True(page.noObj.activeSelf);
+    }
+
+    [Fact]
+    public void TheMonthCardsDailyDiamondsAreTakenOnceADay()
+    {
+        StartTests.InGame();
+        ActivityTests.Loaded();
+        ActivityController c = (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
+        GameManager.GetInstance().StartCoroutine(c.ShowActivityPanel(ActivityController.ActivityPanelType.ZCG, ActivityType.NULL));
+        Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
+        ActivityPanel panel = ActivityPanel.GetInstance();
+        YueKaItemGroup page = Page<YueKaItemGroup>(panel, panel.activityParent);
+        // The month card is open; the person picks it in the list.
+        MsgDispatcher.Dispatch(5662, ActivityTests.Body((byte)1, (byte)ActivityType.MONTH_CARD));
+        Assert.True(StartTests.RunUntil(() => panel.openItemListPool.GetItemList().Count > 0, 50));
+        panel.OnClickActivity(panel.openItemListPool.GetItemList()[0]);
+        // Card 6: 29 days left, not taken today, 100 diamonds a day.
+        MsgDispatcher.Dispatch(6254, ActivityTests.Body((byte)6, (short)29, (byte)0, 100));
+        Assert.True(page.GetBtn.activeSelf);
+        // Taking them: the server answers the card taken today.
+        server = new GameServer("6253 6254 b:6 s:28 b:1 i:100");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        UICamera.Notify(page.GetBtn, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => page.EndBtn.activeSelf, 200));
+        Assert.False(page.GetBtn.activeSelf);
+        Assert.Equal("28", page.dayLabel.text);
+    }
+}

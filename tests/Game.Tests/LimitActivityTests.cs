@@ -1,0 +1,98 @@
+using System;
+using System.Linq;
+using GameClientNet;
+using Server;
+using UnityEngine;
+using Xunit;
+
+public class LimitActivityTests : IDisposable
+{
+    GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
+    static LimitActivityController C()
+    {
+        return (LimitActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.LIMIT_ACTIVITY);
+    }
+
+    // The list reply: the limited shop (2 h left), then a recharge goal (1 h left) with a reward.
+    static void List(int shopSeconds)
+    {
+        MsgDispatcher.Dispatch(MsgType.MT_RESP_LIMIT_ACTIVITY_LIST, ActivityTests.Body((byte)2,
+            (byte)54, (ushort)2, "5-1", "5-8", (byte)7, 0, 0, (byte)0, (byte)0, (byte)0, shopSeconds,
+            (byte)59, (ushort)1, "5-1", "5-8", (byte)7, 0, 1, (byte)1, (byte)0, (byte)1, (byte)3, (ushort)1001, 2, "", 3600, (byte)0));
+    }
+
+    static LimitActivityPanel Open(int shopSeconds)
+    {
+        StartTests.InGame();
+        C().currentLimitActivityType = ActivityType.None;
+        PanelManager.GetInstance().ShowPanel(Config.LimitActivityPanel);
+        LimitActivityPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.LimitActivityPanel) as LimitActivityPanel) != null && panel == LimitActivityPanel.GetInstance(), 50));
+        List(shopSeconds);
+        return panel;
+    }
+
+    static LimitShopGoodsItem[] Goods(LimitActivityPanel panel)
+    {
+        return panel.activityParent.GetComponentsInChildren<LimitShopGoodsItem>().Where(i => i.gameObject.activeSelf).ToArray();
+    }
+
+    [Fact]
+    public void PanelCountsDownAndTheShopListsGoodsSellingWithinTheirLimits()
+    {
+        LimitActivityPanel panel = Open(7200);
+        var buttons = panel.grid.GetComponentsInChildren<LimitActivityButtonItem>();
+        Assert.Equal(new[] { "LIMIT_SHOP_DISCOUNT", "SINGLE_RECHARGE" }, buttons.Select(b => b.labName.text));
+        StartTests.RunUntil(() => false, 2);
+        Assert.Equal("01:59:59", panel.timeLabel.text);
+
+        // Goods 1001 is sold out, 2001 has 2 buys left; a buy request answers for 2001.
+        server = new GameServer("6205 6206 b:2 b:3 s:1001 i:1 i:40 i:30 s:0 b:3 s:2001 i:5 i:100 i:50 s:2\n6207 6208 s:2001 s:1");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        StartTests.RunUntil(() => false, 1);
+        LimitActivityButtonItem shop = panel.grid.GetComponentsInChildren<LimitActivityButtonItem>().First(b => b.labName.text == "LIMIT_SHOP_DISCOUNT");
+        UICamera.Notify(shop.gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => Goods(panel).Length == 2));
+        LimitShopGoodsItem[] goods = Goods(panel);
+        Assert.Equal(new[] { "30", "50" }, goods.Select(g => g.priceLabel.text));
+        Assert.Equal("-50%", goods[1].discountLabel.text);
+
+        StartTests.RunUntil(() => false, 1);
+        UICamera.Notify(goods[1].priceLabel.gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => goods[1].limitCountLabel.text == "1"));
+        Assert.Equal("0", goods[0].limitCountLabel.text);
+    }
+
+    [Fact]
+    public void ANewListReplacesTheOldOneAndARunOutTimerShowsTheEndedText()
+    {
+        LimitActivityPanel panel = Open(7200);
+        List(0);
+        Assert.Equal(2, C().GetLimitActivityTypeList().Count);
+        Assert.Single(C().GetActivityDataByTypeId(54));
+        StartTests.RunUntil(() => false, 2);
+        Assert.Equal(Config.ConfigString[3532], panel.timeLabel.text);
+        Assert.Equal("7 days", panel.grid.GetComponentsInChildren<LimitActivityButtonItem>()[0].dayLabel.text);
+    }
+
+    [Fact]
+    public void OnlyAGiftBagActivityCarriesATitleAndText()
+    {
+        StartTests.InGame();
+        MsgDispatcher.Dispatch(MsgType.MT_RESP_LIMIT_ACTIVITY_LIST, ActivityTests.Body((byte)1,
+            (byte)30, (ushort)9, "", "", (byte)1, 0, 0, (byte)0, (byte)0, (byte)0, "Hamster bag", "Buy it", 60, (byte)1, (byte)4));
+        LimitActivityData data = C().GetLimitActivityData(30);
+        Assert.Equal("Hamster bag", data.name);
+        Assert.Equal("Buy it", data.context);
+        Assert.Equal(60, (int)data.leftTime.currentTimeByDouble);
+    }
+}

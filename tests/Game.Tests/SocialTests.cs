@@ -1,0 +1,312 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using GameClientNet;
+using Server;
+using UnityEngine;
+using Util;
+using Xunit;
+
+public class SocialTests : IDisposable
+{
+    GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
+    static ByteBuffer Body(params object[] f) { return ActivityTests.Body(f); }
+
+    static T Open<T>(string name) where T : BasePanel
+    {
+        Player p = StartTests.InGame();
+        p.id = 1001;
+        p.name = "Captain";
+        p.level = 10;
+        // The tables are read once the start panel's loading shows 100%.
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel sp && sp.loadLabel.text == "100%"));
+        PanelManager.GetInstance().ShowPanel(name);
+        T panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(name) as T) != null && PanelManager.GetInstance().GetCurrentPanel() == panel));
+        return panel;
+    }
+
+    static GuildController Guild() { return (GuildController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Guild); }
+
+    // Own guild: Ann presides, the player (1001) holds position myPos.
+    static ByteBuffer GuildInfo(byte myPos)
+    {
+        return Body((byte)1, 7, "Sea Wolves", (byte)3, "Welcome", (short)2,
+            501, "Ann", (short)30, (byte)1, 9000, (byte)3, 1001, "Captain", (short)10, (byte)1, 3000, myPos);
+    }
+
+    static ByteBuffer Applicants()
+    {
+        return Body((short)2, 601, "Dan", (short)12, (byte)1, 2500, 602, "Eve", (short)9, (byte)1, 1800);
+    }
+
+    static string Members(GuildPanel panel)
+    {
+        return string.Join(",", panel.memberGrid.GetComponentsInChildren<GuildMemberItem>().Select(m => m.labName.text + ":" + m.labPosition.text));
+    }
+
+    static string FloatTip()
+    {
+        FloatTip tip = TipManager.GetInstance().panelObj.GetComponentInChildren<FloatTip>();
+        return tip == null ? null : ActivityTests.Screen(tip.gameObject);
+    }
+
+    [Fact]
+    public void GuildPanelShowsTheMembersAndAnAcceptedApplicantJoins()
+    {
+        GuildPanel panel = Open<GuildPanel>("GuildPanel");
+        MsgDispatcher.Dispatch(46008, GuildInfo(2));
+        Assert.Equal("Sea Wolves", panel.labName.text);
+        Assert.Equal("Ann", panel.labPresident.text);
+        Assert.Equal("Vice President", panel.labPosition.text);
+        Assert.Equal("Ann:President,Captain:Vice President", Members(panel));
+
+        UICamera.Notify(panel.btnApplyList, "OnClick", null);
+        MsgDispatcher.Dispatch(46010, Applicants());
+        Assert.Equal(5, panel.applyGroup.Apply_List.Count);
+        Assert.Equal("Dan", panel.applyGroup.Apply_List[0].labName.text);
+        Assert.Equal("1/1", panel.applyGroup.PageNum.text);
+
+        UICamera.Notify(panel.applyGroup.Apply_List[0].btnAgree, "OnClick", null);
+        MsgDispatcher.Dispatch(46014, Body((byte)0, 601, (byte)1));
+        Assert.Equal("Ann:President,Captain:Vice President,Dan:Member", Members(panel));
+        Assert.Equal("3", panel.labNumber.text);
+        Assert.Equal("Eve", panel.applyGroup.Apply_List[0].labName.text);
+        Assert.False(panel.applyGroup.Apply_List[1].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void APlainMemberCannotAnswerRequestsAndARefusalAddsNoMember()
+    {
+        GuildPanel panel = Open<GuildPanel>("GuildPanel");
+        MsgDispatcher.Dispatch(46008, GuildInfo(0));
+        UICamera.Notify(panel.btnApplyList, "OnClick", null);
+        MsgDispatcher.Dispatch(46010, Applicants());
+        Assert.False(Guild().HandleApply(601, true));
+        Assert.Equal("Only the president or a vice president can do this", FloatTip());
+
+        // As the server answers a refusal made by an officer who can.
+        MsgDispatcher.Dispatch(46014, Body((byte)0, 602, (byte)0));
+        Assert.Equal("Ann:President,Captain:Member", Members(panel));
+        Assert.Single(Guild().ApplyList);
+        // A failed answer changes nothing.
+        MsgDispatcher.Dispatch(46014, Body((byte)1, 601, (byte)1));
+        Assert.Single(Guild().ApplyList);
+    }
+
+    [Fact]
+    public void WithoutAGuildTheFoundingGroupChecksTheLevelAndAGuildNotFullCanBeAskedOnce()
+    {
+        GuildPanel panel = Open<GuildPanel>("GuildPanel");
+        MsgDispatcher.Dispatch(46008, Body((byte)0));
+        Assert.True(panel.createGroup.gameObject.activeSelf);
+        Assert.False(panel.guildObj.activeSelf);
+        Assert.Equal("10", panel.createGroup.label_lv.text);
+
+        GameManager.GetInstance().GetPlayer().level = 9;
+        UICamera.Notify(panel.btnCreate, "OnClick", null);
+        Assert.Equal("Reach level 10 to found a guild", FloatTip());
+        Assert.False(Guild().HasGuild());
+
+        MsgDispatcher.Dispatch(46018, Body((short)2, 8, "Gulls", (byte)1, (short)5, (short)20, (byte)1, 9, "Krakens", (byte)4, (short)30, (short)30, (byte)0));
+        GuildListItem[] guilds = panel.guildListGrid.GetComponentsInChildren<GuildListItem>();
+        Assert.Equal("Gulls|Lv1|5/20|", ActivityTests.Screen(guilds[0].gameObject));
+        Assert.False(guilds[1].btnApply.activeSelf);
+        Assert.False(Guild().ApplyJoin(Guild().GuildList[1]));
+        Assert.True(Guild().ApplyJoin(Guild().GuildList[0]));
+        MsgDispatcher.Dispatch(46012, Body((byte)0, 8));
+        Assert.Equal("Asked", panel.guildListGrid.GetComponentsInChildren<GuildListItem>()[0].labState.text);
+        Assert.False(Guild().ApplyJoin(Guild().GuildList[0]));
+    }
+
+    static ContributionItem[] ConItems(GuildPanel panel) { return panel.conGrid.GetComponentsInChildren<ContributionItem>(); }
+
+    [Fact]
+    public void AContributionPaysItsStepAndMovesTheTechnologyOnUntilTheDaysStepsAreDone()
+    {
+        GuildPanel panel = Open<GuildPanel>("GuildPanel");
+        Player p = GameManager.GetInstance().GetPlayer();
+        p.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.DIAMOND, 100);
+        MsgDispatcher.Dispatch(46008, GuildInfo(0));
+        UICamera.Notify(panel.btnContribution, "OnClick", null);
+        // Diamonds not given yet, gold twice: the table has no third gold step.
+        MsgDispatcher.Dispatch(46016, Body((short)101, 400, (byte)2, (byte)1, (byte)0, (byte)2, (byte)2));
+        Assert.Equal("400/1000", panel.technologyGroup.labProgress.text);
+        Assert.Equal("20|+50|0/6", ActivityTests.Screen(ConItems(panel)[0].gameObject));
+        Assert.Equal("Done for today||6/6", ActivityTests.Screen(ConItems(panel)[1].gameObject));
+        Assert.False(ConItems(panel)[1].Btn_Con.GetComponent<BoxCollider>().enabled);
+
+        UICamera.Notify(ConItems(panel)[0].Btn_Con, "OnClick", null);
+        Assert.Equal(80, p.GetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.DIAMOND));
+        MsgDispatcher.Dispatch(46004, Body((byte)0, (short)101, 450, (byte)1, (byte)1));
+        Assert.Equal("450/1000", panel.technologyGroup.labProgress.text);
+        Assert.Equal("40|+50|1/6", ActivityTests.Screen(ConItems(panel)[0].gameObject));
+    }
+
+    // ChatPool keeps the chat panel and controller of the last game in statics, and its channels.
+    static ChatPanel OpenChat()
+    {
+        foreach (string f in new[] { "chatpanel", "chatcontroller" })
+            typeof(ChatPool).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ChatPool.Clear();
+        return Open<ChatPanel>(Config.ChatPanel);
+    }
+
+    static string Lines(ChatPanel panel)
+    {
+        return string.Join("|", panel.lineGrid.GetComponentsInChildren<ChatLineItem>().Select(l => l.label.text));
+    }
+
+    [Fact]
+    public void AChatLineSentComesBackFromTheServerWithItsShieldedWordMasked()
+    {
+        ChatPanel panel = OpenChat();
+        server = new GameServer("46101 46102 b:1 i:1001 t:Captain b:1 i:0 t: t:Ahoy%20badword%20crew");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        panel.input.value = "Ahoy badword crew";
+        UICamera.Notify(panel.btnSend, "OnClick", null);
+        Assert.Equal(string.Empty, panel.input.value);
+        Assert.True(StartTests.RunUntil(() => Lines(panel) != string.Empty));
+        Assert.Equal("[ffcc00][World][-][4acaff]Captain[-]: Ahoy *** crew", Lines(panel));
+    }
+
+    [Fact]
+    public void ALineShowsInItsOwnChannelAndInAllAndAPrivateOneSetsTheReplyTarget()
+    {
+        ChatPanel panel = OpenChat();
+        MsgDispatcher.Dispatch(46102, Body((byte)3, 501, "Ann", (byte)1, 0, "", "Muster at dawn"));
+        Assert.Equal("[66ff66][Guild][-][4acaff]Ann[-]: Muster at dawn", Lines(panel));
+        UICamera.Notify(panel.tabWorld, "OnClick", null);
+        Assert.Equal(string.Empty, Lines(panel));
+        UICamera.Notify(panel.tabGuild, "OnClick", null);
+        Assert.Contains("Muster at dawn", Lines(panel));
+
+        MsgDispatcher.Dispatch(46102, Body((byte)2, 502, "Bob", (byte)1, 1001, "Captain", "psst"));
+        ChatController chat = (ChatController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.CHAT);
+        Assert.Equal("Bob", chat.privatePlayerName);
+        UICamera.Notify(panel.tabPrivate, "OnClick", null);
+        Assert.Equal("[ff66ff][Private][-][4acaff]Bob[-]: psst", Lines(panel));
+        // The player's own private line names whom it went to.
+        MsgDispatcher.Dispatch(46102, Body((byte)2, 1001, "Captain", (byte)1, 502, "Bob", "aye"));
+        Assert.EndsWith("[4acaff]>Bob[-]: aye", Lines(panel));
+        Assert.Equal(502, chat.privatePlayerId);
+    }
+
+    [Fact]
+    public void MilitaryRankShowsItsLevelAndTheNextRanksNeedsUpToTheTop()
+    {
+        MilitaryRankPanel panel = Open<MilitaryRankPanel>(Config.MilitaryRankPanel);
+        MsgDispatcher.Dispatch(46402, Body((byte)2, 57, 340, 500, (byte)5));
+        Assert.Equal("Lieutenant JG", panel.labRank.text);
+        Assert.Equal("Lieutenant", panel.labNextRank.text);
+        Assert.Equal("340/500", panel.labExploit.text);
+        Assert.Equal("57", panel.labRanking.text);
+
+        MsgDispatcher.Dispatch(46402, Body((byte)10, 1, 9000, 0, (byte)5));
+        Assert.Equal("Fleet Admiral", panel.labRank.text);
+        Assert.Equal("-", panel.labNextRank.text);
+        Assert.Equal("9000", panel.labExploit.text);
+    }
+
+    static MedalItem[] MedalItems(MedalPanel panel) { return panel.medalGrid.GetComponentsInChildren<MedalItem>(); }
+
+    [Fact]
+    public void AMedalWornAddsItsStatsToTheTotalShown()
+    {
+        MedalPanel panel = Open<MedalPanel>(Config.MedalPanel);
+        // Medal 1 (lv 1) and 2 lit; 2 worn in slot 1, slot 2 empty.
+        MsgDispatcher.Dispatch(46502, Body((short)2, (ushort)1, (byte)1, (ushort)2, (byte)0, (byte)2, (byte)1, (ushort)2, (byte)2, (ushort)0));
+        Assert.Equal("Attack +150", panel.labTotalProperty.text);
+        Assert.True(panel.wearingItemList[1].unlockObj.activeSelf);
+
+        UICamera.Notify(MedalItems(panel)[0].gameObject, "OnClick", null);
+        Assert.Equal("Attack +100\nHP +500", panel.labProperty.text);
+        UICamera.Notify(panel.btnWear, "OnClick", null);
+        MsgDispatcher.Dispatch(46504, Body((byte)0, (byte)2, (ushort)1));
+        Assert.Equal("HP +500\nAttack +250", panel.labTotalProperty.text);
+        Assert.True(panel.wearingItemList[1].medalObj.activeSelf);
+        Assert.False(panel.btnWear.activeSelf);
+    }
+
+    [Fact]
+    public void AWornMedalOrNoFreeOpenSlotSendsNothing()
+    {
+        Open<MedalPanel>(Config.MedalPanel);
+        MedalController medals = (MedalController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Medal);
+        // Slots 1 and 2 are full, slot 3 opens only at level 30.
+        MsgDispatcher.Dispatch(46502, Body((short)3, (ushort)1, (byte)1, (ushort)2, (byte)0, (ushort)3, (byte)0,
+            (byte)3, (byte)1, (ushort)2, (byte)2, (ushort)1, (byte)3, (ushort)0));
+        Assert.False(medals.WearMedal(medals.GetMedalByWearingId(2)));
+        Assert.False(medals.WearMedal(medals.GetMedalByWearingId(3)));
+        GameManager.GetInstance().GetPlayer().level = 30;
+        Assert.True(medals.WearMedal(medals.GetMedalByWearingId(3)));
+        // A refused wear leaves the slots as they were.
+        MsgDispatcher.Dispatch(46504, Body((byte)1, (byte)3, (ushort)3));
+        Assert.Equal(0, medals.GetWearingMedalsList().Find(d => d.slotId == 3).wearingMedalId);
+    }
+
+    // A holder: id, name, union id, union name, duty, nation, power, hp %, npc, dead, protected.
+    static object[] Holder(string id, string name, string union, byte npc)
+    {
+        return new object[] { id, name, union, "S2.Iron Tide", (byte)1, (byte)2, 8000, 10000, npc, (byte)0, (byte)0 };
+    }
+
+    // Union "2.<guild>" with a senior island held by its member Rook and a junior one taken by NPC pirates.
+    static object[] Union(string id)
+    {
+        return new object[] { id, (byte)1, "S2.Iron Tide", (byte)0, (byte)2, 300, 1000, (byte)2 }
+            .Concat(new object[] { id, "S2.Iron Tide", (byte)2, (byte)1, (byte)3, 500 }).Concat(Holder("2.77", "S2.Rook", id, 0))
+            .Concat(new object[] { id, "S2.Iron Tide", (byte)2, (byte)2, (byte)1, 200 }).Concat(Holder("0", "Pirates", "", 1)).ToArray();
+    }
+
+    static ByteBuffer UnionDetail(string id)
+    {
+        return Body(Union(id).Concat(new object[] { (byte)1 }).Concat(Holder("2.77", "S2.Rook", id, 0))
+            .Concat(new object[] { 3, 5, 600, 20, 0, 10, 3600 }).ToArray());
+    }
+
+    [Fact]
+    public void TheWarMapOpensAUnionsIslandDetailWithItsOwnerHoldersAndIslandRanks()
+    {
+        CrossNationUnionWarPanel map = Open<CrossNationUnionWarPanel>(Config.CrossNationUnionWarPanel);
+        MsgDispatcher.Dispatch(46328, Body(new object[] { (byte)1 }.Concat(Union("2.9")).ToArray()));
+        CrossNationIslandItem item = map.unionGrid.GetComponentInChildren<CrossNationIslandItem>();
+        Assert.Equal("Iron Tide", item.labUnion.text);
+        Assert.Equal(3, item.islandIconList.Count);
+
+        UICamera.Notify(item.gameObject, "OnClick", null);
+        CrossNationIslandDetailPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as CrossNationIslandDetailPanel) != null));
+        MsgDispatcher.Dispatch(46302, UnionDetail("2.9"));
+        Assert.Equal("Iron Tide", panel.labEnemyUnion.text);
+        Assert.True(panel.enemyUnionObj.activeSelf);
+        Assert.Equal("Senior island|Rook", panel.islandDetailItemList[0].labIslandLv.text + "|" + panel.islandDetailItemList[0].labDefender.text);
+        Assert.False(panel.islandDetailItemList[0].capturedObj.activeSelf);
+        Assert.Equal("Junior island|Pirates", panel.islandDetailItemList[1].labIslandLv.text + "|" + panel.islandDetailItemList[1].labDefender.text);
+        Assert.True(panel.islandDetailItemList[1].capturedObj.activeSelf);
+        Assert.False(panel.islandDetailItemList[2].gameObject.activeSelf);
+        Assert.Equal("300/1000", panel.labIslandExp.text);
+        Assert.Equal("3", panel.labPlunderToken.text);
+    }
+
+    [Fact]
+    public void TheOwnGuildsUnionShowsItsOwnSideInsteadOfTheEnemyRoster()
+    {
+        CrossNationIslandDetailPanel panel = Open<CrossNationIslandDetailPanel>(Config.CrossNationIslandDetailPanel);
+        MsgDispatcher.Dispatch(46008, GuildInfo(0));
+        MsgDispatcher.Dispatch(46302, UnionDetail("2.7"));
+        Assert.True(panel.selfUnionObj.activeSelf);
+        Assert.False(panel.enemyUnionObj.activeSelf);
+        Assert.True(panel.noMineObj.activeSelf);
+        Assert.Equal("Iron Tide", panel.labSelfUnion.text);
+    }
+}
