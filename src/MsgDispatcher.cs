@@ -43,7 +43,7 @@ public static class MsgDispatcher
         Register(8201, 8299, "ActiveRrewardAction");
         Register(8901, 8999, "PersistTimeAction");
         Register(10201, 10299, "ClimbingAction");
-        Register(11501, 11599, "ShareMissionAction+Receiver");
+        Register(11501, 11599, "ShareMissionAction");
         Register(11601, 11699, "ShipBluePrintsAction");
         Register(11701, 11799, "ShipFactoryAction");
         Register(11901, 11999, "ShopAction");
@@ -92,7 +92,9 @@ public static class MsgDispatcher
             Type type = Type.GetType(entry.action);
             if (type != null)
             {
-                entry.getInstance = type.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
+                // GetInstance is a static method, or a static property as ShareMissionAction's is.
+                entry.getInstance = type.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null)
+                    ?? type.GetProperty("GetInstance", BindingFlags.Public | BindingFlags.Static)?.GetGetMethod();
                 entry.processMessage = type.GetMethod("ProcessMessage", new Type[] { typeof(ushort), typeof(ByteBuffer) });
             }
             entry.resolved = true;

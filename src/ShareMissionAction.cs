@@ -30,24 +30,6 @@ public class ShareMissionAction : IAction
         }
     }
 
-    /// <summary>
-    /// What MsgDispatcher calls: it needs a GetInstance() method, and callers use the property.
-    /// </summary>
-    public class Receiver
-    {
-        private static readonly Receiver receiver = new Receiver();
-
-        public static Receiver GetInstance()
-        {
-            return receiver;
-        }
-
-        public void ProcessMessage(ushort msgId, ByteBuffer readBytes)
-        {
-            ShareMissionAction.GetInstance.ProcessMessage(msgId, readBytes);
-        }
-    }
-
     public void ProcessMessage(ushort msgId, ByteBuffer readBytes)
     {
         switch (msgId)

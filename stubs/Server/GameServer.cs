@@ -184,12 +184,9 @@ namespace Server
                     Reply(stream, (head[2] | head[3] << 8).ToString());
                 }
             }
-            catch (IOException)
+            catch (Exception)
             {
                 // The client left, or Stop closed the socket.
-            }
-            catch (ObjectDisposedException)
-            {
             }
             lock (clients)
             {

@@ -80,7 +80,7 @@ namespace Server
                 {
                     context = listener.GetContext();
                 }
-                catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException)
+                catch (Exception)
                 {
                     return; // Stopped.
                 }
@@ -88,9 +88,9 @@ namespace Server
                 {
                     Answer(context);
                 }
-                catch (Exception e) when (e is HttpListenerException || e is IOException)
+                catch (Exception)
                 {
-                    // The client left.
+                    // The client left, or the server stopped while answering.
                 }
             }
         }

@@ -101,4 +101,120 @@ public class WorldBossTests
         }));
         Assert.Equal("Fleet Navy", Labels(panel.RankGuildGrid));
     }
+
+    // Opened from the war centre as a person does: the info and top-rank replies give the HP; a paid relive
+    // after a fight brings the fight button back with its bonus.
+    [Fact]
+    public void PanelOpenedFromTheWarCentreShowsHpAndAPaidReliveReopensTheFight()
+    {
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => WarshipPool.GetWorldBossInfo(1) != null, 500));
+        Server.GameServer server = new Server.GameServer("6101 6102 b:2 s:1 t: i:0 s:0 s:10 s:0 b:0\n6105 6106 b:0 f:42.5 b:0 b:0 i:0 i:0\n6113 6114 s:20");
+        server.Start();
+        try
+        {
+            GameClientNet.NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => GameClientNet.NetManager.GetInstance().Connected));
+            PanelManager.GetInstance().ShowPanel(Config.WarCenterPanel);
+            WarCenterPanel center = null;
+            Assert.True(StartTests.RunUntil(() => (center = WarCenterPanel.GetInstance()) != null, 200));
+            UICamera.Notify(center.btnWorldBoss, "OnClick", null);
+            WorldBossPanel panel = null;
+            Assert.True(StartTests.RunUntil(() => (panel = WorldBossPanel.GetInstance()) != null && panel.Label_Hp.text == "42.50%", 500));
+            Assert.True(panel.Btn_Fight.activeSelf);
+
+            MsgDispatcher.Dispatch(6112, Buf(b => { b.WriteUInt16(30); b.WriteInt32(1234); b.WriteInt32(3); b.WriteUInt16(0); }));
+            PanelManager.GetInstance().ShowPanel(Config.WorldBossPanel);
+            Assert.True(StartTests.RunUntil(() => panel.Btn_AliveMoney.activeSelf && !panel.Btn_Fight.activeSelf, 200));
+            UICamera.Notify(panel.Btn_AliveMoney, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => panel.Btn_Fight.activeSelf && !panel.Btn_AliveMoney.activeSelf, 500));
+            Assert.Equal("20%", panel.Label_AddNum.text);
+        }
+        finally
+        {
+            GameClientNet.NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void GuildRowOpensItsMembersInOrderAndBackReturnsToTheGuilds()
+    {
+        WorldBossPanel panel = Open();
+        panel.ShowGuild();
+        MsgDispatcher.Dispatch(6118, Buf(b =>
+        {
+            b.WriteUInt16(1); b.WriteByte(1); b.WriteInt32(4); b.WriteStringByInt16("Fleet"); b.WriteByte(3); b.WriteInt32(1400);
+            b.WriteInt32(0); b.WriteInt32(0); b.WriteStringByInt16(""); b.WriteByte(0); b.WriteInt32(0);
+        }));
+        GameObject row = panel.RankGuildGrid.GetComponentInChildren<WorldBossGuildRankItem>().gameObject;
+        StartTests.RunUntil(() => false, 2);
+        UICamera.Notify(row, "OnClick", null);
+        Assert.Equal(4, Boss().CurGuild.id);
+        MsgDispatcher.Dispatch(6120, Buf(b =>
+        {
+            b.WriteByte(2);
+            b.WriteInt32(5); b.WriteByte(1); b.WriteStringByInt16("Ann"); b.WriteByte(30); b.WriteInt32(900); b.WriteByte(3); b.WriteInt32(500);
+            b.WriteInt32(6); b.WriteByte(1); b.WriteStringByInt16("Bob"); b.WriteByte(20); b.WriteInt32(500); b.WriteByte(0); b.WriteInt32(120);
+        }));
+        string rows = "";
+        foreach (WorldBossMemberItem m in panel.memberGroup.MemberGrid.GetComponentsInChildren<WorldBossMemberItem>())
+        {
+            rows += m.Label_Name.text + "/" + m.Label_Pos.text + "/" + m.Label_Gold.text + " ";
+        }
+        Assert.Equal("Ann/President/500 Bob/Member/120", rows.Trim());
+        Assert.Equal("Fleet", panel.memberGroup.label_name.text);
+        Assert.True(panel.memberGroup.gameObject.activeSelf);
+
+        panel.Back();
+        Assert.False(panel.memberGroup.gameObject.activeSelf);
+        Assert.Equal(WorldBossPanel.WorldBossPanelType.RankGuild, panel.bossPanelType);
+    }
+
+    // Team page: dragging a slot onto another swaps them, onto a free-ship icon takes it off; the last ship stays.
+    [Fact]
+    public void TeamSlotsSwapAndFreeByDragButTheLastShipStays()
+    {
+        WorldBossPanel panel = Open();
+        MsgDispatcher.Dispatch(4002, Buf(b =>
+        {
+            b.WriteByte(2);
+            foreach (ushort id in new ushort[] { 20001, 20003 }) { b.WriteUInt16(id); b.WriteInt32(0); b.WriteUInt16(100); b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteInt32(0); b.WriteByte(0); }
+            b.WriteByte(0); b.WriteByte(0);
+        }));
+        WarshipController ships = (WarshipController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.WARSHIP);
+        AbsWarship a = ships.GetWarship(20001), c = ships.GetWarship(20003);
+        Boss().ShipOnTeamList = new System.Collections.Generic.List<AbsWarship> { a, c, null, null, null };
+        panel.ShowTeam();
+        Assert.Equal(a.shipName, panel.bossTeam.teamList[0].labName.text);
+
+        System.Action<GameObject, GameObject> drag = (from, to) =>
+        {
+            ShipItemDragForBoss d = from.GetComponent<ShipItemDragForBoss>() ?? from.AddComponent<ShipItemDragForBoss>();
+            d.StartDragging();
+            d.StopDragging(to);
+        };
+        drag(panel.bossTeam.teamList[0].gameObject, panel.bossTeam.teamList[1].gameObject);
+        Assert.Same(c, Boss().ShipOnTeamList[0]);
+        Assert.Equal(c.shipName, panel.bossTeam.teamList[0].labName.text);
+
+        GameObject icon = new GameObject("icon", typeof(ShipIconForBoss));
+        drag(panel.bossTeam.teamList[1].gameObject, icon);
+        Assert.Null(Boss().ShipOnTeamList[1]);
+        drag(panel.bossTeam.teamList[0].gameObject, icon);
+        Assert.Same(c, Boss().ShipOnTeamList[0]);
+        Assert.Equal("Keep at least one ship in the team", Object.FindObjectOfType<FloatTip>().contents);
+    }
+
+    [Fact]
+    public void KillRewardShowsTheKillTip()
+    {
+        Open();
+        MsgDispatcher.Dispatch(6124, Buf(b => { b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(2); b.WriteInt32(5000); b.WriteUInt16(1); b.WriteInt32(800); }));
+        TipsKillBossItem tip = Object.FindObjectOfType<TipsKillBossItem>();
+        Assert.NotNull(tip);
+        Assert.Equal("GOLD x5000", tip.grid.GetComponentInChildren<CurrencyOrItemLabel>().label.text);
+        Assert.Equal("800", tip.label_gold.text);
+        Assert.Equal("1", tip.label_exp.text);
+    }
 }
