@@ -1,32 +1,9 @@
-using System.Collections;
-using System.Collections.Generic;
-
 /// <summary>
-/// 
+/// The Data/championGame table, read at start.
 /// </summary>
-public class ChampionGamePool : IDatabase
+public class ChampionGamePool : IdTablePool<ChampionGamePool>
 {
-    public class Info
+    public ChampionGamePool() : base("Data/championGame")
     {
-        public int id;
-    }
-
-    private static Dictionary<int, Info> table = new Dictionary<int, Info>();
-
-    public override IEnumerator Read()
-    {
-        table.Clear();
-        Info info = new Info();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(info, "Data/championGame"));
-        foreach (object obj in XmlHelper.GetInstance().alList)
-        {
-            info = (Info)obj;
-            table[info.id] = info;
-        }
-    }
-
-    public override IEnumerator ReRead()
-    {
-        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 }

@@ -1,32 +1,9 @@
-using System.Collections;
-using System.Collections.Generic;
-
 /// <summary>
-/// 
+/// The Data/island table, read at start.
 /// </summary>
-public class IslandPool : IDatabase
+public class IslandPool : IdTablePool<IslandPool>
 {
-    public class Info
+    public IslandPool() : base("Data/island")
     {
-        public int id;
-    }
-
-    private static Dictionary<int, Info> table = new Dictionary<int, Info>();
-
-    public override IEnumerator Read()
-    {
-        table.Clear();
-        Info info = new Info();
-        yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(info, "Data/island"));
-        foreach (object obj in XmlHelper.GetInstance().alList)
-        {
-            info = (Info)obj;
-            table[info.id] = info;
-        }
-    }
-
-    public override IEnumerator ReRead()
-    {
-        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 }
