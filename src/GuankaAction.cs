@@ -96,6 +96,13 @@ public class GuankaAction : IAction
             readBytes.ReadInt32(out num);
             bc.Goods[itemId] = num;
         }
+        ReadCurrencyRewards(bc, readBytes);
+        PanelManager.GetInstance().ShowPanel(Config.BattleReportPanel, false, true);
+    }
+
+    // The currencies a battle end pays: count, then (type byte, amount int) pairs.
+    public static void ReadCurrencyRewards(BattleController bc, ByteBuffer readBytes)
+    {
         bc.Reward_Currency.Clear();
         byte currencyCount;
         readBytes.ReadByte(out currencyCount);
@@ -110,7 +117,6 @@ public class GuankaAction : IAction
             c.restAmount = amount;
             bc.Reward_Currency.Add(c);
         }
-        PanelManager.GetInstance().ShowPanel(Config.BattleReportPanel, false, true);
     }
 
     /// <summary>

@@ -76,20 +76,7 @@ public class ResourceGuankaAction : IAction
     public void OnBattleEnd(ByteBuffer readBytes)
     {
         BattleController bc = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE) as BattleController;
-        bc.Reward_Currency.Clear();
-        byte count;
-        readBytes.ReadByte(out count);
-        for (int i = 0; i < count; i++)
-        {
-            byte type;
-            int amount;
-            readBytes.ReadByte(out type);
-            readBytes.ReadInt32(out amount);
-            Currency c = new Currency();
-            c.type = (Currency.CURRENCY_TYPE)type;
-            c.restAmount = amount;
-            bc.Reward_Currency.Add(c);
-        }
+        GuankaAction.ReadCurrencyRewards(bc, readBytes);
         PanelManager.GetInstance().ShowPanel(Config.BattleReportPanel, false, true);
     }
 }
