@@ -25,6 +25,10 @@ public class AccountTests : IDisposable
         NetMsg.RecvMsg();
         if (game != null) game.Stop();
         if (login != null) login.Stop();
+        AccountControl.Channel = ChannelType.App_Store;
+        AccountControl.GetInstance().IsLoginSdk = false;
+        EFunState.isLogin = false;
+        EFunState.userid = EFunState.sign = EFunState.timestamp = string.Empty;
         PlayerPrefs.DeleteAll();
         Application.persistentDataPath = prefsPath;
     }
@@ -154,5 +158,58 @@ public class AccountTests : IDisposable
         Assert.Equal("This name is too short", Tip());
         Assert.False(NetManager.GetInstance().Connected);
         Assert.NotEqual("ab", AccountControl.GetInstance().GetAccount().name);
+    }
+
+    // A channel SDK's sign-in reaches the game only through its callback: the tests make the call the SDK would.
+    // Boots to the start panel with the channel's sign-in item in place, as its prefab would put it.
+    private T SignInItem<T>(ChannelType channel, string loginScript, string gameScript) where T : BaseLoginItem
+    {
+        Servers(loginScript, gameScript);
+        StartPanel start = Panel<StartPanel>(Config.StartPanel);
+        StartTests.RunUntil(() => false, 3);
+        AccountControl.Channel = channel;
+        T item = NGUITools.AddChild(start.gameObject, Resources.Load<GameObject>(typeof(T).Name)).GetComponent<T>();
+        start.loginItem = item;
+        return item;
+    }
+
+    [Fact]
+    public void EFunSignInLogsInThroughTheLoginServerAndEntersTheGame()
+    {
+        Login_EFunItem item = SignInItem<Login_EFunItem>(ChannelType.Android_EFun, "/loginEFun 1,1001,127.0.0.1:PORT,tok",
+            "41001 41002 b:1 i:1001 t:Captain b:1 b:10 i:0 i:0 i:100 i:60 i:60 i:0 i:0 b:0 i:0");
+        new GameObject("EFunCallBack").AddComponent<EFunCallBack>().LoginOK(
+            "{\"code\":\"1000\",\"message\":\"ok\",\"sign\":\"s1\",\"timestamp\":\"1700000000\",\"userid\":\"ef42\"}");
+        Assert.True(EFunState.isLogin);
+        Assert.Equal("ef42", EFunState.userid);
+        Assert.Equal(Config.ConfigString[998], item.account.text);
+
+        item.StartGame();
+        Assert.True(StartTests.RunUntil(() => PlayerPanel.instance != null && PlayerPanel.instance.gameObject.activeInHierarchy));
+        Assert.True(AccountControl.GetInstance().IsLoginSdk);
+        Assert.Equal(1001u, AccountControl.udid);
+        Assert.Equal("Captain", GameManager.GetInstance().GetPlayer().name);
+        Assert.Equal(3, PlayerPrefs.GetInt("logicid"));
+    }
+
+    [Fact]
+    public void FaceBookSignInShowsTheSignedInBlockAndLogoutReturnsToTheStart()
+    {
+        Login_RussItem item = SignInItem<Login_RussItem>(ChannelType.Android_FaceBook, string.Empty, string.Empty);
+        FaceBookCallbackMessage.OnGameSdkCallback("{\"callbackType\":\"Login\",\"code\":0,\"data\":\"ok\"}");
+        Assert.True(AccountControl.GetInstance().IsLoginSdk);
+        Assert.True(item.SecondEnter.activeSelf);
+        Assert.False(item.FirstChannel.activeSelf);
+        Assert.False(((StartPanel)PanelManager.GetInstance().GetPanel(Config.StartPanel)).selfLoginObj.activeSelf);
+
+        // The stand-in holds no access token: the start asks the SDK again and sends nothing.
+        item.StartGame();
+        StartTests.RunUntil(() => false, 30);
+        Assert.False(NetManager.GetInstance().Connected);
+
+        FaceBookCallbackMessage.OnGameSdkCallback("{\"callbackType\":\"Logout\",\"code\":0,\"data\":\"\"}");
+        Assert.False(AccountControl.GetInstance().IsLoginSdk);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetPanel(Config.StartPanel) is StartPanel s
+            && s.gameObject.activeInHierarchy && s.LoginObj.activeSelf));
     }
 }
