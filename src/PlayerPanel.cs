@@ -8,12 +8,16 @@ public class PlayerPanel : BasePanel
 {
     public static PlayerPanel instance;
     public IslandPanel islandPanel;
+    public GameObject btnGrowUp;
+    public GameObject btnZCG;
     public bool IsLookingBuild;
     private bool guideChecked;
 
     public override IEnumerator Init()
     {
         instance = this;
+        UIEventListener.Get(btnGrowUp).onClick = go => OnActivityPage(ActivityController.ActivityPanelType.GrowUp);
+        UIEventListener.Get(btnZCG).onClick = go => OnActivityPage(ActivityController.ActivityPanelType.ZCG);
         yield break;
     }
 
@@ -45,6 +49,15 @@ public class PlayerPanel : BasePanel
     public void OnActivity()
     {
         PanelManager.GetInstance().ShowPanel(Config.ActivityPanel, false, false);
+    }
+
+    /// <summary>
+    /// The grow-up events (level, stage star, arena rank and building rewards) or the paid cards and the fund.
+    /// </summary>
+    public void OnActivityPage(ActivityController.ActivityPanelType type)
+    {
+        ActivityController controller = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY) as ActivityController;
+        StartCoroutine(controller.ShowActivityPanel(type, ActivityType.NULL));
     }
 
     public override void Destory()

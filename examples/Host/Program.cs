@@ -1,6 +1,6 @@
 // The host: stands in for Unity running the game on a device. It makes the scene's objects, starts the
 // login and game server stand-ins on loopback, runs frames, and reads the user's actions from standard input:
-// click PATH, type PATH TEXT, show NAME, wait SECONDS, screen, quit.
+// click PATH, type PATH TEXT, show NAME, wait SECONDS, screen, quit (PATH: a path from a root, NAME or NAME:N).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -150,6 +150,7 @@ public static class Program
     }
 
     // A path from a root, or the name of one active object.
+    // PATH is a path from a root, or the name of an active object; "NAME:N" is the Nth active one of that name.
     static GameObject Find(string path)
     {
         GameObject go = GameObject.Find(path);
@@ -157,9 +158,16 @@ public static class Program
         {
             return go;
         }
+        int colon = path.LastIndexOf(':');
+        int skip = 0;
+        if (colon > 0 && int.TryParse(path.Substring(colon + 1), out skip))
+        {
+            path = path.Substring(0, colon);
+            skip--;
+        }
         foreach (GameObject r in EngineLoop.Roots)
         {
-            Transform t = FindActive(r.transform, path);
+            Transform t = FindActive(r.transform, path, ref skip);
             if (t != null)
             {
                 return t.gameObject;
@@ -168,19 +176,19 @@ public static class Program
         return null;
     }
 
-    static Transform FindActive(Transform t, string name)
+    static Transform FindActive(Transform t, string name, ref int skip)
     {
         if (!t.gameObject.activeInHierarchy)
         {
             return null;
         }
-        if (t.name == name)
+        if (t.name == name && skip-- <= 0)
         {
             return t;
         }
         foreach (Transform child in t)
         {
-            Transform found = FindActive(child, name);
+            Transform found = FindActive(child, name, ref skip);
             if (found != null)
             {
                 return found;

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Util;
 using Xunit;
@@ -38,16 +36,6 @@ public class ActivityTests
         return (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
     }
 
-    // The page prefab Activity/21Activity (a LevelUpRewardItemGroup) names no type, so nothing loads it here:
-    // it is put in the panel's page list as that prefab would have been.
-    static void LevelPage(ActivityPanel panel)
-    {
-        GameObject page = NGUITools.AddChild(panel.activityParent, Resources.Load<GameObject>(Config.ComponentItemPath + "LevelUpRewardItemGroup"));
-        page.GetComponent<AbsActivityItemGroup>().Init();
-        var pages = (List<AbsActivityItemGroup>)typeof(ActivityPanel).GetField("activityItemGroupList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
-        pages.Add(page.GetComponent<AbsActivityItemGroup>());
-    }
-
     [Fact]
     public void OpenEventsListAndALevelRewardIsClaimed()
     {
@@ -56,7 +44,6 @@ public class ActivityTests
         ActivityTests.Loaded();
         GameManager.GetInstance().StartCoroutine(Activities().ShowActivityPanel(ActivityController.ActivityPanelType.GrowUp, ActivityType.PLAYER_LEVEL));
         Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
-        LevelPage(ActivityPanel.GetInstance());
         StartTests.RunUntil(() => ActivityPanel.GetInstance().openItemListPool.GetItemList().Count > 0, 50);
         MsgDispatcher.Dispatch(5662, Body((byte)2, (byte)21, (byte)4));
         MsgDispatcher.Dispatch(5708, Body((byte)2,

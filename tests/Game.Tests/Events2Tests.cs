@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using GameClientNet;
 using Server;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,15 +13,6 @@ public class Events2Tests : IDisposable
     {
         NetManager.GetInstance().CloseNet();
         server?.Stop();
-    }
-
-    // Activity/<type>Activity names no type, so the page is put in the panel's page list as that prefab would have been.
-    static T Page<T>(BasePanel panel, GameObject parent) where T : AbsActivityItemGroup
-    {
-        T page = NGUITools.AddChild(parent, Resources.Load<GameObject>(Config.ComponentItemPath + typeof(T).Name)).GetComponent<T>();
-        page.Init();
-        ((List<AbsActivityItemGroup>)panel.GetType().GetField("activityItemGroupList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel)).Add(page);
-        return page;
     }
 
     static AttendancePanel Attendance(byte signedToday)
@@ -73,7 +62,7 @@ public class Events2Tests : IDisposable
         c.currentLimitActivityType = ActivityType.PURCHASE_LOTTERY;
         PanelManager.GetInstance().ShowPanel(Config.LimitActivityPanel);
         Assert.True(StartTests.RunUntil(() => LimitActivityPanel.GetInstance() != null, 50));
-        PurchaseLotteryActivityItemGroup page = Page<PurchaseLotteryActivityItemGroup>(LimitActivityPanel.GetInstance(), LimitActivityPanel.GetInstance().activityParent);
+        PurchaseLotteryActivityItemGroup page = (PurchaseLotteryActivityItemGroup)LimitActivityPanel.GetInstance().GetActivityItemGroup(ActivityType.PURCHASE_LOTTERY);
         MsgDispatcher.Dispatch(MsgType.MT_RESP_LIMIT_ACTIVITY_LIST, ActivityTests.Body((byte)1,
             (byte)46, (ushort)3, "5-1", "5-8", (byte)7, 0, 0, (byte)0, (byte)0, (byte)0, 7200, (byte)0));
         // One tier (300 recharged): prizes at slots 0 (50 diamonds) and 3 (5000 gold), one draw left, none taken.
@@ -102,11 +91,11 @@ public class Events2Tests : IDisposable
         GameManager.GetInstance().StartCoroutine(c.ShowActivityPanel(ActivityController.ActivityPanelType.ZCG, ActivityType.NULL));
         Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
         ActivityPanel panel = ActivityPanel.GetInstance();
-        YueKaItemGroup page = Page<YueKaItemGroup>(panel, panel.activityParent);
         // The month card is open; the person picks it in the list.
         MsgDispatcher.Dispatch(5662, ActivityTests.Body((byte)1, (byte)ActivityType.MONTH_CARD));
         Assert.True(StartTests.RunUntil(() => panel.openItemListPool.GetItemList().Count > 0, 50));
         panel.OnClickActivity(panel.openItemListPool.GetItemList()[0]);
+        YueKaItemGroup page = (YueKaItemGroup)panel.GetActivityItemGroup(ActivityType.MONTH_CARD);
         // Card 6: 29 days left, not taken today, 100 diamonds a day.
         MsgDispatcher.Dispatch(6254, ActivityTests.Body((byte)6, (short)29, (byte)0, 100));
         Assert.True(page.GetBtn.activeSelf);

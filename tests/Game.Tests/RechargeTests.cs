@@ -104,10 +104,10 @@ public class RechargeTests
 
     static FundPanel FundPage()
     {
-        GameObject page = NGUITools.AddChild(PanelManager.GetInstance().baseWindow, Resources.Load<GameObject>(Config.ComponentItemPath + "FundPanel"));
-        FundPanel fund = page.GetComponent<FundPanel>();
-        fund.Init();
-        return fund;
+        ActivityController activities = (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
+        GameManager.GetInstance().StartCoroutine(activities.ShowActivityPanel(ActivityController.ActivityPanelType.ZCG, ActivityType.GROWTH_FUND));
+        Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
+        return (FundPanel)ActivityPanel.GetInstance().GetActivityItemGroup(ActivityType.GROWTH_FUND);
     }
 
     // Growth fund: bought or not, vip needed 2, price 1000; levels 5, 10, 20 paying 500, 800, 1200 diamonds.

@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine: Resources (files under Assets/Resources, prefabs made from MonoBehaviour types) and TextAsset.
+// A prefab file (<path>.prefab) in its plainest form: the first line names the root's MonoBehaviour, each further
+// line "field value" sets one of its serialized fields (an enum by name, a number, a string).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,14 +33,17 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             string last = path.Substring(path.LastIndexOf('/') + 1);
-            if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+            string file = FindFile(path, last);
+            bool prefabFile = file != null && file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase);
+            if (file != null && !prefabFile && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
             {
-                TextAsset file = LoadFile(path, last);
-                if (file != null) return file;
+                TextAsset asset = new TextAsset(File.ReadAllBytes(file));
+                asset.name = last;
+                return asset;
             }
             if (systemTypeInstance.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(systemTypeInstance))
             {
-                GameObject prefab = Prefab(path, last);
+                GameObject prefab = Prefab(path, last, prefabFile ? file : null);
                 if (prefab != null)
                     return systemTypeInstance.IsAssignableFrom(typeof(GameObject)) ? prefab : prefab.GetComponent(systemTypeInstance);
             }
@@ -57,18 +62,14 @@ namespace UnityEngine
         internal static void ClearCache() { prefabs.Clear(); }
 
         // Application.dataPath/Resources/<path>.<any extension>, matched without regard to case as on a device.
-        static TextAsset LoadFile(string path, string last)
+        static string FindFile(string path, string last)
         {
             string dir = Path.Combine(Application.dataPath, "Resources");
             string[] parts = path.Split('/');
             for (int i = 0; i < parts.Length - 1 && dir != null; i++)
                 dir = Directory.Exists(dir) ? Match(Directory.GetDirectories(dir), parts[i], false) : null;
             if (dir == null || !Directory.Exists(dir)) return null;
-            string file = Match(Directory.GetFiles(dir), last, true);
-            if (file == null) return null;
-            TextAsset asset = new TextAsset(File.ReadAllBytes(file));
-            asset.name = last;
-            return asset;
+            return Match(Directory.GetFiles(dir), last, true);
         }
 
         static string Match(string[] entries, string name, bool withoutExtension)
@@ -85,18 +86,28 @@ namespace UnityEngine
             return found;
         }
 
-        // A prefab made on the spot when the last segment names a MonoBehaviour type; cached per path.
-        static GameObject Prefab(string path, string last)
+        // A prefab made on the spot from its prefab file, or when the last segment names a MonoBehaviour type;
+        // cached per path.
+        static GameObject Prefab(string path, string last, string file)
         {
             GameObject prefab;
             if (prefabs.TryGetValue(path, out prefab) && prefab) return prefab;
-            Type type = BehaviourType(last);
+            string[] lines = file != null ? File.ReadAllLines(file) : new[] { last };
+            Type type = BehaviourType(lines[0].Trim());
             if (type == null) return null;
             EngineLoop.buildingAssets++;
             try
             {
                 prefab = new GameObject(last);
-                Fill(prefab.AddComponent(type), 1);
+                Component root = prefab.AddComponent(type);
+                for (int i = 1; i < lines.Length; i++)
+                {
+                    string[] kv = lines[i].Trim().Split(new[] { ' ' }, 2);
+                    if (kv.Length < 2) continue;
+                    FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    f.SetValue(root, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
+                Fill(root, 1);
             }
             finally { EngineLoop.buildingAssets--; }
             prefabs[path] = prefab;
