@@ -78,7 +78,7 @@ public class ActivityController : IHandler
     public MyTimeByDouble onlineReward;
     public int alreadyGetTheNumber;
 
-    public CaptainRecordData captainRecordData;
+    public CaptainRecordData captainRecordData = new CaptainRecordData();
     public MyTimeByDouble captainRefreshTime;
 
     public HandlerType GetHanderType()
@@ -331,6 +331,7 @@ public class ActivityController : IHandler
     {
         isCanRewardMedal = false;
         ActivityAction.GetInstance().ApplyAwardMedal(awardMedalId);
+        RefreshPanel();
     }
 
     // ---------- slot machine ----------

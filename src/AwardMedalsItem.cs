@@ -36,6 +36,12 @@ public class AwardMedalsItem : MonoBehaviour, IItemValue
 	/// </summary>
 	private AwardMedalsInfo awardMedalsInfo;
 
+	void Awake()
+	{
+		UIEventListener.Get(buttonAward).onClick = go => OnAwardMedal();
+		UIEventListener.Get(buttonDisabled).onClick = go => OnAwardMedal();
+	}
+
 	/// <summary>
 	/// Expects an AwardMedalsInfo; any other type throws on the cast. The view is redrawn at once
 	/// so labels never show stale data.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: Resources (files under Assets/Resources, prefabs made from MonoBehaviour types) and TextAsset.
 // A prefab file (<path>.prefab) in its plainest form: the first line names the root's MonoBehaviour, each further
-// line "field value" sets one of its serialized fields (an enum by name, a number, a string).
+// line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -105,13 +105,27 @@ namespace UnityEngine
                     string[] kv = lines[i].Trim().Split(new[] { ' ' }, 2);
                     if (kv.Length < 2) continue;
                     FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    f.SetValue(root, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    f.SetValue(root, Value(f.FieldType, kv[1]));
                 }
                 Fill(root, 1);
             }
             finally { EngineLoop.buildingAssets--; }
             prefabs[path] = prefab;
             return prefab;
+        }
+
+        // A list or array field's value is its size: that many parts are made for it.
+        static object Value(Type t, string text)
+        {
+            if (t.IsEnum) return Enum.Parse(t, text);
+            if (t.IsArray) return Array.CreateInstance(t.GetElementType(), int.Parse(text));
+            if (typeof(IList).IsAssignableFrom(t))
+            {
+                IList list = (IList)Activator.CreateInstance(t);
+                for (int i = int.Parse(text); i > 0; i--) list.Add(null);
+                return list;
+            }
+            return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         static Type BehaviourType(string name)
