@@ -296,6 +296,7 @@ public class ActivityController : IHandler
     public void ApplyDrinking()
     {
         ActivityAction.GetInstance().ApplyDrinking();
+        RefreshPanel();
     }
 
     // ---------- boxes and medals ----------

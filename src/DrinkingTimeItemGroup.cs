@@ -15,6 +15,7 @@ public class DrinkingTimeItemGroup : AbsActivityItemGroup {
 	
 	public override void Init()
 	{
+		UIEventListener.Get(buttonClaim).onClick = go => OnDrinking();
 		SetButtonState(false);
 	}
 	
