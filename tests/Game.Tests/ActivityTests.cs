@@ -62,4 +62,34 @@ public class ActivityTests
         MsgDispatcher.Dispatch(5714, Body((ushort)1));
         Assert.Single(group.GetComponentsInChildren<ActivityRewardItem>());
     }
+
+    [Fact]
+    public void HonoursAndTheDrinkAreClaimableOnlyWhileTheServerAllows()
+    {
+        StartTests.InGame();
+        ActivityTests.Loaded();
+        GameManager.GetInstance().StartCoroutine(Activities().ShowActivityPanel(ActivityController.ActivityPanelType.Open, ActivityType.CLAIM_ENERGY));
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is ActivityPanel, 50));
+        ActivityPanel panel = ActivityPanel.GetInstance();
+        DrinkingTimeItemGroup drink = (DrinkingTimeItemGroup)panel.GetActivityItemGroup(ActivityType.CLAIM_ENERGY);
+        // An empty window, then all day: one drink, after which the button is off until the next window.
+        MsgDispatcher.Dispatch(5602, Body((byte)0, (byte)0, (byte)0, (byte)0));
+        Assert.True(drink.buttonClaimDisabled.activeSelf);
+        MsgDispatcher.Dispatch(5602, Body((byte)0, (byte)0, (byte)23, (byte)59));
+        Assert.True(drink.buttonClaim.activeSelf);
+        UICamera.Notify(drink.buttonClaim, "OnClick", null);
+        Assert.True(drink.buttonClaimDisabled.activeSelf);
+
+        panel.SetViewActivityType(ActivityType.CLAIM_PRESTIGE);
+        MsgDispatcher.Dispatch(5612, Body((byte)0));
+        AwardMedalsItem medal = ((AwardMedalsItemGroup)panel.GetActivityItemGroup(ActivityType.CLAIM_PRESTIGE)).awardMedalsItemList[0];
+        Assert.Equal("Bronze Medal[ffff00](50Prestige)[-]", medal.labName.text);
+        UICamera.Notify(medal.buttonDisabled, "OnClick", null);
+        Assert.Equal("No honours can be claimed now", Object.FindObjectOfType<FloatTip>().contentLabel.text);
+        MsgDispatcher.Dispatch(5612, Body((byte)1));
+        UICamera.Notify(medal.buttonAward, "OnClick", null);
+        Assert.True(medal.buttonDisabled.activeSelf);
+        MsgDispatcher.Dispatch(5614, Body((byte)1));
+        Assert.Contains("Prestige+50", string.Join("|", Object.FindObjectsOfType<PropertyTextItem>().Select(p => p.label.text)));
+    }
 }
