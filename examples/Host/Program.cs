@@ -149,7 +149,6 @@ public static class Program
         return true;
     }
 
-    // A path from a root, or the name of one active object.
     // PATH is a path from a root, or the name of an active object; "NAME:N" is the Nth active one of that name.
     static GameObject Find(string path)
     {

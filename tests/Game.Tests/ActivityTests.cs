@@ -31,7 +31,7 @@ public class ActivityTests
         return string.Join("|", go.GetComponentsInChildren<UILabel>().Select(l => l.text));
     }
 
-    private static ActivityController Activities()
+    public static ActivityController Activities()
     {
         return (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
     }

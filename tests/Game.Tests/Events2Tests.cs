@@ -34,7 +34,7 @@ public class Events2Tests : IDisposable
         Assert.Equal("2", panel.monthCheckItem.labDay.text);
         UICamera.Notify(panel.AttendanceButton.gameObject, "OnClick", null);
         MsgDispatcher.Dispatch(5804, ActivityTests.Body((byte)1));
-        ActivityController c = (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
+        ActivityController c = ActivityTests.Activities();
         Assert.Equal(2, c.MonthCheckCount);
         Assert.False(panel.AttendanceButton.gameObject.activeSelf);
         Assert.Equal("2", panel.monthCheckItem.labDay.text);
@@ -87,7 +87,7 @@ public class Events2Tests : IDisposable
     {
         StartTests.InGame();
         ActivityTests.Loaded();
-        ActivityController c = (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
+        ActivityController c = ActivityTests.Activities();
         GameManager.GetInstance().StartCoroutine(c.ShowActivityPanel(ActivityController.ActivityPanelType.ZCG, ActivityType.NULL));
         Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
         ActivityPanel panel = ActivityPanel.GetInstance();

@@ -104,8 +104,7 @@ public class RechargeTests
 
     static FundPanel FundPage()
     {
-        ActivityController activities = (ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY);
-        GameManager.GetInstance().StartCoroutine(activities.ShowActivityPanel(ActivityController.ActivityPanelType.ZCG, ActivityType.GROWTH_FUND));
+        GameManager.GetInstance().StartCoroutine(ActivityTests.Activities().ShowActivityPanel(ActivityController.ActivityPanelType.ZCG, ActivityType.GROWTH_FUND));
         Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
         return (FundPanel)ActivityPanel.GetInstance().GetActivityItemGroup(ActivityType.GROWTH_FUND);
     }

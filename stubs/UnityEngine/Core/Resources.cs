@@ -33,7 +33,10 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             string last = path.Substring(path.LastIndexOf('/') + 1);
-            string file = FindFile(path, last);
+            // A typed prefab load that is cached already needs no file search.
+            GameObject cached;
+            string file = !systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && prefabs.TryGetValue(path, out cached) && cached
+                ? null : FindFile(path, last);
             bool prefabFile = file != null && file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase);
             if (file != null && !prefabFile && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
             {
