@@ -46,6 +46,13 @@ public class BuildFunctionItem : MonoBehaviour, IItemValue {
         get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.School) as SchoolHandler; }
     }
 
+    void Awake() {
+        UIEventListener.Get(Btn_LevelUp).onClick = go => LevelUpOrCancel();
+        UIEventListener.Get(Btn_Remove).onClick = go => FinishOrRemove();
+        UIEventListener.Get(Btn_Check).onClick = go => CheckInfo();
+        UIEventListener.Get(Btn_Enter).onClick = go => EnterIn();
+    }
+
     /// <summary>
     /// Expects a BuildView whose building data is already set. A level of 0 hides both the level
     /// label and the upgrade button, whatever the building state.

@@ -8,6 +8,8 @@ public class IslandPanel : MonoBehaviour
 {
     private static IslandPanel instance;
     public BuildFunctionItem buildItem;
+    // The island scene isn't written: its camera rig lives here, so the buildings take taps.
+    public BuildingCamera buildingCamera;
     private BuildView currentView;
 
     public static IslandPanel GetInstance()
@@ -26,6 +28,28 @@ public class IslandPanel : MonoBehaviour
             instance = null;
     }
 
+    /// <summary>
+    /// One view for each building the server opened, handed its building by BuildViewManager.Init
+    /// as the scene's views are.
+    /// </summary>
+    public void ShowBuildings()
+    {
+        BuildViewManager manager = GetComponent<BuildViewManager>();
+        if (manager == null)
+            manager = gameObject.AddComponent<BuildViewManager>();
+        ConstructionController controller = (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BUILDING);
+        foreach (BuildingType type in System.Enum.GetValues(typeof(BuildingType)))
+        {
+            if (controller.GetBuilding((int)type).GetBuildingState() == BuildingState.CLOSED || manager.buildViewList.Exists(v => v.Type == type))
+                continue;
+            BuildView view = NGUITools.AddChild(gameObject, Resources.Load(Config.ComponentItemPath + "BuildView") as GameObject).GetComponent<BuildView>();
+            view.name = type.ToString();
+            view.Type = type;
+            manager.buildViewList.Add(view);
+        }
+        manager.Init();
+    }
+
     public void ClickBuildView(BuildView view)
     {
         currentView = view;
@@ -38,7 +62,6 @@ public class IslandPanel : MonoBehaviour
     /// </summary>
     public void LookAtBuilding(Construction building)
     {
-        buildItem.gameObject.SetActive(false);
         if (PlayerPanel.instance != null)
             PlayerPanel.instance.IsLookingBuild = true;
         buildItem.buildItem.gameObject.SetActive(true);

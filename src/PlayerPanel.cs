@@ -24,6 +24,7 @@ public class PlayerPanel : BasePanel
     public override void Refresh()
     {
         base.Refresh();
+        islandPanel.ShowBuildings();
         if (!IsLookingBuild)
             islandPanel.buildItem.gameObject.SetActive(false);
     }

@@ -1,9 +1,20 @@
+using System;
+using GameClientNet;
+using Server;
 using UnityEngine;
 using Util;
 using Xunit;
 
-public class BaseTests
+public class BaseTests : IDisposable
 {
+    GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
     static ConstructionController Buildings()
     {
         return (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BUILDING);
@@ -40,6 +51,40 @@ public class BaseTests
         BuildFunctionItem menu = NGUITools.AddChild(PanelManager.GetInstance().baseWindow, prefab).GetComponent<BuildFunctionItem>();
         menu.SetItemValue(view);
         return menu;
+    }
+
+    [Fact]
+    public void TheIslandShowsTheServersBuildingsAndTheHeadquartersUpgradesFromItsMenu()
+    {
+        Player player = Base(300);
+        server = new GameServer("42303 42304 b:1 i:102 i:2\n42305 42306 b:1 i:103");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        PanelManager.GetInstance().ShowPanel(Config.PlayerPanel);
+        BuildView[] views = null;
+        Assert.True(StartTests.RunUntil(() => PlayerPanel.instance != null
+            && (views = PlayerPanel.instance.islandPanel.GetComponentsInChildren<BuildView>()).Length > 0));
+        IslandPanel island = PlayerPanel.instance.islandPanel;
+        Assert.Equal(new[] { "MAINBASE", "SHIPHOUSE" }, Array.ConvertAll(views, v => v.name));
+
+        BuildFunctionItem menu = island.buildItem;
+        UICamera.Notify(views[0].gameObject, "OnClick", null);
+        Assert.Equal("Headquarters  Lv.2", menu.Label_Lv.text);
+        UICamera.Notify(menu.Btn_LevelUp, "OnClick", null);
+        Assert.Equal(0, player.GetCurrentCurrencyNum(2));
+        IConstruction headquarters = Buildings().GetBuilding(1);
+        Assert.True(StartTests.RunUntil(() => headquarters.GetBuildingState() == BuildingState.UPLEVELING, 200));
+
+        // Upgrading: finish and cancel show, the finish button's tip counts the time down, its end raises the level.
+        UICamera.Notify(views[0].gameObject, "OnClick", null);
+        Assert.Equal("zhujiemian_an_qx", menu.Lsprite.spriteName);
+        UICamera.Notify(menu.Btn_Remove, "OnClick", null);
+        Assert.Equal("00:00:02", TimeToDimTip.GetInstance().timeLabel.text);
+        Assert.True(StartTests.RunUntil(() => headquarters.GetBuildingInfo().level == 3, 300));
+        Assert.Equal("00:00:00", TimeToDimTip.GetInstance().timeLabel.text);
+        UICamera.Notify(views[0].gameObject, "OnClick", null);
+        Assert.Equal("Headquarters  Lv.3", menu.Label_Lv.text);
     }
 
     [Fact]
