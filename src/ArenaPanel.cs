@@ -24,6 +24,8 @@ public class ArenaPanel :BasePanel
 	public GameObject timeObj;
 	public GameObject changleTipObj;
 	public GameObject TipsBuy;
+	public GameObject rewardInfoObj;
+	private UIItemListPool rewardPool = new UIItemListPool();
 
 	private TipType tipType;
 	private enum TipType : byte
@@ -77,6 +79,18 @@ public class ArenaPanel :BasePanel
 		Button(gameObject, "BtnStore").onClick = go => ShowAndHideArenaStore();
 		Button(TipsBuy, "BtnBuy").onClick = go => OnBuy();
 		Button(TipsBuy, "BtnCancelBuy").onClick = go => CancelBuy();
+		Button(gameObject, "BtnRanking").onClick = go => ShowAndHideArenaRanking();
+		Button(gameObject, "BtnRefreshPlayers").onClick = go => OnSeachPlayers();
+		Button(gameObject, "BtnSynchronous").onClick = go => Synchronous();
+		Button(gameObject, "BtnBuyTime").onClick = go => OnBuyingChangeTime();
+		Button(timeObj, "BtnBuyCdTime").onClick = go => OnBuyingChangeCdTime();
+		Button(arenaStoreObj, "BtnRefreshShop").onClick = go => OnRefreshShop();
+		Button(tipObj, "BtnOk").onClick = go => OnBuying();
+		Button(tipObj, "BtnCancel").onClick = go => OnCancel();
+		rewardInfoObj.SetActive(false);
+		rewardPool.Init(Config.ArenaRewardItem, 0, rewardInfoObj);
+		Button(gameObject, "BtnReward").onClick = go => ShowRewardInfo();
+		Button(rewardInfoObj, "BtnCloseReward").onClick = go => ClosedRewardInfo();
 		selfFleet.Init();
 		enemyFleet.Init();
 		arenaPlayerItemGroup.Init();
@@ -293,11 +307,14 @@ public class ArenaPanel :BasePanel
 	public void ShowRewardInfo()
 	{
 		TipManager.GetInstance().ShowHelpTip(GameHelpType.ARENA);
+		// The rewards by rank, from Data/arenaRankAward.
+		rewardInfoObj.SetActive(true);
+		rewardPool.Refresh(new List<ArenaRewardInfo>(ArenaPool.GetAllInfo().Values), "SetItemValue", string.Empty);
 	}
 	
 	public void ClosedRewardInfo()
 	{
-		
+		rewardInfoObj.SetActive(false);
 	}
 	
 	// 返回

@@ -120,6 +120,7 @@ public class Config
     public static string ArenaPlayerRankItem = "ArenaPlayerRankItem";
     public static string ArenaShipItem = "ArenaShipItem";
     public static string ArenaStoreItem = "ArenaStoreItem";
+    public static string ArenaRewardItem = "ArenaRewardItem";
     public static string BackpackItem = "BackpackItem";
     public static string BackpackPanel = "BackpackPanel";
     public static string BankGun = "BankGun";

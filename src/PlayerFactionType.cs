@@ -1,7 +1,7 @@
 /// <summary>
-/// Ids shared by a function's building and its shop: the arena is building 4 and shop 4.
+/// The arena's id as a shop (ShopType.ArenaShop) and as its row in Data/openSetting.
 /// </summary>
 public static class PlayerFactionType
 {
-    public const int Arena = 4;
+    public const int Arena = (int)ShopType.ArenaShop;
 }

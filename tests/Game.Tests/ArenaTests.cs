@@ -136,11 +136,11 @@ public class ArenaTests
         UIEventListener.Get(go).onClick(go);
     }
 
-    // Buy reply: shop 4, slot 1, result, currency 8 (arena points), points left.
+    // Buy reply: shop 2, slot 1, result, currency 8 (arena points), points left.
     static ByteBuffer Bought(byte result, int left)
     {
         ByteBuffer b = new ByteBuffer();
-        b.WriteByte(4); b.WriteByte(1); b.WriteByte(result); b.WriteByte(8); b.WriteInt32(left);
+        b.WriteByte(2); b.WriteByte(1); b.WriteByte(result); b.WriteByte(8); b.WriteInt32(left);
         return new ByteBuffer(b.ToBytes());
     }
 
@@ -154,7 +154,7 @@ public class ArenaTests
         Click(panel.transform.Find("BtnStore").gameObject);
         EngineLoop.Step();
         ByteBuffer list = new ByteBuffer();
-        list.WriteByte(4); list.WriteStringByInt16("Arena"); list.WriteByte(12); list.WriteByte(0); list.WriteByte(1); list.WriteInt32(20);
+        list.WriteByte(2); list.WriteStringByInt16("Arena"); list.WriteByte(12); list.WriteByte(0); list.WriteByte(1); list.WriteInt32(20);
         list.WriteByte(1); list.WriteByte(1); list.WriteInt32(301); list.WriteInt32(1);
         MsgDispatcher.Dispatch(11902, new ByteBuffer(list.ToBytes()));
         panel.arenaStoreItemGroup.toggleItem.value = true;
