@@ -66,6 +66,11 @@ public class ActiveRrewardBoxItem : MonoBehaviour, IItemValue
 
     }
 
+    void Start()
+    {
+        UIEventListener.Get(gameObject).onClick = go => getActiveRrewardBox();
+    }
+
     public string getUIBgSpriteName(int id)
     {
         string curpath = "huoyued_xz_" + id;

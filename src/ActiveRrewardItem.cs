@@ -65,6 +65,13 @@ public class ActiveRrewardItem :MonoBehaviour,IItemValue {
 
      }
 
+    void Start()
+    {
+        // The row's go and locked buttons, as the prefab wired them.
+        UIEventListener.Get(BT_Go).onClick = go => goToPanel();
+        UIEventListener.Get(BT_Not).onClick = go => Tip_BT_Not();
+    }
+
     public void Tip_BT_Not()
     {
         TipManager.GetInstance().ShowFloatTip(activerrewardinfo.curactiverrewardinfo.unOpenDescribe); 

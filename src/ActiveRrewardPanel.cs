@@ -47,6 +47,14 @@ public class ActiveRrewardPanel : BasePanel
 	{       
         activerrewardListPool.Init(Config.ActiveRrewardItem, 5, itemGrid.gameObject);
         rewardItemPool.Init(Config.RewardItem, 3, rewardGrid.gameObject);
+        // What the prefab held: the chest popup's text, rewards and buttons sit in it; the dark button
+        // lies over the claim button and takes its clicks.
+        labRewardTip.transform.parent = rewardTipObj.transform;
+        rewardGrid.transform.parent = rewardTipObj.transform;
+        disClaimButton.transform.parent = rewardTipObj.transform;
+        labClaim.transform.parent = rewardTipObj.transform;
+        ArenaPanel.Button(rewardTipObj, "BtnClaim").onClick = go => { if (!disClaimButton.activeSelf) OnClaimReward(); };
+        ArenaPanel.Button(rewardTipObj, "BtnCloseTip").onClick = go => OnHideRewardTip();
         itemGrid.Reposition();
         itemBoxGrid.Reposition();
 		yield return GameManager.GetInstance().StartCoroutine(base.Init());

@@ -29,7 +29,8 @@ public class LimitActivityButtonItem : MonoBehaviour ,IItemValue
 
     void Start()
     {
-        UIEventListener.Get(gameObject).onClick = go => OnCheckToggle();
+        // A button set on a screen with no event of its own is the daily points button.
+        UIEventListener.Get(gameObject).onClick = go => { if (limitActivityData != null) OnCheckToggle(); else ShowActiveRrewardPanel(); };
     }
 
     public void SetItemValue(object item)

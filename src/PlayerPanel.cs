@@ -10,6 +10,7 @@ public class PlayerPanel : BasePanel
     public IslandPanel islandPanel;
     public GameObject btnGrowUp;
     public GameObject btnZCG;
+    public LimitActivityButtonItem btnActiveRreward;
     public bool IsLookingBuild;
     private bool guideChecked;
 
