@@ -66,6 +66,12 @@ public class ActivityPanel : BasePanel
         // Set before the base Init runs so GetInstance works while initialization is still
         // yielding.
         instance = this;
+        // The VIP gift tip holds its texts and buttons, as the prefab did.
+        buyGiftTipObj.SetActive(false);
+        labBuyTip.transform.parent = buyGiftTipObj.transform;
+        labGiftPrice.transform.parent = buyGiftTipObj.transform;
+        ArenaPanel.Button(buyGiftTipObj, "BtnBuyGift").onClick = go => OnBuyVipGift();
+        ArenaPanel.Button(buyGiftTipObj, "BtnCloseGiftTip").onClick = go => OnCloseBuyGiftTip();
         yield return GameManager.GetInstance().StartCoroutine(base.Init());
         // On a fresh panel this list is empty; pages are added later by GetActivityItemGroup,
         // which initializes them itself.

@@ -48,6 +48,8 @@ public class AttendancePanel : BasePanel
         continuousTimeActivityPool.Init(Config.RewardItem, 1, TimeTable.gameObject);
         // The sign-in button, as the prefab wired it.
         UIEventListener.Get(AttendanceButton.gameObject).onClick = go => ActivityAction.GetInstance().ApplyCheck();
+        UIEventListener.Get(TimeButton.gameObject).onClick = go => getRewards();
+        UIEventListener.Get(AggregateButton.gameObject).onClick = go => goLimitActivityPanel();
 
         PersistTimeAction.GetInstance().GetPersistTimeData();
         return base.Init();

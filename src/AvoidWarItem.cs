@@ -18,6 +18,11 @@ public class AvoidWarItem : MonoBehaviour, IItemValue
 
     private AvoidWarData avoidWarData;
 
+    void Start()
+    {
+        UIEventListener.Get(gameObject).onClick = go => OnChecked();
+    }
+
     public void SetItemValue(object item)
     {
         avoidWarData = (AvoidWarData)item;

@@ -16,6 +16,8 @@ public class BossGuildMemberGroup : MonoBehaviour
     {
 
         MemberItemPool.Init(Config.WorldBossMemberItem, 1, MemberGrid.gameObject);
+        ArenaPanel.Button(gameObject, "BtnNextMembers").onClick = go => ShowNext();
+        ArenaPanel.Button(gameObject, "BtnLastMembers").onClick = go => ShowLast();
     }
     public void SetItemValue(object item)
     {

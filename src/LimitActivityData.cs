@@ -20,12 +20,15 @@ public class LimitActivityData
     public MyTimeByDouble leftTime;
     private List<RewardData> rewardList = new List<RewardData>();
 
+    // Text of an event type's name: NameStringBase + the type.
+    public const int NameStringBase = 9200;
+
     /// <summary>
-    /// The server's title where it sends one, else the event type's name.
+    /// The server's title where it sends one, else the event type's name from the text table.
     /// </summary>
     public string name
     {
-        get { return string.IsNullOrEmpty(title) ? ((ActivityType)activityType).ToString() : title; }
+        get { return string.IsNullOrEmpty(title) ? Config.ConfigString[NameStringBase + activityType] : title; }
     }
 
     /// <summary>

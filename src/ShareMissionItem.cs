@@ -15,6 +15,11 @@ public class ShareMissionItem : MonoBehaviour,IItemValue
         get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ShareMission) as ShareMissionController; }
     }
 
+    void Start()
+    {
+        UIEventListener.Get(gotoBT).onClick = go => gotopanel();
+    }
+
     public void SetItemValue(System.Object item)
     {
         sharemissiondata = (ShareMissionData)item;

@@ -29,6 +29,9 @@ public class TurntableItemGroup : AbsActivityItemGroup
     {
         instance = this;
         tenResultObj.SetActive(false);
+        UIEventListener.Get(turnBtn).onClick = go => OnTurn();
+        UIEventListener.Get(tenBtn).onClick = go => OnTurnTen();
+        ArenaPanel.Button(tenResultObj, "BtnCloseTen").onClick = go => OnCloseTenResult();
     }
 
     void OnDestroy()

@@ -496,6 +496,10 @@ public class WorldBossPanel : BasePanel
         GameObject btnTeam = NGUITools.AddChild(BossWin);
         btnTeam.name = "BtnTeam";
         UIEventListener.Get(btnTeam).onClick = go => ShowTeam();
+        ArenaPanel.Button(PlayerWin, "BtnNextPlayerRank").onClick = go => ShowNextPlayerRank();
+        ArenaPanel.Button(PlayerWin, "BtnLastPlayerRank").onClick = go => ShowLastPlayerRank();
+        ArenaPanel.Button(GuildWin, "BtnNextGuildRank").onClick = go => ShowNextGuildRank();
+        ArenaPanel.Button(GuildWin, "BtnLastGuildRank").onClick = go => ShowLastGuildRank();
         MemberWin = memberGroup.gameObject;
         TeamWin = bossTeam.gameObject;
         Btn_Fight.SetActive(false);

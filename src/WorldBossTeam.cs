@@ -25,6 +25,8 @@ public class WorldBossTeam : MonoBehaviour
     public void Init()
     {
         itemPool.Init(Config.ShipIconForBoss, 1, shipListGrid.gameObject);
+        ArenaPanel.Button(gameObject, "BtnLastShips").onClick = go => PageLast();
+        ArenaPanel.Button(gameObject, "BtnNextShips").onClick = go => PageNext();
 
         worldBossController.CheckTeam();
 

@@ -59,8 +59,9 @@ public class YueKaItemGroup : AbsActivityItemGroup {
 	
 	public override void Init ()
 	{
-		// The prefab's take button.
+		// The prefab's take and renew buttons.
 		UIEventListener.Get(GetBtn).onClick = go => GetReward();
+		UIEventListener.Get(RurchaseBtn).onClick = go => ToRurchase();
 		return;
 	}
 	

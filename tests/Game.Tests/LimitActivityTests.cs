@@ -49,7 +49,7 @@ public class LimitActivityTests : IDisposable
     {
         LimitActivityPanel panel = Open(7200);
         var buttons = panel.grid.GetComponentsInChildren<LimitActivityButtonItem>();
-        Assert.Equal(new[] { "LIMIT_SHOP_DISCOUNT", "SINGLE_RECHARGE" }, buttons.Select(b => b.labName.text));
+        Assert.Equal(new[] { "Limited shop", "Single recharge" }, buttons.Select(b => b.labName.text));
         StartTests.RunUntil(() => false, 2);
         Assert.Equal("01:59:59", panel.timeLabel.text);
 
@@ -59,7 +59,7 @@ public class LimitActivityTests : IDisposable
         NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
         Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
         StartTests.RunUntil(() => false, 1);
-        LimitActivityButtonItem shop = panel.grid.GetComponentsInChildren<LimitActivityButtonItem>().First(b => b.labName.text == "LIMIT_SHOP_DISCOUNT");
+        LimitActivityButtonItem shop = panel.grid.GetComponentsInChildren<LimitActivityButtonItem>().First(b => b.labName.text == "Limited shop");
         UICamera.Notify(shop.gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => Goods(panel).Length == 2));
         LimitShopGoodsItem[] goods = Goods(panel);
