@@ -176,6 +176,55 @@ public class ArenaTests
         Assert.Empty(Goods(panel));
     }
 
+    // A listener stands in for the game server, to read what the client sends.
+    public static TcpClient Connect(TcpListener server)
+    {
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)((IPEndPoint)server.LocalEndpoint).Port, (int)NetType.GATEWAY_NET);
+        TcpClient c = server.AcceptTcpClient();
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
+        c.ReceiveTimeout = 5000;
+        return c;
+    }
+
+    public static byte[] Read(TcpClient c, int count)
+    {
+        byte[] frame = new byte[count];
+        for (int got = 0; got < count; ) got += c.GetStream().Read(frame, got, count - got);
+        return frame;
+    }
+
+    [Fact]
+    public void TheRewardListAndRankingOpenFromTheArenaAndItsStoreAsksForTheArenaShop()
+    {
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => ArenaPool.GetAllInfo().Count == 3, 500));
+        ArenaPanel panel = OpenArena();
+        Click(panel.transform.Find("BtnReward").gameObject);
+        ArenaRewardItem[] rows = panel.rewardInfoObj.GetComponentsInChildren<ArenaRewardItem>();
+        Assert.Equal(new[] { "1", "2-10", "11-200" }, System.Array.ConvertAll(rows, r => r.label_rank.text));
+        Assert.Equal("500", rows[0].label_dia.text);
+        Assert.Equal("X1", rows[2].label_prop.text);
+        Click(panel.rewardInfoObj.transform.Find("BtnCloseReward").gameObject);
+        Assert.False(panel.rewardInfoObj.activeSelf);
+
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        try
+        {
+            TcpClient c = Connect(server);
+            // The store asks for shop 2, the arena's (the guild shop is 4): length, id 11901, type.
+            Click(panel.transform.Find("BtnStore").gameObject);
+            Assert.Equal(new byte[] { 3, 0, 0x7d, 0x2e, (byte)ShopType.ArenaShop }, Read(c, 5));
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
+        Click(panel.transform.Find("BtnRanking").gameObject);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is RankPanel, 200));
+    }
+
     [Fact]
     public void PickingAShipForAnEmptySlotSendsTheFleetWithIt()
     {
@@ -188,20 +237,14 @@ public class ArenaTests
         MsgDispatcher.Dispatch(5304, new ByteBuffer(fleet.ToBytes()));
         ArenaPanel panel = OpenArena();
         TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-        server.Start();
         try
         {
-            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)((IPEndPoint)server.LocalEndpoint).Port, (int)NetType.GATEWAY_NET);
-            TcpClient c = server.AcceptTcpClient();
-            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
+            TcpClient c = Connect(server);
             Click(panel.selfFleet.arenaFleetItemList[1].gameObject);
             ShipListPanel list = null;
             Assert.True(StartTests.RunUntil(() => (list = PanelManager.GetInstance().GetCurrentPanel() as ShipListPanel) != null && list.arenaShipItemGroup.grid.transform.childCount == 1, 200));
             list.arenaShipItemGroup.grid.transform.GetChild(0).SendMessage("OnClick");
-            byte[] frame = new byte[15];
-            c.ReceiveTimeout = 5000;
-            for (int got = 0; got < frame.Length; ) got += c.GetStream().Read(frame, got, frame.Length - got);
-            ByteBuffer sent = new ByteBuffer(frame);
+            ByteBuffer sent = new ByteBuffer(Read(c, 15));
             ushort len, id, ship;
             byte count;
             sent.ReadUInt16(out len); sent.ReadUInt16(out id); sent.ReadByte(out count);

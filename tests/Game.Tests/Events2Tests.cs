@@ -65,20 +65,24 @@ public class Events2Tests : IDisposable
         PurchaseLotteryActivityItemGroup page = (PurchaseLotteryActivityItemGroup)LimitActivityPanel.GetInstance().GetActivityItemGroup(ActivityType.PURCHASE_LOTTERY);
         MsgDispatcher.Dispatch(MsgType.MT_RESP_LIMIT_ACTIVITY_LIST, ActivityTests.Body((byte)1,
             (byte)46, (ushort)3, "5-1", "5-8", (byte)7, 0, 0, (byte)0, (byte)0, (byte)0, 7200, (byte)0));
-        // One tier (300 recharged): prizes at slots 0 (50 diamonds) and 3 (5000 gold), one draw left, none taken.
-        MsgDispatcher.Dispatch(MsgType.MT_RESP_PURCHASE_LOTTERY_INFO, ActivityTests.Body((byte)1, 300, (byte)2,
-            (byte)0, (byte)1, (ushort)1, 50, (byte)3, (byte)1, (ushort)2, 5000, (byte)1, (byte)0));
+        // One tier (300 recharged): the whole wheel, slot by slot (slot n: n * 100 + 100 gold), one draw left, none taken.
+        object[] body = new object[] { (byte)1, 300, (byte)12 }
+            .Concat(Enumerable.Range(0, 12).SelectMany(n => new object[] { (byte)n, (byte)1, (ushort)2, n * 100 + 100 }))
+            .Concat(new object[] { (byte)1, (byte)0 }).ToArray();
+        MsgDispatcher.Dispatch(MsgType.MT_RESP_PURCHASE_LOTTERY_INFO, ActivityTests.Body(body));
         Assert.True(page.canObj.activeSelf);
-        // The draw button asks the server, which answers slot 3 and no draw left.
-        server = new GameServer("6211 6212 i:300 b:3 b:0");
+        // The draw button asks the server, which answers slot 9 and no draw left.
+        server = new GameServer("6211 6212 i:300 b:9 b:0");
         server.Start();
         NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
         Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
         UICamera.Notify(page.canObj, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => page.fgObj.activeSelf, 500));
         Assert.True(StartTests.RunUntil(() => !page.fgObj.activeSelf, 500));
-        Assert.Contains("+5000", string.Join("|", UnityEngine.Object.FindObjectsOfType<PropertyTextItem>().Select(p => p.label.text)));
-        Assert.True(page.GetItemByPos(3).selectObj.activeSelf);
+        // The wheel stops on the slot whose prize the tip names.
+        Assert.Contains("+1000", string.Join("|", UnityEngine.Object.FindObjectsOfType<PropertyTextItem>().Select(p => p.label.text)));
+        Assert.True(page.GetItemByPos(9).selectObj.activeSelf);
+        Assert.Equal("1000", page.GetItemByPos(9).countLabel.text);
         Assert.True(page.noObj.activeSelf);
     }
 
@@ -108,5 +112,14 @@ public class Events2Tests : IDisposable
         Assert.True(StartTests.RunUntil(() => page.EndBtn.activeSelf, 200));
         Assert.False(page.GetBtn.activeSelf);
         Assert.Equal("28", page.dayLabel.text);
+        // Renewing: refused with 28 days left (tip 5809), bought through the store's billing with 5.
+        GameManager.IsChongZhi = false;
+        UICamera.Notify(page.RurchaseBtn, "OnClick", null);
+        Assert.False(GameManager.IsChongZhi);
+        Assert.Equal("The month card can be renewed when 5 days or fewer are left", UnityEngine.Object.FindObjectOfType<FloatTip>().contentLabel.text);
+        MsgDispatcher.Dispatch(6254, ActivityTests.Body((byte)6, (short)5, (byte)1, 100));
+        UICamera.Notify(page.RurchaseBtn, "OnClick", null);
+        Assert.True(GameManager.IsChongZhi);
+        GameManager.IsChongZhi = false;
     }
 }

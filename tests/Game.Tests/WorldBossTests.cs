@@ -171,6 +171,25 @@ public class WorldBossTests
         Assert.Equal(WorldBossPanel.WorldBossPanelType.RankGuild, panel.bossPanelType);
     }
 
+    // Six members a page: the pages turn within their count.
+    [Fact]
+    public void MemberPagesTurnWithinTheirCount()
+    {
+        WorldBossPanel panel = Open();
+        BossGuildMemberGroup group = panel.memberGroup;
+        group.gameObject.SetActive(true);
+        for (int i = 0; i < 7; i++) Boss().MemberList.Add(new WorldBossPlayer { Name = "P" + i });
+        group.Refresh();
+        GameObject next = group.transform.Find("BtnNextMembers").gameObject;
+        UICamera.Notify(next, "OnClick", null);
+        Assert.Equal("2/2", group.label_page.text);
+        Assert.Equal("P6", group.MemberGrid.GetComponentInChildren<WorldBossMemberItem>().Label_Name.text);
+        UICamera.Notify(next, "OnClick", null);
+        Assert.Equal("2/2", group.label_page.text);
+        UICamera.Notify(group.transform.Find("BtnLastMembers").gameObject, "OnClick", null);
+        Assert.Equal("1/2", group.label_page.text);
+    }
+
     // Team page: dragging a slot onto another swaps them, onto a free-ship icon takes it off; the last ship stays.
     [Fact]
     public void TeamSlotsSwapAndFreeByDragButTheLastShipStays()
