@@ -56,6 +56,10 @@ public class AllSailorsItemGroup : MonoBehaviour {
     public void Init()
     {
         sailorItemListPool.Init(Config.ShiphouseSailorItem, 1, grid.gameObject);
+        ArenaPanel.Button(gameObject, "btnFilter").onClick = go => OnFilter();
+        ArenaPanel.Button(gameObject, "btnRecruitSailor").onClick = go => RecruitNewSailor();
+        foreach (UIToggle t in new UIToggle[] { toggleS, toggleA, toggleB, toggleC, toggleD, toggleInOffice, toggleFree }) EventDelegate.Add(t.onChange, OnCheckToggle);
+        filterObj.SetActive(false);
     }
 
     /// <summary>
@@ -205,6 +209,7 @@ public class AllSailorsItemGroup : MonoBehaviour {
         }
         while (pageAni.isPlaying)
             yield return 1;
+        FinishShowSailorAni();
         // Sets the animated root back to x = 0 after the end clip, so the pages do not drift.
         if (pageAni.transform.localPosition.x != 0)
         {
@@ -239,6 +244,7 @@ public class AllSailorsItemGroup : MonoBehaviour {
         }
         while (pageAni.isPlaying)
             yield return 1;
+        FinishShowSailorAni();
         if (pageAni.transform.localPosition.x != 0)
         {
             pageAni.transform.localPosition = new Vector3(0, pageAni.transform.localPosition.y, pageAni.transform.localPosition.z);
@@ -252,7 +258,9 @@ public class AllSailorsItemGroup : MonoBehaviour {
     /// </summary>
     public void FinishShowSailorAni()
     {
-        GetComponent<UIPanel>().Refresh();
+        UIPanel panel = GetComponent<UIPanel>();
+        if (panel != null)
+            panel.Refresh();
     }
 
     /// <summary>

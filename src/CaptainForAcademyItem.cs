@@ -49,6 +49,7 @@ public class CaptainForAcademyItem : MonoBehaviour, IItemValue
 	void Start()
 	{
 		UIEventListener.Get(gameObject).onClick = delegate { ShowDetail(); };
+		EventDelegate.Add(Toggle_Check.onChange, SelectMySelf);
 	}
 
 	public void SetItemValue(object item)
@@ -159,7 +160,9 @@ public class CaptainForAcademyItem : MonoBehaviour, IItemValue
 	{
 		if (this.Toggle_Check.value)
 		{
-			this.captainController.SelectCapList.Add(this.captain);
+			// Refresh sets the box from the selection too; a captain is listed once.
+			if (!this.captainController.SelectCapList.Contains(this.captain))
+				this.captainController.SelectCapList.Add(this.captain);
 		}
 		else
 		{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -22,10 +23,17 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
     public GameObject btnExp;
     public GameObject btnPromote;
     public GameObject btnClose;
+    public GameObject btnRank;
+    public GameObject btnRankUp;
 
     private OfficerHandler officerHandler
     {
         get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Officer) as OfficerHandler; }
+    }
+
+    private BackpackController backpackController
+    {
+        get { return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.Backpack) as BackpackController; }
     }
 
     public void Init()
@@ -33,6 +41,8 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
         UIEventListener.Get(btnExp).onClick = delegate { OnExp(); };
         UIEventListener.Get(btnPromote).onClick = delegate { OnPromote(); };
         UIEventListener.Get(btnClose).onClick = delegate { OnClose(); };
+        UIEventListener.Get(btnRank).onClick = delegate { OnRank(); };
+        UIEventListener.Get(btnRankUp).onClick = delegate { officerHandler.ApplyPromoteRank(); };
         gameObject.SetActive(false);
     }
 
@@ -62,10 +72,19 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
         labAttack.text = tCap.attackProp.ToString();
         labHp.text = tCap.hpVolumeProp.ToString();
         captainStar.SetStar(tCap.star, tCap.maxStar);
+        // The screen's rank-up view shows only after the rank button.
+        CaptainRankItem rankItem = ManagCaptainSailorPanel.GetInstance().captainRankItem;
+        bool isRank = captainOperateType == CaptainOperateType.Rank;
+        rankItem.gameObject.SetActive(isRank);
+        btnRankUp.SetActive(isRank);
+        if (isRank)
+            rankItem.SetItemValue(officerHandler.promoteRankOfficer);
     }
 
     public void OnPromote()
     {
+        if (tCap == null)
+            return;
         captainOperateType = CaptainOperateType.Promote;
         officerHandler.prometeTargetOfficer = tCap;
         PanelManager.GetInstance().ShowPanel(Config.CaptainPromotePanel, false, false);
@@ -79,13 +98,24 @@ public class CaptainOperateItem : MonoBehaviour, IItemValue
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
 
+    /// <summary>
+    /// The exp panel uses the first exp book held; with none, tip 16024 (not enough materials).
+    /// </summary>
     public void OnExp()
     {
+        List<BackpackData> books = backpackController.GetBackpackDataListByPropType(PropType.EXP_BOOK);
+        if (books.Count == 0)
+        {
+            TipManager.GetInstance().ShowTip(16024);
+            return;
+        }
+        backpackController.CurData = books[0];
         PanelManager.GetInstance().ShowPanel(Config.CaptainExpPanel, false, false);
     }
 
     public void OnClose()
     {
+        ManagCaptainSailorPanel.GetInstance().captainRankItem.gameObject.SetActive(false);
         gameObject.SetActive(false);
     }
 }

@@ -46,6 +46,7 @@ public class CaptainPromotePanel : BasePanel
 		captainItemPool.Init(Config.ConsumeCaptainDetailItem, 1, grid.gameObject);
 		UIEventListener.Get(btnPromote).onClick = delegate { OnPromote(); };
 		UIEventListener.Get(btnCloseAddCaptain).onClick = delegate { OnCloseAddCaptainTip(); };
+		ArenaPanel.Button(disPromoteTip, "btnCloseTip").onClick = go => OnCloseDisPromoteTip();
 		foreach (PrometConsumeCaptainItem item in prometConsumeCaptainItemList) UIEventListener.Get(item.gameObject).onClick = delegate { ShowAddCaptainTip(); };
 		addCaptainObj.SetActive(false);
 		disPromoteTip.SetActive(false);

@@ -37,6 +37,14 @@ public class CaptainRankItem : MonoBehaviour, IItemValue
     {
         // ShowAddCaptainTip refreshes this pool, so it must run after Start has initialised it.
         captainItemPool.Init(Config.ConsumeCaptainDetailItem, 1, consumeGrid.gameObject);
+        // An item slot shows the item's detail; a captain slot, filled or empty, picks duplicates.
+        foreach (CaptainRankConsumeItem cr in promoteRankConsumeItemList)
+        {
+            CaptainRankConsumeItem slot = cr;
+            UIEventListener.Get(slot.gameObject).onClick = delegate { if (slot.GetItemValue() is BackpackData) slot.OnShowPropDetail(); else if (!(slot.GetItemValue() is Currency)) ShowAddCaptainTip(); };
+        }
+        ArenaPanel.Button(addConsumeCaptainObj, "btnCloseAddCaptain").onClick = go => OnCloseAddCaptainTip();
+        addConsumeCaptainObj.SetActive(false);
     }
 
 	

@@ -42,6 +42,11 @@ public class CaptainRecordItemGroup : AbsActivityItemGroup
 	public override void Init()
 	{
 		itemListPool.Init(Config.CaptainItem, 1, grid.gameObject);
+		ArenaPanel.Button(gameObject, "btnRefresh").onClick = go => OnRefreshCaptain();
+		ArenaPanel.Button(gameObject, "btnGoldRecruit").onClick = go => OnGoldRecruit();
+		ArenaPanel.Button(gameObject, "btnDiamondRecruit").onClick = go => OnDiamondRecruit();
+		ArenaPanel.Button(gameObject, "btnDiamondRecruitTen").onClick = go => OnDiamondRecruit_Ten();
+		drawTenPannel.SetActive(false);
 	}
 
 	public override void Refresh()

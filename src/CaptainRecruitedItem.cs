@@ -26,6 +26,11 @@ public class CaptainRecruitedItem : MonoBehaviour {
 		}
 	}
 	
+	void Start()
+	{
+		UIEventListener.Get(gameObject).onClick = delegate { ShowDetail(); };
+	}
+
 	public object GetItemValue() {
 		return captain;
 	}

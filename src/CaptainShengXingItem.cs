@@ -48,6 +48,9 @@ public class CaptainShengXingItem : MonoBehaviour
 
     public void SendShengXing()
     {
+        // Only an owned captain (from the operate view) has a skill to open.
+        if (captainOperateItem.tCap == null)
+            return;
         OfficerAction.GetInstance().UpgradeStar(captainOperateItem.tCap.id);
     }
 

@@ -56,6 +56,9 @@ public class CaptainTip : MonoBehaviour
 
     void Start()
     {
+        foreach (SkillItemTip st in skillItemList) UIEventListener.Get(st.gameObject).onClick = go => SelectSkill(go);
+        UIEventListener.Get(Icon_Captain.gameObject).onClick = delegate { OnClickIcon(); };
+        UIEventListener.Get(skillUpItem.gameObject).onClick = delegate { skillUpItem.SendShengXing(); };
     }
 
 

@@ -133,6 +133,7 @@ public class Config
     public static string CaptainForAcademyItem = "CaptainForAcademyItem";
     public static string CaptainItem = "CaptainItem";
     public static string CaptainPromotePanel = "CaptainPromotePanel";
+    public static string CaptainRecruitedItem = "CaptainRecruitedItem";
     public static string ChampionGameReport2Panel = "ChampionGameReport2Panel";
     public static string ChatPanel = "ChatPanel";
     public static string ChongZhiPanel = "ChongZhiPanel";
@@ -199,6 +200,7 @@ public class Config
     public static string ShipIconForBoss = "ShipIconForBoss";
     public static string ShipListPanel = "ShipListPanel";
     public static string ShiphouseSailorItem = "ShiphouseSailorItem";
+    public static string SailorRecruitedItem = "SailorRecruitedItem";
     public static string ShopGoodsItem = "ShopGoodsItem";
     public static string ShopPanel = "ShopNewPanel";
     public static string StartPanel = "StartPanel";

@@ -12,6 +12,9 @@ public class InPositionSailorItemGroup : MonoBehaviour {
     /// </summary>
     public void Init()
     {
+        // A post's click shows its own buttons and hides the others'.
+        foreach (SailorPostItem item in gunnerPostItemList) UIEventListener.Get(item.gameObject).onClick += go => ResetSailorButtons(go);
+        foreach (SailorPostItem item in seamanPostItemList) UIEventListener.Get(item.gameObject).onClick += go => ResetSailorButtons(go);
     }
 
     /// <summary>

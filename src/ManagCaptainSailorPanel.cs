@@ -7,6 +7,7 @@ public class ManagCaptainSailorPanel : BasePanel {
 	public  AcadeCaptainListItem captainList;
 	public  ManageSailorsGroup manageSailorsGroup;
 	public  CaptainOperateItem captainOperateItem;
+	public CaptainRankItem captainRankItem;
 	public  SailorDetailItem sailorDitailItem;
 	public  GameObject captainObj;
 	public  GameObject sailorObj;
@@ -31,10 +32,16 @@ public class ManagCaptainSailorPanel : BasePanel {
 		captainList.Init();
 		manageSailorsGroup.Init();
 		captainOperateItem.Init();
+		captainRankItem.gameObject.SetActive(false);
 		foreach (UIToggle t in new UIToggle[] { captainList.toggleUS, captainList.toggleUK, captainList.toggleJAP, captainList.toggleNAZI, captainList.toggleRus })
 		{ t.value = true; EventDelegate.Add(t.onChange, captainList.ClickOnToggle); }
 		UIEventListener.Get(captainList.btnRecruitCaptain).onClick = delegate { OnRecruitCaptain(); };
 		UIEventListener.Get(captainList.btnRecruitSailor).onClick = delegate { OnRecruitSailor(); };
+		UIEventListener.Get(captainList.fireLabel.gameObject).onClick = delegate { captainList.FireAll(); };
+		UIEventListener.Get(captainList.confimButton).onClick = delegate { captainList.ApplyFireReturnGoods(); };
+		EventDelegate.Add(captainList.Toggle_B.onChange, captainList.SelectB);
+		EventDelegate.Add(captainList.Toggle_C.onChange, captainList.SelectC);
+		EventDelegate.Add(captainList.Toggle_D.onChange, captainList.SelectD);
 		UIEventListener.Get(tabCaptain).onClick = delegate { schoolController.manageOfficer = OfficialPosition.Captain; Refresh(); };
 		UIEventListener.Get(tabSailor).onClick = delegate { schoolController.manageOfficer = OfficialPosition.Sailor; Refresh(); };
 
@@ -80,6 +87,7 @@ public class ManagCaptainSailorPanel : BasePanel {
 		case OfficialPosition.Captain:
 			ShowCaptainObj();
 			captainList.Refresh();
+			captainList.SetGuideBtn();
 			if (captainOperateItem.gameObject.activeSelf)
 			{
 				captainOperateItem.Refresh();

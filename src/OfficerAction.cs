@@ -42,6 +42,9 @@ public class OfficerAction : IAction
             case 42012:
                 OnNewOfficer(readBytes);
                 break;
+            case 42014:
+                OnPromoteRank(readBytes);
+                break;
             default:
                 break;
         }
@@ -188,5 +191,37 @@ public class OfficerAction : IAction
     {
         officerHandler.AddOfficer(ReadOfficer(readBytes));
         PanelManager.GetInstance().RefrushCurrentPanel();
+    }
+
+    public void ApplyPromoteRank(int officerId, List<int> consumeIds)
+    {
+        ByteBuffer buffer = new ByteBuffer();
+        buffer.WriteInt32(officerId);
+        buffer.WriteUInt16((ushort)consumeIds.Count);
+        foreach (int id in consumeIds)
+            buffer.WriteInt32(id);
+        GameClientNet.NetMsg.SendMsg(42013, buffer);
+    }
+
+    /// <summary>
+    /// int32 id, byte learn level, byte rank, uint16 count and the consumed captains' ids.
+    /// </summary>
+    public void OnPromoteRank(ByteBuffer readBytes)
+    {
+        int id;
+        byte learnLv, rankLv;
+        ushort count;
+        readBytes.ReadInt32(out id);
+        readBytes.ReadByte(out learnLv);
+        readBytes.ReadByte(out rankLv);
+        readBytes.ReadUInt16(out count);
+        List<int> consumed = new List<int>();
+        for (int i = 0; i < count; i++)
+        {
+            int cid;
+            readBytes.ReadInt32(out cid);
+            consumed.Add(cid);
+        }
+        officerHandler.OnPromoteRank(id, learnLv, rankLv, consumed);
     }
 }

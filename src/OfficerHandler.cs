@@ -158,6 +158,58 @@ public class OfficerHandler : IHandler
             rankConsumeOfficerList.RemoveRange(need, rankConsumeOfficerList.Count - need);
     }
 
+    /// <summary>
+    /// A learn step costs the rank's lvNeedJh captain points; a rank step its rankNeedJh points,
+    /// rankNeedCy of the captain's rank item and rankNeedKa chosen duplicates (else tip 16024).
+    /// </summary>
+    public void ApplyPromoteRank()
+    {
+        Officer officer = promoteRankOfficer;
+        if (officer == null || (!officer.IsLearnEnable && !officer.IsPromoteRankEnable))
+            return;
+        CaptainRankInfo rank = officer.captainRankInfo;
+        List<int> consumeIds = new List<int>();
+        if (!officer.IsLearnEnable)
+        {
+            BackpackController backpack = player.GetHandler(HandlerType.Backpack) as BackpackController;
+            CheckRankConsumeOfficer();
+            if (rankConsumeOfficerList.Count < rank.rankNeedKa || (rank.rankNeedCy > 0 && !backpack.IsHaveItem(officer.officerInfo.rankNeedCyId, rank.rankNeedCy)))
+            {
+                TipManager.GetInstance().ShowTip(16024);
+                return;
+            }
+            foreach (Officer o in rankConsumeOfficerList)
+                consumeIds.Add(o.id);
+        }
+        CurrencyController currency = player.GetHandler(HandlerType.CURRENCY) as CurrencyController;
+        if (currency.UseCurrency(Currency.CURRENCY_TYPE.CAPTAIN_POINT, officer.IsLearnEnable ? rank.lvNeedJh : rank.rankNeedJh))
+            OfficerAction.GetInstance().ApplyPromoteRank(officer.id, consumeIds);
+    }
+
+    /// <summary>
+    /// A rank step takes the rank item and the consumed duplicates; a learn step plays the learn
+    /// animation.
+    /// </summary>
+    public void OnPromoteRank(int officerId, byte learnLv, byte rankLv, List<int> consumedIds)
+    {
+        Officer officer = GetOfficer(officerId);
+        if (officer != null)
+        {
+            if (rankLv > officer.rankLv && officer.captainRankInfo != null)
+            {
+                BackpackController backpack = player.GetHandler(HandlerType.Backpack) as BackpackController;
+                backpack.RemoveItem(officer.officerInfo.rankNeedCyId, officer.captainRankInfo.rankNeedCy);
+            }
+            isLearning = learnLv > officer.learnLv;
+            officer.learnLv = learnLv;
+            officer.rankLv = rankLv;
+        }
+        foreach (int id in consumedIds)
+            RemoveOfficer(id);
+        rankConsumeOfficerList.Clear();
+        PanelManager.GetInstance().RefrushCurrentPanel();
+    }
+
     public void ApplyCaptainPromote(int officerId)
     {
         List<int> consumeIds = new List<int>();

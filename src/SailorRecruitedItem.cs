@@ -33,6 +33,11 @@ public class SailorRecruitedItem : MonoBehaviour {
 		} 
 	}
 	
+	void Start()
+	{
+		UIEventListener.Get(gameObject).onClick = delegate { ShowDetail(); };
+	}
+
 	public object GetItemValue() {
 		return sailorData;
 	}

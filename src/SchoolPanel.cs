@@ -18,6 +18,7 @@ public class SchoolPanel : BasePanel
     public UIToggle autoToggle;
     public AddCaptainTip addCaptainTip;
     public UILabel labFreeNum;
+    public CaptainSliderAni sliderAni;
     private UIItemListPool captainItemPool = new UIItemListPool();
     private UIItemListPool sailorItemPool = new UIItemListPool();
     private bool isAutoRecruiting;
@@ -41,14 +42,23 @@ public class SchoolPanel : BasePanel
     public override IEnumerator Init()
     {
         instance = this;
-        captainItemPool.Init(Config.CaptainItem, 1, recruitedCaptainGrid.gameObject);
-        sailorItemPool.Init(Config.ShiphouseSailorItem, 1, recruitedSailorGrid.gameObject);
+        captainItemPool.Init(Config.CaptainRecruitedItem, 1, recruitedCaptainGrid.gameObject);
+        sailorItemPool.Init(Config.SailorRecruitedItem, 1, recruitedSailorGrid.gameObject);
         addCaptainTip.gameObject.SetActive(false);
+        captainRecordItemGroup.Init();
         for (int i = 0; i < lightenItemList.Count; i++)
         {
             CaptainLightenItem item = lightenItemList[i];
             int tier = i;
             item.lightenType = (LightenRecruitType)tier;
+            // The special tier: one and ten diamond recruits, and the gold recruit while it is lit.
+            if (item.lightenType == LightenRecruitType.SPECIAL)
+            {
+                UIEventListener.Get(item.recruitButton).onClick = delegate { item.OnSpecialRecruitOne(); };
+                UIEventListener.Get(item.buttonSpecial).onClick = delegate { item.OnSpecialRecruitTen(); };
+                UIEventListener.Get(item.lightButton).onClick = delegate { item.OnSpecialRecruitGold(); };
+                continue;
+            }
             UIEventListener.VoidDelegate recruit = delegate { if (tier == 0) item.OnPrimaryRecruit(); else if (tier == 1) item.OnMiddleRecruit(); else item.OnAdvancedRecruit(); };
             UIEventListener.Get(item.recruitButton).onClick = recruit;
             UIEventListener.Get(item.lightButton).onClick = recruit;
@@ -62,16 +72,20 @@ public class SchoolPanel : BasePanel
         List<CaptainLightenData> lighten = schoolHandler.GetLightenDataList();
         for (int i = 0; i < lightenItemList.Count; i++)
         {
+            // As many tiers as the server sent.
+            lightenItemList[i].gameObject.SetActive(i < lighten.Count);
             if (i < lighten.Count)
                 lightenItemList[i].SetItemValue(lighten[i]);
             else
                 lightenItemList[i].SetItemValueNull();
         }
+        captainRecordItemGroup.Refresh();
         captainItemPool.Refresh(schoolHandler.GetAcademyCaptainList());
         recruitedCaptainGrid.Reposition();
         sailorItemPool.Refresh(schoolHandler.GetEmployedSailorList());
         recruitedSailorGrid.Reposition();
         labFreeNum.text = schoolHandler.dimFreeNum.ToString();
+        sliderAni.SetValue(schoolHandler.NowSliderValue / 100f);
     }
 
     public void OnCheckCaptains()
@@ -135,6 +149,8 @@ public class SchoolPanel : BasePanel
     /// </summary>
     public void AnimationFinish()
     {
+        // The chance bar rolls once the recruit animation has ended.
+        sliderAni.Begain();
         if (isAutoRecruiting && CheckAutoState())
             schoolHandler.ApplySpecialRecruit(autoRecruitType);
         else
