@@ -125,18 +125,145 @@ public class CrewTests
         Assert.Null(Object.FindObjectOfType<SellItem>());
     }
 
+    static string Tip()
+    {
+        FloatTip tip = Object.FindObjectOfType<FloatTip>();
+        return tip != null ? tip.contentLabel.text : null;
+    }
+
     [Fact]
-    public void AcademyRecruitAddsTheNewCaptainAndSailorAndShowsThem()
+    public void ExpButtonOpensThePanelOnAHeldBookAndShowsTheTipWithNone()
     {
         Player player = CrewGame();
-        MsgDispatcher.Dispatch(42104, Body(b => { b.WriteByte(1); b.WriteByte(0); b.WriteByte(1); b.WriteInt32(1); b.WriteByte(10); }));
+        ManagCaptainSailorPanel manage = Open<ManagCaptainSailorPanel>(Config.ManagCaptainSailorPanel);
+        manage.ShowDetail(Officers(player).GetOfficer(1));
+        UICamera.Notify(manage.captainOperateItem.btnExp, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => Tip() == "Not enough materials"));
+        Assert.Null(PanelManager.GetInstance().GetPanel(Config.CaptainExpPanel));
+
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(2); b.WriteUInt16(1001); b.WriteUInt16(3); b.WriteUInt16(3001); b.WriteUInt16(2); }));
+        UICamera.Notify(manage.captainOperateItem.btnExp, "OnClick", null);
+        CaptainExpPanel exp = null;
+        Assert.True(StartTests.RunUntil(() => (exp = PanelManager.GetInstance().GetPanel(Config.CaptainExpPanel) as CaptainExpPanel) != null && PanelManager.GetInstance().GetCurrentPanel() == exp));
+        Assert.True(StartTests.RunUntil(() => exp.labItemCount.text == "x2"));
+    }
+
+    // Captain 5, a Nelson at learn level 3 (rank 1 needs 20 captain points, a steel plate and one duplicate), on its rank-up view.
+    static CaptainRankItem RankView(Player player, out ManagCaptainSailorPanel manage)
+    {
+        MsgDispatcher.Dispatch(42012, Body(b => { b.WriteInt32(5); b.WriteInt16(301); b.WriteByte(5); b.WriteInt32(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(3); b.WriteByte(1); b.WriteByte(0); }));
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(5); }));
+        player.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.CAPTAIN_POINT, 100);
+        manage = Open<ManagCaptainSailorPanel>(Config.ManagCaptainSailorPanel);
+        manage.ShowDetail(Officers(player).GetOfficer(5));
+        UICamera.Notify(manage.captainOperateItem.btnRank, "OnClick", null);
+        CaptainRankItem rank = manage.captainRankItem;
+        Assert.True(rank.gameObject.activeSelf);
+        EngineLoop.Step();
+        return rank;
+    }
+
+    [Fact]
+    public void RankUpTakesThePointsTheItemAndTheChosenDuplicateAndTheRankRises()
+    {
+        Player player = CrewGame();
+        ManagCaptainSailorPanel manage;
+        CaptainRankItem rank = RankView(player, out manage);
+        Assert.Equal("Ensign", rank.labRankName.text);
+        Assert.Equal("[ffffff]100[-]/20", rank.promoteRankConsumeItemList[0].labCount.text);
+        Assert.Equal("[ffffff]5[-]/1", rank.promoteRankConsumeItemList[1].labCount.text);
+        // The empty captain slot opens the picker: the other Nelsons (1 and 2), not the Togo.
+        UICamera.Notify(rank.promoteRankConsumeItemList[2].gameObject, "OnClick", null);
+        ConsumeCaptainDetailItem[] picks = rank.consumeGrid.GetComponentsInChildren<ConsumeCaptainDetailItem>();
+        Assert.Equal(2, picks.Length);
+        UICamera.Notify(picks[1].gameObject, "OnClick", null);
+        UICamera.Notify(rank.addConsumeCaptainObj.transform.Find("btnCloseAddCaptain").gameObject, "OnClick", null);
+        Assert.Equal(2, ((Officer)rank.promoteRankConsumeItemList[2].GetItemValue()).id);
+
+        UICamera.Notify(manage.captainOperateItem.btnRankUp, "OnClick", null);
+        Assert.Equal(80, player.captainPoint);
+        // 42014: captain, learn level, rank, consumed count and ids.
+        MsgDispatcher.Dispatch(42014, Body(b => { b.WriteInt32(5); b.WriteByte(0); b.WriteByte(2); b.WriteUInt16(1); b.WriteInt32(2); }));
+        Officer officer = Officers(player).GetOfficer(5);
+        Assert.Equal(2, officer.rankLv);
+        Assert.Equal(0, officer.learnLv);
+        Assert.Null(Officers(player).GetOfficer(2));
+        Assert.Equal(4, ((BackpackController)player.GetHandler(HandlerType.Backpack)).GetData(2001).num);
+        Assert.Equal("Sub-lieutenant", rank.labRankName.text);
+    }
+
+    [Fact]
+    public void RankUpWithoutTheDuplicateShowsTheTipAndALearnStepTakesOnlyPoints()
+    {
+        Player player = CrewGame();
+        ManagCaptainSailorPanel manage;
+        RankView(player, out manage);
+        UICamera.Notify(manage.captainOperateItem.btnRankUp, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => Tip() == "Not enough materials"));
+        Assert.Equal(100, player.captainPoint);
+
+        // Captain 1 is at learn level 0: its step raises the learn level for 10 points, no item or duplicate.
+        manage.ShowDetail(Officers(player).GetOfficer(1));
+        UICamera.Notify(manage.captainOperateItem.btnRank, "OnClick", null);
+        Assert.False(manage.captainRankItem.promoteRankConsumeItemList[1].gameObject.activeSelf);
+        UICamera.Notify(manage.captainOperateItem.btnRankUp, "OnClick", null);
+        Assert.Equal(90, player.captainPoint);
+        MsgDispatcher.Dispatch(42014, Body(b => { b.WriteInt32(1); b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(0); }));
+        Assert.Equal("+1", manage.captainRankItem.labLearnLv.text);
+        Assert.Equal(5, ((BackpackController)player.GetHandler(HandlerType.Backpack)).GetData(2001).num);
+    }
+
+    [Fact]
+    public void AcademyShowsTheTiersSentChargesItsCostsAndShowsWhoCame()
+    {
+        Player player = CrewGame();
+        player.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.DIAMOND, 1500);
+        // 42102 costs: tier, gold, one and ten diamonds; 42104 lit tiers: tier, lit, then free diamond recruits, chance bar.
+        MsgDispatcher.Dispatch(42102, Body(b => { b.WriteByte(1); b.WriteByte(3); b.WriteInt32(0); b.WriteUInt16(100); b.WriteUInt16(900); }));
+        MsgDispatcher.Dispatch(42104, Body(b => { b.WriteByte(4); for (byte t = 0; t < 4; t++) { b.WriteByte(t); b.WriteByte(0); } b.WriteInt32(0); b.WriteByte(10); }));
         SchoolPanel school = Open<SchoolPanel>(Config.SchoolPanel);
+        Assert.True(StartTests.RunUntil(() => school.lightenItemList.FindAll(l => l.gameObject.activeSelf).Count == 4));
+        CaptainLightenItem special = school.lightenItemList[3];
+        UICamera.Notify(special.buttonSpecial, "OnClick", null);
+        Assert.Equal(600, player.Diamond);
+        UICamera.Notify(special.recruitButton, "OnClick", null);
+        Assert.Equal(500, player.Diamond);
+        // 5902 captain record: refresh in, refresh price 50, pieces, prices, gold recruits, captains.
+        MsgDispatcher.Dispatch(5902, Body(b => { b.WriteInt32(3600); b.WriteUInt16(50); b.WriteByte(1); b.WriteByte(3); b.WriteInt32(1000); b.WriteUInt16(50); b.WriteUInt16(450); b.WriteByte(3); b.WriteByte(1); b.WriteInt32(302); }));
+        UICamera.Notify(school.captainRecordItemGroup.transform.Find("btnRefresh").gameObject, "OnClick", null);
+        Assert.Equal(450, player.Diamond);
+
         // 42108: tier, captains, sailors (id, table id, level), free diamond recruits, chance bar.
-        MsgDispatcher.Dispatch(42108, Body(b => { b.WriteByte(0); b.WriteByte(1); Captain(b, 4, 302, 1); b.WriteByte(1); b.WriteInt32(12); b.WriteUInt16(502); b.WriteByte(1); b.WriteInt32(0); b.WriteByte(20); }));
-        Assert.Equal("Togo", school.recruitedCaptainGrid.GetComponentsInChildren<CaptainItem>()[0].nameLabel.text);
-        Assert.Equal("Helmsman", school.recruitedSailorGrid.GetComponentsInChildren<ShiphouseSailorItem>()[0].labName.text);
-        Assert.Equal("0", school.labFreeNum.text);
+        MsgDispatcher.Dispatch(42108, Body(b => { b.WriteByte(4); b.WriteByte(1); Captain(b, 4, 302, 1); b.WriteByte(1); b.WriteInt32(12); b.WriteUInt16(502); b.WriteByte(1); b.WriteInt32(0); b.WriteByte(20); }));
+        CaptainRecruitedItem came = school.recruitedCaptainGrid.GetComponentsInChildren<CaptainRecruitedItem>()[0];
+        Assert.Equal("Togo", came.nameLabel.text);
+        Assert.Equal(502, ((SailorData)school.recruitedSailorGrid.GetComponentsInChildren<SailorRecruitedItem>()[0].GetItemValue()).infoId);
         Assert.NotNull(Officers(player).GetOfficer(4));
-        Assert.Equal(502, ((SailorController)player.GetHandler(HandlerType.Sailor)).GetSailorData(12).infoId);
+        EngineLoop.Step();
+        UICamera.Notify(came.gameObject, "OnClick", null);
+        Assert.True(school.addCaptainTip.gameObject.activeSelf);
+
+        // Three tiers sent: three shown.
+        MsgDispatcher.Dispatch(42104, Body(b => { b.WriteByte(3); for (byte t = 0; t < 3; t++) { b.WriteByte(t); b.WriteByte(0); } b.WriteInt32(0); b.WriteByte(10); }));
+        Assert.Equal(3, school.lightenItemList.FindAll(l => l.gameObject.activeSelf).Count);
+    }
+
+    [Fact]
+    public void SailorFilterOpensAndItsTogglesListTheFitSailorsHigherLevelFirst()
+    {
+        Player player = CrewGame();
+        // 5402: two gunners: id, table id, upgrades, six upgrade values, level (11 at level 3, 12 at level 1).
+        MsgDispatcher.Dispatch(5402, Body(b => { b.WriteUInt16(2); foreach (int id in new[] { 11, 12 }) { b.WriteInt32(id); b.WriteUInt16(501); b.WriteByte(0); for (int i = 0; i < 6; i++) b.WriteUInt16(5); b.WriteByte((byte)(id == 11 ? 3 : 1)); } }));
+        ShipHousePanel house = Open<ShipHousePanel>(Config.ShipHouse);
+        house.ShowTab(ShipHousePanel.Tab.Sailor);
+        AllSailorsItemGroup all = house.allSailorsItemGroup;
+        // A gunner officer's post takes every gunner.
+        all.SetChooseSailorPostType(SailorType.GUNNER, SailorPostType.GUNNER_OFFICER_NOR);
+        UICamera.Notify(all.transform.Find("btnFilter").gameObject, "OnClick", null);
+        Assert.True(all.filterObj.activeSelf);
+        UICamera.Notify(all.toggleA.gameObject, "OnClick", null);
+        ShiphouseSailorItem[] items = all.grid.GetComponentsInChildren<ShiphouseSailorItem>();
+        Assert.Equal(new[] { 11, 12 }, System.Array.ConvertAll(items, i => ((SailorData)i.GetItemValue()).id));
+        Assert.Equal("1 / 1", all.labPage.text);
     }
 }
