@@ -110,8 +110,9 @@ public class SchoolPanel : BasePanel
     public void ShowSpecialRecruit()
     {
         OnCheckCaptains();
-        if (lightenItemList.Count > 0)
-            lightenItemList[lightenItemList.Count - 1].gameObject.SetActive(true);
+        int last = Mathf.Min(lightenItemList.Count, schoolHandler.GetLightenDataList().Count) - 1;
+        if (last >= 0)
+            lightenItemList[last].gameObject.SetActive(true);
     }
 
     public void ShowDetail(Officer captain)
