@@ -37,6 +37,8 @@ public class ArenaFightBalancePanel : BasePanel
 				foreach (Component c in new Component[] { labWin, rankingNumWin, diamondNum, pvpPointNumWin, goldNumWin }) c.transform.parent = sucessObj.transform;
 				foreach (Component c in new Component[] { labFail, rankingNumFail, pvpPointNumFail, goldNumFail }) c.transform.parent = failObj.transform;
 				foreach (UINum n in GetComponentsInChildren<UINum>(true)) n.CanRoll = true;
+				ArenaPanel.Button(gameObject, "BtnExit").onClick = go => OnChangeScene();
+				UIEventListener.Get(Btn_Share).onClick = go => Share();
 				yield return GameManager.GetInstance().StartCoroutine(base.Init ());
 		}
 

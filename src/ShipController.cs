@@ -36,6 +36,14 @@ public class ShipController : MonoBehaviour
         instance = this;
         bulletParent = new GameObject("Bullets");
         bulletParent.transform.parent = transform;
+        // The hit number's prefab plays a clip of a second for each kind of number: HUDNumText shows it while it plays.
+        GameObject num = ResManager.LoadExist(Config.ComponentItemPath + Config.UINum) as GameObject;
+        if (num != null && num.GetComponent<Animation>() == null)
+        {
+            Animation anim = num.AddComponent<Animation>();
+            foreach (string clip in new[] { "AddBlood", "BloodNum", "BloodBigNum", "SpellNum" })
+                anim.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
+        }
     }
 
     void OnDestroy()
@@ -83,10 +91,27 @@ public class ShipController : MonoBehaviour
                 cannon.belongTo = ship;
                 ship.cannons[i] = cannon;
             }
+            ship.bloodText = Hud<WarShip.HealthText>(ship, "Blood");
+            ship.bloodNumText = Hud<HUDNumText>(ship, "BloodNum");
             data.warShip = ship;
             ship.ReSetCannonTime();
             list.Add(ship);
         }
+    }
+
+    /// <summary>
+    /// What the ship's prefab held: a part of the HUD that follows the ship, seen by the battle camera.
+    /// </summary>
+    private T Hud<T>(WarShip ship, string name) where T : Component
+    {
+        GameObject root = PanelManager.GetInstance().baseWindow;
+        GameObject go = NGUITools.AddChild(root);
+        go.name = name + "_" + ship.shipData.id;
+        UIFollowTarget follow = go.AddComponent<UIFollowTarget>();
+        follow.target = ship.transform;
+        follow.gameCamera = CameraControl.Instance.cam;
+        follow.uiCamera = root.GetComponentInChildren<Camera>();
+        return go.AddComponent<T>();
     }
 
     public List<WarShip> GetShips(FightCamp camp)

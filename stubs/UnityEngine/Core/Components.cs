@@ -54,6 +54,7 @@ namespace UnityEngine
         public WrapMode wrapMode;
     }
 
+    [Serializable]
     public class AnimationState
     {
         public string name;
@@ -73,10 +74,10 @@ namespace UnityEngine
     }
 
     // Plays states by advancing their time each frame; a state stops at its clip's end unless it loops.
-    // States are made on first mention (no clip files here: length 0 unless a clip is added).
+    // States are made on first mention (no clip files here: length 0 unless a clip is added); Instantiate copies them.
     public class Animation : Behaviour
     {
-        readonly List<AnimationState> states = new List<AnimationState>();
+        [SerializeField] List<AnimationState> states = new List<AnimationState>();
         public AnimationClip clip;
         public WrapMode wrapMode;
         public bool playAutomatically = true;
