@@ -52,6 +52,55 @@ public class ArenaTests
         Assert.Equal(15, Arena().gotPvpPoint);
     }
 
+    // A challenge as a person makes it, against the robot fleet the server sends (Corsair with its captain Drake,
+    // Privateer): hits show their numbers and fill Corsair's rage until Drake's skill is cast (attack +50%); the
+    // client reports the win it computed, the server's answer shows on the balance panel, whose exit goes back.
+    [Fact]
+    public void AChallengeFightsTheServersFleetCastsASkillAtFullRageAndReportsTheWin()
+    {
+        BattleTests.Fleet();
+        Assert.True(StartTests.RunUntil(() => WarshipPool.GetWarshipInfo(20005) != null && OfficerPool.GetInfo(303) != null, 500));
+        MsgDispatcher.Dispatch(5302, Opponents(120, "Ann"));
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        try
+        {
+            TcpClient c = BattleTests.Connect(server);
+            ArenaPlayerItem ann = OpenArena().arenaPlayerItemGroup.arenaPlayerItemList[0];
+            Assert.True(StartTests.RunUntil(() => ann.labName.text == "Ann", 100));
+            Click(ann.transform.Find("BtnChallenge").gameObject);
+            BattleTests.Request(c, 5309);
+            BattleTests.Reply(c, 5310, b => { b.WriteInt32(900); b.WriteByte(1); b.WriteByte(2); b.WriteUInt16(20005); b.WriteUInt16(20006); });
+            WarShip corsair = null;
+            Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle
+                && (corsair = ShipController.Instance.GetShips(FightCamp.Enemy).Find(s => s.shipData.id == 20005)) != null, 500));
+            float atk = corsair.shipData.GetFightProperty().atk;
+            Assert.True(StartTests.RunUntil(() => corsair.bloodNumText.isVisible, 600));
+            Assert.True(corsair.shipData.rageValue > 0);
+            FightPanel fight = (FightPanel)PanelManager.GetInstance().GetPanel(Config.FightPanel);
+            Assert.True(StartTests.RunUntil(() => fight.captainNameLabel.text == "Drake", 1000));
+            Assert.Equal("Broadside Drill", fight.spellNameLabel.text);
+            Assert.True(StartTests.RunUntil(() => corsair.shipData.GetFightProperty().atk != atk, 100));
+            Assert.Equal(atk * 1.5f, corsair.shipData.GetFightProperty().atk, 1);
+
+            ByteBuffer report = BattleTests.Request(c, 5319);
+            byte win;
+            int enemy;
+            report.ReadByte(out win); report.ReadInt32(out enemy);
+            Assert.Equal(1, win);
+            Assert.Equal(900, enemy);
+            BattleTests.Reply(c, 5320, b => { b.WriteByte(1); b.WriteUInt16(20); b.WriteInt32(110); b.WriteInt32(300); b.WriteUInt16(15); });
+            ArenaFightBalancePanel balance = null;
+            Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetPanel(Config.ArenaFightBalancePanel) as ArenaFightBalancePanel) != null && balance.sucessObj.activeSelf, 200));
+            Click(balance.transform.Find("BtnExit").gameObject);
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is ArenaPanel, 500));
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
+    }
+
     // The challenge's end: win flag, diamonds, best ranking, gold, arena points.
     static ByteBuffer End(byte win)
     {

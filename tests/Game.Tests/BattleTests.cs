@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using GameClientNet;
 using UnityEngine;
 using Util;
 using Xunit;
@@ -35,6 +38,51 @@ public class BattleTests
         }));
         MsgDispatcher.Dispatch(42210, Buf(b => { b.WriteByte(1); b.WriteByte(2); b.WriteUInt16(20001); b.WriteUInt16(20003); }));
         MsgDispatcher.Dispatch(43002, Buf(b => { b.WriteInt16(1); b.WriteInt16(1); b.WriteByte(0); }));
+    }
+
+    // The game connected to a listener that stands for the server: the server's end of the connection.
+    internal static TcpClient Connect(TcpListener server)
+    {
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)((IPEndPoint)server.LocalEndpoint).Port, (int)NetType.GATEWAY_NET);
+        TcpClient c = server.AcceptTcpClient();
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
+        return c;
+    }
+
+    // Runs the game until it sends a request with that id on the connection; the request's body.
+    internal static ByteBuffer Request(TcpClient c, ushort id, int frames = 3000)
+    {
+        ByteBuffer found = null;
+        Assert.True(StartTests.RunUntil(() =>
+        {
+            while (found == null && c.Available >= 4)
+            {
+                byte[] head = Read(c, 4);
+                byte[] body = Read(c, System.BitConverter.ToUInt16(head, 0) - 2);
+                if (System.BitConverter.ToUInt16(head, 2) == id)
+                    found = new ByteBuffer(body);
+            }
+            return found != null;
+        }, frames));
+        return found;
+    }
+
+    static byte[] Read(TcpClient c, int n)
+    {
+        byte[] b = new byte[n];
+        for (int got = 0; got < n; ) got += c.GetStream().Read(b, got, n - got);
+        return b;
+    }
+
+    // The server's reply on the connection: a frame of that id and body.
+    internal static void Reply(TcpClient c, ushort id, System.Action<ByteBuffer> write)
+    {
+        ByteBuffer frame = new ByteBuffer(), b = new ByteBuffer();
+        write(b);
+        byte[] body = b.ToBytes();
+        frame.WriteUInt16((ushort)(body.Length + 2)); frame.WriteUInt16(id); frame.WriteByteArray(body);
+        c.GetStream().Write(frame.ToBytes());
     }
 
     static void StartStage()

@@ -34,10 +34,10 @@ public class WorldBossTests
         });
     }
 
-    // In game, the boss fighting at 80.5% HP, its panel open.
+    // In game with the player's fleet, the boss fighting at 80.5% HP, its panel open.
     static WorldBossPanel Open()
     {
-        StartTests.InGame();
+        BattleTests.Fleet();
         Assert.True(StartTests.RunUntil(() => WarshipPool.GetWorldBossInfo(1) != null, 500));
         MsgDispatcher.Dispatch(6102, Info(2, ""));
         MsgDispatcher.Dispatch(6106, Top(80.5f));
@@ -70,6 +70,40 @@ public class WorldBossTests
         Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetPanel(Config.WorldBossFightBalancePanel) as WorldBossFightBalancePanel) != null && balance.gameObject.activeSelf, 200));
         StartTests.RunUntil(() => balance.damage.text != "", 50);
         Assert.Equal("1234", balance.damage.text);
+    }
+
+    // A fight from the panel: the server sends the boss (6110), the client fights it and reports the damage its
+    // ships dealt (6111); the boss's warship row is its own, so the team keeps the player's ship names; the balance
+    // panel's exit goes back.
+    [Fact]
+    public void ABossFightReportsTheDamageTheBattleDealt()
+    {
+        WorldBossPanel panel = Open();
+        panel.ShowTeam();
+        Assert.Equal("Bulwark", panel.bossTeam.teamList[0].labName.text);
+        System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        try
+        {
+            System.Net.Sockets.TcpClient c = BattleTests.Connect(server);
+            UICamera.Notify(panel.Btn_Fight, "OnClick", null);
+            BattleTests.Request(c, 6109);
+            BattleTests.Reply(c, 6110, b => { b.WriteByteArray(System.BitConverter.GetBytes(80.5f)); b.WriteByte(0); });
+            ByteBuffer report = BattleTests.Request(c, 6111, 6000);
+            byte head;
+            int damage;
+            report.ReadByte(out head); report.ReadInt32(out damage);
+            Assert.True(damage > 0);
+            BattleTests.Reply(c, 6112, b => { b.WriteUInt16(30); b.WriteInt32(1234); b.WriteInt32(3); b.WriteUInt16(0); });
+            WorldBossFightBalancePanel balance = null;
+            Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetPanel(Config.WorldBossFightBalancePanel) as WorldBossFightBalancePanel) != null && balance.gameObject.activeSelf, 200));
+            UICamera.Notify(balance.transform.Find("BtnExit").gameObject, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is WorldBossPanel, 500));
+        }
+        finally
+        {
+            GameClientNet.NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
     }
 
     [Fact]
