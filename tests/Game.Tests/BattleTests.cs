@@ -131,4 +131,23 @@ public class BattleTests
         Assert.False(enemy.gameObject.activeSelf);
         Assert.NotSame(enemy, ShipController.Instance.GetNearestEnemy(self));
     }
+
+    // A hit shows its damage over the ship hit and gives that ship 40 rage split over the shooter's guns; the
+    // shooter gains 10.
+    [Fact]
+    public void AHitShowsItsNumberAndFillsRage()
+    {
+        StartStage();
+        Battle().isCanFire = false;
+        WarShip self = ShipController.Instance.GetShips(FightCamp.Self)[0];
+        WarShip enemy = ShipController.Instance.GetNearestEnemy(self);
+        float hp = enemy.shipData.GetFightProperty().hp;
+        Shell shell = self.cannons[0].Fire(enemy);
+        Assert.True(StartTests.RunUntil(() => shell.isDamage, 600));
+        UINum num = enemy.bloodNumText.GetComponentInChildren<UINum>();
+        int dealt = (int)(hp - enemy.shipData.GetFightProperty().hp);
+        Assert.InRange(num.num, dealt - 1, dealt + 1);
+        Assert.Equal(40f, enemy.shipData.rageValue);
+        Assert.Equal(10f, self.shipData.rageValue);
+    }
 }
