@@ -36,6 +36,8 @@ public class CheckPlayerTip : MonoBehaviour
     {
         if (GetComponent<UIPanel>() == null) gameObject.AddComponent<UIPanel>();
         if (CandSWin != null && CandSWin.GetComponent<UIPanel>() == null) CandSWin.AddComponent<UIPanel>();
+        ArenaPanel.Button(gameObject, "BtnAddFriend").onClick = go => addFriendBT();
+        if (CandSWin != null) ArenaPanel.Button(CandSWin, "BtnClose").onClick = go => ClosedCandS();
     }
 
     public static CheckPlayerTip GetInstance()

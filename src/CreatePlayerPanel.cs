@@ -67,6 +67,8 @@ public class CreatePlayerPanel : BasePanel
     {
         UIEventListener.Get(ButtonDice).onClick = delegate { OnRandomName(); };
         UIEventListener.Get(BtnStart).onClick = delegate { OnStartGame(); };
+        UIEventListener.Get(Sprite_Alli.gameObject).onClick = delegate { OnSelectAlli(); };
+        UIEventListener.Get(Sprite_Axis.gameObject).onClick = delegate { OnSelectAxis(); };
         //统一判断,若是俄区,则隐藏"RANDOM"按钮
         if (AccountControl.GetInstance().GetAreaType() == AreaType.Russian)
         {

@@ -79,7 +79,7 @@ public class FightPanel : BasePanel
         pauseTips = go != null ? go.GetComponent<PauseFightTips>() : null;
         if (pauseTips == null)
             return;
-        // The menu's two buttons: give up (a loss) and back to the fight.
+        // The menu's buttons: give up (a loss), back to the fight, and close (the fight stays paused).
         PauseFightTips tips = pauseTips;
         GameObject btnExit = NGUITools.AddChild(go);
         btnExit.name = "BtnExit";
@@ -87,6 +87,7 @@ public class FightPanel : BasePanel
         GameObject btnBack = NGUITools.AddChild(go);
         btnBack.name = "BtnBack";
         UIEventListener.Get(btnBack).onClick = delegate { HidePauseFight(); };
+        ArenaPanel.Button(go, "BtnClose").onClick = delegate { tips.DestorySelf(); };
     }
 
     public void HidePauseFight()

@@ -26,6 +26,9 @@ public class LoginPanel : BasePanel
     {
         UIEventListener.Get(BtnLogin).onClick = delegate { OnLoginClick(); };
         UIEventListener.Get(BtnRegister).onClick = delegate { OnRegClick(); };
+        // The server choice is the prefab's popup list.
+        UIPopupList servers = selectCommunity.GetComponent<UIPopupList>() ?? selectCommunity.AddComponent<UIPopupList>();
+        EventDelegate.Add(servers.onChange, OnSelectionChange);
         loginName.value = PlayerPrefs.GetString("loginName", string.Empty);
         loginPassword.value = PlayerPrefs.GetString("loginPassword", string.Empty);
     }

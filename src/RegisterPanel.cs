@@ -18,6 +18,8 @@ public class RegisterPanel : BasePanel
     {
         UIEventListener.Get(BtnRegister).onClick = delegate { OnRegister(); };
         UIEventListener.Get(BtnBack).onClick = delegate { OnBack(); };
+        EventDelegate.Add(showPass.onChange, ShowPass);
+        ShowPass();
         username.value = PlayerPrefs.GetString("loginName", string.Empty);
         password.value = PlayerPrefs.GetString("loginPassword", string.Empty);
 

@@ -34,6 +34,7 @@ public class ServersPanel : BasePanel
     {
         allPool.Init(Config.ServerItem, TotalLastLoginServer, lastLoginServers.gameObject);
         SeletServerPool.Init(Config.ServerBTItem, TotalLastLoginServer, allServers.gameObject);
+        ArenaPanel.Button(gameObject, "BtnRefresh").onClick = go => CurRefresh();
 
         ServerInfo info = AccountControl.GetInstance().GetServerInfo(AccountControl.GetInstance().currentServerId);
         if (info != null)

@@ -71,6 +71,7 @@ public class ShopNewPanel : BasePanel
         UIEventListener.Get(tabCaptain).onClick = delegate { shopNewController.SwitchShop(ShopType.Captain); };
         UIEventListener.Get(refreshObj).onClick = delegate { ShowRefreshTips(); };
         UIEventListener.Get(refreshTips).onClick = delegate { OnRefresh(); };
+        ArenaPanel.Button(refreshTips, "BtnCancel").onClick = go => HideRefreshTips();
         yield break;
     }
 

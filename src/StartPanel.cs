@@ -20,6 +20,8 @@ public class StartPanel : BasePanel
     public GameObject BtnStart;
     public GameObject BtnServer;
     public GameObject BtnAccount;
+    public GameObject BtnAnnounce;
+    public GameObject BtnTerms;
 
     // The sign-in block of an area with its own accounts; none for the game's own sign-in.
     [HideInInspector]
@@ -32,6 +34,8 @@ public class StartPanel : BasePanel
         UIEventListener.Get(BtnStart).onClick = delegate { OnStartGame(); };
         UIEventListener.Get(BtnServer).onClick = delegate { ToServer(); };
         UIEventListener.Get(BtnAccount).onClick = delegate { PanelManager.GetInstance().ShowPanel(Config.LoginPanel, false); };
+        UIEventListener.Get(BtnAnnounce).onClick = delegate { GameManager.GetInstance().goMainAnnounnce(); };
+        UIEventListener.Get(BtnTerms).onClick = delegate { GameManager.GetInstance().ShowUsedTermsAgain(); };
         loadObj.SetActive(!isLoaded);
         LoginObj.SetActive(isLoaded);
         languageObj.SetActive(false);

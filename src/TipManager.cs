@@ -303,6 +303,8 @@ public class TipManager : MonoBehaviour
         OpenSkillTip tip = AddTip<OpenSkillTip>("OpenSkillTip");
         if (tip != null)
         {
+            ArenaPanel.Button(tip.gameObject, "BtnOpen").onClick = go => tip.OpenSkill();
+            ArenaPanel.Button(tip.gameObject, "BtnClose").onClick = go => tip.OnClose();
             tip.ShowOpenSkillTip(captain, index);
         }
     }

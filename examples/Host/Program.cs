@@ -137,6 +137,10 @@ public static class Program
                 {
                     UICamera.Notify(go, "OnClick", null);
                 }
+                else if (go.GetComponent<UIPopupList>() != null)
+                {
+                    go.GetComponent<UIPopupList>().value = parts.Length > 2 ? parts[2] : string.Empty;
+                }
                 else
                 {
                     go.GetComponent<UIInput>().value = parts.Length > 2 ? parts[2] : string.Empty;
@@ -217,6 +221,11 @@ public static class Program
         if (input != null)
         {
             sb.Append(" <").Append(input.value).Append('>');
+        }
+        UIPopupList popup = t.GetComponent<UIPopupList>();
+        if (popup != null)
+        {
+            sb.Append(" <").Append(popup.value).Append('>');
         }
         UIToggle toggle = t.GetComponent<UIToggle>();
         if (toggle != null)

@@ -78,6 +78,9 @@ public class AccountTests : IDisposable
         RegisterPanel register = Open<RegisterPanel>(Config.RegisterPanel);
         register.username.value = "newcap";
         register.password.value = "pw1";
+        Assert.Equal("***", register.password.label.text);
+        Click(register.showPass.gameObject);
+        Assert.Equal("pw1", register.password.label.text);
         Click(register.BtnRegister);
         Assert.True(StartTests.RunUntil(() => Panel<ServersPanel>(Config.ServersPanel) != null));
         Assert.Equal("newcap", PlayerPrefs.GetString("loginName"));
@@ -94,6 +97,8 @@ public class AccountTests : IDisposable
         CreatePlayerPanel create = null;
         Assert.True(StartTests.RunUntil(() => (create = Panel<CreatePlayerPanel>(nameof(CreatePlayerPanel))) != null));
         Assert.NotEqual(string.Empty, create.nickName.value);
+        Click(create.Sprite_Alli.gameObject);
+        Assert.Equal(new Color(0.3f, 0.3f, 0.3f, 255f), create.Sprite_Axis.color);
         create.nickName.value = "Nemo";
         Click(create.BtnStart);
         Assert.True(StartTests.RunUntil(() => PlayerPanel.instance != null && PlayerPanel.instance.gameObject.activeInHierarchy));
@@ -102,6 +107,18 @@ public class AccountTests : IDisposable
         Assert.Equal("Nemo", player.name);
         Assert.Equal(500, player.Diamond);
         Assert.Equal(3, AccountControl.GetInstance().currentServerId);
+    }
+
+    [Fact]
+    public void AServerChosenInTheLoginPopupIsKeptForTheNextStartAndAnUnknownNameChangesNothing()
+    {
+        Servers(string.Empty);
+        UIPopupList servers = Open<LoginPanel>(Config.LoginPanel).selectCommunity.GetComponent<UIPopupList>();
+        servers.value = "S3";
+        Assert.Equal(3, PlayerPrefs.GetInt("logicid"));
+        PlayerPrefs.SetInt("logicid", 5);
+        servers.value = "S9";
+        Assert.Equal(5, PlayerPrefs.GetInt("logicid"));
     }
 
     [Fact]

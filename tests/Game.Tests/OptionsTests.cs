@@ -57,7 +57,7 @@ public class OptionsTests : IDisposable
     public void AnnouncementsShowTheLoginServersTextAndClose()
     {
         StartTests.InGame();
-        LoginServer login = new LoginServer("/getAnnounce Welcome|Server opens&&Event|Double rewards", 18080);
+        LoginServer login = new LoginServer("/getAnnounce Welcome|Server opens&&Event|Double rewards\n/getMainAnnounce Docks closed", 18080);
         login.Start();
         try
         {
@@ -70,6 +70,12 @@ public class OptionsTests : IDisposable
             Assert.Equal("Double rewards\n", items[1].desLabel.text);
             UICamera.Notify(AnnounceTip.GetInstance().transform.Find("BtnClose").gameObject, "OnClick", null);
             Assert.Null(AnnounceTip.GetInstance());
+
+            // The start panel's notice button: the main announcement, one untitled record.
+            StartPanel start = PanelManager.GetInstance().GetPanel(Config.StartPanel) as StartPanel;
+            UICamera.Notify(start.BtnAnnounce, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => AnnounceTip.GetInstance() != null, 500));
+            Assert.Equal("Docks closed\n", AnnounceTip.GetInstance().announceTable.GetComponentInChildren<AnnounceItem>().desLabel.text);
         }
         finally
         {

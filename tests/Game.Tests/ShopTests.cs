@@ -55,7 +55,13 @@ public class ShopTests : IDisposable
         Assert.Equal(1, ((BackpackController)P().GetHandler(HandlerType.Backpack)).GetData(101).num);
         Assert.Equal("Gold Chest", Items(panel)[0].labName.text);
 
-        panel.OnRefresh();
+        // The refresh asks first: cancelled, then confirmed.
+        UICamera.Notify(panel.refreshObj, "OnClick", null);
+        UICamera.Notify(panel.refreshTips.transform.Find("BtnCancel").gameObject, "OnClick", null);
+        Assert.False(panel.refreshTips.activeSelf);
+        UICamera.Notify(panel.refreshObj, "OnClick", null);
+        Assert.True(panel.refreshTips.activeSelf);
+        UICamera.Notify(panel.refreshTips, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => Items(panel)[0].labGoodsCount.text == "x5"));
         Assert.Equal("200", Items(panel)[0].labPrice.text);
         Assert.Equal("18:00", panel.nextRefreshTime.text);

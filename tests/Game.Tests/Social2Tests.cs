@@ -47,12 +47,14 @@ public class Social2Tests : IDisposable
         UICamera.Notify(tip.ShipList[0].gameObject, "OnClick", null);
         Assert.True(tip.CandSWin.activeSelf);
         Assert.Equal(ship.shipName, tip.shipName.text);
+        UICamera.Notify(tip.CandSWin.transform.Find("BtnClose").gameObject, "OnClick", null);
+        Assert.False(tip.CandSWin.activeSelf);
 
         server = new GameServer("46201 46202 b:0 i:1234 t:Bob b:1 i:20 i:5000");
         server.Start();
         NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
         Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
-        tip.addFriendBT();
+        UICamera.Notify(tip.transform.Find("BtnAddFriend").gameObject, "OnClick", null);
         FriendController friends = Handler<FriendController>(HandlerType.Friend);
         Assert.True(StartTests.RunUntil(() => friends.GetFriendList().Count == 1));
         Assert.Equal("Bob", friends.GetFriendList()[0].name);
