@@ -58,7 +58,7 @@ public class BackpackTests : IDisposable
         UICamera.Notify(panel.Btn_Use, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => panel.Label_Count.text == "2" && GameManager.GetInstance().GetPlayer().gold == 2000));
         Assert.True(StartTests.RunUntil(() => GameObject.Find("FloatIconTip") != null));
-        Assert.Equal("GOLD +1000", GameObject.Find("FloatIconTip").GetComponent<FloatIconTip>().contentLabel.text);
+        Assert.Equal("Gold +1000", GameObject.Find("FloatIconTip").GetComponent<FloatIconTip>().contentLabel.text);
 
         UICamera.Notify(panel.ToggleList[1].gameObject, "OnClick", null);
         Assert.Equal("Steel plate", panel.Label_Name.text);

@@ -83,6 +83,16 @@ public class CrewTests
     }
 
     [Fact]
+    public void ACabinsPostsOpenAtTheCaptainLevelsTheTableNames()
+    {
+        StartTests.InGame().level = 10;
+        WarshipCabin seamen = new WarshipCabin { cabinType = SailorType.SEAMAN };
+        for (int i = 0; i < 3; i++) { seamen.AddSailor(null); seamen.AddPositionState(0); }
+        // Data/sailorOpenLv.xml: seaman posts 5 and 7 open by level 10, post 9 at 20.
+        Assert.Equal(new byte[] { 1, 1, 0 }, seamen.GetPositionStateList());
+    }
+
+    [Fact]
     public void PromotionWithoutTheDuplicatesShowsTheTipAndSendsNothing()
     {
         Player player = CrewGame();

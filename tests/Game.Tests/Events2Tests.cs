@@ -54,6 +54,19 @@ public class Events2Tests : IDisposable
     }
 
     [Fact]
+    public void TheOnlineRewardListsTheNextRowsRewardsAndNoneAfterTheLast()
+    {
+        AttendancePanel panel = Attendance(1);
+        // None taken: row 1 of Data/onlineReward.xml.
+        Assert.Equal(new[] { "x2000", "x20" }, panel.TimeTable.GetComponentsInChildren<RewardItem>().Select(r => r.labCount.text));
+        MsgDispatcher.Dispatch(8902, ActivityTests.Body(1, 1800));
+        Assert.Equal(new[] { "x5000" }, panel.TimeTable.GetComponentsInChildren<RewardItem>().Select(r => r.labCount.text));
+        MsgDispatcher.Dispatch(8902, ActivityTests.Body(2, 0));
+        Assert.False(panel.curShowObj.activeSelf);
+        Assert.True(panel.showTitle.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void ALotteryDrawShowsItsPrize()
     {
         StartTests.InGame();

@@ -212,7 +212,7 @@ public class OptionsTests : IDisposable
             reply.Write((short)3); reply.Write((short)3402); reply.Write((byte)1);
             reply.Write((short)10); reply.Write((short)3406); reply.Write((byte)1); reply.Write((byte)1); reply.Write((short)1); reply.Write(100);
             Assert.True(StartTests.RunUntil(() => Tip() == "Gift code exchanged" && GameObject.Find("FloatIconTip") != null, 500));
-            Assert.Equal("DIAMOND +100", GameObject.Find("FloatIconTip").GetComponent<FloatIconTip>().contentLabel.text);
+            Assert.Equal("Diamonds +100", GameObject.Find("FloatIconTip").GetComponent<FloatIconTip>().contentLabel.text);
         }
         finally
         {

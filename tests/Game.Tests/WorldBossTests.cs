@@ -213,7 +213,7 @@ public class WorldBossTests
         MsgDispatcher.Dispatch(6124, Buf(b => { b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(2); b.WriteInt32(5000); b.WriteUInt16(1); b.WriteInt32(800); }));
         TipsKillBossItem tip = Object.FindObjectOfType<TipsKillBossItem>();
         Assert.NotNull(tip);
-        Assert.Equal("GOLD x5000", tip.grid.GetComponentInChildren<CurrencyOrItemLabel>().label.text);
+        Assert.Equal("Gold x5000", tip.grid.GetComponentInChildren<CurrencyOrItemLabel>().label.text);
         Assert.Equal("800", tip.label_gold.text);
         Assert.Equal("1", tip.label_exp.text);
     }
