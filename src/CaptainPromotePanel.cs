@@ -47,6 +47,7 @@ public class CaptainPromotePanel : BasePanel
 		UIEventListener.Get(btnPromote).onClick = delegate { OnPromote(); };
 		UIEventListener.Get(btnCloseAddCaptain).onClick = delegate { OnCloseAddCaptainTip(); };
 		foreach (PrometConsumeCaptainItem item in prometConsumeCaptainItemList) UIEventListener.Get(item.gameObject).onClick = delegate { ShowAddCaptainTip(); };
+		for (int i = 0; i < currentDetail.labSkillList.Count; i++) { int index = i; UIEventListener.Get(currentDetail.labSkillList[i].gameObject).onClick = go => ShowOpenSkill(index); }
 		addCaptainObj.SetActive(false);
 		disPromoteTip.SetActive(false);
 		

@@ -93,6 +93,24 @@ public class CrewTests
     }
 
     [Fact]
+    public void OpeningASkillWithoutItsItemShowsTheTipAndWithItClosesTheTip()
+    {
+        Player player = CrewGame();
+        // 42002: Nelson (id 4) with skill 1101 not yet open; opening it takes one steel plate (Data/captain.xml).
+        MsgDispatcher.Dispatch(42002, Body(b => { b.WriteUInt16(1); b.WriteInt32(4); b.WriteInt16(301); b.WriteByte(1); b.WriteInt32(0);
+            b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(1); b.WriteByte(1); b.WriteInt16(1101); b.WriteByte(1); b.WriteByte(0); }));
+        TipManager.GetInstance().ShowOpenSkillTip(Officers(player).GetOfficer(4), 0);
+        OpenSkillTip tip = Object.FindObjectOfType<OpenSkillTip>();
+        Assert.Contains("Broadside Drill", tip.labelLockSpellName.text);
+        UICamera.Notify(tip.transform.Find("BtnOpen").gameObject, "OnClick", null);
+        Assert.Equal("Not enough items to open this skill", Object.FindObjectOfType<FloatTip>().contentLabel.text);
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(1); }));
+        UICamera.Notify(tip.transform.Find("BtnOpen").gameObject, "OnClick", null);
+        StartTests.RunUntil(() => false, 2);
+        Assert.Null(Object.FindObjectOfType<OpenSkillTip>());
+    }
+
+    [Fact]
     public void PromotionWithoutTheDuplicatesShowsTheTipAndSendsNothing()
     {
         Player player = CrewGame();
