@@ -27,8 +27,8 @@ public class LoginPanel : BasePanel
         UIEventListener.Get(BtnLogin).onClick = delegate { OnLoginClick(); };
         UIEventListener.Get(BtnRegister).onClick = delegate { OnRegClick(); };
         // The server choice is the prefab's popup list.
-        UIPopupList servers = selectCommunity.GetComponent<UIPopupList>() ?? selectCommunity.AddComponent<UIPopupList>();
-        EventDelegate.Add(servers.onChange, OnSelectionChange);
+        if (selectCommunity.GetComponent<UIPopupList>() == null) selectCommunity.AddComponent<UIPopupList>();
+        EventDelegate.Add(selectCommunity.GetComponent<UIPopupList>().onChange, OnSelectionChange);
         loginName.value = PlayerPrefs.GetString("loginName", string.Empty);
         loginPassword.value = PlayerPrefs.GetString("loginPassword", string.Empty);
     }
