@@ -48,6 +48,7 @@ public class CaptainPromotePanel : BasePanel
 		UIEventListener.Get(btnCloseAddCaptain).onClick = delegate { OnCloseAddCaptainTip(); };
 		ArenaPanel.Button(disPromoteTip, "btnCloseTip").onClick = go => OnCloseDisPromoteTip();
 		foreach (PrometConsumeCaptainItem item in prometConsumeCaptainItemList) UIEventListener.Get(item.gameObject).onClick = delegate { ShowAddCaptainTip(); };
+		for (int i = 0; i < currentDetail.labSkillList.Count; i++) { int index = i; UIEventListener.Get(currentDetail.labSkillList[i].gameObject).onClick = go => ShowOpenSkill(index); }
 		addCaptainObj.SetActive(false);
 		disPromoteTip.SetActive(false);
 		
