@@ -359,6 +359,7 @@ public class ActivityAction : IAction
             for (var j = 0; j < boxRewardCount; j++)
             {
                 var rewardData = new RewardData();
+                rewardData.rewardType = (byte)RewardType.ITEM;
                 readBytes.ReadUInt16(out rewardData.rewardId);
                 byte rewardCount;
                 // Box reward counts are a single byte on the wire (0-255), unlike the Int32 counts

@@ -15,6 +15,10 @@ public class BackpackItem : MonoBehaviour, IItemValue
 		}
 	}	
 
+	void Awake()
+	{
+		UIEventListener.Get(gameObject).onClick = go => ClickOnItem();
+	}
 	
 	/// <summary>
 	/// Called by the list pool for each visible entry. Null UI references are skipped, so one

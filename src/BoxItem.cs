@@ -9,6 +9,12 @@ public class BoxItem : MonoBehaviour, IItemValue
 
 	private BoxData boxData;
 
+	void Awake()
+	{
+		ArenaPanel.Button(gameObject, "BtnOpen").onClick = go => OnOpenBox();
+		ArenaPanel.Button(gameObject, "BtnOpenAll").onClick = go => OnOpenAllBox();
+	}
+
 	public void SetItemValue(object item)
 	{
 		boxData = (BoxData)item;

@@ -36,6 +36,9 @@ public class BoxItemGroup : AbsActivityItemGroup
 			bir.gameObject.SetActive(false);
 		}
 		boxRewardObj.SetActive(false);
+		if (!boxRewardObj.GetComponent<Animation>()) boxRewardObj.AddComponent<Animation>();
+		ArenaPanel.Button(boxRewardObj, "BtnCloseReward").onClick = go => OnCloseBoxReward();
+		ArenaPanel.Button(gameObject, "BtnExplain").onClick = go => CheckExplain();
 		// Captures the panel's starting position and clip offset. OpenBox sets both to zero before
 		// it uses them.
 		pos = new Vector3(panel.transform.localPosition.x,panel.transform.localPosition.y,panel.transform.localPosition.z);

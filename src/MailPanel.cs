@@ -73,7 +73,9 @@ public class MailPanel : BasePanel
 			if (!channel.GetComponent<UIToggle>()) channel.AddComponent<UIToggle>();
 			UIEventListener.Get(channel).onClick = SelectMailChannel;
 		}
+		ArenaPanel.Button(mailListObj, "BtnChoseAll").onClick = go => ChoseAllMail();
 		InitList();
+		foreach (GameObject item in Wrap_Mail.GetItemList()) ItemList.Add(item.GetComponent<MailItem>());
 		MailDetail.SetActive(false);
 		Pos = itemTabel.transform.parent.position;
 		ClipPos = itemTabel.transform.parent.GetComponent<UIPanel>().clipRange;
@@ -114,7 +116,10 @@ public class MailPanel : BasePanel
                 }
             }
 			Wrap_Mail.ReSet();
-			Wrap_Mail.RefreshData(mailList, "SetItemValue");
+			List<MailInfo> tabList = curMailType == MailTable.Attack ? mailcontroller.GetMailByType(MailChannel.MailType.Attack)
+				: curMailType == MailTable.Defense ? mailcontroller.GetMailByType(MailChannel.MailType.Defense)
+				: mailList.FindAll(m => m.type != (int)MailChannel.MailType.Attack && m.type != (int)MailChannel.MailType.Defense);
+			Wrap_Mail.RefreshData(tabList, "SetItemValue");
 			MailCountLabel.text = mailList.Count.ToString() + "/" + MailController.MaxCount;
 		}
 	}

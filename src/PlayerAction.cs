@@ -202,6 +202,7 @@ public class PlayerAction : IAction
     {
         ReadCurrencies(readBytes, GameManager.GetInstance().GetPlayer());
         PlayerTitle.GetInstance().Refresh();
+        PanelManager.GetInstance().RefrushCurrentPanel();
     }
 
     /// <summary>

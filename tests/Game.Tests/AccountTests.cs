@@ -141,6 +141,15 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
+    public void ServerListAndCreatePanelStretchTheirBackgroundOverTheScreen()
+    {
+        Servers(string.Empty);
+        Vector2 screen = new Vector2(Screen.width + 2, Screen.height + 2);
+        Assert.Equal(screen, Open<ServersPanel>(Config.ServersPanel).fullBackGroup.GetComponent<UIWidget>().localSize);
+        Assert.Equal(screen, Open<CreatePlayerPanel>(nameof(CreatePlayerPanel)).fullBackGroup.GetComponent<UIWidget>().localSize);
+    }
+
+    [Fact]
     public void CommanderNameIsCheckedBeforeAnythingIsSent()
     {
         Servers(string.Empty);

@@ -71,6 +71,71 @@ public class BackpackTests : IDisposable
         Assert.True(StartTests.RunUntil(() => panel.Label_Count.text == "3" && GameManager.GetInstance().GetPlayer().gold == 2200));
     }
 
+    // 3 gold chests, 2 gold boxes, the gold key and a silver box (its key not held), at the level boxes open.
+    static void WithBoxes()
+    {
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => ItemPool.GetBackPackInfo(1513) != null));
+        MsgDispatcher.Dispatch(1702, Reply(b => { b.WriteUInt16(4); foreach (int n in new[] { 1001, 3, 1503, 2, 1513, 1, 1502, 1 }) b.WriteUInt16((ushort)n); }));
+        GameManager.GetInstance().GetPlayer().level = 16;
+    }
+
+    static BoxItemGroup BoxPage(BackpackPanel panel, int item)
+    {
+        UICamera.Notify(panel.BackpackGrid.transform.GetChild(item).gameObject, "OnClick", null);
+        UICamera.Notify(panel.Btn_Use, "OnClick", null);
+        BoxItemGroup page = null;
+        Assert.True(StartTests.RunUntil(() => (page = UnityEngine.Object.FindObjectOfType<BoxItemGroup>()) != null && page.gameObject.activeInHierarchy));
+        return page;
+    }
+
+    static void Click(Component item, string button) { UICamera.Notify(item.transform.Find(button).gameObject, "OnClick", null); }
+
+    [Fact]
+    public void PickedBoxOpensWithItsKeyThroughTheServerAndListsItsRewards()
+    {
+        WithBoxes();
+        server = new GameServer("5631 1702 s:3 s:1001 s:4 s:2001 s:3 s:1503 s:1\n5631 5632 b:1 b:1 b:2 s:2001 b:3 s:1001 b:1");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        BackpackPanel panel = Open();
+        UICamera.Notify(panel.BackpackGrid.transform.GetChild(2).gameObject, "OnClick", null);
+        Assert.Equal("Gold key", panel.Label_Name.text);
+        BoxItemGroup page = BoxPage(panel, 1);
+        Assert.Equal("x2", page.goldBoxItem.labBoxCount.text);
+        Assert.Equal("Open all", page.goldBoxItem.OpenLabel.text);
+
+        Click(page.goldBoxItem, "BtnOpen");
+        Assert.True(StartTests.RunUntil(() => page.onlyBoxRewardGroup.grid.transform.childCount == 2 && page.goldBoxItem.labKeyCount.text == "x0"));
+        Assert.Equal("x1", page.goldBoxItem.labBoxCount.text);
+        Assert.Equal(new[] { "Steel plate x 3", "Gold chest x 1" }, Array.ConvertAll(page.onlyBoxRewardGroup.GetComponentsInChildren<BoxRewardItem>(), r => r.labCount.text));
+        Click(page.boxRewardObj.transform, "BtnCloseReward");
+        Assert.False(page.boxRewardObj.activeSelf);
+    }
+
+    [Fact]
+    public void BoxOpensFromLevelSixteenAndWithoutItsKeyOffersTheShop()
+    {
+        WithBoxes();
+        BoxItemGroup page = BoxPage(Open(), 3);
+        Click(page.silverBoxItem, "BtnOpen");
+        Assert.Equal("You need a key to open this box. Get one in the shop?", GameObject.Find("ConfirmTip").transform.Find("content").GetComponent<UILabel>().text);
+        GameManager.GetInstance().GetPlayer().level = 15;
+        Click(page.goldBoxItem, "BtnOpenAll");
+        Assert.Equal("Boxes open at level 16", UnityEngine.Object.FindObjectOfType<FloatTip>().contentLabel.text);
+        Assert.Equal("x2", page.goldBoxItem.labBoxCount.text);
+    }
+
+    [Fact]
+    public void CurrencyChangeShowsAtOnceInTheOpenPanel()
+    {
+        Filled();
+        BackpackPanel panel = Open();
+        MsgDispatcher.Dispatch(41012, Reply(b => { b.WriteByte(1); b.WriteByte(2); b.WriteInt32(2200); }));
+        Assert.Equal("2200", panel.label_Gold.text);
+    }
+
     [Fact]
     public void SellCountStopsAtTheStackAndSellingItAllRemovesTheItem()
     {

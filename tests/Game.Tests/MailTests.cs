@@ -82,6 +82,25 @@ public class MailTests : IDisposable
     }
 
     [Fact]
+    public void TabsListTheirOwnMailsAndChoseAllTicksTheListedOnes()
+    {
+        StartTests.InGame();
+        MailPanel panel = Open();
+        List(0, 1, 2, 3);
+        UICamera.Notify(panel.mailChannel[1], "OnClick", null);
+        Assert.Equal(new[] { "m3", null }, new[] { Title(panel, 0), Title(panel, 1) });
+        UICamera.Notify(panel.mailChannel[2], "OnClick", null);
+        Assert.Equal(new[] { "m4", null }, new[] { Title(panel, 0), Title(panel, 1) });
+        UICamera.Notify(panel.mailChannel[0], "OnClick", null);
+        Assert.Equal(new[] { "m1", "m2", null }, new[] { Title(panel, 0), Title(panel, 1), Title(panel, 2) });
+        Assert.Equal("4/50", panel.MailCountLabel.text);
+
+        UICamera.Notify(panel.mailListObj.transform.Find("BtnChoseAll").gameObject, "OnClick", null);
+        Assert.True(panel.Wrap_Mail.transform.GetChild(1).GetComponent<MailItem>().toggle.value);
+        Assert.False(panel.Wrap_Mail.transform.GetChild(2).GetComponent<MailItem>().toggle.value);
+    }
+
+    [Fact]
     public void PlainMailIsDeletedButARewardMailIsKept()
     {
         StartTests.InGame();

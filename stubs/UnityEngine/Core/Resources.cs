@@ -200,9 +200,30 @@ namespace UnityEngine
             child.transform.SetParent(owner.transform, false);
             if (type == typeof(GameObject)) return child;
             if (type == typeof(Transform)) return child.transform;
+            AddReadWidgets(child, type);
             Component part = child.AddComponent(type);
             Fill(part, level + 1);
             return part;
+        }
+
+        // A part whose code reads a widget from itself (this.GetComponent<UIWidget>()) sits on that widget in a prefab:
+        // found in the code as ldarg.0 followed by a call of GetComponent<T>.
+        static void AddReadWidgets(GameObject go, Type type)
+        {
+            foreach (MethodInfo m in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                MethodBody body = m.GetMethodBody();
+                byte[] il = body != null ? body.GetILAsByteArray() : new byte[0];
+                for (int i = 0; i + 5 < il.Length; i++)
+                {
+                    if (il[i] != 0x02 || (il[i + 1] != 0x28 && il[i + 1] != 0x6F)) continue;
+                    MethodInfo called = null;
+                    try { called = type.Module.ResolveMethod(BitConverter.ToInt32(il, i + 2)) as MethodInfo; }
+                    catch (ArgumentException) { }
+                    Type t = called != null && called.IsGenericMethod && called.Name == "GetComponent" ? called.GetGenericArguments()[0] : null;
+                    if (t != null && typeof(UIWidget).IsAssignableFrom(t) && !go.GetComponent(t)) go.AddComponent(t);
+                }
+            }
         }
     }
 }
