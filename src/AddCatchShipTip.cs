@@ -12,6 +12,12 @@ public class AddCatchShipTip : MonoBehaviour
     private AbsWarship Tship;
     public GameObject btn_share;
 
+    void Awake()
+    {
+        ArenaPanel.Button(gameObject, "BtnShipHouse").onClick = go => GoShipHouse();
+        UIEventListener.Get(btn_share).onClick = go => Share();
+    }
+
     /// <summary>
     /// 抓到的船
     /// </summary>

@@ -7,6 +7,11 @@ public class AircraftCarrierToggleItem : MonoBehaviour
     public UILabel nameLabel;
     CvPageConvertInfo info;
 
+    void Awake()
+    {
+        UIEventListener.Get(gameObject).onClick = go => SelectInfo();
+    }
+
     /// <summary>
     /// Marks this entry as selected when its item id matches the exchange panel's current
     /// selection; when the item info is missing nothing is updated.

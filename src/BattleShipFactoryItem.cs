@@ -11,6 +11,11 @@ public class BattleShipFactoryItem : MonoBehaviour ,IItemValue
     
     private BattleShipFactoryData factoryData;
 
+    void Awake()
+    {
+        UIEventListener.Get(gameObject).onClick = go => OnSelectFactory();
+    }
+
     public void SetItemValue(object item)
     {
         factoryData = (BattleShipFactoryData)item;

@@ -52,6 +52,10 @@ public class BattleShipFactoryPanel : BasePanel
     {
         propItemPool.Init(Config.FactoryPropItem, 1, propItemGrid.gameObject);
         sweepPool.Init(Config.FactorySweepItem, 1, SweepGrid.gameObject);
+        ArenaPanel.Button(gameObject, "BtnDrawPrint").onClick = go => OnDrawPrint();
+        ArenaPanel.Button(gameObject, "BtnExchangePrint").onClick = go => OnExchangePrint();
+        UIEventListener.Get(Btn_SaoDang).onClick = go => ApplySaodang();
+        UIEventListener.Get(Windows_SaoDang).onClick = go => ClosedSaoDang();
         // The item entry animation plays only on the first Refresh after Init.
         isPlayAni = true;
 

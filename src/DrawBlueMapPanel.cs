@@ -29,6 +29,7 @@ public class DrawBlueMapPanel : BasePanel
         drawItemPool.Init("DrawBlueMapItem", 1, grid.gameObject);
         UIEventListener.Get(Btn_DrawOne).onClick = go => OnDrawOne();
         UIEventListener.Get(Btn_DrawTen).onClick = go => OnDrawTen();
+        UIEventListener.Get(resultObj).onClick = go => CloseResult();
         return base.Init();
     }
 

@@ -48,6 +48,10 @@ public class ShipBluePrintsPanel : BasePanel
         instance = this;
         typePool.Init("ShipBlueShipTypeItem", TypeCount, typeGrid.gameObject);
         shipPool.Init("ShipIconItem", 1, shipGrid.gameObject);
+        ArenaPanel.Button(buyWindow, "BtnSure").onClick = go => BuySure();
+        ArenaPanel.Button(finishWindow, "BtnSure").onClick = go => OnFinishSure();
+        foreach (GameObject window in new GameObject[] { buyWindow, finishWindow, detailObj })
+            ArenaPanel.Button(window, "BtnClose").onClick = go => CloseWindow();
         return base.Init();
     }
 

@@ -7,6 +7,11 @@ public class ShipBlueShipTypeItem : MonoBehaviour
     public GameObject starObj;
     private int index;
 
+    void Awake()
+    {
+        UIEventListener.Get(gameObject).onClick = go => SelectType();
+    }
+
     public void SetItem(int tIndex, bool isSelect)
     {
         index = tIndex;

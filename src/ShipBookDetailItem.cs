@@ -64,6 +64,10 @@ public class ShipBookDetailItem : MonoBehaviour, IItemValue
     public void Init()
     {
         currencyPool.Init(Config.CurrencyOrItem, 1, grid.gameObject);
+        UIEventListener.Get(shipSkillIcon.gameObject).onPress = (go, pressed) => { if (pressed) OnPressSkill(); else OnReleaseSkill(); };
+        UIEventListener.Get(Btn_Build).onClick = go => OpenBuildShip();
+        ArenaPanel.Button(BuyWindows, "BtnBuild").onClick = go => BuildShip();
+        ArenaPanel.Button(BuyWindows, "BtnCancel").onClick = go => CancelBuildShip();
     }
 
     public void Refresh()

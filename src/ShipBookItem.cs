@@ -18,6 +18,11 @@ public class ShipBookItem : MonoBehaviour, IItemValue
 
     private ShipBookData shipBookData;
 
+    void Awake()
+    {
+        UIEventListener.Get(gameObject).onClick = go => OnShowDetail();
+    }
+
     public void SetItemValue(object item)
     {
         shipBookData = (ShipBookData) item;

@@ -48,6 +48,11 @@ public class ShipBookPanel : BasePanel
         shipBookItemPool.Init(Config.ShipBookItem, 1, grid.gameObject);
         pagePointItemPool.Init(Config.PagePoint, 1, pageGrid.gameObject);
         shipBookDetailItem.Init();
+        foreach (UIToggle t in new UIToggle[] { toggle0, toggle1, toggle2, toggle3, toggle4, toggle5 })
+        { t.value = true; EventDelegate.Add(t.onChange, OnCheckToggle); }
+        ArenaPanel.Button(gameObject, "BtnHelp").onClick = go => OnShowHelp();
+        ArenaPanel.Button(shipBookDetailObj, "BtnClose").onClick = go => OnCloseShipDetail();
+        UIEventListener.Get(GetWay).onClick = go => CloseGetWay();
         return base.Init();
     }
 

@@ -30,7 +30,7 @@ public class ShipHousePanel : BasePanel
             if (pool == null)
             {
                 pool = new UIItemListPool();
-                pool.Init(Config.ArenaShipItem, 1, grid.gameObject);
+                pool.Init("ShipHouseShipItem", 1, grid.gameObject);
             }
             pool.Refresh(ships);
             grid.Reposition();
@@ -57,6 +57,10 @@ public class ShipHousePanel : BasePanel
     public GameObject sailorObj;
     public GameObject autoUpgradeObj;
     public UILabel labAutoUpgrade;
+    public GameObject tabCaptain;
+    public GameObject tabTeam;
+    public GameObject tabRefit;
+    public GameObject tabSailor;
     private Tab currentTab = Tab.Captain;
 
     private ShipHouseController shipHouseController
@@ -72,7 +76,41 @@ public class ShipHousePanel : BasePanel
         shipTeam.Init(this);
         allSailorsItemGroup.Init();
         inPositionSailorItemGroup.Init();
+        // A cabin has three posts, and a fleet five positions: the parts past them are not shown.
+        foreach (List<SailorPostItem> posts in new[] { inPositionSailorItemGroup.gunnerPostItemList, inPositionSailorItemGroup.seamanPostItemList })
+            Trim(posts, 3);
+        Trim(shipTeam.ShipTeamPosItemList, ShipHouseController.TeamPosCount);
+        ChoosePost(inPositionSailorItemGroup.gunnerPostItemList, SailorType.GUNNER);
+        ChoosePost(inPositionSailorItemGroup.seamanPostItemList, SailorType.SEAMAN);
+        UIEventListener.Get(tabCaptain).onClick = go => ShowTab(Tab.Captain);
+        UIEventListener.Get(tabTeam).onClick = go => ShowTab(Tab.Team);
+        UIEventListener.Get(tabRefit).onClick = go => ShowTab(Tab.Refit);
+        UIEventListener.Get(tabSailor).onClick = go => ShowTab(Tab.Sailor);
         yield break;
+    }
+
+    private static void Trim<T>(List<T> parts, int count) where T : Component
+    {
+        while (parts.Count > count)
+        {
+            parts[count].gameObject.SetActive(false);
+            parts.RemoveAt(count);
+        }
+    }
+
+    // A tap on a post of the selected ship lists the sailors that fit it.
+    private void ChoosePost(List<SailorPostItem> posts, SailorType type)
+    {
+        for (int i = 0; i < posts.Count; i++)
+        {
+            int index = i;
+            UIEventListener.Get(posts[i].gameObject).onClick = go =>
+            {
+                AbsWarship ship = shipHouseController.curSelectShip;
+                WarshipCabin cabin = type == SailorType.SEAMAN ? ship.seamanCabin : ship.gunnerCabin;
+                allSailorsItemGroup.SetChooseSailorPostType(type, cabin.GetSailorPostTypeByIndex(index));
+            };
+        }
     }
 
     public override void Refresh()
@@ -86,6 +124,7 @@ public class ShipHousePanel : BasePanel
         }
         shipListItem.SetItemValue(FilterShip(((WarshipController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.WARSHIP)).GetWarshipList(false)));
         captainDetailObj.SetActive(currentTab == Tab.Captain);
+        captainItem.gameObject.SetActive(currentTab == Tab.Captain);
         teamObj.SetActive(currentTab == Tab.Team);
         refitObj.SetActive(currentTab == Tab.Refit);
         sailorObj.SetActive(currentTab == Tab.Sailor);

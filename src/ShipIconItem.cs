@@ -35,6 +35,13 @@ public class ShipIconItem : MonoBehaviour, IItemValue
     public int index;
     private BluePrintStateItem StateItem = new BluePrintStateItem();
 
+    void Awake()
+    {
+        UIEventListener.Get(Btn_Dev).onClick = go => DevShip();
+        UIEventListener.Get(Btn_Finish).onClick = go => Finish();
+        UIEventListener.Get(State_Dev).onClick = go => Buy();
+    }
+
     /// <summary>
     /// Falls back to the first ShipIconItem found in the scene; with many cells this is not
     /// necessarily the one in use.

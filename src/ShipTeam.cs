@@ -68,6 +68,14 @@ public class ShipTeam : MonoBehaviour
         //初始为一舰队
         shiphouseController.SelectShipTeam = shiphouseController.All_Ship_TeamList[1];
         shiphouseController.shipTeamPosList = shiphouseController.All_Ship_TeamList[1].TeamList;
+        for (int i = 0; i < TeamBtn.Count; i++)
+        {
+            // The buttons are named as ChooseTeam reads them; there are as many as fleets.
+            TeamBtn[i].name = "Team_Btn" + (i + 1);
+            TeamBtn[i].gameObject.SetActive(i < ShipHouseController.TeamCount);
+            UIEventListener.Get(TeamBtn[i].gameObject).onClick = ChooseTeam;
+        }
+        ArenaPanel.Button(gameObject, "BtnExplain").onClick = go => ShowExplain();
     }
 
     //按钮点击事件
@@ -89,6 +97,8 @@ public class ShipTeam : MonoBehaviour
             case "Team_Btn5": shiphouseController.SelectShipTeam = shiphouseController.All_Ship_TeamList[5]; break;
         }
 
+        // The chosen fleet is the one sent to battle and saved as the arena fleet.
+        shiphouseController.WarShipTeam = shiphouseController.SelectShipTeam;
         //更改引用（数据队列更新了，引用也应该跟着更新）
         shiphouseController.shipTeamPosList = shiphouseController.SelectShipTeam.TeamList;
 

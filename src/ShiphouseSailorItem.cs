@@ -12,6 +12,11 @@ public class ShiphouseSailorItem : MonoBehaviour, IItemValue
     public GameObject buttonShangRen;
     private SailorData sailorData;
 
+    void Awake()
+    {
+        UIEventListener.Get(buttonShangRen).onClick = go => PostToShip();
+    }
+
     public void SetItemValue(object item)
     {
         sailorData = item as SailorData;
@@ -41,6 +46,34 @@ public class ShiphouseSailorItem : MonoBehaviour, IItemValue
         {
             sailorController.currentSelectSailor = sailorData;
             PanelManager.GetInstance().RefrushCurrentPanel();
+        }
+    }
+
+    /// <summary>
+    /// Posts the sailor to the ship house's selected ship: the cabin of its kind, at the position of its
+    /// post, or the first empty one for an officer.
+    /// </summary>
+    public void PostToShip()
+    {
+        AbsWarship ship = ((ShipHouseController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ShipHouse)).curSelectShip;
+        if (ship == null || sailorData == null || sailorData.sailorInfo == null)
+        {
+            return;
+        }
+        SailorPostType post = (SailorPostType)sailorData.sailorInfo.tinyTypeId;
+        SailorType type = SailorController.GetSailorType(post);
+        WarshipCabin cabin = type == SailorType.SEAMAN ? ship.seamanCabin : ship.gunnerCabin;
+        int position = cabin.GetSailorList().IndexOf(null);
+        for (int i = 0; i < 3; i++)
+        {
+            if (cabin.GetSailorPostTypeByIndex(i) == post)
+            {
+                position = i;
+            }
+        }
+        if (position >= 0)
+        {
+            SailorAction.GetInstance().ApplyChangeSailor((byte)type, (byte)position, sailorData.id, (ushort)ship.id);
         }
     }
 
