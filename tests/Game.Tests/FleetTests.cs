@@ -135,4 +135,97 @@ public class FleetTests
         UICamera.Notify(panel.buttonReform, "OnClick", null);
         Assert.Equal(50, player.GetCurrentCurrencyNum(1));
     }
+
+    // A ship with three open gunner and three open seaman posts, no sailor on them.
+    static void ShipWithPosts(ByteBuffer b, ushort type)
+    {
+        b.WriteUInt16(type); b.WriteInt32(0); b.WriteUInt16(100); b.WriteByte(0);
+        for (int cabin = 0; cabin < 2; cabin++)
+        {
+            b.WriteByte(3);
+            for (int i = 0; i < 3; i++) { b.WriteByte(1); b.WriteInt32(0); }
+        }
+        b.WriteInt32(0); b.WriteByte(0);
+    }
+
+    // In game once every table of the boot is read.
+    static Player LoadedGame()
+    {
+        StartTests.Boot();
+        Assert.True(StartTests.RunUntil(Loaded));
+        Player player = GameManager.GetInstance().NewPlayer();
+        player.InitHandlers();
+        return player;
+    }
+
+    static T Open<T>(string name) where T : BasePanel
+    {
+        PanelManager.GetInstance().ShowPanel(name);
+        T panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(name) as T) != null && PanelManager.GetInstance().GetCurrentPanel() == panel));
+        return panel;
+    }
+
+    [Fact]
+    public void TheShipHousePicksTheSecondShipPostsASailorOnItAndChoosesTheFleetSent()
+    {
+        Player player = LoadedGame();
+        player.level = 10;
+        // 5402: sailor 11, Data/sailor.xml 501 (a piercing gunner); 4002: Bulwark and Rampart with open posts.
+        MsgDispatcher.Dispatch(5402, Body(b => { b.WriteUInt16(1); b.WriteInt32(11); b.WriteUInt16(501); b.WriteByte(0); for (int i = 0; i < 6; i++) b.WriteUInt16(0); b.WriteByte(1); }));
+        MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(2); ShipWithPosts(b, 20001); ShipWithPosts(b, 20003); b.WriteByte(0); b.WriteByte(0); }));
+        ShipHouseController house = (ShipHouseController)player.GetHandler(HandlerType.ShipHouse);
+        ShipHousePanel panel = Open<ShipHousePanel>(Config.ShipHouse);
+
+        ShipHouseShipItem[] ships = null;
+        Assert.True(StartTests.RunUntil(() => (ships = panel.shipListItem.grid.GetComponentsInChildren<ShipHouseShipItem>()).Length == 2));
+        ShipHouseShipItem second = ships[1];
+        UICamera.Notify(second.gameObject, "OnClick", null);
+        Assert.Same(second.GetItemValue(), house.curSelectShip);
+        Assert.True(second.selectObj.activeSelf);
+
+        UICamera.Notify(panel.tabSailor, "OnClick", null);
+        Assert.False(panel.captainItem.gameObject.activeSelf);
+        // The piercing gunner post (1) lists the sailor; posting sends 5409, and its reply 5410 puts him there.
+        UICamera.Notify(panel.inPositionSailorItemGroup.gunnerPostItemList[1].gameObject, "OnClick", null);
+        ShiphouseSailorItem sailor = panel.allSailorsItemGroup.grid.GetComponentsInChildren<ShiphouseSailorItem>()[0];
+        UICamera.Notify(sailor.buttonShangRen, "OnClick", null);
+        MsgDispatcher.Dispatch(5410, Body(b => { b.WriteUInt16((ushort)house.curSelectShip.id); b.WriteByte(1); b.WriteByte(1); b.WriteInt32(0); b.WriteInt32(11); }));
+        Assert.Equal("Gunner", panel.inPositionSailorItemGroup.gunnerPostItemList[1].labName.text);
+
+        UICamera.Notify(panel.tabTeam, "OnClick", null);
+        UICamera.Notify(panel.shipTeam.TeamBtn[1].gameObject, "OnClick", null);
+        Assert.Equal(2, house.WarShipTeam.TeamId);
+    }
+
+    [Fact]
+    public void TheShipBookListsOnOpeningALitShipShowsItsDetailAndAnUnlitOneWhereToGetIt()
+    {
+        LoadedGame();
+        MsgDispatcher.Dispatch(7106, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(1); b.WriteUInt16(1); }));
+        ShipBookPanel panel = Open<ShipBookPanel>(Config.ShipBookPanel);
+        ShipBookItem[] items = null;
+        Assert.True(StartTests.RunUntil(() => (items = panel.grid.GetComponentsInChildren<ShipBookItem>()).Length == 2));
+
+        UICamera.Notify(items[0].gameObject, "OnClick", null);
+        Assert.True(panel.shipBookDetailObj.activeSelf);
+        Assert.Equal("Vanguard", panel.shipBookDetailItem.labShipName.text);
+        UICamera.Notify(items[1].gameObject, "OnClick", null);
+        Assert.Equal("Blueprint draws in the ship factory", panel.getWayLabel.text);
+    }
+
+    [Fact]
+    public void TheFactoryShowsAnOpenLevelsDetailAndOpensTheDrawPanel()
+    {
+        LoadedGame();
+        BattleShipFactoryPanel panel = Open<BattleShipFactoryPanel>(Config.BattleShipFactoryPanel);
+        // 11702: level 1 (Data/warshipFactory.xml), three fights left, open.
+        MsgDispatcher.Dispatch(11702, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteByte(3); b.WriteByte(1); }));
+
+        UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
+        Assert.Equal("Raiders guard the slipway.", panel.labDescribe.text);
+        Assert.Equal("Steel plate", panel.propItemGrid.GetComponentInChildren<FactoryPropItem>().labName.text);
+        UICamera.Notify(panel.transform.Find("BtnDrawPrint").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is DrawBlueMapPanel));
+    }
 }
