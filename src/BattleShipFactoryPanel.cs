@@ -56,6 +56,7 @@ public class BattleShipFactoryPanel : BasePanel
         ArenaPanel.Button(gameObject, "BtnExchangePrint").onClick = go => OnExchangePrint();
         UIEventListener.Get(Btn_SaoDang).onClick = go => ApplySaodang();
         UIEventListener.Get(Windows_SaoDang).onClick = go => ClosedSaoDang();
+        if (!Sweep_panel.GetComponent<UIScrollView>()) Sweep_panel.gameObject.AddComponent<UIScrollView>();
         // The item entry animation plays only on the first Refresh after Init.
         isPlayAni = true;
 

@@ -228,4 +228,26 @@ public class FleetTests
         UICamera.Notify(panel.transform.Find("BtnDrawPrint").gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is DrawBlueMapPanel));
     }
+
+    [Fact]
+    public void SweepResultsShowOneASecondAndTheWindowClosesOnlyAfterTheLast()
+    {
+        LoadedGame();
+        BattleShipFactoryPanel panel = Open<BattleShipFactoryPanel>(Config.BattleShipFactoryPanel);
+        // 11722: no fights left, two sweeps, each one steel plate (item 3, id 2001) x2.
+        MsgDispatcher.Dispatch(11722, Body(b =>
+        {
+            b.WriteByte(0); b.WriteByte(2);
+            for (int i = 0; i < 2; i++) { b.WriteByte(1); b.WriteByte(3); b.WriteUInt16(2001); b.WriteInt32(2); }
+        }));
+        FactorySweepItem[] shown = panel.SweepGrid.GetComponentsInChildren<FactorySweepItem>();
+        Assert.Equal("Steel plate x2", shown[0].labRewards.text);
+        Assert.Single(shown);
+
+        UICamera.Notify(panel.Windows_SaoDang, "OnClick", null);
+        Assert.True(panel.Windows_SaoDang.activeSelf);
+        Assert.True(StartTests.RunUntil(() => panel.SweepGrid.GetComponentsInChildren<FactorySweepItem>().Length == 2));
+        // A second after the last result the window closes on a tap.
+        Assert.True(StartTests.RunUntil(() => { UICamera.Notify(panel.Windows_SaoDang, "OnClick", null); return !panel.Windows_SaoDang.activeSelf; }));
+    }
 }
