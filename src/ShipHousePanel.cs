@@ -107,6 +107,8 @@ public class ShipHousePanel : BasePanel
             UIEventListener.Get(posts[i].gameObject).onClick = go =>
             {
                 AbsWarship ship = shipHouseController.curSelectShip;
+                if (ship == null)
+                    return;
                 WarshipCabin cabin = type == SailorType.SEAMAN ? ship.seamanCabin : ship.gunnerCabin;
                 allSailorsItemGroup.SetChooseSailorPostType(type, cabin.GetSailorPostTypeByIndex(index));
             };

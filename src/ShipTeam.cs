@@ -97,7 +97,7 @@ public class ShipTeam : MonoBehaviour
             case "Team_Btn5": shiphouseController.SelectShipTeam = shiphouseController.All_Ship_TeamList[5]; break;
         }
 
-        // The chosen fleet is the one sent to battle and saved as the arena fleet.
+        // The chosen fleet is the one the fleet requests take (the arena's fleet save, the world boss lineup).
         shiphouseController.WarShipTeam = shiphouseController.SelectShipTeam;
         //更改引用（数据队列更新了，引用也应该跟着更新）
         shiphouseController.shipTeamPosList = shiphouseController.SelectShipTeam.TeamList;
