@@ -21,11 +21,19 @@ public class MilitaryPlayerItem : MonoBehaviour, IItemValue
 
     private MilitaryPlayerData militaryPlayerData;
 
+    void Awake()
+    {
+        UIEventListener.Get(buttonObj).onClick = go => OnFight();
+        UIEventListener.Get(buttonSpyOn).onClick = go => OnSpyOn();
+    }
+
     public void Start()
     {
         buttonObj.SetActive(false);
         tipsObj.SetActive(false);
         protectedObj.SetActive(false);
+        // A row given its value before its first frame shows it again.
+        Refresh();
     }
 
     public void SetItemValue(object item)

@@ -17,9 +17,19 @@ public class MilitaryRankPanel : BasePanel
     public UILabel labSpyName;
     public UILabel labSpyPower;
     public GameObject avoidWarObj;
+    public UIGrid enemyGrid;
+
+    private UIItemListPool enemyItemPool = new UIItemListPool();
 
     private int avoidIndex = -1;
     private GameObject avoidSelectObj;
+
+    public override IEnumerator Init()
+    {
+        enemyItemPool.Init("MilitaryPlayerItem", 0, enemyGrid.gameObject);
+        ArenaPanel.Button(spyTipObj, "BtnCloseSpy").onClick = go => OnCloseSpyTip();
+        return base.Init();
+    }
 
     public override IEnumerator Show()
     {
@@ -42,6 +52,7 @@ public class MilitaryRankPanel : BasePanel
         labNextRank.text = next != null ? next.militaryName : "-";
         labExploit.text = next != null ? data.exploit + "/" + data.promoteExploit : data.exploit.ToString();
         labFightTimes.text = data.fightTimes.ToString();
+        enemyItemPool.Refresh(militaryRankController.enemyPlayerList);
     }
 
     /// <summary>

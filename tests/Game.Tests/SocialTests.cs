@@ -217,6 +217,36 @@ public class SocialTests : IDisposable
         Assert.Equal("9000", panel.labExploit.text);
     }
 
+    [Fact]
+    public void RankOpponentsAreListedAndARowsFightButtonStartsTheRankBattle()
+    {
+        MilitaryRankPanel panel = Open<MilitaryRankPanel>(Config.MilitaryRankPanel);
+        server = new GameServer("46405 46406 b:0 b:1 b:1 s:20001");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        MsgDispatcher.Dispatch(46402, Body((byte)2, 57, 340, 500, (byte)5));
+        // Rook is one rank up and open; Finch is protected.
+        MsgDispatcher.Dispatch(46404, Body((byte)2, 56, 2001, "Rook", (byte)1, (byte)3, (byte)12, 900, 360, 30, (byte)10, "Gulls", (byte)0,
+            40, 2002, "Finch", (byte)1, (byte)2, (byte)15, 1500, 520, 45, (byte)10, "", (byte)1));
+        MilitaryPlayerItem[] rows = panel.enemyGrid.GetComponentsInChildren<MilitaryPlayerItem>();
+        EngineLoop.Step();
+        Assert.Equal("Rook", rows[0].labName.text);
+        Assert.True(rows[0].buttonObj.activeSelf);
+        Assert.False(rows[1].buttonObj.activeSelf);
+        Assert.True(rows[1].protectedObj.activeSelf);
+
+        UICamera.Notify(rows[1].buttonSpyOn, "OnClick", null);
+        Assert.Equal("Finch|1500", panel.labSpyName.text + "|" + panel.labSpyPower.text);
+        UICamera.Notify(panel.spyTipObj.transform.Find("BtnCloseSpy").gameObject, "OnClick", null);
+        Assert.False(panel.spyTipObj.activeSelf);
+
+        UICamera.Notify(rows[0].buttonObj, "OnClick", null);
+        BattleController battle = (BattleController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE);
+        Assert.True(StartTests.RunUntil(() => battle.battleMode == BattleMode.MilitaryRank));
+        Assert.Equal("Rook", MilitaryRankController.GetInstance().GetFightMilitaryEnemyData().playerName);
+    }
+
     static MedalItem[] MedalItems(MedalPanel panel) { return panel.medalGrid.GetComponentsInChildren<MedalItem>(); }
 
     [Fact]
