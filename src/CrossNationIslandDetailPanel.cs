@@ -101,6 +101,12 @@ public class CrossNationIslandDetailPanel : BasePanel {
         unionMemberDetail.gameObject.SetActive(false);
         plunderObj.SetActive(false);
         resetCDTipObj.SetActive(false);
+        ArenaPanel.Button(gameObject, "BtnBuyPlunderToken").onClick = go => OnShowResetCDTip();
+        ArenaPanel.Button(resetCDTipObj, "BtnBuyToken").onClick = go => OnResetCD();
+        ArenaPanel.Button(resetCDTipObj, "BtnCloseBuyToken").onClick = go => OnHideResetCDTip();
+        ArenaPanel.Button(unionMemberDetail.gameObject, "BtnClosePlayerDetail").onClick = go => OnHidePlayerDetail();
+        ArenaPanel.Button(plunderObj, "BtnPlunder").onClick = go => OnPlunder();
+        ArenaPanel.Button(plunderObj, "BtnClosePlunder").onClick = go => OnHidePlunderDetail();
 
         // Saves the scroll panel's start position so Show can reset the scroll each time it opens.
         initPanelPos = enemyMemberPanel.transform.localPosition;

@@ -62,6 +62,15 @@ public class CrossNationUnionMemberDetail : MonoBehaviour {
         }
     }
 
+    void Awake()
+    {
+        forceCaptureTipObj.SetActive(false);
+        UIEventListener.Get(captureButton).onClick = go => OnCapture();
+        ArenaPanel.Button(islandFightCDObj, "BtnForceCapture").onClick = go => OnForceCapture();
+        ArenaPanel.Button(forceCaptureTipObj, "BtnConfirmForceCapture").onClick = go => OnConfirmForceCapture();
+        ArenaPanel.Button(forceCaptureTipObj, "BtnCloseForceCapture").onClick = go => OnCloseForceCapture();
+    }
+
     public void Refresh(bool isDefender)
     {
         CrossNationUnionPlayer memberDetail = crossNationUnionWarController.selectUnionPlayer;

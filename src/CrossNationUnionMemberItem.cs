@@ -15,6 +15,13 @@ public class CrossNationUnionMemberItem : MonoBehaviour, IItemValue {
 
     CrossNationUnionPlayer crossNationUnionPlayer;
 
+    void Awake()
+    {
+        UIEventListener.Get(plunderButton).onClick = go => OnPlunder();
+        UIEventListener.Get(fightButton).onClick = go => OnFight();
+        UIEventListener.Get(gameObject).onClick = go => OnShowDetail();
+    }
+
     public void SetItemValue(object item)
     {
         crossNationUnionPlayer = (CrossNationUnionPlayer)item;

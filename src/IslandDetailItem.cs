@@ -13,6 +13,11 @@ public class IslandDetailItem : MonoBehaviour
 
     private CrossNationIsland island;
 
+    void Awake()
+    {
+        UIEventListener.Get(gameObject).onClick = go => OnShowDefender();
+    }
+
     public void SetItemValue(CrossNationIsland island)
     {
         this.island = island;

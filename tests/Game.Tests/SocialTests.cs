@@ -328,6 +328,45 @@ public class SocialTests : IDisposable
         Assert.Equal("3", panel.labPlunderToken.text);
     }
 
+    static GameObject Child(Component parent, string name) { return parent.transform.Find(name).gameObject; }
+
+    [Fact]
+    public void AMembersDetailOpensAndADeadOneIsPlunderedOnlyWhenItsCostIsHeld()
+    {
+        CrossNationIslandDetailPanel panel = Open<CrossNationIslandDetailPanel>(Config.CrossNationIslandDetailPanel);
+        server = new GameServer("46303 46304 b:1 s:20001 i:0 b:0 b:0 b:0 i:0 b:0 i:10000\n46305 46306 i:1200 b:1 b:1 i:10\n"
+            + "46311 46312 b:0 b:1 s:20003 i:0 b:0 b:0 b:0 i:0 b:0 i:5000");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        // Rook alive, Wren dead and unprotected.
+        object[] wren = { "2.76", "S2.Wren", "2.9", "S2.Iron Tide", (byte)0, (byte)2, 3000, 0, (byte)0, (byte)1, (byte)0 };
+        MsgDispatcher.Dispatch(46302, Body(Union("2.9").Concat(new object[] { (byte)2 }).Concat(Holder("2.77", "S2.Rook", "2.9", 0))
+            .Concat(wren).Concat(new object[] { 3, 5, 600, 20, 0, 10, 3600 }).ToArray()));
+        CrossNationUnionMemberItem[] rows = panel.enemyMemberGrid.GetComponentsInChildren<CrossNationUnionMemberItem>();
+        Assert.False(rows[0].plunderButton.activeSelf);
+        Assert.False(rows[1].fightButton.activeSelf);
+
+        UICamera.Notify(rows[0].gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.unionMemberDetail.labTotalFightPower.text == "[b]Total power:800"));
+        Assert.Equal("Rook", panel.unionMemberDetail.labMemberName.text);
+        Assert.EndsWith("nation2", panel.unionMemberDetail.memberNationIcon.iconPath);
+        UICamera.Notify(Child(panel.unionMemberDetail, "BtnClosePlayerDetail"), "OnClick", null);
+        Assert.False(panel.unionMemberDetail.gameObject.activeSelf);
+
+        UICamera.Notify(rows[1].plunderButton, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.labPlunderOil.text == "1200"));
+        Player p = GameManager.GetInstance().GetPlayer();
+        p.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.DIAMOND, 9);
+        UICamera.Notify(Child(panel.plunderObj.transform, "BtnPlunder"), "OnClick", null);
+        Assert.Equal("Not enough to pay for the plunder", FloatTip());
+        p.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.DIAMOND, 10);
+        UICamera.Notify(Child(panel.plunderObj.transform, "BtnPlunder"), "OnClick", null);
+        BattleController battle = (BattleController)p.GetHandler(HandlerType.BATTLE);
+        Assert.True(StartTests.RunUntil(() => battle.battleMode == BattleMode.CrossNationUnionWar_Plunder));
+        Assert.Equal("Wren", ((CrossNationUnionWarController)p.GetHandler(HandlerType.CrossNationUnionWar)).selectUnionPlayer.PlayerName);
+    }
+
     [Fact]
     public void TheOwnGuildsUnionShowsItsOwnSideInsteadOfTheEnemyRoster()
     {
