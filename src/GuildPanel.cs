@@ -41,7 +41,11 @@ public class GuildPanel : BasePanel
             Destroy(applyGroup.Apply_List[5].gameObject);
             applyGroup.Apply_List.RemoveAt(5);
         }
+        // The request table scrolls in a clipped panel, as the prefab has it.
+        applyGroup.table.gameObject.AddComponent<UIPanel>();
         applyGroup.Init();
+        ArenaPanel.Button(applyGroup.gameObject, "BtnNextPage").onClick = go => applyGroup.NextPage();
+        ArenaPanel.Button(applyGroup.gameObject, "BtnLastPage").onClick = go => applyGroup.LastPage();
         applyGroup.gameObject.SetActive(false);
         conItem.gameObject.SetActive(false);
         conItem.Btn_Con.AddComponent<BoxCollider>();

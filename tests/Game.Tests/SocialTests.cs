@@ -83,6 +83,27 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
+    public void SixApplicantsPageFiveAtATimeAndThePageButtonsStopAtTheEnds()
+    {
+        GuildPanel panel = Open<GuildPanel>("GuildPanel");
+        MsgDispatcher.Dispatch(46008, GuildInfo(2));
+        UICamera.Notify(panel.btnApplyList, "OnClick", null);
+        MsgDispatcher.Dispatch(46010, Body((short)6, 601, "Dan", (short)12, (byte)1, 2500, 602, "Eve", (short)9, (byte)1, 1800,
+            603, "Finn", (short)11, (byte)1, 2100, 604, "Gil", (short)14, (byte)1, 2900, 605, "Hal", (short)8, (byte)1, 1500, 606, "Ivy", (short)13, (byte)1, 2700));
+        ApplyListGroup group = panel.applyGroup;
+        Assert.Equal("1/2|Hal", group.PageNum.text + "|" + group.Apply_List[4].labName.text);
+        GameObject next = group.transform.Find("BtnNextPage").gameObject, last = group.transform.Find("BtnLastPage").gameObject;
+        UICamera.Notify(next, "OnClick", null);
+        Assert.Equal("2/2|Ivy", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+        Assert.False(group.Apply_List[1].gameObject.activeSelf);
+        UICamera.Notify(next, "OnClick", null);
+        Assert.Equal("2/2", group.PageNum.text);
+        UICamera.Notify(last, "OnClick", null);
+        UICamera.Notify(last, "OnClick", null);
+        Assert.Equal("1/2|Dan", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+    }
+
+    [Fact]
     public void APlainMemberCannotAnswerRequestsAndARefusalAddsNoMember()
     {
         GuildPanel panel = Open<GuildPanel>("GuildPanel");
