@@ -29,11 +29,13 @@ public class ChatPanel : BasePanel
         lineItem.gameObject.SetActive(false);
         wordItem.gameObject.SetActive(false);
         wordObj.SetActive(false);
+        wordGrid.transform.parent = wordObj.transform;
         foreach (ChatCommonInfo info in ChatPool.GetCommonLanguageTable().Values)
         {
             GameObject go = NGUITools.AddChild(wordGrid.gameObject, wordItem.gameObject);
             go.SetActive(true);
             go.GetComponent<WordLabelItem>().SetItemValue(info.content);
+            UIEventListener.Get(go).onClick = WordChose;
         }
         wordGrid.Reposition();
         UIEventListener.Get(btnSend).onClick = delegate { OnSend(); };
@@ -41,6 +43,7 @@ public class ChatPanel : BasePanel
         UIEventListener.Get(tabWorld).onClick = delegate { OnWorld(); };
         UIEventListener.Get(tabGuild).onClick = delegate { OnGuild(); };
         UIEventListener.Get(tabPrivate).onClick = delegate { OnPrivate(); };
+        ArenaPanel.Button(gameObject, "BtnWords").onClick = go => OnShowWords();
         return base.Init();
     }
 

@@ -201,6 +201,19 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
+    public void ACommonPhrasePickedGoesWholeIntoTheInputAndTheListCloses()
+    {
+        ChatPanel panel = OpenChat();
+        UICamera.Notify(panel.transform.Find("BtnWords").gameObject, "OnClick", null);
+        Assert.True(panel.wordObj.activeSelf);
+        WordLabelItem[] words = panel.wordGrid.GetComponentsInChildren<WordLabelItem>();
+        Assert.Equal("Who wa..", words[1].word.text);
+        UICamera.Notify(words[1].gameObject, "OnClick", null);
+        Assert.Equal("Who wants to join our guild?", panel.input.value);
+        Assert.False(panel.wordObj.activeSelf);
+    }
+
+    [Fact]
     public void ALineShowsInItsOwnChannelAndInAllAndAPrivateOneSetsTheReplyTarget()
     {
         ChatPanel panel = OpenChat();
