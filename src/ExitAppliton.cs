@@ -17,6 +17,8 @@ public class ExitAppliton : MonoBehaviour
     void Awake()
     {
         instance = this;
+        ArenaPanel.Button(gameObject, "BtnOk").onClick = go => OnOk();
+        ArenaPanel.Button(gameObject, "BtnCancel").onClick = go => Cenal();
     }
 
     void OnDestroy()

@@ -29,6 +29,7 @@ public class MedalPanel : BasePanel
     {
         medalItem.gameObject.SetActive(false);
         UIEventListener.Get(btnWear).onClick = delegate { medalController.WearMedal(medalController.selectMedal); };
+        ArenaPanel.Button(detailObj, "BtnHideDetail").onClick = go => OnHideDetail();
         return base.Init();
     }
 

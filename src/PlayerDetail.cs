@@ -25,6 +25,7 @@ public class PlayerDetail : MonoBehaviour
     {
         UIEventListener.Get(btnNotice).onClick = delegate { PanelManager.GetInstance().ShowPanel("OptionNoticePanel", false, false); };
         UIEventListener.Get(btnClose).onClick = delegate { Close(); };
+        ArenaPanel.Button(changeNameObj, "BtnChangeName").onClick = go => OnChangeName();
         NGUITools.SetActive(gameObject, false);
     }
 

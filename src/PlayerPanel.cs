@@ -21,6 +21,12 @@ public class PlayerPanel : BasePanel
         yield break;
     }
 
+    public override IEnumerator Show()
+    {
+        PlayerTitle.GetInstance().ShowPlayerTitle(false);
+        return base.Show();
+    }
+
     public override void Refresh()
     {
         base.Refresh();

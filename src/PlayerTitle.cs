@@ -74,6 +74,10 @@ public class PlayerTitle : MonoBehaviour
             instance = g.GetComponent<PlayerTitle>();
             instance.playerDetail.Init();
             UIEventListener.Get(instance.playerIcon.gameObject).onClick = delegate { instance.OnShowPlayerDetail(); };
+            ArenaPanel.Button(g, "BtnChat").onClick = delegate { instance.OnChat(); };
+            ArenaPanel.Button(g, "BtnVip").onClick = delegate { instance.OnShowVip(); };
+            ArenaPanel.Button(g, "BtnBuyEnergy").onClick = delegate { instance.OnBuyEnergy(); };
+            ArenaPanel.Button(g, "BtnOutPut").onClick = delegate { instance.ShowOutPut(); };
             NGUITools.SetActive(g, false);
 
             ChatMsgInfo chatMsgInfo = ChatPool.lastChatMsgInfo;

@@ -32,6 +32,11 @@ public class TipPay : MonoBehaviour
         instance.RefreshItem();
     }
 
+    void Awake()
+    {
+        UIEventListener.Get(useBagObj).onClick = go => OnUseBag();
+    }
+
     void OnDestroy()
     {
         if (instance == this)

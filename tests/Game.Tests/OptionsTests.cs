@@ -141,6 +141,35 @@ public class OptionsTests : IDisposable
     }
 
     [Fact]
+    public void TheMainScreenShowsTheTopBarWhichOpensTheOptionsBuysEnergyAndOpensTheChat()
+    {
+        Player player = StartTests.InGame();
+        GameServer server = new GameServer("11909 11910 b:1 i:80 i:1450\n11909 41012 b:1 b:1 i:1450");
+        server.Start();
+        try
+        {
+            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+            PanelManager.GetInstance().ShowPanel(Config.PlayerPanel);
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is PlayerPanel));
+            PlayerTitle title = PlayerTitle.GetInstance();
+            Assert.True(title.gameObject.activeSelf);
+            UICamera.Notify(title.playerIcon.gameObject, "OnClick", null);
+            Assert.True(title.playerDetail.gameObject.activeSelf);
+
+            UICamera.Notify(title.transform.Find("BtnBuyEnergy").gameObject, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => title.labDiamond.text == "1450"));
+            Assert.Equal(80, player.Energy);
+            UICamera.Notify(title.transform.Find("BtnChat").gameObject, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is ChatPanel));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
     public void TheMusicSwitchInThePlayersDetailStopsAndRestartsTheMusic()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "opt2-prefs-" + Guid.NewGuid());
