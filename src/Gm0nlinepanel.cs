@@ -80,6 +80,18 @@ public class Gm0nlinepanel : BasePanel {
 		replyUIBG.SetActive(false);
 		GmItemListPool.Init (Config.GmReplyItems,5, this.GmGrid.gameObject);
 		GmGrid.Reposition();
+		// What the prefab held: the category buttons BTElement0-3, the ask and reply tabs, the send button.
+		System.Action[] checks = { CheckBug, CheckSet, CheckCharge, CheckSugestion };
+		for (int i = 0; i < itemlist.Length && i < checks.Length; i++)
+		{
+			MyAskEnumItem item = itemlist[i];
+			System.Action check = checks[i];
+			item.name = "BTElement" + i;
+			UIEventListener.Get(item.gameObject).onClick = go => { item.onPressed(go); check(); };
+		}
+		ArenaPanel.Button(gameObject, "BtnAsk").onClick = go => submitQuestions();
+		ArenaPanel.Button(gameObject, "BtnReply").onClick = go => questionAnswer();
+		ArenaPanel.Button(askPanel, "BtnSend").onClick = go => send();
 		// Reloads the hint text in case Init runs before Start has set it.
 		if(string.IsNullOrEmpty (strd))
 		{
@@ -294,6 +306,11 @@ public class Gm0nlinepanel : BasePanel {
 
 		myAskDesc.text = GO.myAskQuestionsDescInfo;
 		gmReplyDesc.text = GO.GmReplyDesc;
+		foreach (GameObject item in GmItemListPool.GetItemList())
+		{
+			MyAskListItem ask = item.GetComponent<MyAskListItem>();
+			if (ask == _obj) ask.SetReplylight(); else ask.setReplyDark();
+		}
 		goRefresh();
 	}
 	/// <summary>

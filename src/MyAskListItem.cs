@@ -15,6 +15,11 @@ public class MyAskListItem : MonoBehaviour,IItemValue{
 	
 	private GmOnLineContoller gmonlineController{get{return GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GmOnline) as GmOnLineContoller;}}
 	
+	void Awake()
+	{
+		UIEventListener.Get(gameObject).onClick = go => clickItemBT();
+	}
+
 	public void  SetItemValue(object item)
 	{
 		myAskInfo = (myAskItemInfo)item;

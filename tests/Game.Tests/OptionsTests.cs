@@ -130,6 +130,50 @@ public class OptionsTests : IDisposable
         Assert.Equal(6, gm.asknums);
     }
 
+    [Fact]
+    public void TheGmPanelListsTheServersRepliesAndSendsAFilledQuestionOnlyWhileSendsAreLeft()
+    {
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => TipPool.GetTipInfo(10088) != null));
+        GmOnLineContoller gm = (GmOnLineContoller)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GmOnline);
+        GameServer server = new GameServer("3481 3482 b:5 b:1 i:31 b:1 b:0 b:0 t:Lag t:Slow%20harbour t:Fixed%20today\n3483 3484 b:4");
+        server.Start();
+        try
+        {
+            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+            PanelManager.GetInstance().ShowPanel("Gm0nlinepanel");
+            Gm0nlinepanel panel = null;
+            Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as Gm0nlinepanel) != null));
+            // No sends known yet: nothing goes.
+            UICamera.Notify(panel.askPanel.transform.Find("BtnSend").gameObject, "OnClick", null);
+            Assert.Equal("No questions left today", Tip());
+
+            UICamera.Notify(panel.transform.Find("BtnReply").gameObject, "OnClick", null);
+            MyAskListItem reply = null;
+            Assert.True(StartTests.RunUntil(() => (reply = panel.GmGrid.GetComponentInChildren<MyAskListItem>()) != null));
+            Assert.Equal("Lag", reply.myAskEnum.text);
+            UICamera.Notify(reply.gameObject, "OnClick", null);
+            Assert.Equal("Slow harbour|Fixed today", panel.myAskDesc.text + "|" + panel.gmReplyDesc.text);
+            Assert.False(reply.uiCornerMark.activeSelf);
+
+            UICamera.Notify(panel.transform.Find("BtnAsk").gameObject, "OnClick", null);
+            UICamera.Notify(panel.itemlist[1].gameObject, "OnClick", null);
+            Assert.Equal(MyAskEnumItem.askType.set, MyAskEnumItem.curAskType);
+            panel.myTitle1.value = "Settings";
+            UICamera.Notify(panel.askPanel.transform.Find("BtnSend").gameObject, "OnClick", null);
+            Assert.Equal("Please fill in the title and the question", TipManager.GetInstance().panelObj.GetComponentsInChildren<FloatTip>()[^1].contentLabel.text);
+            panel.questionsInfo1.value = "The sound stays off";
+            UICamera.Notify(panel.askPanel.transform.Find("BtnSend").gameObject, "OnClick", null);
+            Assert.Equal(string.Empty, panel.myTitle1.value);
+            Assert.True(StartTests.RunUntil(() => gm.asknums == 4));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
     // The options as a person reaches them: the player bar's icon opens the player's detail.
     static PlayerDetail Detail()
     {
