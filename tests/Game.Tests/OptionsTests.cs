@@ -174,6 +174,24 @@ public class OptionsTests : IDisposable
         }
     }
 
+    [Fact]
+    public void TheExitDialogOpensOnTheBackKeysCallAndItsOkQuits()
+    {
+        StartTests.InGame();
+        GameManager.GetInstance().ShowExit();
+        ExitAppliton exit = null;
+        Assert.True(StartTests.RunUntil(() => (exit = ExitAppliton.GetInstance()) != null));
+        try
+        {
+            UICamera.Notify(exit.transform.Find("BtnOk").gameObject, "OnClick", null);
+            Assert.True(Application.quitRequested);
+        }
+        finally
+        {
+            Application.quitRequested = false;
+        }
+    }
+
     // The options as a person reaches them: the player bar's icon opens the player's detail.
     static PlayerDetail Detail()
     {
