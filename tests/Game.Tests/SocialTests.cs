@@ -83,6 +83,27 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
+    public void SixApplicantsPageFiveAtATimeAndThePageButtonsStopAtTheEnds()
+    {
+        GuildPanel panel = Open<GuildPanel>("GuildPanel");
+        MsgDispatcher.Dispatch(46008, GuildInfo(2));
+        UICamera.Notify(panel.btnApplyList, "OnClick", null);
+        MsgDispatcher.Dispatch(46010, Body((short)6, 601, "Dan", (short)12, (byte)1, 2500, 602, "Eve", (short)9, (byte)1, 1800,
+            603, "Finn", (short)11, (byte)1, 2100, 604, "Gil", (short)14, (byte)1, 2900, 605, "Hal", (short)8, (byte)1, 1500, 606, "Ivy", (short)13, (byte)1, 2700));
+        ApplyListGroup group = panel.applyGroup;
+        Assert.Equal("1/2|Hal", group.PageNum.text + "|" + group.Apply_List[4].labName.text);
+        GameObject next = group.transform.Find("BtnNextPage").gameObject, last = group.transform.Find("BtnLastPage").gameObject;
+        UICamera.Notify(next, "OnClick", null);
+        Assert.Equal("2/2|Ivy", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+        Assert.False(group.Apply_List[1].gameObject.activeSelf);
+        UICamera.Notify(next, "OnClick", null);
+        Assert.Equal("2/2", group.PageNum.text);
+        UICamera.Notify(last, "OnClick", null);
+        UICamera.Notify(last, "OnClick", null);
+        Assert.Equal("1/2|Dan", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+    }
+
+    [Fact]
     public void APlainMemberCannotAnswerRequestsAndARefusalAddsNoMember()
     {
         GuildPanel panel = Open<GuildPanel>("GuildPanel");
@@ -180,6 +201,19 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
+    public void ACommonPhrasePickedGoesWholeIntoTheInputAndTheListCloses()
+    {
+        ChatPanel panel = OpenChat();
+        UICamera.Notify(panel.transform.Find("BtnWords").gameObject, "OnClick", null);
+        Assert.True(panel.wordObj.activeSelf);
+        WordLabelItem[] words = panel.wordGrid.GetComponentsInChildren<WordLabelItem>();
+        Assert.Equal("Who wa..", words[1].word.text);
+        UICamera.Notify(words[1].gameObject, "OnClick", null);
+        Assert.Equal("Who wants to join our guild?", panel.input.value);
+        Assert.False(panel.wordObj.activeSelf);
+    }
+
+    [Fact]
     public void ALineShowsInItsOwnChannelAndInAllAndAPrivateOneSetsTheReplyTarget()
     {
         ChatPanel panel = OpenChat();
@@ -215,6 +249,36 @@ public class SocialTests : IDisposable
         Assert.Equal("Fleet Admiral", panel.labRank.text);
         Assert.Equal("-", panel.labNextRank.text);
         Assert.Equal("9000", panel.labExploit.text);
+    }
+
+    [Fact]
+    public void RankOpponentsAreListedAndARowsFightButtonStartsTheRankBattle()
+    {
+        MilitaryRankPanel panel = Open<MilitaryRankPanel>(Config.MilitaryRankPanel);
+        server = new GameServer("46405 46406 b:0 b:1 b:1 s:20001");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        MsgDispatcher.Dispatch(46402, Body((byte)2, 57, 340, 500, (byte)5));
+        // Rook is one rank up and open; Finch is protected.
+        MsgDispatcher.Dispatch(46404, Body((byte)2, 56, 2001, "Rook", (byte)1, (byte)3, (byte)12, 900, 360, 30, (byte)10, "Gulls", (byte)0,
+            40, 2002, "Finch", (byte)1, (byte)2, (byte)15, 1500, 520, 45, (byte)10, "", (byte)1));
+        MilitaryPlayerItem[] rows = panel.enemyGrid.GetComponentsInChildren<MilitaryPlayerItem>();
+        EngineLoop.Step();
+        Assert.Equal("Rook", rows[0].labName.text);
+        Assert.True(rows[0].buttonObj.activeSelf);
+        Assert.False(rows[1].buttonObj.activeSelf);
+        Assert.True(rows[1].protectedObj.activeSelf);
+
+        UICamera.Notify(rows[1].buttonSpyOn, "OnClick", null);
+        Assert.Equal("Finch|1500", panel.labSpyName.text + "|" + panel.labSpyPower.text);
+        UICamera.Notify(panel.spyTipObj.transform.Find("BtnCloseSpy").gameObject, "OnClick", null);
+        Assert.False(panel.spyTipObj.activeSelf);
+
+        UICamera.Notify(rows[0].buttonObj, "OnClick", null);
+        BattleController battle = (BattleController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE);
+        Assert.True(StartTests.RunUntil(() => battle.battleMode == BattleMode.MilitaryRank));
+        Assert.Equal("Rook", MilitaryRankController.GetInstance().GetFightMilitaryEnemyData().playerName);
     }
 
     static MedalItem[] MedalItems(MedalPanel panel) { return panel.medalGrid.GetComponentsInChildren<MedalItem>(); }
@@ -296,6 +360,45 @@ public class SocialTests : IDisposable
         Assert.False(panel.islandDetailItemList[2].gameObject.activeSelf);
         Assert.Equal("300/1000", panel.labIslandExp.text);
         Assert.Equal("3", panel.labPlunderToken.text);
+    }
+
+    static GameObject Child(Component parent, string name) { return parent.transform.Find(name).gameObject; }
+
+    [Fact]
+    public void AMembersDetailOpensAndADeadOneIsPlunderedOnlyWhenItsCostIsHeld()
+    {
+        CrossNationIslandDetailPanel panel = Open<CrossNationIslandDetailPanel>(Config.CrossNationIslandDetailPanel);
+        server = new GameServer("46303 46304 b:1 s:20001 i:0 b:0 b:0 b:0 i:0 b:0 i:10000\n46305 46306 i:1200 b:1 b:1 i:10\n"
+            + "46311 46312 b:0 b:1 s:20003 i:0 b:0 b:0 b:0 i:0 b:0 i:5000");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        // Rook alive, Wren dead and unprotected.
+        object[] wren = { "2.76", "S2.Wren", "2.9", "S2.Iron Tide", (byte)0, (byte)2, 3000, 0, (byte)0, (byte)1, (byte)0 };
+        MsgDispatcher.Dispatch(46302, Body(Union("2.9").Concat(new object[] { (byte)2 }).Concat(Holder("2.77", "S2.Rook", "2.9", 0))
+            .Concat(wren).Concat(new object[] { 3, 5, 600, 20, 0, 10, 3600 }).ToArray()));
+        CrossNationUnionMemberItem[] rows = panel.enemyMemberGrid.GetComponentsInChildren<CrossNationUnionMemberItem>();
+        Assert.False(rows[0].plunderButton.activeSelf);
+        Assert.False(rows[1].fightButton.activeSelf);
+
+        UICamera.Notify(rows[0].gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.unionMemberDetail.labTotalFightPower.text == "[b]Total power:800"));
+        Assert.Equal("Rook", panel.unionMemberDetail.labMemberName.text);
+        Assert.EndsWith("nation2", panel.unionMemberDetail.memberNationIcon.iconPath);
+        UICamera.Notify(Child(panel.unionMemberDetail, "BtnClosePlayerDetail"), "OnClick", null);
+        Assert.False(panel.unionMemberDetail.gameObject.activeSelf);
+
+        UICamera.Notify(rows[1].plunderButton, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.labPlunderOil.text == "1200"));
+        Player p = GameManager.GetInstance().GetPlayer();
+        p.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.DIAMOND, 9);
+        UICamera.Notify(Child(panel.plunderObj.transform, "BtnPlunder"), "OnClick", null);
+        Assert.Equal("Not enough to pay for the plunder", FloatTip());
+        p.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.DIAMOND, 10);
+        UICamera.Notify(Child(panel.plunderObj.transform, "BtnPlunder"), "OnClick", null);
+        BattleController battle = (BattleController)p.GetHandler(HandlerType.BATTLE);
+        Assert.True(StartTests.RunUntil(() => battle.battleMode == BattleMode.CrossNationUnionWar_Plunder));
+        Assert.Equal("Wren", ((CrossNationUnionWarController)p.GetHandler(HandlerType.CrossNationUnionWar)).selectUnionPlayer.PlayerName);
     }
 
     [Fact]
