@@ -258,9 +258,7 @@ public class AllSailorsItemGroup : MonoBehaviour {
     /// </summary>
     public void FinishShowSailorAni()
     {
-        UIPanel panel = GetComponent<UIPanel>();
-        if (panel != null)
-            panel.Refresh();
+        GetComponent<UIPanel>().Refresh();
     }
 
     /// <summary>

@@ -92,12 +92,18 @@ public class OfficerAction : IAction
 
     public void ApplyCaptainPromote(int officerId, List<int> consumeIds)
     {
+        SendConsume(42003, officerId, consumeIds);
+    }
+
+    // int32 captain id, uint16 count and the ids of the captains it consumes.
+    private static void SendConsume(int msgId, int officerId, List<int> consumeIds)
+    {
         ByteBuffer buffer = new ByteBuffer();
         buffer.WriteInt32(officerId);
         buffer.WriteUInt16((ushort)consumeIds.Count);
         foreach (int id in consumeIds)
             buffer.WriteInt32(id);
-        GameClientNet.NetMsg.SendMsg(42003, buffer);
+        GameClientNet.NetMsg.SendMsg(msgId, buffer);
     }
 
     /// <summary>
@@ -107,9 +113,15 @@ public class OfficerAction : IAction
     {
         int id;
         byte starLv;
-        ushort count;
         readBytes.ReadInt32(out id);
         readBytes.ReadByte(out starLv);
+        officerHandler.OnCaptainPromote(id, starLv, ReadConsumed(readBytes));
+    }
+
+    // uint16 count and the consumed captains' ids.
+    private static List<int> ReadConsumed(ByteBuffer readBytes)
+    {
+        ushort count;
         readBytes.ReadUInt16(out count);
         List<int> consumed = new List<int>();
         for (int i = 0; i < count; i++)
@@ -118,7 +130,7 @@ public class OfficerAction : IAction
             readBytes.ReadInt32(out cid);
             consumed.Add(cid);
         }
-        officerHandler.OnCaptainPromote(id, starLv, consumed);
+        return consumed;
     }
 
     /// <summary>
@@ -195,12 +207,7 @@ public class OfficerAction : IAction
 
     public void ApplyPromoteRank(int officerId, List<int> consumeIds)
     {
-        ByteBuffer buffer = new ByteBuffer();
-        buffer.WriteInt32(officerId);
-        buffer.WriteUInt16((ushort)consumeIds.Count);
-        foreach (int id in consumeIds)
-            buffer.WriteInt32(id);
-        GameClientNet.NetMsg.SendMsg(42013, buffer);
+        SendConsume(42013, officerId, consumeIds);
     }
 
     /// <summary>
@@ -210,18 +217,9 @@ public class OfficerAction : IAction
     {
         int id;
         byte learnLv, rankLv;
-        ushort count;
         readBytes.ReadInt32(out id);
         readBytes.ReadByte(out learnLv);
         readBytes.ReadByte(out rankLv);
-        readBytes.ReadUInt16(out count);
-        List<int> consumed = new List<int>();
-        for (int i = 0; i < count; i++)
-        {
-            int cid;
-            readBytes.ReadInt32(out cid);
-            consumed.Add(cid);
-        }
-        officerHandler.OnPromoteRank(id, learnLv, rankLv, consumed);
+        officerHandler.OnPromoteRank(id, learnLv, rankLv, ReadConsumed(readBytes));
     }
 }

@@ -206,7 +206,7 @@ namespace UnityEngine
             return part;
         }
 
-        // A part whose code reads a widget from itself (this.GetComponent<UIWidget>()) sits on that widget in a prefab:
+        // A part whose code reads a widget or a panel from itself (this.GetComponent<UIWidget>()) sits on it in a prefab:
         // found in the code as ldarg.0 followed by a call of GetComponent<T>.
         static void AddReadWidgets(GameObject go, Type type)
         {
@@ -221,7 +221,7 @@ namespace UnityEngine
                     try { called = type.Module.ResolveMethod(BitConverter.ToInt32(il, i + 2)) as MethodInfo; }
                     catch (ArgumentException) { }
                     Type t = called != null && called.IsGenericMethod && called.Name == "GetComponent" ? called.GetGenericArguments()[0] : null;
-                    if (t != null && typeof(UIWidget).IsAssignableFrom(t) && !go.GetComponent(t)) go.AddComponent(t);
+                    if (t != null && (typeof(UIWidget).IsAssignableFrom(t) || t == typeof(UIPanel)) && !go.GetComponent(t)) go.AddComponent(t);
                 }
             }
         }
