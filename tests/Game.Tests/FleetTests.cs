@@ -107,6 +107,38 @@ public class FleetTests
         MsgDispatcher.Dispatch(11714, Body(b => b.WriteUInt16(1)));
         MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(1); Ship(b, 20002, 100); b.WriteByte(0); b.WriteByte(0); }));
         Assert.Equal("Raider", ((WarshipController)player.GetHandler(HandlerType.WARSHIP)).GetWarship(20002).shipName);
+
+        // The carrier tab lists the pages of Data/cvPageConvert.xml, none held.
+        UICamera.Notify(panel.toggle5.gameObject, "OnClick", null);
+        Assert.Equal("Carrier page", panel.AircraftCarrier.aircraftCarrierToggleGrid.GetComponentInChildren<AircraftCarrierToggleItem>().nameLabel.text);
+        Assert.Equal("10:1", panel.AircraftCarrier.aircraftCarrierItemProLabel.text);
+        Assert.Equal("0", panel.AircraftCarrier.labMax.text);
+    }
+
+    [Fact]
+    public void SoulTabShowsEachSoulAtTheServersLevelAgainstItsStarsCap()
+    {
+        StartTests.Boot();
+        Assert.True(StartTests.RunUntil(Loaded));
+        Player player = GameManager.GetInstance().NewPlayer();
+        player.InitHandlers();
+        // 41008: the warship soul (16) open; 4002: Bulwark with its soul 1 at level 1.
+        MsgDispatcher.Dispatch(41008, Body(b => { b.WriteByte(1); b.WriteByte(16); b.WriteByte(1); }));
+        MsgDispatcher.Dispatch(4002, Body(b =>
+        {
+            b.WriteByte(1); b.WriteUInt16(20001); b.WriteInt32(0); b.WriteUInt16(100);
+            b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteInt32(0); b.WriteByte(1); b.WriteByte(1); b.WriteByte(1);
+            b.WriteByte(0); b.WriteByte(0);
+        }));
+        ((ShipHouseController)player.GetHandler(HandlerType.ShipHouse)).curSelectShip = ((WarshipController)player.GetHandler(HandlerType.WARSHIP)).GetWarship(20001);
+        PanelManager.GetInstance().ShowPanel("WarshipReformPanel");
+        WarshipReformPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel("WarshipReformPanel") as WarshipReformPanel) != null && PanelManager.GetInstance().GetCurrentPanel() == panel));
+
+        Assert.True(panel.toggleShipSoul.gameObject.activeSelf);
+        UICamera.Notify(panel.toggleShipSoul.gameObject, "OnClick", null);
+        Assert.Equal("Lv5", panel.warShipSoulPanel.labMaxLevel.text);
+        Assert.Equal("Hull soul Lv1/5 HP+200", panel.warShipSoulPanel.soulLabels[0].text);
     }
 
     [Fact]
