@@ -335,7 +335,7 @@ public class ArenaController : IHandler
 	/// </summary>
 	public bool IsNeedRedPoint()
 	{
-		if( GameManager.GetInstance().GetPlayer().level >= ConstructionPool.GetOpenInfo(PlayerFactionType.Arena).lv && challengeTime > 0 &&challengeCdTime.currentTime <= 0 )
+		if( GameManager.GetInstance().GetPlayer().level >= ConstructionPool.GetOpenInfo((int)BuildingType.FIGHTHOUSE).lv && challengeTime > 0 &&challengeCdTime.currentTime <= 0 )
 		{
 			return true;
 		}

@@ -48,9 +48,6 @@ public class CaptainShengXingItem : MonoBehaviour
 
     public void SendShengXing()
     {
-        // Only an owned captain (from the operate view) has a skill to open.
-        if (captainOperateItem.tCap == null)
-            return;
         OfficerAction.GetInstance().UpgradeStar(captainOperateItem.tCap.id);
     }
 

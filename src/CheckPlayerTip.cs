@@ -37,7 +37,7 @@ public class CheckPlayerTip : MonoBehaviour
         if (GetComponent<UIPanel>() == null) gameObject.AddComponent<UIPanel>();
         if (CandSWin != null && CandSWin.GetComponent<UIPanel>() == null) CandSWin.AddComponent<UIPanel>();
         ArenaPanel.Button(gameObject, "BtnAddFriend").onClick = go => addFriendBT();
-        if (CandSWin != null) ArenaPanel.Button(CandSWin, "BtnClose").onClick = go => ClosedCandS();
+        ArenaPanel.Button(CandSWin, "BtnClose").onClick = go => ClosedCandS();
     }
 
     public static CheckPlayerTip GetInstance()

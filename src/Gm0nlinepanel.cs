@@ -82,7 +82,7 @@ public class Gm0nlinepanel : BasePanel {
 		GmGrid.Reposition();
 		// What the prefab held: the category buttons BTElement0-3, the ask and reply tabs, the send button.
 		System.Action[] checks = { CheckBug, CheckSet, CheckCharge, CheckSugestion };
-		for (int i = 0; i < itemlist.Length && i < checks.Length; i++)
+		for (int i = 0; i < itemlist.Length; i++)
 		{
 			MyAskEnumItem item = itemlist[i];
 			System.Action check = checks[i];

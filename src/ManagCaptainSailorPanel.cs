@@ -87,7 +87,6 @@ public class ManagCaptainSailorPanel : BasePanel {
 		case OfficialPosition.Captain:
 			ShowCaptainObj();
 			captainList.Refresh();
-			captainList.SetGuideBtn();
 			if (captainOperateItem.gameObject.activeSelf)
 			{
 				captainOperateItem.Refresh();

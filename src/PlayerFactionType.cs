@@ -1,5 +1,5 @@
 /// <summary>
-/// The arena's id as a shop (ShopType.ArenaShop) and as its row in Data/openSetting.
+/// The arena's id as a shop (ShopType.ArenaShop); its building, and its row in Data/openSetting, is BuildingType.FIGHTHOUSE (4).
 /// </summary>
 public static class PlayerFactionType
 {

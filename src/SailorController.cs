@@ -100,7 +100,7 @@ public class SailorController : IHandler
         }
     }
 
-    private WarshipCabin GetCabin(AbsWarship warship, byte sailorType)
+    public static WarshipCabin GetCabin(AbsWarship warship, byte sailorType)
     {
         return (SailorType)sailorType == SailorType.SEAMAN ? warship.seamanCabin : warship.gunnerCabin;
     }

@@ -104,13 +104,12 @@ public class ShipHousePanel : BasePanel
         for (int i = 0; i < posts.Count; i++)
         {
             int index = i;
-            UIEventListener.Get(posts[i].gameObject).onClick = go =>
+            UIEventListener.Get(posts[i].gameObject).onClick += go =>
             {
                 AbsWarship ship = shipHouseController.curSelectShip;
                 if (ship == null)
                     return;
-                WarshipCabin cabin = type == SailorType.SEAMAN ? ship.seamanCabin : ship.gunnerCabin;
-                allSailorsItemGroup.SetChooseSailorPostType(type, cabin.GetSailorPostTypeByIndex(index));
+                allSailorsItemGroup.SetChooseSailorPostType(type, SailorController.GetCabin(ship, (byte)type).GetSailorPostTypeByIndex(index));
             };
         }
     }

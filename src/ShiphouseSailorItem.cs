@@ -62,7 +62,7 @@ public class ShiphouseSailorItem : MonoBehaviour, IItemValue
         }
         SailorPostType post = (SailorPostType)sailorData.sailorInfo.tinyTypeId;
         SailorType type = SailorController.GetSailorType(post);
-        WarshipCabin cabin = type == SailorType.SEAMAN ? ship.seamanCabin : ship.gunnerCabin;
+        WarshipCabin cabin = SailorController.GetCabin(ship, (byte)type);
         int position = cabin.GetSailorList().IndexOf(null);
         for (int i = 0; i < 3; i++)
         {

@@ -36,9 +36,7 @@ public class WorldBossFightBalancePanel : BasePanel {
     public override System.Collections.IEnumerator Init()
     {
         // What the prefab wired: its exit button.
-        GameObject btnExit = NGUITools.AddChild(gameObject);
-        btnExit.name = "BtnExit";
-        UIEventListener.Get(btnExit).onClick = go => Exit();
+        ArenaPanel.Button(gameObject, "BtnExit").onClick = go => Exit();
         return base.Init();
     }
 
