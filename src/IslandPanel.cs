@@ -38,11 +38,12 @@ public class IslandPanel : MonoBehaviour
         if (manager == null)
             manager = gameObject.AddComponent<BuildViewManager>();
         ConstructionController controller = (ConstructionController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BUILDING);
+        GameObject prefab = Resources.Load(Config.ComponentItemPath + "BuildView") as GameObject;
         foreach (BuildingType type in System.Enum.GetValues(typeof(BuildingType)))
         {
             if (controller.GetBuilding((int)type).GetBuildingState() == BuildingState.CLOSED || manager.buildViewList.Exists(v => v.Type == type))
                 continue;
-            BuildView view = NGUITools.AddChild(gameObject, Resources.Load(Config.ComponentItemPath + "BuildView") as GameObject).GetComponent<BuildView>();
+            BuildView view = NGUITools.AddChild(gameObject, prefab).GetComponent<BuildView>();
             view.name = type.ToString();
             view.Type = type;
             manager.buildViewList.Add(view);
