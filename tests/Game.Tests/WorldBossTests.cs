@@ -79,6 +79,8 @@ public class WorldBossTests
     public void ABossFightReportsTheDamageTheBattleDealt()
     {
         WorldBossPanel panel = Open();
+        WarshipController ships = (WarshipController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.WARSHIP);
+        Boss().ShipOnTeamList = new System.Collections.Generic.List<AbsWarship> { ships.GetWarship(20001), null, null, null, null };
         panel.ShowTeam();
         Assert.Equal("Bulwark", panel.bossTeam.teamList[0].labName.text);
         System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
