@@ -148,10 +148,10 @@ namespace GameClientNet
             {
                 NetworkStream stream = c.GetStream();
                 byte[] head = new byte[2];
-                while (ReadFully(stream, head))
+                while (stream.ReadAtLeast(head, head.Length, false) == head.Length)
                 {
                     byte[] frame = new byte[head[0] | head[1] << 8];
-                    if (frame.Length < 2 || !ReadFully(stream, frame))
+                    if (frame.Length < 2 || stream.ReadAtLeast(frame, frame.Length, false) < frame.Length)
                     {
                         break;
                     }
@@ -165,21 +165,6 @@ namespace GameClientNet
                 // The socket was closed, here or by the server.
             }
             Drop(c);
-        }
-
-        private static bool ReadFully(NetworkStream stream, byte[] buffer)
-        {
-            int got = 0;
-            while (got < buffer.Length)
-            {
-                int n = stream.Read(buffer, got, buffer.Length - got);
-                if (n <= 0)
-                {
-                    return false;
-                }
-                got += n;
-            }
-            return true;
         }
 
         private void Drop(TcpClient c)

@@ -174,10 +174,10 @@ namespace Server
                 NetworkStream stream = c.GetStream();
                 Reply(stream, "connect");
                 byte[] head = new byte[4];
-                while (ReadFully(stream, head))
+                while (stream.ReadAtLeast(head, head.Length, false) == head.Length)
                 {
                     int length = head[0] | head[1] << 8;
-                    if (length < 2 || !ReadFully(stream, new byte[length - 2]))
+                    if (length < 2 || stream.ReadAtLeast(new byte[length - 2], length - 2, false) < length - 2)
                     {
                         break;
                     }
@@ -205,21 +205,6 @@ namespace Server
                     stream.Write(frame, 0, frame.Length);
                 }
             }
-        }
-
-        private static bool ReadFully(NetworkStream stream, byte[] buffer)
-        {
-            int got = 0;
-            while (got < buffer.Length)
-            {
-                int n = stream.Read(buffer, got, buffer.Length - got);
-                if (n <= 0)
-                {
-                    return false;
-                }
-                got += n;
-            }
-            return true;
         }
     }
 }
