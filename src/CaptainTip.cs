@@ -59,6 +59,7 @@ public class CaptainTip : MonoBehaviour
         foreach (SkillItemTip st in skillItemList) UIEventListener.Get(st.gameObject).onClick = go => SelectSkill(go);
         UIEventListener.Get(Icon_Captain.gameObject).onClick = delegate { OnClickIcon(); };
         UIEventListener.Get(skillUpItem.gameObject).onClick = delegate { skillUpItem.SendShengXing(); };
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = delegate { Close(); };
     }
 
 

@@ -38,6 +38,7 @@ public class CheckPlayerTip : MonoBehaviour
         if (CandSWin != null && CandSWin.GetComponent<UIPanel>() == null) CandSWin.AddComponent<UIPanel>();
         ArenaPanel.Button(gameObject, "BtnAddFriend").onClick = go => addFriendBT();
         ArenaPanel.Button(CandSWin, "BtnClose").onClick = go => ClosedCandS();
+        ArenaPanel.Button(gameObject, "BtnClosed").onClick = go => Closed();
     }
 
     public static CheckPlayerTip GetInstance()

@@ -45,6 +45,8 @@ public class FundPanel : AbsActivityItemGroup {
         // resizes it to the number of reward groups.
         fundLevelPool.Init(Config.FundLevelItem, 4, this.fundLevelGrid.gameObject);
         UIEventListener.Get(buyBtn).onClick = go => BuyFund();
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
+        ArenaPanel.Button(gameObject, "BtnChongZhi").onClick = go => ToChongZhi();
         activityType = GetActivityType();
 
         //改变位置

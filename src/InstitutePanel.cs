@@ -31,6 +31,7 @@ public class InstitutePanel : BasePanel
         projectItemDetails.gameObject.SetActive(false);
         projectItemGroup.Init();
         projectItemDetails.Init();
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
         yield break;
     }
 

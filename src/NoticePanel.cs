@@ -1,10 +1,6 @@
 /// <summary>
-/// The announcements shown before the main screen; closing it goes back.
+/// The announcements shown before the main screen.
 /// </summary>
 public class NoticePanel : BasePanel
 {
-    public void OnClose()
-    {
-        PanelManager.GetInstance().ShowPreviousWindow();
-    }
 }

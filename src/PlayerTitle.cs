@@ -78,6 +78,7 @@ public class PlayerTitle : MonoBehaviour
             ArenaPanel.Button(g, "BtnVip").onClick = delegate { instance.OnShowVip(); };
             ArenaPanel.Button(g, "BtnBuyEnergy").onClick = delegate { instance.OnBuyEnergy(); };
             ArenaPanel.Button(g, "BtnOutPut").onClick = delegate { instance.ShowOutPut(); };
+            ArenaPanel.Button(g, "BtnRecharge").onClick = delegate { instance.OnRecharge(); };
             NGUITools.SetActive(g, false);
 
             ChatMsgInfo chatMsgInfo = ChatPool.lastChatMsgInfo;

@@ -54,6 +54,7 @@ public class ProjectItemDetails : MonoBehaviour
         UIEventListener.Get(finishButton).onClick = go => OnFinishResearch();
         UIEventListener.Get(cancelButton).onClick = go => OnShowTip();
         UIEventListener.Get(tipObj).onClick = go => OnCancelResearch();
+        ArenaPanel.Button(gameObject, "BtnCloseDetail").onClick = go => OnCloseDetail();
         tipObj.SetActive(false);
     }
 

@@ -14,6 +14,7 @@ public class RankPanel : BasePanel
     public override IEnumerator Init()
     {
         itemListPool.Init(Config.ArenaPlayerRankItem, 5, grid.gameObject);
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
         yield return GameManager.GetInstance().StartCoroutine(base.Init());
     }
 

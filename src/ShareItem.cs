@@ -19,9 +19,4 @@ public class ShareItem : MonoBehaviour
             instance = null;
         }
     }
-
-    public void Close()
-    {
-        Destroy(gameObject);
-    }
 }

@@ -33,6 +33,7 @@ public class ShareMissionPanel : BasePanel
         // Starts the item pool with 5 slots under the grid.
         sharemissionlistPool.Init(Config.ShareMissionItem, 5, itemGrid.gameObject);
         UIEventListener.Get(bt_Get).onClick = delegate { getReward(); };
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = delegate { OnClose(); };
         itemGrid.Reposition();
         return base.Init();
     }

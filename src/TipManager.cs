@@ -364,6 +364,8 @@ public class TipManager : MonoBehaviour
         CommentTip tip = AddTip<CommentTip>("CommentTip");
         if (tip != null)
         {
+            ArenaPanel.Button(tip.gameObject, "BtnExit").onClick = go => tip.Exit();
+            ArenaPanel.Button(tip.gameObject, "BtnBack").onClick = go => tip.Back();
             tip.SetUrl(url);
         }
     }

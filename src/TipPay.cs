@@ -35,6 +35,7 @@ public class TipPay : MonoBehaviour
     void Awake()
     {
         UIEventListener.Get(useBagObj).onClick = go => OnUseBag();
+        ArenaPanel.Button(gameObject, "BtnToRecharge").onClick = go => OnRecharge();
     }
 
     void OnDestroy()

@@ -500,6 +500,7 @@ public class WorldBossPanel : BasePanel
         ArenaPanel.Button(PlayerWin, "BtnLastPlayerRank").onClick = go => ShowLastPlayerRank();
         ArenaPanel.Button(GuildWin, "BtnNextGuildRank").onClick = go => ShowNextGuildRank();
         ArenaPanel.Button(GuildWin, "BtnLastGuildRank").onClick = go => ShowLastGuildRank();
+        ArenaPanel.Button(BossWin, "BtnHelp").onClick = go => ShowHelp();
         MemberWin = memberGroup.gameObject;
         TeamWin = bossTeam.gameObject;
         Btn_Fight.SetActive(false);

@@ -157,4 +157,25 @@ public class RechargeTests
         Assert.True(((RewardDataGroup)levels[0].GetItemValue()).isGet);
         Assert.False(((RewardDataGroup)levels[2].GetItemValue()).IsCanClaim);
     }
+
+    // Recharge opens from the top bar's diamonds, the diamonds-short tip and the growth fund's page.
+    [Fact]
+    public void RechargeOpensFromTheTopBarTheDiamondsShortTipAndTheFund()
+    {
+        Player player = Game(0);
+        PlayerTitle.GetInstance().ShowPlayerTitle();
+        foreach (System.Func<GameObject> button in new System.Func<GameObject>[] {
+            () => PlayerTitle.GetInstance().transform.Find("BtnRecharge").gameObject,
+            () => {
+                Assert.False(((CurrencyController)player.GetHandler(HandlerType.CURRENCY)).UseCurrency(Currency.CURRENCY_TYPE.DIAMOND, 200));
+                return TipPay.GetInstance().transform.Find("BtnToRecharge").gameObject;
+            },
+            () => FundPage().transform.Find("BtnChongZhi").gameObject })
+        {
+            UICamera.Notify(button(), "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is ChongZhiPanel, 50));
+            PanelManager.GetInstance().ShowPreviousWindow();
+            Assert.True(StartTests.RunUntil(() => !(PanelManager.GetInstance().GetCurrentPanel() is ChongZhiPanel) && TipPay.GetInstance() == null, 50));
+        }
+    }
 }
