@@ -75,6 +75,10 @@ public class AircraftCarrierExchange : MonoBehaviour
     public void Init()
     {
         aircraftCarrierToggleList.Init(Config.AircraftCarrierToggleItem,1,aircraftCarrierToggleGrid.gameObject);
+        ArenaPanel.Button(gameObject, "BtnAdd").onClick = go => AddNum();
+        ArenaPanel.Button(gameObject, "BtnSub").onClick = go => SubNum();
+        ArenaPanel.Button(gameObject, "BtnMax").onClick = go => MaxNum();
+        EventDelegate.Add(silderNum.onChange, OnVlueChange);
     }
 
     public void Show()

@@ -46,6 +46,8 @@ public class GuildPanel : BasePanel
         applyGroup.Init();
         ArenaPanel.Button(applyGroup.gameObject, "BtnNextPage").onClick = go => applyGroup.NextPage();
         ArenaPanel.Button(applyGroup.gameObject, "BtnLastPage").onClick = go => applyGroup.LastPage();
+        ArenaPanel.Button(applyGroup.gameObject, "BtnTopLeft").onClick = go => applyGroup.TopLeft();
+        ArenaPanel.Button(applyGroup.gameObject, "BtnTopRight").onClick = go => applyGroup.TopRight();
         applyGroup.gameObject.SetActive(false);
         conItem.gameObject.SetActive(false);
         conItem.Btn_Con.AddComponent<BoxCollider>();

@@ -74,6 +74,7 @@ public class MailPanel : BasePanel
 			UIEventListener.Get(channel).onClick = SelectMailChannel;
 		}
 		ArenaPanel.Button(mailListObj, "BtnChoseAll").onClick = go => ChoseAllMail();
+		ArenaPanel.Button(mailListObj, "BtnGetAll").onClick = go => GetAll();
 		InitList();
 		foreach (GameObject item in Wrap_Mail.GetItemList()) ItemList.Add(item.GetComponent<MailItem>());
 		MailDetail.SetActive(false);

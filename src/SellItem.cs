@@ -27,6 +27,8 @@ public class SellItem : MonoBehaviour {
         UIEventListener.Get(sellObj).onClick = go => OnSale();
         UIEventListener.Get(useObj).onClick = go => OnBatchUse();
         UIEventListener.Get(numLabel.gameObject).onClick = go => AddNum();
+        ArenaPanel.Button(gameObject, "BtnSub").onClick = go => SubNum();
+        ArenaPanel.Button(gameObject, "BtnMax").onClick = go => MaxNum();
     }
     private BackpackController backpackControler
     {

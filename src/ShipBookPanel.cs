@@ -53,6 +53,9 @@ public class ShipBookPanel : BasePanel
         ArenaPanel.Button(gameObject, "BtnHelp").onClick = go => OnShowHelp();
         ArenaPanel.Button(shipBookDetailObj, "BtnClose").onClick = go => OnCloseShipDetail();
         UIEventListener.Get(GetWay).onClick = go => CloseGetWay();
+        ArenaPanel.Button(gameObject, "BtnPageUp").onClick = go => PageUp();
+        ArenaPanel.Button(gameObject, "BtnPageDown").onClick = go => PageDown();
+        ArenaPanel.Button(gameObject, "BtnReturn").onClick = go => OnReturnBack();
         return base.Init();
     }
 

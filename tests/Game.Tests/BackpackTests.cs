@@ -67,6 +67,10 @@ public class BackpackTests : IDisposable
         Assert.True(StartTests.RunUntil(() => (sell = UnityEngine.Object.FindObjectOfType<SellItem>()) != null));
         UICamera.Notify(sell.numLabel.gameObject, "OnClick", null);
         Assert.Equal("200", sell.label_til.text);
+        UICamera.Notify(sell.transform.Find("BtnMax").gameObject, "OnClick", null);
+        Assert.Equal("5|500", sell.numLabel.text + "|" + sell.label_til.text);
+        for (int i = 0; i < 3; i++) UICamera.Notify(sell.transform.Find("BtnSub").gameObject, "OnClick", null);
+        Assert.Equal("200", sell.label_til.text);
         UICamera.Notify(sell.sellObj, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => panel.Label_Count.text == "3" && GameManager.GetInstance().GetPlayer().gold == 2200));
     }

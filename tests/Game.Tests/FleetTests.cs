@@ -49,7 +49,7 @@ public class FleetTests
 
         MsgDispatcher.Dispatch(7106, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(1); b.WriteUInt16(1); }));
 
-        Assert.Equal(2, book.GetShipBookDataList().Count);
+        Assert.Equal(5, book.GetShipBookDataList().Count);
         Assert.Equal(new List<ushort> { 1 }, book.GetLightShipBookList().ConvertAll(d => d.infoId));
         Assert.Equal(10, book.GetFightProperty().atk);
     }
@@ -88,8 +88,9 @@ public class FleetTests
         Assert.True(StartTests.RunUntil(Loaded));
         Player player = GameManager.GetInstance().NewPlayer();
         player.InitHandlers();
-        // 1702: five steel plates, the pages both blueprints of Data/warshipConvert.xml take (3 for star 0, 10 for star 1).
-        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(5); }));
+        // 1702: five steel plates, the pages both blueprints of Data/warshipConvert.xml take (3 for star 0, 10 for star 1),
+        // and 25 carrier pages.
+        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(2); b.WriteUInt16(2001); b.WriteUInt16(5); b.WriteUInt16(2002); b.WriteUInt16(25); }));
         PanelManager.GetInstance().ShowPanel(Config.ManagerBlueMapPanel);
         ManagerBlueMapPanel panel = null;
         Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.ManagerBlueMapPanel) as ManagerBlueMapPanel) != null && PanelManager.GetInstance().GetCurrentPanel() == panel));
@@ -108,11 +109,16 @@ public class FleetTests
         MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(1); Ship(b, 20002, 100); b.WriteByte(0); b.WriteByte(0); }));
         Assert.Equal("Raider", ((WarshipController)player.GetHandler(HandlerType.WARSHIP)).GetWarship(20002).shipName);
 
-        // The carrier tab lists the pages of Data/cvPageConvert.xml, none held.
+        // The carrier tab lists the pages of Data/cvPageConvert.xml: 25 held, 10 an exchange.
         UICamera.Notify(panel.toggle5.gameObject, "OnClick", null);
-        Assert.Equal("Carrier page", panel.AircraftCarrier.aircraftCarrierToggleGrid.GetComponentInChildren<AircraftCarrierToggleItem>().nameLabel.text);
-        Assert.Equal("10:1", panel.AircraftCarrier.aircraftCarrierItemProLabel.text);
-        Assert.Equal("0", panel.AircraftCarrier.labMax.text);
+        AircraftCarrierExchange exchange = panel.AircraftCarrier;
+        Assert.Equal("Carrier page", exchange.aircraftCarrierToggleGrid.GetComponentInChildren<AircraftCarrierToggleItem>().nameLabel.text);
+        Assert.Equal("10:1|2", exchange.aircraftCarrierItemProLabel.text + "|" + exchange.labMax.text);
+        foreach (string button in new[] { "BtnAdd", "BtnAdd", "BtnAdd", "BtnSub" })
+            UICamera.Notify(exchange.transform.Find(button).gameObject, "OnClick", null);
+        Assert.Equal("1", exchange.numLabel.text);
+        UICamera.Notify(exchange.transform.Find("BtnMax").gameObject, "OnClick", null);
+        Assert.Equal("2|2", exchange.numLabel.text + "|" + exchange.getCountLabel.text);
     }
 
     [Fact]
@@ -237,13 +243,21 @@ public class FleetTests
         MsgDispatcher.Dispatch(7106, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(1); b.WriteUInt16(1); }));
         ShipBookPanel panel = Open<ShipBookPanel>(Config.ShipBookPanel);
         ShipBookItem[] items = null;
-        Assert.True(StartTests.RunUntil(() => (items = panel.grid.GetComponentsInChildren<ShipBookItem>()).Length == 2));
+        Assert.True(StartTests.RunUntil(() => (items = panel.grid.GetComponentsInChildren<ShipBookItem>()).Length == 4));
 
         UICamera.Notify(items[0].gameObject, "OnClick", null);
         Assert.True(panel.shipBookDetailObj.activeSelf);
         Assert.Equal("Vanguard", panel.shipBookDetailItem.labShipName.text);
         UICamera.Notify(items[1].gameObject, "OnClick", null);
         Assert.Equal("Blueprint draws in the ship factory", panel.getWayLabel.text);
+
+        // Five entries, four a page: the second page holds the fifth; the return goes back to the start panel.
+        UICamera.Notify(panel.transform.Find("BtnPageDown").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.grid.GetComponentsInChildren<ShipBookItem>().Length == 1));
+        UICamera.Notify(panel.transform.Find("BtnPageUp").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.grid.GetComponentsInChildren<ShipBookItem>().Length == 4));
+        UICamera.Notify(panel.transform.Find("BtnReturn").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is StartPanel));
     }
 
     [Fact]

@@ -62,6 +62,25 @@ public class MailTests : IDisposable
         Assert.False(panel.MailDetail.activeSelf);
     }
 
+    [Fact]
+    public void CollectAllTakesTheAttachmentsOfEveryRewardMail()
+    {
+        StartTests.InGame();
+        server = new GameServer("3001 3002 b:3 b:1 i:1 b:0 l:1 t:2|Gift b:1 i:2 b:0 l:2 t:2|Prize b:0 i:3 b:0 l:3 t:2|News\n"
+            + "3013 41012 b:2 b:2 i:1500 b:1 i:100\n3013 3002 b:1 b:0 i:3 b:0 l:3 t:2|News");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        MailPanel panel = Open();
+        Assert.True(StartTests.RunUntil(() => panel.MailCountLabel.text == "3/50"));
+
+        UICamera.Notify(panel.mailListObj.transform.Find("BtnGetAll").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.MailCountLabel.text == "1/50"));
+        Assert.Equal(new[] { "News", null }, new[] { Title(panel, 0), Title(panel, 1) });
+        Assert.Equal(1500, GameManager.GetInstance().GetPlayer().gold);
+        Assert.Equal(100, GameManager.GetInstance().GetPlayer().Diamond);
+    }
+
     static ByteBuffer Reply(Action<ByteBuffer> write)
     {
         ByteBuffer b = new ByteBuffer();

@@ -101,6 +101,10 @@ public class SocialTests : IDisposable
         UICamera.Notify(last, "OnClick", null);
         UICamera.Notify(last, "OnClick", null);
         Assert.Equal("1/2|Dan", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+        UICamera.Notify(group.transform.Find("BtnTopRight").gameObject, "OnClick", null);
+        Assert.Equal("2/2|Ivy", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+        UICamera.Notify(group.transform.Find("BtnTopLeft").gameObject, "OnClick", null);
+        Assert.Equal("1/2|Dan", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
     }
 
     [Fact]
