@@ -58,6 +58,10 @@ public class AllSailorsItemGroup : MonoBehaviour {
         sailorItemListPool.Init(Config.ShiphouseSailorItem, 1, grid.gameObject);
         ArenaPanel.Button(gameObject, "btnFilter").onClick = go => OnFilter();
         ArenaPanel.Button(gameObject, "btnRecruitSailor").onClick = go => RecruitNewSailor();
+        ArenaPanel.Button(gameObject, "btnPageUp").onClick = go => PageUp();
+        ArenaPanel.Button(gameObject, "btnPageDown").onClick = go => PageDown();
+        ArenaPanel.Button(gameObject, "btnClose").onClick = go => OnClose();
+        ArenaPanel.Button(gameObject, "btnSailorDetail").onClick = go => ShowSailorDetail();
         foreach (UIToggle t in new UIToggle[] { toggleS, toggleA, toggleB, toggleC, toggleD, toggleInOffice, toggleFree }) EventDelegate.Add(t.onChange, OnCheckToggle);
         filterObj.SetActive(false);
     }

@@ -13,6 +13,7 @@ public class ArenaPlayerItem : MonoBehaviour,IItemValue
 	void Awake()
 	{
 		ArenaPanel.Button(gameObject, "BtnChallenge").onClick = go => OnChallenge();
+		ArenaPanel.Button(gameObject, "BtnShowFleet").onClick = go => OnShowFleet();
 	}
 	
 	public void SetItemValue (object item)

@@ -15,6 +15,11 @@ public class ArenaPlayerRankItem : MonoBehaviour, IItemValue {
 
 	ArenaPlayerInfo arenaPlayerInfo;
 
+	void Awake()
+	{
+		ArenaPanel.Button(gameObject, "BtnShowFleet").onClick = go => OnShowFleet();
+	}
+
 	public void SetItemValue(object item)
 	{
 		arenaPlayerInfo = (ArenaPlayerInfo)item;

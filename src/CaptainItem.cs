@@ -39,6 +39,12 @@ public class CaptainItem : MonoBehaviour, IItemValue
 	}
 
 		
+	private void Awake()
+	{
+		UIEventListener.Get(this.gameObject).onClick = go => this.ShowDetail();
+	}
+
+		
 	public void SetItemValue(object item)
 	{
 		if (item != null)

@@ -39,6 +39,10 @@ public class ManagCaptainSailorPanel : BasePanel {
 		UIEventListener.Get(captainList.btnRecruitSailor).onClick = delegate { OnRecruitSailor(); };
 		UIEventListener.Get(captainList.fireLabel.gameObject).onClick = delegate { captainList.FireAll(); };
 		UIEventListener.Get(captainList.confimButton).onClick = delegate { captainList.ApplyFireReturnGoods(); };
+		ArenaPanel.Button(captainList.gameObject, "BtnPageUp").onClick = delegate { captainList.PageUp(); };
+		ArenaPanel.Button(captainList.gameObject, "BtnPageDown").onClick = delegate { captainList.PageDown(); };
+		ArenaPanel.Button(captainList.gameObject, "BtnCancel").onClick = delegate { captainList.Cancel(); };
+		ArenaPanel.Button(manageSailorsGroup.gameObject, "btnSailorDetail").onClick = delegate { ShowSailorDetials(); };
 		EventDelegate.Add(captainList.Toggle_B.onChange, captainList.SelectB);
 		EventDelegate.Add(captainList.Toggle_C.onChange, captainList.SelectC);
 		EventDelegate.Add(captainList.Toggle_D.onChange, captainList.SelectD);

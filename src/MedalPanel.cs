@@ -30,6 +30,8 @@ public class MedalPanel : BasePanel
         medalItem.gameObject.SetActive(false);
         UIEventListener.Get(btnWear).onClick = delegate { medalController.WearMedal(medalController.selectMedal); };
         ArenaPanel.Button(detailObj, "BtnHideDetail").onClick = go => OnHideDetail();
+        foreach (WearingMedalItem item in wearingItemList)
+            UIEventListener.Get(item.gameObject).onClick = go => item.OnShowDetail();
         return base.Init();
     }
 

@@ -104,6 +104,7 @@ public class WarshipReformPanel : BasePanel
     {
         stepOffset = 1f / 5f;
         UIEventListener.Get(buttonReform).onClick = delegate { OnReform(); };
+        UIEventListener.Get(buttonPromote).onClick = delegate { OnPromote(); };
         UIEventListener.Get(toggleShipReform.gameObject).onClick = delegate { CheckShipReform(); };
         UIEventListener.Get(toggleShipSoul.gameObject).onClick = delegate { CheckShipSoul(); };
         ArenaPanel.Button(gameObject, "BtnHelp").onClick = delegate { OnHelp(); };

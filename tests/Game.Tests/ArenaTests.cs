@@ -44,6 +44,12 @@ public class ArenaTests
         Assert.Equal("120", panel.selfRanking.text);
         Assert.Equal("5/5", panel.labChallengeTime.text);
         Assert.Equal("Bob", panel.arenaPlayerItemGroup.arenaPlayerItemList[1].labName.text);
+        // An opponent's fleet button shows the rival fleet and hides it again.
+        GameObject fleet = panel.arenaPlayerItemGroup.arenaPlayerItemList[1].transform.Find("BtnShowFleet").gameObject;
+        UICamera.Notify(fleet, "OnClick", null);
+        Assert.True(panel.arenaEnemyFleetObj.activeSelf);
+        UICamera.Notify(fleet, "OnClick", null);
+        Assert.False(panel.arenaEnemyFleetObj.activeSelf);
 
         MsgDispatcher.Dispatch(5320, End(1));
         ArenaFightBalancePanel balance = null;
@@ -144,9 +150,10 @@ public class ArenaTests
     }
 
     [Fact]
-    public void RankingListsPlayersInRankOrder()
+    public void RankingListsPlayersInRankOrderAndARowShowsItsFleet()
     {
         Player player = StartTests.InGame();
+        ArenaPanel arena = OpenArena();
         ByteBuffer b = new ByteBuffer();
         b.WriteUInt16(2);
         foreach (string name in new[] { "Top", "Next" })
@@ -165,6 +172,8 @@ public class ArenaTests
         }
         Assert.Equal("Top Next", names.Trim());
         Assert.Equal(57, player.arenaRanking);
+        UICamera.Notify(panel.grid.transform.GetChild(0).Find("BtnShowFleet").gameObject, "OnClick", null);
+        Assert.True(arena.arenaEnemyFleetObj.activeSelf);
     }
     static ArenaPanel OpenArena()
     {

@@ -160,6 +160,29 @@ public class CrewTests
     }
 
     [Fact]
+    public void TheCaptainListPagesTwelveAtATimeAndTheSailorTabShowsThePickedSailor()
+    {
+        Player player = CrewGame();
+        MsgDispatcher.Dispatch(42002, Body(b => { b.WriteUInt16(13); for (int i = 1; i <= 13; i++) Captain(b, i, 301, 1); }));
+        MsgDispatcher.Dispatch(5402, Body(b => { b.WriteUInt16(1); b.WriteInt32(11); b.WriteUInt16(501); b.WriteByte(0); for (int i = 0; i < 6; i++) b.WriteUInt16(5); b.WriteByte(1); }));
+        ManagCaptainSailorPanel manage = Open<ManagCaptainSailorPanel>(Config.ManagCaptainSailorPanel);
+        AcadeCaptainListItem list = manage.captainList;
+        Assert.Equal("1 / 2", list.labPage.text);
+        UICamera.Notify(list.transform.Find("BtnPageDown").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => list.labPage.text == "2 / 2" && list.captainGrid.GetComponentsInChildren<CaptainForAcademyItem>().Length == 1));
+        UICamera.Notify(list.transform.Find("BtnPageUp").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => list.labPage.text == "1 / 2"));
+        UICamera.Notify(list.transform.Find("BtnCancel").gameObject, "OnClick", null);
+        Assert.False(list.gameObject.activeSelf);
+
+        UICamera.Notify(manage.tabSailor, "OnClick", null);
+        UICamera.Notify(manage.manageSailorsGroup.grid.GetComponentInChildren<ShiphouseSailorItem>().gameObject, "OnClick", null);
+        UICamera.Notify(manage.manageSailorsGroup.transform.Find("btnSailorDetail").gameObject, "OnClick", null);
+        Assert.True(manage.sailorDitailItem.gameObject.activeSelf);
+        Assert.Equal("Gunner", manage.sailorDitailItem.labName.text);
+    }
+
+    [Fact]
     public void ExpButtonOpensThePanelOnAHeldBookAndShowsTheTipWithNone()
     {
         Player player = CrewGame();
@@ -260,6 +283,10 @@ public class CrewTests
         MsgDispatcher.Dispatch(5902, Body(b => { b.WriteInt32(3600); b.WriteUInt16(50); b.WriteByte(1); b.WriteByte(3); b.WriteInt32(1000); b.WriteUInt16(50); b.WriteUInt16(450); b.WriteByte(3); b.WriteByte(1); b.WriteInt32(302); }));
         UICamera.Notify(school.captainRecordItemGroup.transform.Find("btnRefresh").gameObject, "OnClick", null);
         Assert.Equal(450, player.Diamond);
+        // A tap on the record's captain shows his detail.
+        UICamera.Notify(school.captainRecordItemGroup.grid.GetComponentInChildren<CaptainItem>().gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => UnityEngine.Object.FindObjectOfType<AllGoodsDetailTip>() != null));
+        Assert.Equal("Togo", UnityEngine.Object.FindObjectOfType<AllGoodsDetailTip>().Label_Name.text);
 
         // 42108: tier, captains, sailors (id, table id, level), free diamond recruits, chance bar.
         MsgDispatcher.Dispatch(42108, Body(b => { b.WriteByte(4); b.WriteByte(1); Captain(b, 4, 302, 1); b.WriteByte(1); b.WriteInt32(12); b.WriteUInt16(502); b.WriteByte(1); b.WriteInt32(0); b.WriteByte(20); }));

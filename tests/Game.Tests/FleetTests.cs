@@ -148,7 +148,7 @@ public class FleetTests
     }
 
     [Fact]
-    public void ReformWithItsDiamondsTakesTheReformTheReplyNamesAndWithoutThemSendsNothing()
+    public void ReformAndPromoteWithTheirDiamondsTakeTheReformTheReplyNamesAndWithoutThemSendNothing()
     {
         StartTests.Boot();
         Assert.True(StartTests.RunUntil(Loaded));
@@ -169,9 +169,15 @@ public class FleetTests
         Assert.Equal("Lv1", panel.labCurLv.text);
         Assert.Equal("120", panel.labNextAtk.text);
 
-        // The next step takes 200 diamonds: with 50 nothing is charged.
-        UICamera.Notify(panel.buttonReform, "OnClick", null);
+        // The next step is a promotion and takes 200 diamonds: with 50 nothing is charged, with 250 it is.
+        Assert.True(panel.buttonPromote.activeSelf);
+        UICamera.Notify(panel.buttonPromote, "OnClick", null);
         Assert.Equal(50, player.GetCurrentCurrencyNum(1));
+        MsgDispatcher.Dispatch(41012, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteInt32(250); }));
+        UICamera.Notify(panel.buttonPromote, "OnClick", null);
+        Assert.Equal(50, player.GetCurrentCurrencyNum(1));
+        MsgDispatcher.Dispatch(42208, Body(b => { b.WriteUInt16(20003); b.WriteInt32(2); b.WriteInt32(0); }));
+        Assert.Equal("Lv2", panel.labCurLv.text);
     }
 
     // A ship with three open gunner and three open seaman posts, no sailor on them.

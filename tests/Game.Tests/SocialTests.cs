@@ -303,6 +303,12 @@ public class SocialTests : IDisposable
         Assert.Equal("HP +500\nAttack +250", panel.labTotalProperty.text);
         Assert.True(panel.wearingItemList[1].medalObj.activeSelf);
         Assert.False(panel.btnWear.activeSelf);
+
+        // A tap on slot 1 shows the detail of medal 2, worn there.
+        UICamera.Notify(panel.detailObj.transform.Find("BtnHideDetail").gameObject, "OnClick", null);
+        UICamera.Notify(panel.wearingItemList[0].gameObject, "OnClick", null);
+        Assert.True(panel.detailObj.activeSelf);
+        Assert.Equal("Attack +150", panel.labProperty.text);
     }
 
     [Fact]
