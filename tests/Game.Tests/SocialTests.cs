@@ -101,6 +101,10 @@ public class SocialTests : IDisposable
         UICamera.Notify(last, "OnClick", null);
         UICamera.Notify(last, "OnClick", null);
         Assert.Equal("1/2|Dan", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+        UICamera.Notify(group.transform.Find("BtnTopRight").gameObject, "OnClick", null);
+        Assert.Equal("2/2|Ivy", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
+        UICamera.Notify(group.transform.Find("BtnTopLeft").gameObject, "OnClick", null);
+        Assert.Equal("1/2|Dan", group.PageNum.text + "|" + group.Apply_List[0].labName.text);
     }
 
     [Fact]
@@ -299,6 +303,12 @@ public class SocialTests : IDisposable
         Assert.Equal("HP +500\nAttack +250", panel.labTotalProperty.text);
         Assert.True(panel.wearingItemList[1].medalObj.activeSelf);
         Assert.False(panel.btnWear.activeSelf);
+
+        // A tap on slot 1 shows the detail of medal 2, worn there.
+        UICamera.Notify(panel.detailObj.transform.Find("BtnHideDetail").gameObject, "OnClick", null);
+        UICamera.Notify(panel.wearingItemList[0].gameObject, "OnClick", null);
+        Assert.True(panel.detailObj.activeSelf);
+        Assert.Equal("Attack +150", panel.labProperty.text);
     }
 
     [Fact]
