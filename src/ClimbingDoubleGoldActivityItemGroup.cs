@@ -14,6 +14,7 @@ public class ClimbingDoubleGoldActivityItemGroup : AbsActivityItemGroup
 
     public override void Init()
     {
+        ArenaPanel.Button(gameObject, "BtnGo").onClick = go => ToGuanka();
     }
 
     public override void Refresh()

@@ -27,6 +27,10 @@ public class DaojuYuekaItemGroup : AbsActivityItemGroup
 	{
 		// Pool of reward item views built under the inherited grid.
 		itemListPool.Init(Config.RewardItem, 1, grid.gameObject);
+		// The prefab's buttons: the claim button's collider, the claim and buy clicks.
+		buttonClaim.gameObject.AddComponent<BoxCollider>();
+		UIEventListener.Get(buttonClaim.gameObject).onClick = go => GetReward();
+		UIEventListener.Get(buttonBuy).onClick = go => ToRurchase();
 	}
 	
 	public override void Refresh()

@@ -15,6 +15,7 @@ public class EenergyHalvedItemActivityItemGroup : AbsActivityItemGroup
 
     public override void Init()
     {
+        ArenaPanel.Button(gameObject, "BtnGo").onClick = go => ToGuanka();
     }
 
     public override void Refresh()

@@ -9,6 +9,7 @@ public class GuankaDoubleGoldActivityItemGroup : AbsActivityItemGroup
 
     public override void Init()
     {
+        ArenaPanel.Button(gameObject, "BtnGo").onClick = go => ToGuanka();
     }
 
     public override void Refresh()

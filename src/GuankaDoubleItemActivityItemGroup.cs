@@ -9,6 +9,7 @@ public class GuankaDoubleItemActivityItemGroup : AbsActivityItemGroup
 
     public override void Init()
     {
+        ArenaPanel.Button(gameObject, "BtnGo").onClick = go => ToGuanka();
     }
 
     public override void Refresh()

@@ -5,6 +5,7 @@ public class HongBaoActivityItemGroup : AbsActivityItemGroup
 {
     public override void Init()
     {
+        ArenaPanel.Button(gameObject, "BtnGo").onClick = go => ToGuanka();
     }
 
     public override void Refresh()

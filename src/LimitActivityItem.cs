@@ -16,6 +16,11 @@ public class LimitActivityItem : MonoBehaviour, IItemValue
 
     private LimitActivityData data;
 
+    void Start()
+    {
+        UIEventListener.Get(claimBtn).onClick = go => OnClaim();
+    }
+
     public void SetIndex(int index)
     {
         if (oddBg != null)

@@ -59,6 +59,7 @@ public class LimitActivityPanel : BasePanel
 		// The limited shop's sub-view, which the panel's prefab held as a child.
 		if (activityItemGroupList.Count == 0)
 			activityItemGroupList.Add (NGUITools.AddChild (activityParent, Resources.Load<GameObject> ("LimitShopActivityItemGroup")).GetComponent<AbsActivityItemGroup> ());
+		ArenaPanel.Button (gameObject, "BtnClose").onClick = go => OnClose ();
 
 		// Groups created earlier by GetActivityItemGroup are re-initialised here; on a fresh panel
 		// the list is empty.

@@ -45,6 +45,7 @@ public class SchoolPanel : BasePanel
         captainItemPool.Init(Config.CaptainRecruitedItem, 1, recruitedCaptainGrid.gameObject);
         sailorItemPool.Init(Config.SailorRecruitedItem, 1, recruitedSailorGrid.gameObject);
         addCaptainTip.gameObject.SetActive(false);
+        UIEventListener.Get(addCaptainTip.recruitButton).onClick = delegate { addCaptainTip.OnRecruitCaptain(); };
         captainRecordItemGroup.Init();
         for (int i = 0; i < lightenItemList.Count; i++)
         {

@@ -293,8 +293,11 @@ public class TipManager : MonoBehaviour
         CatchCapOrSailorTip tip = AddTip<CatchCapOrSailorTip>("CatchCapOrSailorTip");
         if (tip != null)
         {
+            // The share and detail buttons; SetItem starts the tip's animation, whose event PlayAni plays the captain's or sailor's part.
+            UIEventListener.Get(tip.btn_share).onClick = go => tip.Share();
+            ArenaPanel.Button(tip.gameObject, "BtnShow").onClick = go => tip.Show();
             tip.SetItem(data);
-            tip.Show();
+            tip.PlayAni();
         }
     }
 

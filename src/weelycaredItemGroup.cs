@@ -65,6 +65,9 @@ public class WeelyCaredItemGroup : AbsActivityItemGroup {
 
 	public override void Init ()
 	{
+		// The prefab's take and renew buttons.
+		UIEventListener.Get(GetBtn).onClick = go => GetReward();
+		UIEventListener.Get(RurchaseBtn).onClick = go => ToRurchase();
 		return;
 	}
 

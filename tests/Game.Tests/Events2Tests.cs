@@ -135,4 +135,38 @@ public class Events2Tests : IDisposable
         Assert.True(GameManager.IsChongZhi);
         GameManager.IsChongZhi = false;
     }
+
+    [Fact]
+    public void TheItemAndWeekCardsAreTakenOnceAndTheWeekCardIsBoughtThroughBilling()
+    {
+        StartTests.InGame();
+        ActivityTests.Loaded();
+        GameManager.GetInstance().StartCoroutine(ActivityTests.Activities().ShowActivityPanel(ActivityController.ActivityPanelType.ZCG, ActivityType.NULL));
+        Assert.True(StartTests.RunUntil(() => ActivityPanel.GetInstance() != null, 50));
+        ActivityPanel panel = ActivityPanel.GetInstance();
+        MsgDispatcher.Dispatch(5662, ActivityTests.Body((byte)2, (byte)ActivityType.WEEK_ITEM_CARD, (byte)ActivityType.Diamond_Weekly_Cared));
+        Assert.True(StartTests.RunUntil(() => panel.openItemListPool.GetItemList().Count == 2, 50));
+        panel.OnClickActivity(panel.openItemListPool.GetItemList()[0]);
+        DaojuYuekaItemGroup items = (DaojuYuekaItemGroup)panel.GetActivityItemGroup(ActivityType.WEEK_ITEM_CARD);
+        // The item week card: 3 days left, not taken; the diamond week card: 5 days left, not taken. A take answers taken.
+        server = new GameServer("connect 6256 b:70 s:3 b:0 b:2 f:8 b:1 b:1 s:1 i:20\n6255 6256 b:70 s:2 b:1 b:2 f:8 b:1 b:1 s:1 i:20\n" +
+            "connect 6254 b:100 s:5 b:0 i:50\n6253 6254 b:100 s:4 b:1 i:50");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => items.labButton.text == "Claim", 200));
+        UICamera.Notify(items.buttonClaim.gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => items.labButton.text == "Claimed", 200));
+        Assert.False(items.buttonClaim.GetComponent<BoxCollider>().enabled);
+
+        panel.OnClickActivity(panel.openItemListPool.GetItemList()[1]);
+        WeelyCaredItemGroup week = (WeelyCaredItemGroup)panel.GetActivityItemGroup(ActivityType.Diamond_Weekly_Cared);
+        UICamera.Notify(week.GetBtn, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => week.EndBtn.activeSelf, 200));
+        Assert.False(week.GetBtn.activeSelf);
+        // 4 days left: renewed through the store's billing (which answers unpaid).
+        GameManager.IsChongZhi = false;
+        UICamera.Notify(week.RurchaseBtn, "OnClick", null);
+        Assert.True(GameManager.IsChongZhi);
+        GameManager.IsChongZhi = false;
+    }
 }

@@ -85,6 +85,33 @@ public class LimitActivityTests : IDisposable
     }
 
     [Fact]
+    public void AGoalRowClaimsAndAnEventPagesGoOpensTheStageMap()
+    {
+        LimitActivityPanel panel = Open(7200);
+        server = new GameServer("6203 6204 s:1");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        StartTests.RunUntil(() => false, 1);
+        // The single recharge's goal row.
+        UICamera.Notify(panel.grid.GetComponentsInChildren<LimitActivityButtonItem>()[1].gameObject, "OnClick", null);
+        LimitActivityItem row = null;
+        Assert.True(StartTests.RunUntil(() => (row = panel.activityGrid.GetComponentsInChildren<LimitActivityItem>().FirstOrDefault()) != null && row.claimBtn.activeSelf, 50));
+        UICamera.Notify(row.claimBtn, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => row.claimedObj.activeSelf, 200));
+        Assert.False(row.claimBtn.activeSelf);
+
+        // Double drops (51): its page's go.
+        MsgDispatcher.Dispatch(MsgType.MT_RESP_LIMIT_ACTIVITY_LIST, ActivityTests.Body((byte)1,
+            (byte)51, (ushort)4, "5-1", "5-8", (byte)7, 0, 0, (byte)0, (byte)0, (byte)0, 7200, (byte)0));
+        UICamera.Notify(panel.grid.GetComponentsInChildren<LimitActivityButtonItem>()[0].gameObject, "OnClick", null);
+        Transform go = null;
+        Assert.True(StartTests.RunUntil(() => (go = panel.activityParent.transform.Find("51Activity(Clone)/BtnGo")) != null && go.gameObject.activeInHierarchy, 50));
+        UICamera.Notify(go.gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is GuankaMapPanel, 50));
+    }
+
+    [Fact]
     public void OnlyAGiftBagActivityCarriesATitleAndText()
     {
         StartTests.InGame();

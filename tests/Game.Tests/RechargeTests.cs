@@ -51,8 +51,8 @@ public class RechargeTests
         Player player = Game(0);
         ChongZhiPanel panel = Panel();
         Assert.Equal("60 Diamonds $1", panel.priceLabels[0].text);
-        Assert.Equal("Week Card $2", panel.priceLabels[3].text);
-        Assert.False(panel.buyButtons[4].activeSelf);
+        Assert.Equal("Week Card $2", panel.priceLabels[5].text);
+        Assert.False(panel.buyButtons[6].activeSelf);
         Assert.Equal("The payment was not completed", Buy(panel, 1, "/order O-1"));
         Assert.Equal(2, ((ChongZhiController)player.GetHandler(HandlerType.ChongZhi)).indexid);
         Assert.Equal(100, player.Diamond);
