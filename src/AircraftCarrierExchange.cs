@@ -78,6 +78,7 @@ public class AircraftCarrierExchange : MonoBehaviour
         ArenaPanel.Button(gameObject, "BtnAdd").onClick = go => AddNum();
         ArenaPanel.Button(gameObject, "BtnSub").onClick = go => SubNum();
         ArenaPanel.Button(gameObject, "BtnMax").onClick = go => MaxNum();
+        ArenaPanel.Button(gameObject, "BtnExchange").onClick = go => OnExchange();
         EventDelegate.Add(silderNum.onChange, OnVlueChange);
     }
 

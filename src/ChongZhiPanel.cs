@@ -34,6 +34,7 @@ public class ChongZhiPanel : BasePanel
         }
         UIEventListener.Get(btnVip).onClick = go => ShowVipPanel();
         UIEventListener.Get(btnChongZhi).onClick = go => ShowChongZhiPanel();
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
         ShowProvider(new List<string>());
         yield return GameManager.GetInstance().StartCoroutine(base.Init());
     }

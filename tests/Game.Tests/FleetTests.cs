@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using GameClientNet;
 using Util;
 using Xunit;
 
@@ -119,6 +122,22 @@ public class FleetTests
         Assert.Equal("1", exchange.numLabel.text);
         UICamera.Notify(exchange.transform.Find("BtnMax").gameObject, "OnClick", null);
         Assert.Equal("2|2", exchange.numLabel.text + "|" + exchange.getCountLabel.text);
+        // The exchange asks for two exchanges' pages (11723: item id, pages).
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        try
+        {
+            TcpClient c = ArenaTests.Connect(server);
+            UICamera.Notify(exchange.transform.Find("BtnExchange").gameObject, "OnClick", null);
+            ByteBuffer sent = new ByteBuffer(ArenaTests.Read(c, 10));
+            ushort len, id; short item; int pages;
+            sent.ReadUInt16(out len); sent.ReadUInt16(out id); sent.ReadInt16(out item); sent.ReadInt32(out pages);
+            Assert.Equal("11723 2002 20", id + " " + item + " " + pages);
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
     }
 
     [Fact]

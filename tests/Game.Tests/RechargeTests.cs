@@ -174,7 +174,7 @@ public class RechargeTests
         {
             UICamera.Notify(button(), "OnClick", null);
             Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is ChongZhiPanel, 50));
-            PanelManager.GetInstance().ShowPreviousWindow();
+            UICamera.Notify(PanelManager.GetInstance().GetCurrentPanel().transform.Find("BtnClose").gameObject, "OnClick", null);
             Assert.True(StartTests.RunUntil(() => !(PanelManager.GetInstance().GetCurrentPanel() is ChongZhiPanel) && TipPay.GetInstance() == null, 50));
         }
     }
