@@ -187,6 +187,12 @@ public class TipManager : MonoBehaviour
         {
             if (target is string)
             {
+                if ((string)target == Config.ShopPanel)
+                {
+                    // The shop's goods are asked for first, as its other openers do.
+                    ShopAction.GetInstance().ApplyShopList(1);
+                    ShopAction.GetInstance().GetPlayerGoods();
+                }
                 PanelManager.GetInstance().ShowPanel((string)target);
             }
             else if (target is Component)
