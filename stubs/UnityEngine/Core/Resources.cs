@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources (files under Assets/Resources, prefabs made from MonoBehaviour types) and TextAsset.
 // A prefab file (<path>.prefab) in its plainest form: the first line names the root's MonoBehaviour, each further
-// line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size).
+// line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size); "field inactive"
+// makes that part (or each part of that list) start inactive, as the prefab held it until the code shows it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,14 +104,19 @@ namespace UnityEngine
             {
                 prefab = new GameObject(last);
                 Component root = prefab.AddComponent(type);
+                List<FieldInfo> inactive = new List<FieldInfo>();
                 for (int i = 1; i < lines.Length; i++)
                 {
                     string[] kv = lines[i].Trim().Split(new[] { ' ' }, 2);
                     if (kv.Length < 2) continue;
                     FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    f.SetValue(root, Value(f.FieldType, kv[1]));
+                    if (kv[1] == "inactive") inactive.Add(f);
+                    else f.SetValue(root, Value(f.FieldType, kv[1]));
                 }
                 Fill(root, 1);
+                foreach (FieldInfo f in inactive)
+                    foreach (object part in f.GetValue(root) as IList ?? new[] { f.GetValue(root) })
+                        (part as GameObject ?? ((Component)part).gameObject).SetActive(false);
             }
             finally { EngineLoop.buildingAssets--; }
             prefabs[path] = prefab;
