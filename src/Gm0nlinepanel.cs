@@ -92,6 +92,7 @@ public class Gm0nlinepanel : BasePanel {
 		ArenaPanel.Button(gameObject, "BtnAsk").onClick = go => submitQuestions();
 		ArenaPanel.Button(gameObject, "BtnReply").onClick = go => questionAnswer();
 		ArenaPanel.Button(askPanel, "BtnSend").onClick = go => send();
+		ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
 		// Reloads the hint text in case Init runs before Start has set it.
 		if(string.IsNullOrEmpty (strd))
 		{

@@ -26,6 +26,8 @@ public class LoginPanel : BasePanel
     {
         UIEventListener.Get(BtnLogin).onClick = delegate { OnLoginClick(); };
         UIEventListener.Get(BtnRegister).onClick = delegate { OnRegClick(); };
+        ArenaPanel.Button(gameObject, "BtnServer").onClick = go => Server();
+        loginPassword.inputType = UIInput.InputType.Password;
         // The server choice is the prefab's popup list.
         if (selectCommunity.GetComponent<UIPopupList>() == null) selectCommunity.AddComponent<UIPopupList>();
         EventDelegate.Add(selectCommunity.GetComponent<UIPopupList>().onChange, OnSelectionChange);

@@ -35,6 +35,8 @@ public class ServersPanel : BasePanel
         allPool.Init(Config.ServerItem, TotalLastLoginServer, lastLoginServers.gameObject);
         SeletServerPool.Init(Config.ServerBTItem, TotalLastLoginServer, allServers.gameObject);
         ArenaPanel.Button(gameObject, "BtnRefresh").onClick = go => CurRefresh();
+        ArenaPanel.Button(gameObject, "BtnBack").onClick = go => OnBack();
+        ArenaPanel.Button(gameObject, "BtnEnter").onClick = go => EnterIn();
 
         ServerInfo info = AccountControl.GetInstance().GetServerInfo(AccountControl.GetInstance().currentServerId);
         if (info != null)

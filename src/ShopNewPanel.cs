@@ -72,6 +72,7 @@ public class ShopNewPanel : BasePanel
         UIEventListener.Get(refreshObj).onClick = delegate { ShowRefreshTips(); };
         UIEventListener.Get(refreshTips).onClick = delegate { OnRefresh(); };
         ArenaPanel.Button(refreshTips, "BtnCancel").onClick = go => HideRefreshTips();
+        EventDelegate.Add(toggle.onChange, OnCheckToggle);
         yield break;
     }
 

@@ -1,6 +1,7 @@
 // The host: stands in for Unity running the game on a device. It makes the scene's objects, starts the
 // login and game server stand-ins on loopback, runs frames, and reads the user's actions from standard input:
-// click PATH, type PATH TEXT, show NAME, wait SECONDS, screen, quit (PATH: a path from a root, NAME or NAME:N).
+// click PATH, type PATH TEXT, key KEY (a device key, e.g. escape: the back key), show NAME, wait SECONDS, screen, quit
+// (PATH: a path from a root, NAME or NAME:N).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -126,6 +127,12 @@ public static class Program
             case "show":
                 PanelManager.GetInstance().ShowPanel(parts[1]);
                 break;
+            case "key":
+                // Down for one frame, as a press is.
+                Input.pressed = (KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true);
+                Frame();
+                Input.pressed = KeyCode.None;
+                break;
             case "click":
             case "type":
                 GameObject go = Find(parts[1]);
@@ -147,7 +154,7 @@ public static class Program
                 }
                 break;
             default:
-                Console.WriteLine("commands: click PATH, type PATH TEXT, show NAME, wait SECONDS, screen, quit");
+                Console.WriteLine("commands: click PATH, type PATH TEXT, key KEY, show NAME, wait SECONDS, screen, quit");
                 break;
         }
         return true;
@@ -220,7 +227,7 @@ public static class Program
         UIInput input = t.GetComponent<UIInput>();
         if (input != null)
         {
-            sb.Append(" <").Append(input.value).Append('>');
+            sb.Append(" <").Append(input.inputType == UIInput.InputType.Password ? new string('*', input.value.Length) : input.value).Append('>');
         }
         UIPopupList popup = t.GetComponent<UIPopupList>();
         if (popup != null)

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Screen, SystemInfo, Input and KeyCode (no screen, nothing pressed).
+// Stand-in for the Unity engine: Screen, SystemInfo, Input and KeyCode (no screen, nothing pressed but the key the host
+// presses for one frame).
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -28,11 +29,13 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool anyKey { get { return false; } }
+        // The device key a person presses: the host sets it for one frame.
+        public static KeyCode pressed = KeyCode.None;
+        public static bool anyKey { get { return pressed != KeyCode.None; } }
         public static int touchCount { get { return 0; } }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKey(KeyCode key) { return key != KeyCode.None && key == pressed; }
+        public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == pressed; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
     }
