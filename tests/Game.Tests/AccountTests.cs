@@ -151,6 +151,7 @@ public class AccountTests : IDisposable
         LoginPanel loginPanel = Open<LoginPanel>(Config.LoginPanel);
         loginPanel.loginName.value = "cap";
         loginPanel.loginPassword.value = "bad";
+        Assert.Equal("***", loginPanel.loginPassword.label.text);
         Click(loginPanel.BtnLogin);
         Assert.True(StartTests.RunUntil(() => Tip() == "Wrong account or password"));
         Assert.NotNull(Panel<LoginPanel>(Config.LoginPanel));

@@ -125,6 +125,13 @@ public class BackpackTests : IDisposable
         Click(page.goldBoxItem, "BtnOpenAll");
         Assert.Equal("Boxes open at level 16", UnityEngine.Object.FindObjectOfType<FloatTip>().contentLabel.text);
         Assert.Equal("x2", page.goldBoxItem.labBoxCount.text);
+        // The offer's OK opens the shop with its goods.
+        server = new GameServer("11901 11902 b:4 t:Guild b:12 b:0 b:9 i:20 b:1 b:1 i:101 i:1");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        Click(GameObject.Find("ConfirmTip").transform, "BtnOk");
+        Assert.True(StartTests.RunUntil(() => GameObject.Find("ShopNewPanel")?.GetComponentInChildren<ShopGoodsItem>()?.labName.text == "Repair Kit"));
     }
 
     [Fact]

@@ -151,6 +151,7 @@ public class OptionsTests : IDisposable
             PanelManager.GetInstance().ShowPanel("Gm0nlinepanel");
             Gm0nlinepanel panel = null;
             Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as Gm0nlinepanel) != null));
+            Assert.DoesNotContain(panel.myasklist, r => r.gameObject.activeSelf);
             // No sends known yet: nothing goes.
             UICamera.Notify(panel.askPanel.transform.Find("BtnSend").gameObject, "OnClick", null);
             Assert.Equal("No questions left today", Tip());
@@ -181,10 +182,12 @@ public class OptionsTests : IDisposable
     }
 
     [Fact]
-    public void TheExitDialogOpensOnTheBackKeysCallAndItsOkQuits()
+    public void TheExitDialogOpensOnTheBackKeyAndItsOkQuits()
     {
         StartTests.InGame();
-        GameManager.GetInstance().ShowExit();
+        Input.pressed = KeyCode.Escape;
+        EngineLoop.Step();
+        Input.pressed = KeyCode.None;
         ExitAppliton exit = null;
         Assert.True(StartTests.RunUntil(() => (exit = ExitAppliton.GetInstance()) != null));
         try

@@ -77,6 +77,18 @@ public class ShareMissionTests : IDisposable
     }
 
     [Fact]
+    public void TheArenaMissionsGoNamesWhatOpensTheArena()
+    {
+        ShareMissionPanel panel = Open();
+        Assert.True(StartTests.RunUntil(() => ConstructionPool.GetOpenInfo(4) != null));
+        // The arena's building, closed.
+        MsgDispatcher.Dispatch(42302, new ByteBuffer(new byte[] { 1, 4, 1, 0, 0, 0, 0, 0, 0, 0, 0 }));
+        EngineLoop.Step();
+        UICamera.Notify(Row(panel, 1).gotoBT, "OnClick", null);
+        Assert.Equal("The arena opens when the War Center is built.", TipManager.GetInstance().panelObj.GetComponentInChildren<FloatTip>().contentLabel.text);
+    }
+
+    [Fact]
     public void AnUnfinishedMissionSetCannotBeClaimed()
     {
         ShareMissionPanel panel = Open();

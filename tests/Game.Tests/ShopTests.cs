@@ -33,6 +33,7 @@ public class ShopTests : IDisposable
         PanelManager.GetInstance().ShowPanel(Config.ShopPanel);
         ShopNewPanel panel = null;
         Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.ShopPanel) as ShopNewPanel) != null && panel.gameObject.activeInHierarchy));
+        Assert.False(panel.refreshTips.activeSelf);
         UICamera.Notify(panel.tabGuild, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => P().guildPoint == 120 && Items(panel).Length == 2));
         return panel;
@@ -53,6 +54,7 @@ public class ShopTests : IDisposable
         Assert.True(StartTests.RunUntil(() => Items(panel).Length == 1));
         Assert.Equal(70, P().guildPoint);
         Assert.Equal(1, ((BackpackController)P().GetHandler(HandlerType.Backpack)).GetData(101).num);
+        Assert.Equal("Repair Kit", ((BackpackController)P().GetHandler(HandlerType.Backpack)).GetData(101).GetInfo().name);
         Assert.Equal("Gold Chest", Items(panel)[0].labName.text);
 
         // The refresh asks first: cancelled, then confirmed.
