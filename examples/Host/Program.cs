@@ -142,7 +142,10 @@ public static class Program
                 }
                 else if (parts[0] == "click")
                 {
-                    UICamera.Notify(go, "OnClick", null);
+                    // A tap reaches no object whose collider the code turned off, as NGUI's camera casts on colliders.
+                    Collider collider = go.GetComponent<Collider>();
+                    if (collider != null && !collider.enabled) Console.WriteLine("not clickable " + parts[1]);
+                    else UICamera.Notify(go, "OnClick", null);
                 }
                 else if (go.GetComponent<UIPopupList>() != null)
                 {
