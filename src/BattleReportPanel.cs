@@ -19,6 +19,7 @@ public class BattleReportPanel : BasePanel
     public override IEnumerator Init()
     {
         captainItemPool.Init(Config.CaptainExpItem, 1, captainGrid.gameObject);
+        ArenaPanel.Button(gameObject, "BtnExit").onClick = go => OnClose();
         yield break;
     }
 
@@ -43,5 +44,13 @@ public class BattleReportPanel : BasePanel
     public void OnClose()
     {
         ReturnBack();
+    }
+
+    /// <summary>
+    /// Leaving the report leaves the battle, as the balance panels do.
+    /// </summary>
+    public override void ReturnBack()
+    {
+        (GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE) as BattleController).ChangeScene();
     }
 }

@@ -85,6 +85,7 @@ public class CaptainRankItem : MonoBehaviour, IItemValue
         Officer nextInfo = new Officer();
 
         nextInfo.infoId = captain.infoId;
+        nextInfo.level = captain.level;
 
 
         if (captain.IsLearnEnable)

@@ -352,6 +352,8 @@ public class CrossNationUnionWarAction : IAction
         readBytes.ReadInt32(out recover);
         controller.plunderToken = token;
         controller.plunderTokenRecoverTime.currentTimeByDouble = recover;
+        // The fight is over: back to the union's islands (BattleController.ChangeSceneE).
+        (GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE) as BattleController).ChangeScene();
     }
 
     public void ApplyResetFightCDTime()

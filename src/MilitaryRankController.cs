@@ -254,5 +254,7 @@ public class MilitaryRankController : IHandler, IAction
         rankSelfData.militaryRank = militaryRankData.militaryRankType;
         rankSelfData.playerRanking = militaryRankData.ranking;
         rankSelfData.currentExploit = militaryRankData.exploit;
+        // The fight is over: back to the ladder (BattleController.ChangeSceneE).
+        (GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE) as BattleController).ChangeScene();
     }
 }

@@ -28,6 +28,7 @@ public class MilitaryRankPanel : BasePanel
     {
         enemyItemPool.Init("MilitaryPlayerItem", 0, enemyGrid.gameObject);
         ArenaPanel.Button(spyTipObj, "BtnCloseSpy").onClick = go => OnCloseSpyTip();
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
         return base.Init();
     }
 

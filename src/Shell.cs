@@ -44,7 +44,7 @@ public class Shell : MonoBehaviour
 
     void Update()
     {
-        if (target == null || isDamage)
+        if (target == null || isDamage || BattleController.gameState != FightStatus.Battle)
             return;
         float step = Mathf.Max(speed.magnitude, 100f) * Time.deltaTime;
         transform.position = Vector3.MoveTowards(transform.position, target.transform.position, step);

@@ -150,6 +150,11 @@ public class ShipFactoryAction : IAction
         if (controller.selectFactoryData != null)
         {
             controller.selectFactoryData.fightTime = left;
+            // A won level can be swept from now on (BattleShipFactoryData.IsCanSaoDang).
+            if (result.isWin)
+            {
+                UnityEngine.PlayerPrefs.SetInt(GameManager.GetInstance().GetPlayer().id + "BattleShipFactory" + controller.selectFactoryData.level, 1);
+            }
         }
         controller.OnApplyEndFactoryFight(result);
     }
