@@ -101,6 +101,18 @@ public class ArenaTests
         }
     }
 
+    // During the cooldown a challenge shows the arena's tip instead.
+    [Fact]
+    public void AChallengeDuringTheCooldownShowsItsTip()
+    {
+        StartTests.InGame();
+        MsgDispatcher.Dispatch(5302, Opponents(120, "Ann"));
+        Arena().GetChallengeCdTime().currentTime = 60;
+        Click(OpenArena().arenaPlayerItemGroup.arenaPlayerItemList[0].transform.Find("BtnChallenge").gameObject);
+        Assert.True(StartTests.RunUntil(() => Object.FindObjectOfType<FloatTip>() != null, 100));
+        Assert.Equal("The next challenge is not ready yet", Object.FindObjectOfType<FloatTip>().contentLabel.text);
+    }
+
     // The challenge's end: win flag, diamonds, best ranking, gold, arena points.
     static ByteBuffer End(byte win)
     {

@@ -113,6 +113,34 @@ public class BattleTests
         BattleReportPanel report = null;
         Assert.True(StartTests.RunUntil(() => (report = PanelManager.GetInstance().GetPanel(Config.BattleReportPanel) as BattleReportPanel) != null, 100));
         Assert.False(Battle().IsWin);
+        // The report's exit leaves the battle for the stage map.
+        UICamera.Notify(report.transform.Find("BtnExit").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is GuankaMapPanel, 500));
+    }
+
+    // A military rank fight given up reports its end (46407); the server's answer takes the player back to the
+    // ladder, as the arena's balance panel does.
+    [Fact]
+    public void AMilitaryRankFightEndsBackOnItsPanel()
+    {
+        Fleet();
+        Server.GameServer server = new Server.GameServer("46407 46408 b:2 i:50 i:370");
+        server.Start();
+        try
+        {
+            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
+            // 46406: fight accepted, a robot fleet of one Bulwark.
+            MsgDispatcher.Dispatch(46406, Buf(b => { b.WriteByte(0); b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(20001); }));
+            Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
+            new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is MilitaryRankPanel, 500));
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
     }
 
     [Fact]
@@ -149,5 +177,20 @@ public class BattleTests
         Assert.InRange(num.num, dealt - 1, dealt + 1);
         Assert.Equal(40f, enemy.shipData.rageValue);
         Assert.Equal(10f, self.shipData.rageValue);
+    }
+
+    // A shell in flight stays in the air while the game is paused and lands once it goes on.
+    [Fact]
+    public void AShellInFlightWaitsWhilePaused()
+    {
+        StartStage();
+        Battle().isCanFire = false;
+        WarShip self = ShipController.Instance.GetShips(FightCamp.Self)[0];
+        Shell shell = self.cannons[0].Fire(ShipController.Instance.GetNearestEnemy(self));
+        Battle().StopBattle();
+        StartTests.RunUntil(() => shell.isDamage, 300);
+        Assert.False(shell.isDamage);
+        Battle().ContinueBattle();
+        Assert.True(StartTests.RunUntil(() => shell.isDamage, 600));
     }
 }

@@ -208,6 +208,8 @@ public class CrewTests
         UICamera.Notify(rank.addConsumeCaptainObj.transform.Find("btnCloseAddCaptain").gameObject, "OnClick", null);
         Assert.Equal(2, ((Officer)rank.promoteRankConsumeItemList[2].GetItemValue()).id);
 
+        // The preview is the values the level 5 captain has after the rank-up.
+        string attack = rank.labAttack.text, hp = rank.labHp.text;
         UICamera.Notify(manage.captainOperateItem.btnRankUp, "OnClick", null);
         Assert.Equal(80, player.captainPoint);
         // 42014: captain, learn level, rank, consumed count and ids.
@@ -218,6 +220,8 @@ public class CrewTests
         Assert.Null(Officers(player).GetOfficer(2));
         Assert.Equal(4, ((BackpackController)player.GetHandler(HandlerType.Backpack)).GetData(2001).num);
         Assert.Equal("Sub-lieutenant", rank.labRankName.text);
+        Assert.EndsWith("[00ff00]" + officer.attackProp + "[-]", attack);
+        Assert.EndsWith("[00ff00]" + officer.hpVolumeProp + "[-]", hp);
     }
 
     [Fact]

@@ -261,6 +261,45 @@ public class FleetTests
         Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is DrawBlueMapPanel));
     }
 
+    // A level picked, fought and won: back on the factory its sweep is offered (hidden before a level is picked
+    // and before the win) and lists the server's results.
+    [Fact]
+    public void AWonFactoryLevelOffersItsSweepBackOnTheFactory()
+    {
+        BattleTests.Fleet();
+        UnityEngine.PlayerPrefs.DeleteKey(GameManager.GetInstance().GetPlayer().id + "BattleShipFactory1");
+        Server.GameServer server = new Server.GameServer("11703 11704 b:1\n11705 11706 b:1 b:2 b:1 b:3 s:2001 i:2\n"
+            + "11721 11722 b:0 b:2 b:1 b:3 s:2001 i:2 b:1 b:3 s:2001 i:2");
+        server.Start();
+        try
+        {
+            GameClientNet.NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => GameClientNet.NetManager.GetInstance().Connected, 500));
+            BattleShipFactoryPanel panel = Open<BattleShipFactoryPanel>(Config.BattleShipFactoryPanel);
+            MsgDispatcher.Dispatch(11702, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteByte(3); b.WriteByte(1); }));
+            Assert.False(panel.Btn_SaoDang.activeInHierarchy);
+            UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
+            Assert.False(panel.Btn_SaoDang.activeInHierarchy);
+
+            UICamera.Notify(panel.fightDetialObj.transform.Find("BtnFight").gameObject, "OnClick", null);
+            FactoryFightBalancePanel balance = null;
+            Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetCurrentPanel() as FactoryFightBalancePanel) != null && balance.labResult.text != "", 5000));
+            Assert.Equal("Victory", balance.labResult.text);
+            UICamera.Notify(balance.transform.Find("BtnExit").gameObject, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as BattleShipFactoryPanel) != null
+                && panel.factoryDataList[0].labCount.text == "[00ff00]x2", 500));
+            UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
+            Assert.True(panel.Btn_SaoDang.activeInHierarchy);
+            UICamera.Notify(panel.Btn_SaoDang, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => panel.SweepGrid.GetComponentsInChildren<FactorySweepItem>().Length == 2, 500));
+        }
+        finally
+        {
+            GameClientNet.NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
+    }
+
     [Fact]
     public void SweepResultsShowOneASecondAndTheWindowClosesOnlyAfterTheLast()
     {
