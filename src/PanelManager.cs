@@ -145,6 +145,11 @@ public class PanelManager : MonoBehaviour
 
     private IEnumerator ShowPrevious()
     {
+        // After a scene change (BattleController.ChangeSceneE) nothing is on the way back but the main screen it built.
+        if (history.Count == 0 && currentName != Config.PlayerPanel)
+        {
+            history.Add(Config.PlayerPanel);
+        }
         while (history.Count > 0)
         {
             string previous = history[history.Count - 1];

@@ -135,6 +135,9 @@ public class BattleTests
             Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
             new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
             Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is MilitaryRankPanel, 500));
+            // Its close goes on to the main screen that the way back built.
+            UICamera.Notify(PanelManager.GetInstance().GetCurrentPanel().transform.Find("BtnClose").gameObject, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is PlayerPanel, 100));
         }
         finally
         {
