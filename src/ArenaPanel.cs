@@ -91,6 +91,7 @@ public class ArenaPanel :BasePanel
 		rewardPool.Init(Config.ArenaRewardItem, 0, rewardInfoObj);
 		Button(gameObject, "BtnReward").onClick = go => ShowRewardInfo();
 		Button(rewardInfoObj, "BtnCloseReward").onClick = go => ClosedRewardInfo();
+		Button(gameObject, "BtnBack").onClick = go => OnBack();
 		selfFleet.Init();
 		enemyFleet.Init();
 		arenaPlayerItemGroup.Init();

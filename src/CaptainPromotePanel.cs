@@ -47,6 +47,7 @@ public class CaptainPromotePanel : BasePanel
 		UIEventListener.Get(btnPromote).onClick = delegate { OnPromote(); };
 		UIEventListener.Get(btnCloseAddCaptain).onClick = delegate { OnCloseAddCaptainTip(); };
 		ArenaPanel.Button(disPromoteTip, "btnCloseTip").onClick = go => OnCloseDisPromoteTip();
+		ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
 		foreach (PrometConsumeCaptainItem item in prometConsumeCaptainItemList) UIEventListener.Get(item.gameObject).onClick = delegate { ShowAddCaptainTip(); };
 		for (int i = 0; i < currentDetail.labSkillList.Count; i++) { int index = i; UIEventListener.Get(currentDetail.labSkillList[i].gameObject).onClick = go => ShowOpenSkill(index); }
 		addCaptainObj.SetActive(false);

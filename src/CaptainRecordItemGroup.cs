@@ -46,6 +46,9 @@ public class CaptainRecordItemGroup : AbsActivityItemGroup
 		ArenaPanel.Button(gameObject, "btnGoldRecruit").onClick = go => OnGoldRecruit();
 		ArenaPanel.Button(gameObject, "btnDiamondRecruit").onClick = go => OnDiamondRecruit();
 		ArenaPanel.Button(gameObject, "btnDiamondRecruitTen").onClick = go => OnDiamondRecruit_Ten();
+		ArenaPanel.Button(drawTenPannel, "btnClose").onClick = go => ClosePanel();
+		// What the prefab held: each result tip hidden, with its turn animation, which ClosePanel rewinds.
+		foreach (AddCaptainPieceTip t in tip) { t.gameObject.AddComponent<Animation>(); t.gameObject.SetActive(false); }
 		drawTenPannel.SetActive(false);
 	}
 

@@ -19,6 +19,11 @@ public class CurrencyToDimTip : MonoBehaviour
         }
     }
 
+    void Awake()
+    {
+        UIEventListener.Get(dimLabel.gameObject).onClick = go => PayDim();
+    }
+
     /// <summary>
     /// 兑换货币给钻石窗口
     /// </summary>

@@ -75,6 +75,7 @@ public class MailPanel : BasePanel
 		}
 		ArenaPanel.Button(mailListObj, "BtnChoseAll").onClick = go => ChoseAllMail();
 		ArenaPanel.Button(mailListObj, "BtnGetAll").onClick = go => GetAll();
+		ArenaPanel.Button(MailDetail, "BtnRevenge").onClick = go => OnRevenge();
 		InitList();
 		foreach (GameObject item in Wrap_Mail.GetItemList()) ItemList.Add(item.GetComponent<MailItem>());
 		MailDetail.SetActive(false);

@@ -43,6 +43,7 @@ public class ManagCaptainSailorPanel : BasePanel {
 		ArenaPanel.Button(captainList.gameObject, "BtnPageDown").onClick = delegate { captainList.PageDown(); };
 		ArenaPanel.Button(captainList.gameObject, "BtnCancel").onClick = delegate { captainList.Cancel(); };
 		ArenaPanel.Button(manageSailorsGroup.gameObject, "btnSailorDetail").onClick = delegate { ShowSailorDetials(); };
+		ArenaPanel.Button(gameObject, "BtnReturn").onClick = delegate { OnReturnBack(); };
 		EventDelegate.Add(captainList.Toggle_B.onChange, captainList.SelectB);
 		EventDelegate.Add(captainList.Toggle_C.onChange, captainList.SelectC);
 		EventDelegate.Add(captainList.Toggle_D.onChange, captainList.SelectD);

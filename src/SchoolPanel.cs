@@ -47,6 +47,7 @@ public class SchoolPanel : BasePanel
         addCaptainTip.gameObject.SetActive(false);
         UIEventListener.Get(addCaptainTip.recruitButton).onClick = delegate { addCaptainTip.OnRecruitCaptain(); };
         captainRecordItemGroup.Init();
+        ArenaPanel.Button(gameObject, "BtnClose").onClick = go => OnClose();
         for (int i = 0; i < lightenItemList.Count; i++)
         {
             CaptainLightenItem item = lightenItemList[i];

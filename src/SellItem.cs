@@ -29,6 +29,7 @@ public class SellItem : MonoBehaviour {
         UIEventListener.Get(numLabel.gameObject).onClick = go => AddNum();
         ArenaPanel.Button(gameObject, "BtnSub").onClick = go => SubNum();
         ArenaPanel.Button(gameObject, "BtnMax").onClick = go => MaxNum();
+        EventDelegate.Add(silderNum.onChange, OnVlueChange);
     }
     private BackpackController backpackControler
     {
@@ -48,7 +49,7 @@ public class SellItem : MonoBehaviour {
         this.isHideLine = isHideLine;
         // Reads CurData without a null check, so the backpack must have a current item before this
         // is called.
-        silderNum.numberOfSteps = backpackControler.CurData.num + 1;
+        silderNum.numberOfSteps = backpackControler.CurData.num;
         Show();
     }
     public void Refresh()

@@ -263,6 +263,7 @@ public class TipManager : MonoBehaviour
         AddCaptainPieceTip tip = AddTip<AddCaptainPieceTip>("AddCaptainPieceTip");
         if (tip != null)
         {
+            ArenaPanel.Button(tip.gameObject, "BtnClose").onClick = go => tip.OnClose();
             tip.Refresh(captainInfo, info, count);
         }
     }
@@ -290,6 +291,7 @@ public class TipManager : MonoBehaviour
         AllGoodsDetailTip tip = AddTip<AllGoodsDetailTip>("AllGoodsDetailTip");
         if (tip != null)
         {
+            ArenaPanel.Button(tip.gameObject, "BtnClose").onClick = go => tip.BtnClose();
             tip.SetGoods(goods);
         }
     }

@@ -20,7 +20,7 @@ public class CloseTests
     {
         StartTests.InGame();
         Open(Config.ArenaPanel);
-        foreach (string name in new[] { Config.RankPanel, "ShareMissionPanel", Config.InstitutePanel })
+        foreach (string name in new[] { Config.RankPanel, "ShareMissionPanel", Config.InstitutePanel, Config.SchoolPanel, Config.ManagCaptainSailorPanel })
         {
             BasePanel panel = Open(name);
             if (panel is InstitutePanel institute)
@@ -29,9 +29,20 @@ public class CloseTests
                 Click(institute.projectItemDetails, "BtnCloseDetail");
                 Assert.False(institute.projectItemDetails.gameObject.activeSelf);
             }
-            Click(panel, "BtnClose");
+            Click(panel, panel is ManagCaptainSailorPanel ? "BtnReturn" : "BtnClose");
             Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is ArenaPanel, 200));
         }
+        Click(PanelManager.GetInstance().GetCurrentPanel(), "BtnBack");
+        Assert.True(StartTests.RunUntil(() => !(PanelManager.GetInstance().GetCurrentPanel() is ArenaPanel), 200));
+
+        // A goods detail and a captain piece close from their BtnClose.
+        TipManager.GetInstance().ShowAllGoodsDetailTip(ItemPool.GetBackPackInfo(1001));
+        TipManager.GetInstance().ShowAddCaptainPieceTip(null, ItemPool.GetBackPackInfo(1001), 1);
+        Click(Object.FindObjectOfType<AllGoodsDetailTip>(), "BtnClose");
+        Click(Object.FindObjectOfType<AddCaptainPieceTip>(), "BtnClose");
+        StartTests.RunUntil(() => false, 2);
+        Assert.Null(Object.FindObjectOfType<AllGoodsDetailTip>());
+        Assert.Null(Object.FindObjectOfType<AddCaptainPieceTip>());
 
         // The rating tip: back only closes it, exit marks it rated first.
         TipManager.GetInstance().ShowCommentTip("http://store");

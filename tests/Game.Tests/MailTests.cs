@@ -101,6 +101,25 @@ public class MailTests : IDisposable
     }
 
     [Fact]
+    public void RevengeFromAnAttackMailFightsItsAttacker()
+    {
+        BattleTests.Fleet();
+        server = new GameServer("3001 3002 b:1 b:2 i:4 b:0 l:1 t:2|Raid\n"
+            + "3003 3004 b:2 i:4 b:1 l:1 t:2|Raid t:2|Raid b:0 b:0 b:1 i:901 t:Ann i:5000 i:30\n46405 46406 b:0 b:1 b:1 s:20001");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        PanelManager.GetInstance().ShowPanel(Config.MailPanel);
+        MailPanel panel = null;
+        Assert.True(StartTests.RunUntil(() => (panel = MailPanel.GetInstance()) != null && panel.MailCountLabel.text == "1/50"));
+        UICamera.Notify(panel.mailChannel[1], "OnClick", null);
+        UICamera.Notify(panel.Wrap_Mail.transform.GetChild(0).gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => Mails().CheckMail != null && Mails().CheckMail.AtkID == 901));
+        UICamera.Notify(panel.MailDetail.transform.Find("BtnRevenge").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
+    }
+
+    [Fact]
     public void TabsListTheirOwnMailsAndChoseAllTicksTheListedOnes()
     {
         StartTests.InGame();

@@ -136,6 +136,10 @@ public class WorldBossTests
             b.WriteInt32(0); b.WriteInt32(0); b.WriteStringByInt16(""); b.WriteByte(0); b.WriteInt32(0);
         }));
         Assert.Equal("Fleet Navy", Labels(panel.RankGuildGrid));
+        // Back leaves the rankings for the boss page, and the boss page for the war centre.
+        UICamera.Notify(panel.transform.Find("BtnBack").gameObject, "OnClick", null);
+        UICamera.Notify(panel.transform.Find("BtnBack").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is WarCenterPanel, 200));
     }
 
     // Opened from the war centre as a person does: the info and top-rank replies give the HP; a paid relive
