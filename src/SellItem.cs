@@ -166,9 +166,9 @@ public class SellItem : MonoBehaviour {
     /// </summary>
     public void OnVlueChange()
     {
-        // Inverse of the mapping in AddNum: value 0.5 with num 5 gives (int)(0.5*4)+1 = 3.
-        // Truncation means only a value of exactly 1 reaches num.
-        sellNum = (int)(silderNum.value * 1.0 * (backpackControler.CurData.num - 1)) + 1;
+        // Inverse of the mapping in AddNum: value 0.5 with num 5 gives 0.5*4+1 = 3; rounded, as a float
+        // step such as 23/24 times 24 falls just short of 23.
+        sellNum = Mathf.RoundToInt((float)(silderNum.value * 1.0 * (backpackControler.CurData.num - 1))) + 1;
         RefreshCurNum();
     }
     /// <summary>

@@ -75,6 +75,21 @@ public class BackpackTests : IDisposable
         Assert.True(StartTests.RunUntil(() => panel.Label_Count.text == "3" && GameManager.GetInstance().GetPlayer().gold == 2200));
     }
 
+    [Fact]
+    public void TheSellCountStepsByOneOverALargeStack()
+    {
+        StartTests.InGame();
+        Assert.True(StartTests.RunUntil(() => ItemPool.GetBackPackInfo(2001) != null));
+        MsgDispatcher.Dispatch(1702, Reply(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(25); }));
+        BackpackPanel panel = Open();
+        UICamera.Notify(panel.Btn_Sale, "OnClick", null);
+        SellItem sell = null;
+        Assert.True(StartTests.RunUntil(() => (sell = UnityEngine.Object.FindObjectOfType<SellItem>()) != null));
+        UICamera.Notify(sell.transform.Find("BtnMax").gameObject, "OnClick", null);
+        UICamera.Notify(sell.transform.Find("BtnSub").gameObject, "OnClick", null);
+        Assert.Equal("24", sell.numLabel.text);
+    }
+
     // 3 gold chests, 2 gold boxes, the gold key and a silver box (its key not held), at the level boxes open.
     static void WithBoxes()
     {
