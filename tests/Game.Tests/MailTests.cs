@@ -19,6 +19,14 @@ public class MailTests : IDisposable
         server?.Stop();
     }
 
+    void Serve(string script)
+    {
+        server = new GameServer(script);
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+    }
+
     static MailController Mails() { return (MailController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.MAIL); }
 
     static MailPanel Open()
@@ -41,10 +49,7 @@ public class MailTests : IDisposable
     public void MailboxListsReadsAndCollectsThroughTheServer()
     {
         StartTests.InGame();
-        server = new GameServer(Script);
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        Serve(Script);
         MailPanel panel = Open();
         Assert.True(StartTests.RunUntil(() => panel.MailCountLabel.text == "2/50"));
         Assert.Equal("Welcome gift", Title(panel, 0));
@@ -66,11 +71,8 @@ public class MailTests : IDisposable
     public void CollectAllTakesTheAttachmentsOfEveryRewardMail()
     {
         StartTests.InGame();
-        server = new GameServer("3001 3002 b:3 b:1 i:1 b:0 l:1 t:2|Gift b:1 i:2 b:0 l:2 t:2|Prize b:0 i:3 b:0 l:3 t:2|News\n"
+        Serve("3001 3002 b:3 b:1 i:1 b:0 l:1 t:2|Gift b:1 i:2 b:0 l:2 t:2|Prize b:0 i:3 b:0 l:3 t:2|News\n"
             + "3013 41012 b:2 b:2 i:1500 b:1 i:100\n3013 3002 b:1 b:0 i:3 b:0 l:3 t:2|News");
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
         MailPanel panel = Open();
         Assert.True(StartTests.RunUntil(() => panel.MailCountLabel.text == "3/50"));
 
@@ -104,11 +106,8 @@ public class MailTests : IDisposable
     public void RevengeFromAnAttackMailFightsItsAttacker()
     {
         BattleTests.Fleet();
-        server = new GameServer("3001 3002 b:1 b:2 i:4 b:0 l:1 t:2|Raid\n"
+        Serve("3001 3002 b:1 b:2 i:4 b:0 l:1 t:2|Raid\n"
             + "3003 3004 b:2 i:4 b:1 l:1 t:2|Raid t:2|Raid b:0 b:0 b:1 i:901 t:Ann i:5000 i:30\n46405 46406 b:0 b:1 b:1 s:20001");
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
         PanelManager.GetInstance().ShowPanel(Config.MailPanel);
         MailPanel panel = null;
         Assert.True(StartTests.RunUntil(() => (panel = MailPanel.GetInstance()) != null && panel.MailCountLabel.text == "1/50"));
