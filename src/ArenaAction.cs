@@ -251,6 +251,8 @@ public class ArenaAction : IAction
 		// Buffs are computed with the enemy list as both sides.
 		WarshipController.RefreshSpellBuff(enemyWarshipList, enemyWarshipList);
 		
+		// The reply ends the wait that ApplyChallenge started.
+		LoadingControl.GetInstance().EndLoading(0);
 		arenaController.OnApplyChallenge(enemyWarshipList,isOfflinePlayer);
 	}
 

@@ -175,6 +175,7 @@ public class BattleController : IHandler
                 if (IsWin == false)
                 {
                     GuankaController gkController = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA) as GuankaController;
+                    gkController.captainExp = 0;
                     PanelManager.GetInstance().ShowPanel(Config.BattleReportPanel, false, true);
                 }
                 else
@@ -1271,6 +1272,8 @@ public class BattleController : IHandler
     {
         ShipController.Instance.ChangeGameState(FightStatus.Battle);
         this.remainingTime.Stop = false;
+        // Time.time ran on through the pause: every ship reloads from now.
+        ReSetCannonTime();
     }
 
     public void ClearShipDamage()

@@ -88,6 +88,11 @@ public class BattleTests
     static void StartStage()
     {
         Fleet();
+        FightStage();
+    }
+
+    static void FightStage()
+    {
         ((GuankaController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA)).StartGuanka(1);
         Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle && Battle().isCanFire, 300));
     }
@@ -104,15 +109,19 @@ public class BattleTests
         Assert.Equal(3, ((GuankaController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA)).StarNum);
     }
 
+    // A loss gains no captain exp, whatever the last won stage's reply (43004) gave.
     [Fact]
     public void GivingUpFromThePauseMenuIsALoss()
     {
-        StartStage();
+        Fleet();
+        MsgDispatcher.Dispatch(43004, Buf(b => { b.WriteInt16(1); b.WriteByte(0); b.WriteInt32(50); b.WriteInt32(20); b.WriteByte(0); b.WriteByte(0); }));
+        FightStage();
         new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
         Assert.Equal(FightStatus.End, BattleController.gameState);
         BattleReportPanel report = null;
         Assert.True(StartTests.RunUntil(() => (report = PanelManager.GetInstance().GetPanel(Config.BattleReportPanel) as BattleReportPanel) != null, 100));
         Assert.False(Battle().IsWin);
+        Assert.Equal(0, ((GuankaController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA)).captainExp);
         // The report's exit leaves the battle for the stage map.
         UICamera.Notify(report.transform.Find("BtnExit").gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is GuankaMapPanel, 500));
@@ -195,5 +204,20 @@ public class BattleTests
         Assert.False(shell.isDamage);
         Battle().ContinueBattle();
         Assert.True(StartTests.RunUntil(() => shell.isDamage, 600));
+    }
+
+    // A ship that fired before a pause reloads from the resume: the paused time is no reload.
+    [Fact]
+    public void AfterAPauseShipsReloadFromTheResume()
+    {
+        StartStage();
+        WarShip self = ShipController.Instance.GetShips(FightCamp.Self)[0];
+        Assert.True(StartTests.RunUntil(() => self.shipData.IsAttack, 600));
+        Battle().StopBattle();
+        StartTests.RunUntil(() => false, 150);
+        Battle().ContinueBattle();
+        self.shipData.IsAttack = false;
+        StartTests.RunUntil(() => self.shipData.IsAttack, 10);
+        Assert.False(self.shipData.IsAttack);
     }
 }
