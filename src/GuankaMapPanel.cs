@@ -24,7 +24,17 @@ public class GuankaMapPanel : BasePanel
     {
         instance = this;
         UIEventListener.Get(btnFight).onClick = delegate { Fight(); };
+        // The two tabs are one group: a tap on either keeps one on.
+        normalToggle.group = hardToggle.group = 1160;
+        EventDelegate.Add(normalToggle.onChange, delegate { if (UIToggle.current.value) CheckNormal(); });
+        EventDelegate.Add(hardToggle.onChange, delegate { if (UIToggle.current.value) CheckHard(); });
         yield return GameManager.GetInstance().StartCoroutine(base.Init());
+    }
+
+    public override IEnumerator Show()
+    {
+        PlayerTitle.GetInstance().ShowPlayerTitle(false);
+        return base.Show();
     }
 
     public override void Refresh()

@@ -113,9 +113,27 @@ public class BattleTests
         BattleReportPanel report = null;
         Assert.True(StartTests.RunUntil(() => (report = PanelManager.GetInstance().GetPanel(Config.BattleReportPanel) as BattleReportPanel) != null, 100));
         Assert.False(Battle().IsWin);
-        // The report's exit leaves the battle for the stage map.
+        // The report's exit leaves the battle for the stage map, under the top bar the fight hid.
         UICamera.Notify(report.transform.Find("BtnExit").gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is GuankaMapPanel, 500));
+        Assert.True(StartTests.RunUntil(() => PlayerTitle.GetInstance().gameObject.activeSelf, 10));
+    }
+
+    [Fact]
+    public void TheStageMapsTabsKeepOneOn()
+    {
+        Fleet();
+        PanelManager.GetInstance().ShowPanel(Config.GuankaMapPanel);
+        GuankaMapPanel map = null;
+        Assert.True(StartTests.RunUntil(() => (map = GuankaMapPanel.GetInstance()) != null && map.gameObject.activeSelf, 100));
+        UICamera.Notify(map.hardToggle.gameObject, "OnClick", null);
+        Assert.True(map.hardToggle.value && !map.normalToggle.value);
+        Assert.Equal(GuankaLevel.Hard, map.curLevel);
+        UICamera.Notify(map.normalToggle.gameObject, "OnClick", null);
+        // A tap on the tab that is on (the guide's "Tap Normal.") keeps it on.
+        UICamera.Notify(map.normalToggle.gameObject, "OnClick", null);
+        Assert.True(map.normalToggle.value && !map.hardToggle.value);
+        Assert.Equal(GuankaLevel.Normal, map.curLevel);
     }
 
     // A military rank fight given up reports its end (46407); the server's answer takes the player back to the
