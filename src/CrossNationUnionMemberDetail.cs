@@ -65,6 +65,7 @@ public class CrossNationUnionMemberDetail : MonoBehaviour {
     void Awake()
     {
         forceCaptureTipObj.SetActive(false);
+        islandFightCDObj.SetActive(false);
         UIEventListener.Get(captureButton).onClick = go => OnCapture();
         ArenaPanel.Button(islandFightCDObj, "BtnForceCapture").onClick = go => OnForceCapture();
         ArenaPanel.Button(forceCaptureTipObj, "BtnConfirmForceCapture").onClick = go => OnConfirmForceCapture();

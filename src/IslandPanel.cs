@@ -20,6 +20,9 @@ public class IslandPanel : MonoBehaviour
     void Awake()
     {
         instance = this;
+        // The menu's cancel window stands beside it on the island, hidden until the menu hands over to it.
+        buildItem.WarningWindow.transform.parent = transform;
+        buildItem.WarningWindow.SetActive(false);
     }
 
     void OnDestroy()

@@ -66,8 +66,12 @@ public class MailPanel : BasePanel
 		instance = this;
 		if (!awardBtn.GetComponent<BoxCollider>()) awardBtn.AddComponent<BoxCollider>();
 		if (!awardGrid.GetComponent<UIGrid>()) awardGrid.AddComponent<UIGrid>();
+		// The detail's parts, as the prefab held them: they show only while a mail is open.
+		foreach (GameObject part in new GameObject[] { awardObj, buttonDelete, revengeButton }) part.transform.parent = MailDetail.transform;
+		awardBtn.transform.parent = awardObj.transform;
 		UIEventListener.Get(awardBtn).onClick = go => GetAward();
 		UIEventListener.Get(buttonDelete).onClick = go => OnDeleteMail();
+		UIEventListener.Get(revengeButton).onClick = go => OnRevenge();
 		foreach (GameObject channel in mailChannel)
 		{
 			if (!channel.GetComponent<UIToggle>()) channel.AddComponent<UIToggle>();
@@ -75,7 +79,6 @@ public class MailPanel : BasePanel
 		}
 		ArenaPanel.Button(mailListObj, "BtnChoseAll").onClick = go => ChoseAllMail();
 		ArenaPanel.Button(mailListObj, "BtnGetAll").onClick = go => GetAll();
-		ArenaPanel.Button(MailDetail, "BtnRevenge").onClick = go => OnRevenge();
 		InitList();
 		foreach (GameObject item in Wrap_Mail.GetItemList()) ItemList.Add(item.GetComponent<MailItem>());
 		MailDetail.SetActive(false);

@@ -88,6 +88,23 @@ public class BaseTests : IDisposable
     }
 
     [Fact]
+    public void CancellingAnUpgradeShowsTheCancelWindowAsTheMenuHides()
+    {
+        Base(300);
+        Dispatch(42304, 1, 102, 30);
+        PanelManager.GetInstance().ShowPanel(Config.PlayerPanel);
+        BuildView view = null;
+        Assert.True(StartTests.RunUntil(() => PlayerPanel.instance != null
+            && (view = PlayerPanel.instance.islandPanel.GetComponentInChildren<BuildView>()) != null));
+        BuildFunctionItem menu = PlayerPanel.instance.islandPanel.buildItem;
+        UICamera.Notify(view.gameObject, "OnClick", null);
+        Assert.False(menu.WarningWindow.activeInHierarchy);
+        UICamera.Notify(menu.Btn_LevelUp, "OnClick", null);
+        Assert.False(menu.gameObject.activeSelf);
+        Assert.True(menu.WarningWindow.activeInHierarchy);
+    }
+
+    [Fact]
     public void ShipyardShowsItsLevelThenAnUpgradeStartsAndFinishesAsTheServerSays()
     {
         Player player = Base(100);

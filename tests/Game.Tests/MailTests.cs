@@ -54,10 +54,14 @@ public class MailTests : IDisposable
         Assert.True(StartTests.RunUntil(() => panel.MailCountLabel.text == "2/50"));
         Assert.Equal("Welcome gift", Title(panel, 0));
         Assert.Equal("Harbour news", Title(panel, 1));
+        // The detail's buttons show only once a mail is open; revenge only on an attack mail.
+        Assert.False(panel.buttonDelete.activeInHierarchy || panel.awardBtn.activeInHierarchy);
 
         UICamera.Notify(panel.Wrap_Mail.transform.GetChild(0).gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => panel.TextLabel.text == "500 gold"));
         Assert.True(panel.MailDetail.activeSelf);
+        Assert.True(panel.awardBtn.activeInHierarchy);
+        Assert.False(panel.revengeButton.activeInHierarchy);
         Assert.Equal("500", panel.awardGrid.transform.GetChild(0).GetComponent<CurrencyOrItem>().numLabel.text);
 
         UICamera.Notify(panel.awardBtn, "OnClick", null);
@@ -114,7 +118,8 @@ public class MailTests : IDisposable
         UICamera.Notify(panel.mailChannel[1], "OnClick", null);
         UICamera.Notify(panel.Wrap_Mail.transform.GetChild(0).gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => Mails().CheckMail != null && Mails().CheckMail.AtkID == 901));
-        UICamera.Notify(panel.MailDetail.transform.Find("BtnRevenge").gameObject, "OnClick", null);
+        Assert.True(panel.revengeButton.activeInHierarchy);
+        UICamera.Notify(panel.revengeButton, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
     }
 

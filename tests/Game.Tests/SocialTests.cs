@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using GameClientNet;
 using Server;
@@ -409,6 +411,29 @@ public class SocialTests : IDisposable
         BattleController battle = (BattleController)p.GetHandler(HandlerType.BATTLE);
         Assert.True(StartTests.RunUntil(() => battle.battleMode == BattleMode.CrossNationUnionWar_Plunder));
         Assert.Equal("Wren", ((CrossNationUnionWarController)p.GetHandler(HandlerType.CrossNationUnionWar)).selectUnionPlayer.PlayerName);
+    }
+
+    [Fact]
+    public void AMembersDetailAsksForItsFleetAndNotTheUnionEachStep()
+    {
+        CrossNationIslandDetailPanel panel = Open<CrossNationIslandDetailPanel>(Config.CrossNationIslandDetailPanel);
+        MsgDispatcher.Dispatch(46302, UnionDetail("2.9"));
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        try
+        {
+            TcpClient c = ArenaTests.Connect(listener);
+            UICamera.Notify(panel.enemyMemberGrid.GetComponentInChildren<CrossNationUnionMemberItem>().gameObject, "OnClick", null);
+            StartTests.RunUntil(() => false, 30);
+            System.Threading.Thread.Sleep(200);
+            // One frame goes out: the holder's fleet (46303), no union detail (46301).
+            byte[] sent = ArenaTests.Read(c, c.Available);
+            Assert.Equal(new[] { sent.Length - 2, 46303 }, new[] { sent[0] | sent[1] << 8, sent[2] | sent[3] << 8 });
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            listener.Stop();
+        }
     }
 
     [Fact]
