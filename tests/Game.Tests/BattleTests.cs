@@ -146,6 +146,36 @@ public class BattleTests
         }
     }
 
+    // A capture fight (46310) given up reports its end (46315); the server's answer takes the player back to the
+    // union's islands, as the attack's and the plunder's do.
+    [Fact]
+    public void ACaptureFightEndsBackOnTheUnionsIslands()
+    {
+        Fleet();
+        CrossNationUnionWarController war = (CrossNationUnionWarController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.CrossNationUnionWar);
+        // The island tapped (IslandDetailItem): union 2.9's island 1, held by NPC pirates.
+        war.selectIsland = new CrossNationIsland { unionId = "2.9", islandId = 1 };
+        war.selectUnionPlayer = new CrossNationUnionPlayer { playerName = "Pirates", isNPC = true };
+        Server.GameServer server = new Server.GameServer("46315 46316 b:0 i:3 i:600");
+        server.Start();
+        try
+        {
+            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
+            // 46310: fight, one Bulwark at full hp.
+            MsgDispatcher.Dispatch(46310, Buf(b => { b.WriteByte(0); b.WriteByte(1); b.WriteUInt16(20001); b.WriteInt32(0);
+                b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteInt32(0); b.WriteByte(0); b.WriteInt32(10000); }));
+            Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
+            new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
+            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is CrossNationIslandDetailPanel, 500));
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
+    }
+
     [Fact]
     public void AShellTakesAttackLessArmourAndASunkShipLeavesTheFight()
     {

@@ -140,6 +140,40 @@ public class FleetTests
         }
     }
 
+    // A blueprint developed (11604: a second left) counts down; at zero the client asks to finish it (11605), and the
+    // developed blueprint's build (11607) brings its ship into the fleet.
+    [Fact]
+    public void ABlueprintDevelopsCountsDownFinishesAndBuildsItsShip()
+    {
+        Player player = LoadedGame();
+        // 42302: the shipyard (id 5) open at row 501, level 1, the level the blueprint (Data/blueprint.xml) needs.
+        MsgDispatcher.Dispatch(42302, Body(b => { b.WriteByte(1); b.WriteByte(5); b.WriteByte(2); b.WriteInt32(501); b.WriteInt32(0); }));
+        Server.GameServer server = new Server.GameServer("11603 11604 s:20002 i:1\n11605 11606 s:20002\n11607 11608 s:20002\n"
+            + "11607 4002 b:1 s:20002 i:0 s:100 b:0 b:0 b:0 i:0 b:0 b:0 b:0");
+        server.Start();
+        try
+        {
+            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
+            ShipBluePrintsPanel panel = Open<ShipBluePrintsPanel>(Config.ShipBluePrints);
+            ShipIconItem item = null;
+            Assert.True(StartTests.RunUntil(() => (item = panel.shipGrid.GetComponentInChildren<ShipIconItem>()) != null, 100));
+            UICamera.Notify(item.Btn_Dev, "OnClick", null);
+            Assert.True(StartTests.RunUntil(() => item.labTime.gameObject.activeSelf && item.Btn_Finish.activeSelf, 500));
+            Assert.True(StartTests.RunUntil(() => item.State_Dev.activeSelf, 500));
+            UICamera.Notify(item.State_Dev, "OnClick", null);
+            UICamera.Notify(panel.buyWindow.transform.Find("BtnSure").gameObject, "OnClick", null);
+            WarshipController ships = (WarshipController)player.GetHandler(HandlerType.WARSHIP);
+            Assert.True(StartTests.RunUntil(() => item.State_Have.activeSelf && ships.GetWarship(20002) != null, 500));
+            Assert.Equal("Raider", ships.GetWarship(20002).shipName);
+        }
+        finally
+        {
+            NetManager.GetInstance().CloseNet();
+            server.Stop();
+        }
+    }
+
     [Fact]
     public void SoulTabShowsEachSoulAtTheServersLevelAgainstItsStarsCap()
     {

@@ -151,6 +151,25 @@ public class SocialTests : IDisposable
         Assert.False(Guild().ApplyJoin(Guild().GuildList[0]));
     }
 
+    // Without a guild, a good name with the founding's gold sends 46001; the answer makes the player its president.
+    [Fact]
+    public void AGoodNameFoundsTheGuildWithThePlayerAsPresident()
+    {
+        GuildPanel panel = Open<GuildPanel>("GuildPanel");
+        server = new GameServer("46001 46002 b:0 i:10 t:Iron%20Fleet b:1");
+        server.Start();
+        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        MsgDispatcher.Dispatch(46008, Body((byte)0));
+        Player p = GameManager.GetInstance().GetPlayer();
+        p.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.GOLD, 500);
+        panel.createGroup.InputName.value = "Iron Fleet";
+        UICamera.Notify(panel.btnCreate, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.guildObj.activeSelf));
+        Assert.Equal("Iron Fleet|Captain:President", panel.labName.text + "|" + Members(panel));
+        Assert.Equal(0, p.GetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.GOLD));
+    }
+
     static ContributionItem[] ConItems(GuildPanel panel) { return panel.conGrid.GetComponentsInChildren<ContributionItem>(); }
 
     [Fact]
