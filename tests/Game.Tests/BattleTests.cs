@@ -6,8 +6,16 @@ using UnityEngine;
 using Util;
 using Xunit;
 
-public class BattleTests
+public class BattleTests : System.IDisposable
 {
+    Server.GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
     static BattleController Battle()
     {
         return (BattleController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.BATTLE);
@@ -151,26 +159,15 @@ public class BattleTests
     public void AMilitaryRankFightEndsBackOnItsPanel()
     {
         Fleet();
-        Server.GameServer server = new Server.GameServer("46407 46408 b:2 i:50 i:370");
-        server.Start();
-        try
-        {
-            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
-            // 46406: fight accepted, a robot fleet of one Bulwark.
-            MsgDispatcher.Dispatch(46406, Buf(b => { b.WriteByte(0); b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(20001); }));
-            Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
-            new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
-            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is MilitaryRankPanel, 500));
-            // Its close goes on to the main screen that the way back built.
-            UICamera.Notify(PanelManager.GetInstance().GetCurrentPanel().transform.Find("BtnClose").gameObject, "OnClick", null);
-            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is PlayerPanel, 100));
-        }
-        finally
-        {
-            NetManager.GetInstance().CloseNet();
-            server.Stop();
-        }
+        server = StartTests.Serve("46407 46408 b:2 i:50 i:370", 500);
+        // 46406: fight accepted, a robot fleet of one Bulwark.
+        MsgDispatcher.Dispatch(46406, Buf(b => { b.WriteByte(0); b.WriteByte(1); b.WriteByte(1); b.WriteUInt16(20001); }));
+        Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
+        new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is MilitaryRankPanel, 500));
+        // Its close goes on to the main screen that the way back built.
+        UICamera.Notify(PanelManager.GetInstance().GetCurrentPanel().transform.Find("BtnClose").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is PlayerPanel, 100));
     }
 
     // A capture fight (46310) given up reports its end (46315); the server's answer takes the player back to the
@@ -183,24 +180,13 @@ public class BattleTests
         // The island tapped (IslandDetailItem): union 2.9's island 1, held by NPC pirates.
         war.selectIsland = new CrossNationIsland { unionId = "2.9", islandId = 1 };
         war.selectUnionPlayer = new CrossNationUnionPlayer { playerName = "Pirates", isNPC = true };
-        Server.GameServer server = new Server.GameServer("46315 46316 b:0 i:3 i:600");
-        server.Start();
-        try
-        {
-            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
-            // 46310: fight, one Bulwark at full hp.
-            MsgDispatcher.Dispatch(46310, Buf(b => { b.WriteByte(0); b.WriteByte(1); b.WriteUInt16(20001); b.WriteInt32(0);
-                b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteInt32(0); b.WriteByte(0); b.WriteInt32(10000); }));
-            Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
-            new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
-            Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is CrossNationIslandDetailPanel, 500));
-        }
-        finally
-        {
-            NetManager.GetInstance().CloseNet();
-            server.Stop();
-        }
+        server = StartTests.Serve("46315 46316 b:0 i:3 i:600", 500);
+        // 46310: fight, one Bulwark at full hp.
+        MsgDispatcher.Dispatch(46310, Buf(b => { b.WriteByte(0); b.WriteByte(1); b.WriteUInt16(20001); b.WriteInt32(0);
+            b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteInt32(0); b.WriteByte(0); b.WriteInt32(10000); }));
+        Assert.True(StartTests.RunUntil(() => BattleController.gameState == FightStatus.Battle, 300));
+        new GameObject("Tips").AddComponent<PauseFightTips>().Exit();
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is CrossNationIslandDetailPanel, 500));
     }
 
     [Fact]

@@ -5,8 +5,16 @@ using GameClientNet;
 using Util;
 using Xunit;
 
-public class FleetTests
+public class FleetTests : System.IDisposable
 {
+    Server.GameServer server;
+
+    public void Dispose()
+    {
+        NetManager.GetInstance().CloseNet();
+        server?.Stop();
+    }
+
     static ByteBuffer Body(System.Action<ByteBuffer> write)
     {
         ByteBuffer b = new ByteBuffer();
@@ -148,30 +156,19 @@ public class FleetTests
         Player player = LoadedGame();
         // 42302: the shipyard (id 5) open at row 501, level 1, the level the blueprint (Data/blueprint.xml) needs.
         MsgDispatcher.Dispatch(42302, Body(b => { b.WriteByte(1); b.WriteByte(5); b.WriteByte(2); b.WriteInt32(501); b.WriteInt32(0); }));
-        Server.GameServer server = new Server.GameServer("11603 11604 s:20002 i:1\n11605 11606 s:20002\n11607 11608 s:20002\n"
-            + "11607 4002 b:1 s:20002 i:0 s:100 b:0 b:0 b:0 i:0 b:0 b:0 b:0");
-        server.Start();
-        try
-        {
-            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected, 500));
-            ShipBluePrintsPanel panel = Open<ShipBluePrintsPanel>(Config.ShipBluePrints);
-            ShipIconItem item = null;
-            Assert.True(StartTests.RunUntil(() => (item = panel.shipGrid.GetComponentInChildren<ShipIconItem>()) != null, 100));
-            UICamera.Notify(item.Btn_Dev, "OnClick", null);
-            Assert.True(StartTests.RunUntil(() => item.labTime.gameObject.activeSelf && item.Btn_Finish.activeSelf, 500));
-            Assert.True(StartTests.RunUntil(() => item.State_Dev.activeSelf, 500));
-            UICamera.Notify(item.State_Dev, "OnClick", null);
-            UICamera.Notify(panel.buyWindow.transform.Find("BtnSure").gameObject, "OnClick", null);
-            WarshipController ships = (WarshipController)player.GetHandler(HandlerType.WARSHIP);
-            Assert.True(StartTests.RunUntil(() => item.State_Have.activeSelf && ships.GetWarship(20002) != null, 500));
-            Assert.Equal("Raider", ships.GetWarship(20002).shipName);
-        }
-        finally
-        {
-            NetManager.GetInstance().CloseNet();
-            server.Stop();
-        }
+        server = StartTests.Serve("11603 11604 s:20002 i:1\n11605 11606 s:20002\n11607 11608 s:20002\n"
+            + "11607 4002 b:1 s:20002 i:0 s:100 b:0 b:0 b:0 i:0 b:0 b:0 b:0", 500);
+        ShipBluePrintsPanel panel = Open<ShipBluePrintsPanel>(Config.ShipBluePrints);
+        ShipIconItem item = null;
+        Assert.True(StartTests.RunUntil(() => (item = panel.shipGrid.GetComponentInChildren<ShipIconItem>()) != null, 100));
+        UICamera.Notify(item.Btn_Dev, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => item.labTime.gameObject.activeSelf && item.Btn_Finish.activeSelf, 500));
+        Assert.True(StartTests.RunUntil(() => item.State_Dev.activeSelf, 500));
+        UICamera.Notify(item.State_Dev, "OnClick", null);
+        UICamera.Notify(panel.buyWindow.transform.Find("BtnSure").gameObject, "OnClick", null);
+        WarshipController ships = (WarshipController)player.GetHandler(HandlerType.WARSHIP);
+        Assert.True(StartTests.RunUntil(() => item.State_Have.activeSelf && ships.GetWarship(20002) != null, 500));
+        Assert.Equal("Raider", ships.GetWarship(20002).shipName);
     }
 
     [Fact]
@@ -341,36 +338,25 @@ public class FleetTests
     {
         BattleTests.Fleet();
         UnityEngine.PlayerPrefs.DeleteKey(GameManager.GetInstance().GetPlayer().id + "BattleShipFactory1");
-        Server.GameServer server = new Server.GameServer("11703 11704 b:1\n11705 11706 b:1 b:2 b:1 b:3 s:2001 i:2\n"
-            + "11721 11722 b:0 b:2 b:1 b:3 s:2001 i:2 b:1 b:3 s:2001 i:2");
-        server.Start();
-        try
-        {
-            GameClientNet.NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-            Assert.True(StartTests.RunUntil(() => GameClientNet.NetManager.GetInstance().Connected, 500));
-            BattleShipFactoryPanel panel = Open<BattleShipFactoryPanel>(Config.BattleShipFactoryPanel);
-            MsgDispatcher.Dispatch(11702, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteByte(3); b.WriteByte(1); }));
-            Assert.False(panel.Btn_SaoDang.activeInHierarchy);
-            UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
-            Assert.False(panel.Btn_SaoDang.activeInHierarchy);
+        server = StartTests.Serve("11703 11704 b:1\n11705 11706 b:1 b:2 b:1 b:3 s:2001 i:2\n"
+            + "11721 11722 b:0 b:2 b:1 b:3 s:2001 i:2 b:1 b:3 s:2001 i:2", 500);
+        BattleShipFactoryPanel panel = Open<BattleShipFactoryPanel>(Config.BattleShipFactoryPanel);
+        MsgDispatcher.Dispatch(11702, Body(b => { b.WriteByte(1); b.WriteByte(1); b.WriteByte(3); b.WriteByte(1); }));
+        Assert.False(panel.Btn_SaoDang.activeInHierarchy);
+        UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
+        Assert.False(panel.Btn_SaoDang.activeInHierarchy);
 
-            UICamera.Notify(panel.fightDetialObj.transform.Find("BtnFight").gameObject, "OnClick", null);
-            FactoryFightBalancePanel balance = null;
-            Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetCurrentPanel() as FactoryFightBalancePanel) != null && balance.labResult.text != "", 5000));
-            Assert.Equal("Victory", balance.labResult.text);
-            UICamera.Notify(balance.transform.Find("BtnExit").gameObject, "OnClick", null);
-            Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as BattleShipFactoryPanel) != null
-                && panel.factoryDataList[0].labCount.text == "[00ff00]x2", 500));
-            UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
-            Assert.True(panel.Btn_SaoDang.activeInHierarchy);
-            UICamera.Notify(panel.Btn_SaoDang, "OnClick", null);
-            Assert.True(StartTests.RunUntil(() => panel.SweepGrid.GetComponentsInChildren<FactorySweepItem>().Length == 2, 500));
-        }
-        finally
-        {
-            GameClientNet.NetManager.GetInstance().CloseNet();
-            server.Stop();
-        }
+        UICamera.Notify(panel.fightDetialObj.transform.Find("BtnFight").gameObject, "OnClick", null);
+        FactoryFightBalancePanel balance = null;
+        Assert.True(StartTests.RunUntil(() => (balance = PanelManager.GetInstance().GetCurrentPanel() as FactoryFightBalancePanel) != null && balance.labResult.text != "", 5000));
+        Assert.Equal("Victory", balance.labResult.text);
+        UICamera.Notify(balance.transform.Find("BtnExit").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as BattleShipFactoryPanel) != null
+            && panel.factoryDataList[0].labCount.text == "[00ff00]x2", 500));
+        UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
+        Assert.True(panel.Btn_SaoDang.activeInHierarchy);
+        UICamera.Notify(panel.Btn_SaoDang, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => panel.SweepGrid.GetComponentsInChildren<FactorySweepItem>().Length == 2, 500));
     }
 
     [Fact]

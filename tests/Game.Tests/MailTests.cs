@@ -21,10 +21,7 @@ public class MailTests : IDisposable
 
     void Serve(string script)
     {
-        server = new GameServer(script);
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        server = StartTests.Serve(script);
     }
 
     static MailController Mails() { return (MailController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.MAIL); }

@@ -158,10 +158,7 @@ public class SocialTests : IDisposable
     public void AGoodNameFoundsTheGuildWithThePlayerAsPresident()
     {
         GuildPanel panel = Open<GuildPanel>("GuildPanel");
-        server = new GameServer("46001 46002 b:0 i:10 t:Iron%20Fleet b:1");
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        server = StartTests.Serve("46001 46002 b:0 i:10 t:Iron%20Fleet b:1");
         MsgDispatcher.Dispatch(46008, Body((byte)0));
         Player p = GameManager.GetInstance().GetPlayer();
         p.SetCurrentCurrencyNum((byte)Currency.CURRENCY_TYPE.GOLD, 500);
@@ -214,10 +211,7 @@ public class SocialTests : IDisposable
     public void AChatLineSentComesBackFromTheServerWithItsShieldedWordMasked()
     {
         ChatPanel panel = OpenChat();
-        server = new GameServer("46101 46102 b:1 i:1001 t:Captain b:1 i:0 t: t:Ahoy%20badword%20crew");
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        server = StartTests.Serve("46101 46102 b:1 i:1001 t:Captain b:1 i:0 t: t:Ahoy%20badword%20crew");
         panel.input.value = "Ahoy badword crew";
         UICamera.Notify(panel.btnSend, "OnClick", null);
         Assert.Equal(string.Empty, panel.input.value);
@@ -280,10 +274,7 @@ public class SocialTests : IDisposable
     public void RankOpponentsAreListedAndARowsFightButtonStartsTheRankBattle()
     {
         MilitaryRankPanel panel = Open<MilitaryRankPanel>(Config.MilitaryRankPanel);
-        server = new GameServer("46405 46406 b:0 b:1 b:1 s:20001");
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        server = StartTests.Serve("46405 46406 b:0 b:1 b:1 s:20001");
         MsgDispatcher.Dispatch(46402, Body((byte)2, 57, 340, 500, (byte)5));
         // Rook is one rank up and open; Finch is protected.
         MsgDispatcher.Dispatch(46404, Body((byte)2, 56, 2001, "Rook", (byte)1, (byte)3, (byte)12, 900, 360, 30, (byte)10, "Gulls", (byte)0,
@@ -399,11 +390,8 @@ public class SocialTests : IDisposable
     public void AMembersDetailOpensAndADeadOneIsPlunderedOnlyWhenItsCostIsHeld()
     {
         CrossNationIslandDetailPanel panel = Open<CrossNationIslandDetailPanel>(Config.CrossNationIslandDetailPanel);
-        server = new GameServer("46303 46304 b:1 s:20001 i:0 b:0 b:0 b:0 i:0 b:0 i:10000\n46305 46306 i:1200 b:1 b:1 i:10\n"
+        server = StartTests.Serve("46303 46304 b:1 s:20001 i:0 b:0 b:0 b:0 i:0 b:0 i:10000\n46305 46306 i:1200 b:1 b:1 i:10\n"
             + "46311 46312 b:0 b:1 s:20003 i:0 b:0 b:0 b:0 i:0 b:0 i:5000");
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
         // Rook alive, Wren dead and unprotected.
         object[] wren = { "2.76", "S2.Wren", "2.9", "S2.Iron Tide", (byte)0, (byte)2, 3000, 0, (byte)0, (byte)1, (byte)0 };
         MsgDispatcher.Dispatch(46302, Body(Union("2.9").Concat(new object[] { (byte)2 }).Concat(Holder("2.77", "S2.Rook", "2.9", 0))

@@ -52,6 +52,16 @@ public class StartTests
         return done();
     }
 
+    // A game server stand-in playing back the script, with the client connected to it.
+    public static GameServer Serve(string script, int frames = 5000)
+    {
+        GameServer server = new GameServer(script);
+        server.Start();
+        GameClientNet.NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+        Assert.True(RunUntil(() => GameClientNet.NetManager.GetInstance().Connected, frames));
+        return server;
+    }
+
     [Fact]
     public void GameBootsToTheStartPanelWithTheServerList()
     {
