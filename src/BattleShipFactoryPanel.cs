@@ -56,10 +56,9 @@ public class BattleShipFactoryPanel : BasePanel
         ArenaPanel.Button(gameObject, "BtnExchangePrint").onClick = go => OnExchangePrint();
         ArenaPanel.Button(gameObject, "BtnReturn").onClick = go => OnReturnBack();
         ArenaPanel.Button(gameObject, "BtnHelp").onClick = go => ShowHelp();
-        // What the prefab held: a level's fight, close and sweep buttons in its detail (hidden until a level is picked).
+        // What the prefab held: a level's fight and close buttons in its detail (hidden until a level is picked).
         ArenaPanel.Button(fightDetialObj, "BtnFight").onClick = go => OnFight();
         ArenaPanel.Button(fightDetialObj, "BtnCloseDetail").onClick = go => OnCloseDetail();
-        Btn_SaoDang.transform.parent = fightDetialObj.transform;
         UIEventListener.Get(Btn_SaoDang).onClick = go => ApplySaodang();
         UIEventListener.Get(Windows_SaoDang).onClick = go => ClosedSaoDang();
         if (!Sweep_panel.GetComponent<UIScrollView>()) Sweep_panel.gameObject.AddComponent<UIScrollView>();

@@ -66,9 +66,6 @@ public class MailPanel : BasePanel
 		instance = this;
 		if (!awardBtn.GetComponent<BoxCollider>()) awardBtn.AddComponent<BoxCollider>();
 		if (!awardGrid.GetComponent<UIGrid>()) awardGrid.AddComponent<UIGrid>();
-		// The detail's parts, as the prefab held them: they show only while a mail is open.
-		foreach (GameObject part in new GameObject[] { awardObj, buttonDelete, revengeButton }) part.transform.parent = MailDetail.transform;
-		awardBtn.transform.parent = awardObj.transform;
 		UIEventListener.Get(awardBtn).onClick = go => GetAward();
 		UIEventListener.Get(buttonDelete).onClick = go => OnDeleteMail();
 		UIEventListener.Get(revengeButton).onClick = go => OnRevenge();
@@ -77,6 +74,8 @@ public class MailPanel : BasePanel
 			if (!channel.GetComponent<UIToggle>()) channel.AddComponent<UIToggle>();
 			UIEventListener.Get(channel).onClick = SelectMailChannel;
 		}
+		mailChannel[0].GetComponent<UIToggle>().value = true;
+		ArenaPanel.Button(gameObject, "BtnClose").onClick = go => ReturnOnClick();
 		ArenaPanel.Button(mailListObj, "BtnChoseAll").onClick = go => ChoseAllMail();
 		ArenaPanel.Button(mailListObj, "BtnGetAll").onClick = go => GetAll();
 		InitList();

@@ -51,6 +51,7 @@ public class MailTests : IDisposable
         Assert.True(StartTests.RunUntil(() => panel.MailCountLabel.text == "2/50"));
         Assert.Equal("Welcome gift", Title(panel, 0));
         Assert.Equal("Harbour news", Title(panel, 1));
+        Assert.True(panel.mailChannel[0].GetComponent<UIToggle>().value);
         // The detail's buttons show only once a mail is open; revenge only on an attack mail.
         Assert.False(panel.buttonDelete.activeInHierarchy || panel.awardBtn.activeInHierarchy);
 
@@ -66,6 +67,10 @@ public class MailTests : IDisposable
         Assert.Equal(1500, GameManager.GetInstance().GetPlayer().gold);
         Assert.Null(Mails().GetMail(1));
         Assert.False(panel.MailDetail.activeSelf);
+        // The list shows no part of the closed detail; the close goes to the main screen.
+        Assert.False(panel.TitleLabel.gameObject.activeInHierarchy);
+        UICamera.Notify(panel.transform.Find("BtnClose").gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is PlayerPanel));
     }
 
     [Fact]

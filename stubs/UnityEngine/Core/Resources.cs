@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine: Resources (files under Assets/Resources, prefabs made from MonoBehaviour types) and TextAsset.
 // A prefab file (<path>.prefab) in its plainest form: the first line names the root's MonoBehaviour, each further
 // line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size); "field inactive"
-// makes that part (or each part of that list) start inactive, as the prefab held it until the code shows it.
+// makes that part (or each part of that list) start inactive, as the prefab held it until the code shows it; "field in other"
+// puts that part (or each part of that list) inside the part other, where the code shows and hides it. A field is the
+// root's, or "a.b" the field b of the root's part a.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,23 +106,38 @@ namespace UnityEngine
             {
                 prefab = new GameObject(last);
                 Component root = prefab.AddComponent(type);
-                List<FieldInfo> inactive = new List<FieldInfo>();
+                List<string[]> placed = new List<string[]>();
                 for (int i = 1; i < lines.Length; i++)
                 {
                     string[] kv = lines[i].Trim().Split(new[] { ' ' }, 2);
                     if (kv.Length < 2) continue;
+                    if (kv[1] == "inactive" || kv[1].StartsWith("in ")) { placed.Add(kv); continue; }
                     FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (kv[1] == "inactive") inactive.Add(f);
-                    else f.SetValue(root, Value(f.FieldType, kv[1]));
+                    f.SetValue(root, Value(f.FieldType, kv[1]));
                 }
                 Fill(root, 1);
-                foreach (FieldInfo f in inactive)
-                    foreach (object part in f.GetValue(root) as IList ?? new[] { f.GetValue(root) })
-                        (part as GameObject ?? ((Component)part).gameObject).SetActive(false);
+                foreach (string[] kv in placed)
+                    foreach (GameObject part in Parts(root, kv[0]))
+                    {
+                        if (kv[1] == "inactive") part.SetActive(false);
+                        else part.transform.SetParent(Parts(root, kv[1].Substring(3))[0].transform, false);
+                    }
             }
             finally { EngineLoop.buildingAssets--; }
             prefabs[path] = prefab;
             return prefab;
+        }
+
+        // The part (or each part of the list) that a prefab line names: a field of the root, or "a.b" of the root's part a.
+        static List<GameObject> Parts(Component root, string path)
+        {
+            object value = root;
+            foreach (string name in path.Split('.'))
+                value = value.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(value);
+            List<GameObject> parts = new List<GameObject>();
+            foreach (object part in value as IList ?? new[] { value })
+                parts.Add(part as GameObject ?? ((Component)part).gameObject);
+            return parts;
         }
 
         // A list or array field's value is its size: that many parts are made for it.
