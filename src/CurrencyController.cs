@@ -63,6 +63,7 @@ public class CurrencyController : IHandler
                 byte type = (byte)list[i].type;
                 player.SetCurrentCurrencyNum(type, player.GetCurrentCurrencyNum(type) - list[i].restAmount);
             }
+            PlayerTitle.GetInstance().Refresh();
             return true;
         }
         List<Currency> lack = new List<Currency>();

@@ -106,6 +106,7 @@ public class ShareMissionAction : IAction
         if (state == 1)
         {
             GameManager.GetInstance().GetPlayer().Diamond += shareMissionController.getDiaNums;
+            PlayerTitle.GetInstance().Refresh();
             MusicManager.instance.Play(AudioConfig.UI_Award_BT, null);
         }
         PanelManager.GetInstance().RefrushCurrentPanel();

@@ -123,6 +123,18 @@ public class BaseTests : IDisposable
     }
 
     [Fact]
+    public void TheTopBarShowsTheDiamondsLeftAfterTheHeadquartersUpgradePaysWithThem()
+    {
+        Player player = Base(0);
+        player.SetCurrentCurrencyNum(1, 1500);
+        PlayerTitle.GetInstance().Refresh();
+        Menu(BuildingType.MAINBASE).LevelUpOrCancel();
+        CurrencyToDimTip tip = TipManager.GetInstance().panelObj.GetComponentInChildren<CurrencyToDimTip>();
+        UICamera.Notify(tip.dimLabel.gameObject, "OnClick", null);
+        Assert.Equal("1200", PlayerTitle.GetInstance().labDiamond.text);
+    }
+
+    [Fact]
     public void UpgradeWithoutEnoughGoldOrAboveTheHeadquartersShowsATipAndPaysNothing()
     {
         Player player = Base(10);
