@@ -151,6 +151,17 @@ public class ShipHouseController : IHandler
     }
 
     /// <summary>
+    /// Points the fleets' slots and the selected ship at the ships (same ids) of the list the server last sent.
+    /// </summary>
+    public void ReSetShips()
+    {
+        foreach (ShipTeamList team in All_Ship_TeamList.Values)
+            SetTeam(team.TeamId, team.TeamList.ConvertAll(pos => pos.ship != null ? pos.ship.id : 0));
+        if (curSelectShip != null)
+            curSelectShip = warshipController.GetWarship(curSelectShip.id);
+    }
+
+    /// <summary>
     /// Places the fleet the server sent: teamId, then a ship id (0 = empty) for each position.
     /// </summary>
     public void SetTeam(int teamId, List<int> shipIds)

@@ -290,6 +290,7 @@ public class WarshipAction : IAction
                 shipHouseController.RuningCount = repairShipCount;
                 shipHouseController.WaitingCount = levelShipCount;
             }
+            shipHouseController.ReSetShips();
             // Init is marked finished before buffs are recomputed. Buffs are recalculated for all
             // ships and then for the team, because team spells need the full list first.
             warshipController.SetIsInitFinish(true);

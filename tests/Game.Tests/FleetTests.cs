@@ -292,6 +292,25 @@ public class FleetTests : System.IDisposable
         Assert.Equal(2, house.WarShipTeam.TeamId);
     }
 
+    // A fleet list sent again (4002) makes new ships: fleet 1's slots and the picked ship follow them.
+    [Fact]
+    public void AfterTheFleetListComesAgainTheShipHouseKeepsFleetOneOutOfTheFreeShipsAndShowsThePickedShipsReform()
+    {
+        Player player = LoadedGame();
+        System.Action sendFleet = () => MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(2); Ship(b, 20001, 100); Ship(b, 20003, 100); b.WriteByte(0); b.WriteByte(0); }));
+        sendFleet();
+        MsgDispatcher.Dispatch(42210, Body(b => { b.WriteByte(1); b.WriteByte(2); b.WriteUInt16(20001); b.WriteUInt16(20003); }));
+        ShipHouseController house = (ShipHouseController)player.GetHandler(HandlerType.ShipHouse);
+        ShipHousePanel panel = Open<ShipHousePanel>(Config.ShipHouse);
+        sendFleet();
+
+        UICamera.Notify(panel.tabTeam, "OnClick", null);
+        Assert.Empty(panel.shipListItem.grid.GetComponentsInChildren<ShipHouseShipItem>());
+        // 42208: the picked ship (20001) reformed to 1.
+        MsgDispatcher.Dispatch(42208, Body(b => { b.WriteUInt16(20001); b.WriteInt32(1); b.WriteInt32(0); }));
+        Assert.Equal(1, house.curSelectShip.warshipReformInfo.level);
+    }
+
     [Fact]
     public void TheShipBookListsOnOpeningALitShipShowsItsDetailAndAnUnlitOneWhereToGetIt()
     {
