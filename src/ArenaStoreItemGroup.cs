@@ -22,6 +22,9 @@ public class ArenaStoreItemGroup : MonoBehaviour {
 
 	void Start()
 	{
+		// The two tabs are one group, the ship tab on at the start (the list's own default).
+		toggleShip.group = toggleItem.group = 1340;
+		toggleShip.value = true;
 		EventDelegate.Add(toggleShip.onChange, OnCheckToggle);
 		EventDelegate.Add(toggleItem.onChange, OnCheckToggle);
 		if(gmPanel != null)

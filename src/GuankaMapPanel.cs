@@ -41,7 +41,8 @@ public class GuankaMapPanel : BasePanel
     {
         base.Refresh();
         GuankaController controller = GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.GUANKA) as GuankaController;
-        labMapName.text = controller.CurrentMapInfo != null ? controller.CurrentMapInfo.name : string.Empty;
+        // The map Fight() starts: the last stage opened.
+        labMapName.text = controller.MapList.Count > 0 ? controller.MapList[controller.MapList.Count - 1].name : string.Empty;
         labStar.text = controller.GetGuankaStar().ToString();
         normalToggle.value = curLevel == GuankaLevel.Normal;
         hardToggle.value = curLevel != GuankaLevel.Normal;

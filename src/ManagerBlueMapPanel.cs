@@ -59,6 +59,7 @@ public class ManagerBlueMapPanel : BasePanel
             t.group = 1750;
             EventDelegate.Add(t.onChange, delegate { if (UIToggle.current.value) OnCheckList(); });
         }
+        toggle0.value = true;
         UIEventListener.Get(btnBuild).onClick = delegate { OnBuild(); };
         yield break;
     }

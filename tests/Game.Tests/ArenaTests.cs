@@ -196,6 +196,20 @@ public class ArenaTests
         return panel;
     }
 
+    // The arena opened on its store, whose list (11902) holds one good, item 301.
+    static ArenaPanel OpenStore()
+    {
+        Assert.True(StartTests.RunUntil(() => ShopGoodsPool.GetMallGoodsInfo(301) != null, 500));
+        ArenaPanel panel = OpenArena();
+        Click(panel.transform.Find("BtnStore").gameObject);
+        EngineLoop.Step();
+        ByteBuffer list = new ByteBuffer();
+        list.WriteByte(2); list.WriteStringByInt16("Arena"); list.WriteByte(12); list.WriteByte(0); list.WriteByte(1); list.WriteInt32(20);
+        list.WriteByte(1); list.WriteByte(1); list.WriteInt32(301); list.WriteInt32(1);
+        MsgDispatcher.Dispatch(11902, new ByteBuffer(list.ToBytes()));
+        return panel;
+    }
+
     static List<ArenaStoreItem> Goods(ArenaPanel panel)
     {
         return new List<ArenaStoreItem>(panel.arenaStoreItemGroup.parent.GetComponentsInChildren<ArenaStoreItem>()).FindAll(i => i.gameObject.activeSelf);
@@ -218,15 +232,8 @@ public class ArenaTests
     public void BuyingInTheStoreLowersThePointsAndARefusedBuyKeepsThemAndTheGoods()
     {
         Player player = StartTests.InGame();
-        Assert.True(StartTests.RunUntil(() => ShopGoodsPool.GetMallGoodsInfo(301) != null, 500));
         player.pvpPoint = 100;
-        ArenaPanel panel = OpenArena();
-        Click(panel.transform.Find("BtnStore").gameObject);
-        EngineLoop.Step();
-        ByteBuffer list = new ByteBuffer();
-        list.WriteByte(2); list.WriteStringByInt16("Arena"); list.WriteByte(12); list.WriteByte(0); list.WriteByte(1); list.WriteInt32(20);
-        list.WriteByte(1); list.WriteByte(1); list.WriteInt32(301); list.WriteInt32(1);
-        MsgDispatcher.Dispatch(11902, new ByteBuffer(list.ToBytes()));
+        ArenaPanel panel = OpenStore();
         panel.arenaStoreItemGroup.toggleItem.value = true;
         ArenaStoreItem item = Goods(panel)[0];
         Assert.Equal("Arena Exp Book", item.labName.text);
@@ -244,6 +251,21 @@ public class ArenaTests
         Assert.Equal(40, player.pvpPoint);
         Assert.Equal("40", panel.arenaStoreItemGroup.imgNum.text);
         Assert.Empty(Goods(panel));
+    }
+
+    [Fact]
+    public void TheStoresTabsKeepOneOnAndTheItemTabListsTheItemsAgain()
+    {
+        StartTests.InGame();
+        ArenaPanel panel = OpenStore();
+        ArenaStoreItemGroup store = panel.arenaStoreItemGroup;
+        Assert.True(store.toggleShip.value && !store.toggleItem.value);
+        UICamera.Notify(store.toggleItem.gameObject, "OnClick", null);
+        UICamera.Notify(store.toggleShip.gameObject, "OnClick", null);
+        Assert.True(store.toggleShip.value && !store.toggleItem.value);
+        Assert.Empty(Goods(panel));
+        UICamera.Notify(store.toggleItem.gameObject, "OnClick", null);
+        Assert.Equal("Arena Exp Book", Assert.Single(Goods(panel)).labName.text);
     }
 
     // A listener stands in for the game server, to read what the client sends.
