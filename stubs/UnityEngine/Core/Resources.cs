@@ -3,7 +3,7 @@
 // line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size); "field inactive"
 // makes that part (or each part of that list) start inactive, as the prefab held it until the code shows it; "field in other"
 // puts that part (or each part of that list) inside the part other, where the code shows and hides it. A field is the
-// root's, or "a.b" the field b of the root's part a.
+// root's, or "a.b" the field b of the root's part a ("a.1" the second part of the list a).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -128,12 +128,12 @@ namespace UnityEngine
             return prefab;
         }
 
-        // The part (or each part of the list) that a prefab line names: a field of the root, or "a.b" of the root's part a.
+        // The part (or each part of the list) that a prefab line names: a field of the root, "a.b" of the root's part a, "a.1" of the list a.
         static List<GameObject> Parts(Component root, string path)
         {
             object value = root;
             foreach (string name in path.Split('.'))
-                value = value.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(value);
+                value = char.IsDigit(name[0]) ? ((IList)value)[int.Parse(name)] : value.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(value);
             List<GameObject> parts = new List<GameObject>();
             foreach (object part in value as IList ?? new[] { value })
                 parts.Add(part as GameObject ?? ((Component)part).gameObject);
