@@ -82,4 +82,26 @@ public class StartTests
             login.Stop();
         }
     }
+
+    // The start button stands in the sign-in block, which shows in place of the bar once the tables are read.
+    [Fact]
+    public void StartButtonShowsOnlyOnceTheTablesAreRead()
+    {
+        LoginServer login = new LoginServer(ServerList, 18080);
+        login.Start();
+        try
+        {
+            Boot();
+            StartPanel panel = null;
+            Assert.True(RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.StartPanel) as StartPanel) != null
+                && panel.loadLabel.text.EndsWith("%")));
+            Assert.False(panel.BtnStart.activeInHierarchy);
+            Assert.True(RunUntil(() => panel.BtnStart.activeInHierarchy));
+            Assert.False(panel.loadLabel.gameObject.activeInHierarchy);
+        }
+        finally
+        {
+            login.Stop();
+        }
+    }
 }
