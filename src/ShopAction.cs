@@ -158,6 +158,7 @@ public class ShopAction : IAction
             }
             MusicManager.instance.Play(AudioConfig.UI_Award_BT, null);
         }
+        PlayerTitle.GetInstance().Refresh();
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
 

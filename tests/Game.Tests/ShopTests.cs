@@ -82,6 +82,17 @@ public class ShopTests : IDisposable
         Assert.Equal("20", tip.dimLabel.text);
     }
 
+    // A currency good shows on the top bar as soon as it is credited.
+    [Fact]
+    public void ABoughtGoldChestShowsOnTheTopBar()
+    {
+        ShopNewPanel panel = OpenGuildShop(Script.Replace("b:4 b:1 b:1 b:9 i:70", "b:4 b:2 b:1 b:9 i:0"), out server);
+        Assert.Equal("0", PlayerTitle.GetInstance().labGold.text);
+        UICamera.Notify(Items(panel)[1].buyButtonObj, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => Items(panel).Length == 1));
+        Assert.Equal("1000", PlayerTitle.GetInstance().labGold.text);
+    }
+
     [Fact]
     public void ARefusedBuyKeepsTheGoodsAndTheServersAmount()
     {
