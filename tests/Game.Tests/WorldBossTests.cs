@@ -83,6 +83,7 @@ public class WorldBossTests
         Boss().ShipOnTeamList = new System.Collections.Generic.List<AbsWarship> { ships.GetWarship(20001), null, null, null, null };
         panel.ShowTeam();
         Assert.Equal("Bulwark", panel.bossTeam.teamList[0].labName.text);
+        panel.Back(); // the fight button is on the main page
         System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         try
         {
