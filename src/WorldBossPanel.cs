@@ -501,6 +501,7 @@ public class WorldBossPanel : BasePanel
         ArenaPanel.Button(GuildWin, "BtnNextGuildRank").onClick = go => ShowNextGuildRank();
         ArenaPanel.Button(GuildWin, "BtnLastGuildRank").onClick = go => ShowLastGuildRank();
         ArenaPanel.Button(BossWin, "BtnHelp").onClick = go => ShowHelp();
+        ArenaPanel.Button(BossWin, "BtnRank").onClick = go => ShowPlayerRank();
         ArenaPanel.Button(gameObject, "BtnBack").onClick = go => Back();
         MemberWin = memberGroup.gameObject;
         TeamWin = bossTeam.gameObject;
