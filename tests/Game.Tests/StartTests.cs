@@ -72,7 +72,12 @@ public class StartTests
             Boot();
             StartPanel panel = null;
             Assert.True(RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.StartPanel) as StartPanel) != null
-                && panel.loadLabel.text == "100%" && panel.label_server.text == "Harbour"));
+                && panel.loadLabel.text.EndsWith("%")));
+            // The start button stands in the sign-in block, which shows in place of the bar once the tables are read.
+            Assert.False(panel.BtnStart.activeInHierarchy);
+            Assert.True(RunUntil(() => panel.BtnStart.activeInHierarchy && panel.label_server.text == "Harbour"));
+            Assert.Equal("100%", panel.loadLabel.text);
+            Assert.False(panel.loadLabel.gameObject.activeInHierarchy);
             Assert.True(panel.gameObject.activeInHierarchy);
             Assert.Equal(1f, panel.loadSlider.value);
             Assert.Equal(7, AccountControl.GetInstance().currentServerId);
@@ -83,25 +88,4 @@ public class StartTests
         }
     }
 
-    // The start button stands in the sign-in block, which shows in place of the bar once the tables are read.
-    [Fact]
-    public void StartButtonShowsOnlyOnceTheTablesAreRead()
-    {
-        LoginServer login = new LoginServer(ServerList, 18080);
-        login.Start();
-        try
-        {
-            Boot();
-            StartPanel panel = null;
-            Assert.True(RunUntil(() => (panel = PanelManager.GetInstance().GetPanel(Config.StartPanel) as StartPanel) != null
-                && panel.loadLabel.text.EndsWith("%")));
-            Assert.False(panel.BtnStart.activeInHierarchy);
-            Assert.True(RunUntil(() => panel.BtnStart.activeInHierarchy));
-            Assert.False(panel.loadLabel.gameObject.activeInHierarchy);
-        }
-        finally
-        {
-            login.Stop();
-        }
-    }
 }
