@@ -87,5 +87,4 @@ public class StartTests
             login.Stop();
         }
     }
-
 }

@@ -2,8 +2,9 @@
 // A prefab file (<path>.prefab) in its plainest form: the first line names the root's MonoBehaviour, each further
 // line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size); "field inactive"
 // makes that part (or each part of that list) start inactive, as the prefab held it until the code shows it; "field in other"
-// puts that part (or each part of that list) inside the part other, where the code shows and hides it. A field is the
-// root's, or "a.b" the field b of the root's part a ("a.1" the second part of the list a).
+// puts that part (or each part of that list) inside the part other (each into its own, where other names as many), where
+// the code shows and hides it. A field is the root's, or "a.b" the field b of the root's part a (of each part, where a is
+// a list; "a.1" the second part of the list a).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -117,27 +118,43 @@ namespace UnityEngine
                 }
                 Fill(root, 1);
                 foreach (string[] kv in placed)
-                    foreach (GameObject part in Parts(root, kv[0]))
+                {
+                    List<GameObject> parts = Parts(root, kv[0]);
+                    List<GameObject> into = kv[1] == "inactive" ? null : Parts(root, kv[1].Substring(3));
+                    for (int i = 0; i < parts.Count; i++)
                     {
-                        if (kv[1] == "inactive") part.SetActive(false);
-                        else part.transform.SetParent(Parts(root, kv[1].Substring(3))[0].transform, false);
+                        if (into == null) parts[i].SetActive(false);
+                        else parts[i].transform.SetParent(into[into.Count == parts.Count ? i : 0].transform, false);
                     }
+                }
             }
             finally { EngineLoop.buildingAssets--; }
             prefabs[path] = prefab;
             return prefab;
         }
 
-        // The part (or each part of the list) that a prefab line names: a field of the root, "a.b" of the root's part a, "a.1" of the list a.
+        // The part (or each part of the list) that a prefab line names: a field of the root, "a.b" of the root's part a
+        // (of each part, where a is a list), "a.1" of the list a.
         static List<GameObject> Parts(Component root, string path)
         {
             object value = root;
             foreach (string name in path.Split('.'))
-                value = char.IsDigit(name[0]) ? ((IList)value)[int.Parse(name)] : value.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(value);
+                value = char.IsDigit(name[0]) ? ((IList)value)[int.Parse(name)] : Field(value, name);
             List<GameObject> parts = new List<GameObject>();
             foreach (object part in value as IList ?? new[] { value })
                 parts.Add(part as GameObject ?? ((Component)part).gameObject);
             return parts;
+        }
+
+        static object Field(object value, string name)
+        {
+            if (value is IList list)
+            {
+                List<object> each = new List<object>();
+                foreach (object part in list) each.Add(Field(part, name));
+                return each;
+            }
+            return value.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(value);
         }
 
         // A list or array field's value is its size: that many parts are made for it.
