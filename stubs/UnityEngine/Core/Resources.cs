@@ -2,8 +2,8 @@
 // A prefab file (<path>.prefab) in its plainest form: the first line names the root's MonoBehaviour, each further
 // line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size); "field inactive"
 // makes that part (or each part of that list) start inactive, as the prefab held it until the code shows it; "field in other"
-// puts that part (or each part of that list) inside the part other (each into its own, where other names as many), where
-// the code shows and hides it. A field is the root's, or "a.b" the field b of the root's part a (of each part, where a is
+// puts that part (or each part of that list) inside the part other (each into its own, where other names as many; each
+// part's own list into that part's, where a list of each part is named), where the code shows and hides it. A field is the root's, or "a.b" the field b of the root's part a (of each part, where a is
 // a list; "a.1" the second part of the list a).
 using System;
 using System.Collections;
@@ -124,7 +124,7 @@ namespace UnityEngine
                     for (int i = 0; i < parts.Count; i++)
                     {
                         if (into == null) parts[i].SetActive(false);
-                        else parts[i].transform.SetParent(into[into.Count == parts.Count ? i : 0].transform, false);
+                        else parts[i].transform.SetParent(into[parts.Count % into.Count == 0 ? i / (parts.Count / into.Count) : 0].transform, false);
                     }
                 }
             }
@@ -141,9 +141,14 @@ namespace UnityEngine
             foreach (string name in path.Split('.'))
                 value = char.IsDigit(name[0]) ? ((IList)value)[int.Parse(name)] : Field(value, name);
             List<GameObject> parts = new List<GameObject>();
-            foreach (object part in value as IList ?? new[] { value })
-                parts.Add(part as GameObject ?? ((Component)part).gameObject);
+            Add(parts, value);
             return parts;
+        }
+
+        static void Add(List<GameObject> parts, object value)
+        {
+            if (value is IList list) foreach (object part in list) Add(parts, part);
+            else parts.Add(value as GameObject ?? ((Component)value).gameObject);
         }
 
         static object Field(object value, string name)
