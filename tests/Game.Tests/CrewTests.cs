@@ -183,6 +183,17 @@ public class CrewTests
     }
 
     [Fact]
+    public void TheCaptainListShowsNoDismissalCheckBoxAfterTheSailorTabAndBack()
+    {
+        CrewGame();
+        ManagCaptainSailorPanel manage = Open<ManagCaptainSailorPanel>(Config.ManagCaptainSailorPanel);
+        Assert.True(StartTests.RunUntil(() => manage.captainList.captainGrid.GetComponentsInChildren<CaptainForAcademyItem>().Length == 3));
+        UICamera.Notify(manage.tabSailor, "OnClick", null);
+        UICamera.Notify(manage.tabCaptain, "OnClick", null);
+        Assert.All(manage.captainList.captainGrid.GetComponentsInChildren<CaptainForAcademyItem>(), c => Assert.False(c.Toggle_Check.gameObject.activeSelf));
+    }
+
+    [Fact]
     public void ExpButtonOpensThePanelOnAHeldBookAndShowsTheTipWithNone()
     {
         Player player = CrewGame();
