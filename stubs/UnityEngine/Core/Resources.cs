@@ -3,8 +3,9 @@
 // line "field value" sets one of its serialized fields (an enum by name, a number, a string, a list's size); "field inactive"
 // makes that part (or each part of that list) start inactive, as the prefab held it until the code shows it; "field in other"
 // puts that part (or each part of that list) inside the part other (each into its own, where other names as many; each
-// part's own list into that part's, where a list of each part is named), where the code shows and hides it. A field is the root's, or "a.b" the field b of the root's part a (of each part, where a is
-// a list; "a.1" the second part of the list a).
+// part's own list into that part's, where a list of each part is named), where the code shows and hides it. A field is
+// the root's, or "a.b" the field b of the root's part a (of each part, where a is a list; "a.1" the second part of the
+// list a).
 using System;
 using System.Collections;
 using System.Collections.Generic;
