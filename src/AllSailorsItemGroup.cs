@@ -62,6 +62,7 @@ public class AllSailorsItemGroup : MonoBehaviour {
         ArenaPanel.Button(gameObject, "btnPageDown").onClick = go => PageDown();
         ArenaPanel.Button(gameObject, "btnClose").onClick = go => OnClose();
         ArenaPanel.Button(gameObject, "btnSailorDetail").onClick = go => ShowSailorDetail();
+        toggleInOffice.value = toggleFree.value = true;
         foreach (UIToggle t in new UIToggle[] { toggleS, toggleA, toggleB, toggleC, toggleD, toggleInOffice, toggleFree }) EventDelegate.Add(t.onChange, OnCheckToggle);
         filterObj.SetActive(false);
     }
@@ -151,7 +152,8 @@ public class AllSailorsItemGroup : MonoBehaviour {
         List<SailorData> list = sailorController.GetFitSailorList(chooseSailorType, chooseSailorPostType);
         for (int i = 0; i < list.Count; i++)
         {
-            tmpSailorList.Add(list[i]);
+            if (IsCheckState(list[i]))
+                tmpSailorList.Add(list[i]);
         }
         // Rounds the page count up; 9 crew over 4 per page gives 3 pages.
         if (tmpSailorList.Count % pageCellNum > 0)

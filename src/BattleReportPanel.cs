@@ -37,6 +37,11 @@ public class BattleReportPanel : BasePanel
                     captains.Add(ship.GetCaptain());
             }
         }
+        foreach (GameObject item in captainItemPool.Refresh(captains.Count))
+        {
+            GameObject tip = item.GetComponent<CaptainExpItem>().upgradeTip;
+            if (!tip.GetComponent<Animation>()) tip.AddComponent<Animation>(); // the level-up pop that Begin plays
+        }
         captainItemPool.Refresh(captains);
         captainGrid.Reposition();
     }

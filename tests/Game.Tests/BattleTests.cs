@@ -28,18 +28,21 @@ public class BattleTests : System.IDisposable
         return new ByteBuffer(b.ToBytes());
     }
 
-    // The player's two ships (table rows 20001, 20003), team 1 of both, stage 1 open: as at login.
-    public static void Fleet()
+    // The player's two ships (table rows 20001, 20003), team 1 of both, stage 1 open: as at login; a captain id
+    // puts a level 1 Nelson (301) of that id on the first.
+    public static void Fleet(int captain = 0)
     {
         StartTests.InGame();
         BattleController.gameState = FightStatus.End; // static: another test's battle may have left it
         Assert.True(StartTests.RunUntil(() => WarshipPool.GetWarshipInfo(20001) != null && GuankaPool.GetInstance().GetGuankaInfo(1) != null, 500));
+        if (captain != 0)
+            MsgDispatcher.Dispatch(42002, Buf(b => { b.WriteUInt16(1); b.WriteInt32(captain); b.WriteInt16(301); b.WriteByte(1); b.WriteInt32(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(1); b.WriteByte(0); }));
         MsgDispatcher.Dispatch(4002, Buf(b =>
         {
             b.WriteByte(2);
             foreach (ushort id in new ushort[] { 20001, 20003 })
             {
-                b.WriteUInt16(id); b.WriteInt32(0); b.WriteUInt16(100);
+                b.WriteUInt16(id); b.WriteInt32(id == 20001 ? captain : 0); b.WriteUInt16(100);
                 b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteInt32(0); b.WriteByte(0);
             }
             b.WriteByte(0); b.WriteByte(0);
@@ -134,6 +137,22 @@ public class BattleTests : System.IDisposable
         UICamera.Notify(report.transform.Find("BtnExit").gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() is GuankaMapPanel, 500));
         Assert.True(StartTests.RunUntil(() => PlayerTitle.GetInstance().gameObject.activeSelf, 10));
+    }
+
+    // A won stage's 150 captain exp (43004) takes the fleet's captain a level up: the report's bar fills, pops the
+    // level-up and fills on with the rest, to its end.
+    [Fact]
+    public void ACaptainsLevelUpInTheStageReportRunsToItsEnd()
+    {
+        Fleet(1);
+        MsgDispatcher.Dispatch(43004, Buf(b => { b.WriteInt16(1); b.WriteByte(3); b.WriteInt32(50); b.WriteInt32(150); b.WriteByte(0); b.WriteByte(0); }));
+        BattleReportPanel report = null;
+        Assert.True(StartTests.RunUntil(() => (report = PanelManager.GetInstance().GetPanel(Config.BattleReportPanel) as BattleReportPanel) != null, 100));
+        StartTests.RunUntil(() => false, 600);
+        CaptainExpItem item = Assert.Single(report.captainGrid.GetComponentsInChildren<CaptainExpItem>());
+        Assert.Equal("Lv.2", item.labNameLv.text);
+        Assert.True(item.upgradeTip.activeSelf);
+        Assert.True(item.slider.value > 0);
     }
 
     [Fact]

@@ -336,4 +336,26 @@ public class CrewTests
         Assert.Equal(new[] { 11, 12 }, System.Array.ConvertAll(items, i => ((SailorData)i.GetItemValue()).id));
         Assert.Equal("1 / 1", all.labPage.text);
     }
+
+    [Fact]
+    public void TheSailorFilterWithThePostedOffKeepsOnlyTheFreeSailors()
+    {
+        Player player = CrewGame();
+        MsgDispatcher.Dispatch(5402, Body(b => { b.WriteUInt16(2); foreach (int id in new[] { 11, 12 }) { b.WriteInt32(id); b.WriteUInt16(501); b.WriteByte(0); for (int i = 0; i < 6; i++) b.WriteUInt16(5); b.WriteByte(1); } }));
+        // 4002: Bulwark, three open gunner and seaman posts each, gunner 12 in the first.
+        MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(1); b.WriteUInt16(20001); b.WriteInt32(0); b.WriteUInt16(100); b.WriteByte(0);
+            for (int post = 0; post < 6; post++) { if (post % 3 == 0) b.WriteByte(3); b.WriteByte(1); b.WriteInt32(post == 0 ? 12 : 0); }
+            b.WriteInt32(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); }));
+        ShipHousePanel house = Open<ShipHousePanel>(Config.ShipHouse);
+        house.ShowTab(ShipHousePanel.Tab.Sailor);
+        AllSailorsItemGroup all = house.allSailorsItemGroup;
+        all.SetChooseSailorPostType(SailorType.GUNNER, SailorPostType.GUNNER_OFFICER_NOR);
+        System.Func<int[]> listed = () => System.Array.ConvertAll(all.grid.GetComponentsInChildren<ShiphouseSailorItem>(), i => ((SailorData)i.GetItemValue()).id);
+        Assert.Equal(2, listed().Length);
+        UICamera.Notify(all.transform.Find("btnFilter").gameObject, "OnClick", null);
+        UICamera.Notify(all.toggleInOffice.gameObject, "OnClick", null);
+        Assert.Equal(new[] { 11 }, listed());
+        UICamera.Notify(all.toggleInOffice.gameObject, "OnClick", null);
+        Assert.Equal(2, listed().Length);
+    }
 }
