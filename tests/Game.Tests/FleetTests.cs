@@ -371,7 +371,7 @@ public class FleetTests : System.IDisposable
         Assert.Equal("Victory", balance.labResult.text);
         UICamera.Notify(balance.transform.Find("BtnExit").gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => (panel = PanelManager.GetInstance().GetCurrentPanel() as BattleShipFactoryPanel) != null
-            && panel.factoryDataList[0].labCount.text == "[00ff00]x2", 500));
+            && panel.factoryDataList[0].labCount.text == Config.ConfigString[968] + "[00ff00]x2", 500));
         UICamera.Notify(panel.factoryDataList[0].gameObject, "OnClick", null);
         Assert.True(panel.Btn_SaoDang.activeInHierarchy);
         UICamera.Notify(panel.Btn_SaoDang, "OnClick", null);
