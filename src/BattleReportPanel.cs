@@ -37,12 +37,12 @@ public class BattleReportPanel : BasePanel
                     captains.Add(ship.GetCaptain());
             }
         }
-        foreach (GameObject item in captainItemPool.Refresh(captains.Count))
+        foreach (GameObject item in captainItemPool.Refresh(captains))
         {
+            // The level-up pop that Begin plays, a second after the item's refresh starts it.
             GameObject tip = item.GetComponent<CaptainExpItem>().upgradeTip;
-            if (!tip.GetComponent<Animation>()) tip.AddComponent<Animation>(); // the level-up pop that Begin plays
+            if (!tip.GetComponent<Animation>()) tip.AddComponent<Animation>();
         }
-        captainItemPool.Refresh(captains);
         captainGrid.Reposition();
     }
 

@@ -36,7 +36,7 @@ public class BattleTests : System.IDisposable
         BattleController.gameState = FightStatus.End; // static: another test's battle may have left it
         Assert.True(StartTests.RunUntil(() => WarshipPool.GetWarshipInfo(20001) != null && GuankaPool.GetInstance().GetGuankaInfo(1) != null, 500));
         if (captain != 0)
-            MsgDispatcher.Dispatch(42002, Buf(b => { b.WriteUInt16(1); b.WriteInt32(captain); b.WriteInt16(301); b.WriteByte(1); b.WriteInt32(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(1); b.WriteByte(0); }));
+            MsgDispatcher.Dispatch(42002, Buf(b => { b.WriteUInt16(1); CrewTests.Captain(b, captain, 301, 1); }));
         MsgDispatcher.Dispatch(4002, Buf(b =>
         {
             b.WriteByte(2);

@@ -12,7 +12,7 @@ public class CrewTests
     }
 
     // One captain as 42002, 42012 and the recruit reply write it: id, table id, level, exp, star, promotion star, learn level, rank, no skills.
-    static void Captain(ByteBuffer b, int id, short infoId, byte level)
+    internal static void Captain(ByteBuffer b, int id, short infoId, byte level)
     {
         b.WriteInt32(id); b.WriteInt16(infoId); b.WriteByte(level); b.WriteInt32(0);
         b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(1); b.WriteByte(0);
@@ -342,10 +342,8 @@ public class CrewTests
     {
         Player player = CrewGame();
         MsgDispatcher.Dispatch(5402, Body(b => { b.WriteUInt16(2); foreach (int id in new[] { 11, 12 }) { b.WriteInt32(id); b.WriteUInt16(501); b.WriteByte(0); for (int i = 0; i < 6; i++) b.WriteUInt16(5); b.WriteByte(1); } }));
-        // 4002: Bulwark, three open gunner and seaman posts each, gunner 12 in the first.
-        MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(1); b.WriteUInt16(20001); b.WriteInt32(0); b.WriteUInt16(100); b.WriteByte(0);
-            for (int post = 0; post < 6; post++) { if (post % 3 == 0) b.WriteByte(3); b.WriteByte(1); b.WriteInt32(post == 0 ? 12 : 0); }
-            b.WriteInt32(0); b.WriteByte(0); b.WriteByte(0); b.WriteByte(0); }));
+        // 4002: Bulwark, gunner 12 in its first gunner post.
+        MsgDispatcher.Dispatch(4002, Body(b => { b.WriteByte(1); FleetTests.ShipWithPosts(b, 20001, 12); b.WriteByte(0); b.WriteByte(0); }));
         ShipHousePanel house = Open<ShipHousePanel>(Config.ShipHouse);
         house.ShowTab(ShipHousePanel.Tab.Sailor);
         AllSailorsItemGroup all = house.allSailorsItemGroup;

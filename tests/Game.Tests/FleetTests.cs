@@ -230,14 +230,15 @@ public class FleetTests : System.IDisposable
         Assert.Equal("Lv2", panel.labCurLv.text);
     }
 
-    // A ship with three open gunner and three open seaman posts, no sailor on them.
-    static void ShipWithPosts(ByteBuffer b, ushort type)
+    // A ship with three open gunner and three open seaman posts, no sailor on them but the gunner, if one is named, on
+    // the first.
+    internal static void ShipWithPosts(ByteBuffer b, ushort type, int gunner = 0)
     {
         b.WriteUInt16(type); b.WriteInt32(0); b.WriteUInt16(100); b.WriteByte(0);
         for (int cabin = 0; cabin < 2; cabin++)
         {
             b.WriteByte(3);
-            for (int i = 0; i < 3; i++) { b.WriteByte(1); b.WriteInt32(0); }
+            for (int i = 0; i < 3; i++) { b.WriteByte(1); b.WriteInt32(cabin == 0 && i == 0 ? gunner : 0); }
         }
         b.WriteInt32(0); b.WriteByte(0);
     }
