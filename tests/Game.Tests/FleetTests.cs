@@ -159,6 +159,10 @@ public class FleetTests : System.IDisposable
         server = StartTests.Serve("11603 11604 s:20002 i:1\n11605 11606 s:20002\n11607 11608 s:20002\n"
             + "11607 4002 b:1 s:20002 i:0 s:100 b:0 b:0 b:0 i:0 b:0 b:0 b:0", 500);
         ShipBluePrintsPanel panel = Open<ShipBluePrintsPanel>(Config.ShipBluePrints);
+        // The Raider is a 1-star ship: its tab lists it.
+        ShipBlueShipTypeItem[] tabs = null;
+        Assert.True(StartTests.RunUntil(() => (tabs = panel.typeGrid.GetComponentsInChildren<ShipBlueShipTypeItem>()).Length > 1, 100));
+        tabs[1].SelectType();
         ShipIconItem item = null;
         Assert.True(StartTests.RunUntil(() => (item = panel.shipGrid.GetComponentInChildren<ShipIconItem>()) != null, 100));
         UICamera.Notify(item.Btn_Dev, "OnClick", null);
