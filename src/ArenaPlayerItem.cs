@@ -13,7 +13,7 @@ public class ArenaPlayerItem : MonoBehaviour,IItemValue
 	void Awake()
 	{
 		ArenaPanel.Button(gameObject, "BtnChallenge").onClick = go => OnChallenge();
-		ArenaPanel.Button(gameObject, "BtnShowFleet").onClick = go => OnShowFleet();
+		ArenaPanel.Button(gameObject, "BtnShowFleet").onClick = go => OnClick();
 	}
 	
 	public void SetItemValue (object item)

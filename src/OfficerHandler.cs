@@ -228,7 +228,14 @@ public class OfficerHandler : IHandler
         consumeCaptainList.Clear();
         Officer officer = GetOfficer(officerId);
         if (officer != null)
+        {
+            if (promotionStarlv > officer.promotionStarlv)
+            {
+                BackpackController backpack = player.GetHandler(HandlerType.Backpack) as BackpackController;
+                backpack.RemoveItem(officer.officerInfo.consumeItemId, officer.officerInfo.GetPromoteNeedItemNum(officer.promotionStarlv));
+            }
             officer.promotionStarlv = promotionStarlv;
+        }
         PanelManager.GetInstance().RefrushCurrentPanel();
     }
 }
