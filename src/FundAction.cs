@@ -123,7 +123,8 @@ public class FundAction : IAction
     }
 
     /// <summary>
-    /// Wire: byte recharge type, Int16 days left, byte taken today, Int32 diamonds a day.
+    /// Wire: byte recharge type, Int16 days left, byte taken today, Int32 the month card's price (the page
+    /// shows it instead of its own texts; 0 keeps them).
     /// </summary>
     public void OnApplyYueKa(ByteBuffer readBytes)
     {

@@ -36,6 +36,7 @@ public class LimitActivityItem : MonoBehaviour, IItemValue
         {
             return;
         }
+        contextItem.activityType = (ActivityType)data.activityType;
         contextItem.SetItemValue(data);
         List<RewardData> rewards = data.GetRewardList();
         for (int i = 0; i < rewardItemList.Count; i++)

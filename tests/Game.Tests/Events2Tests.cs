@@ -113,7 +113,7 @@ public class Events2Tests : IDisposable
         Assert.True(StartTests.RunUntil(() => panel.openItemListPool.GetItemList().Count > 0, 50));
         panel.OnClickActivity(panel.openItemListPool.GetItemList()[0]);
         YueKaItemGroup page = (YueKaItemGroup)panel.GetActivityItemGroup(ActivityType.MONTH_CARD);
-        // Card 6: 29 days left, not taken today, 100 diamonds a day.
+        // Card 6: 29 days left, not taken today, a price of 100.
         MsgDispatcher.Dispatch(6254, ActivityTests.Body((byte)6, (short)29, (byte)0, 100));
         Assert.True(page.GetBtn.activeSelf);
         // Taking them: the server answers the card taken today.

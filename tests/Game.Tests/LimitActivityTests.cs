@@ -112,6 +112,19 @@ public class LimitActivityTests : IDisposable
     }
 
     [Fact]
+    public void AGoalRowReadsItsSentenceWithItsNumber()
+    {
+        LimitActivityPanel panel = Open(7200);
+        StartTests.RunUntil(() => false, 1);
+        // The single recharge's goal: 1 at once.
+        UICamera.Notify(panel.grid.GetComponentsInChildren<LimitActivityButtonItem>()[1].gameObject, "OnClick", null);
+        LimitActivityItem row = null;
+        Assert.True(StartTests.RunUntil(() => (row = panel.activityGrid.GetComponentsInChildren<LimitActivityItem>().FirstOrDefault()) != null && row.claimBtn.activeSelf, 50));
+        Assert.True(row.contextItem.finishNum.gameObject.activeInHierarchy);
+        Assert.Equal("Recharge [FFFF00]1 diamonds[-] at once", row.contextItem.finishNum.text);
+    }
+
+    [Fact]
     public void OnlyAGiftBagActivityCarriesATitleAndText()
     {
         StartTests.InGame();

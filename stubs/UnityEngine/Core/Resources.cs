@@ -5,7 +5,7 @@
 // puts that part (or each part of that list) inside the part other (each into its own, where other names as many; each
 // part's own list into that part's, where a list of each part is named), where the code shows and hides it. A field is
 // the root's, or "a.b" the field b of the root's part a (of each part, where a is a list; "a.1" the second part of the
-// list a).
+// list a). "field none": the prefab holds no part for that field, which stays null.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -113,7 +113,7 @@ namespace UnityEngine
                 {
                     string[] kv = lines[i].Trim().Split(new[] { ' ' }, 2);
                     if (kv.Length < 2) continue;
-                    if (kv[1] == "inactive" || kv[1].StartsWith("in ")) { placed.Add(kv); continue; }
+                    if (kv[1] == "inactive" || kv[1] == "none" || kv[1].StartsWith("in ")) { placed.Add(kv); continue; }
                     FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     f.SetValue(root, Value(f.FieldType, kv[1]));
                 }
@@ -121,6 +121,7 @@ namespace UnityEngine
                 foreach (string[] kv in placed)
                 {
                     List<GameObject> parts = Parts(root, kv[0]);
+                    if (kv[1] == "none") { None(root, kv[0], parts); continue; }
                     List<GameObject> into = kv[1] == "inactive" ? null : Parts(root, kv[1].Substring(3));
                     for (int i = 0; i < parts.Count; i++)
                     {
@@ -138,12 +139,26 @@ namespace UnityEngine
         // (of each part, where a is a list), "a.1" of the list a.
         static List<GameObject> Parts(Component root, string path)
         {
-            object value = root;
+            List<GameObject> parts = new List<GameObject>();
+            Add(parts, Resolve(root, path));
+            return parts;
+        }
+
+        static object Resolve(object value, string path)
+        {
             foreach (string name in path.Split('.'))
                 value = char.IsDigit(name[0]) ? ((IList)value)[int.Parse(name)] : Field(value, name);
-            List<GameObject> parts = new List<GameObject>();
-            Add(parts, value);
-            return parts;
+            return value;
+        }
+
+        // A "none" line: the parts made for the field go, and the field (of each owner, where the owner is a list) is null.
+        static void None(Component root, string path, List<GameObject> parts)
+        {
+            foreach (GameObject part in parts) Object.DestroyImmediate(part);
+            int dot = path.LastIndexOf('.');
+            object owner = dot < 0 ? root : Resolve(root, path.Substring(0, dot));
+            foreach (object o in owner as IList ?? new[] { owner })
+                o.GetType().GetField(path.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, null);
         }
 
         static void Add(List<GameObject> parts, object value)
