@@ -13,7 +13,8 @@ public class ArenaPlayerItem : MonoBehaviour,IItemValue
 	void Awake()
 	{
 		ArenaPanel.Button(gameObject, "BtnChallenge").onClick = go => OnChallenge();
-		ArenaPanel.Button(gameObject, "BtnShowFleet").onClick = go => OnClick();
+		// The button asks for this rival's fleet, as a tap on the row does, and shows or hides it.
+		ArenaPanel.Button(gameObject, "BtnShowFleet").onClick = go => { arenaController.ApplyCheckEnemyFleet(arenaPlayerInfo.playerRanking); OnShowFleet(); };
 	}
 	
 	public void SetItemValue (object item)

@@ -56,6 +56,9 @@ public class IslandPanel : MonoBehaviour
 
     public void ClickBuildView(BuildView view)
     {
+        // A tap on a building ends the look at the one before.
+        if (currentView != view)
+            EndLook();
         currentView = view;
         buildItem.gameObject.SetActive(true);
         buildItem.SetItemValue(view);
@@ -75,8 +78,13 @@ public class IslandPanel : MonoBehaviour
     public void Cancel()
     {
         buildItem.gameObject.SetActive(false);
-        buildItem.buildItem.gameObject.SetActive(false);
+        EndLook();
         currentView = null;
+    }
+
+    private void EndLook()
+    {
+        buildItem.buildItem.gameObject.SetActive(false);
         if (PlayerPanel.instance != null)
             PlayerPanel.instance.IsLookingBuild = false;
     }

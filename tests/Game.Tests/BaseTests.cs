@@ -105,6 +105,24 @@ public class BaseTests : IDisposable
     }
 
     [Fact]
+    public void ALookAtTheHeadquartersEndsAtATapOnTheShipyard()
+    {
+        Base(300);
+        PanelManager.GetInstance().ShowPanel(Config.PlayerPanel);
+        BuildView[] views = null;
+        Assert.True(StartTests.RunUntil(() => PlayerPanel.instance != null
+            && (views = PlayerPanel.instance.islandPanel.GetComponentsInChildren<BuildView>()).Length > 1));
+        BuildFunctionItem menu = PlayerPanel.instance.islandPanel.buildItem;
+        UICamera.Notify(views[0].gameObject, "OnClick", null);
+        Assert.False(menu.buildItem.gameObject.activeSelf);
+        UICamera.Notify(menu.Btn_Check, "OnClick", null);
+        Assert.True(menu.buildItem.gameObject.activeSelf);
+        UICamera.Notify(views[1].gameObject, "OnClick", null);
+        Assert.False(menu.buildItem.gameObject.activeSelf);
+        Assert.False(PlayerPanel.instance.IsLookingBuild);
+    }
+
+    [Fact]
     public void ShipyardShowsItsLevelThenAnUpgradeStartsAndFinishesAsTheServerSays()
     {
         Player player = Base(100);
