@@ -51,7 +51,7 @@ public class CrewTests
     }
 
     [Fact]
-    public void CaptainsAndSailorsFromTheServerShowAndAPromotionConsumesTheChosenDuplicate()
+    public void CaptainsAndSailorsFromTheServerShowAndAPromotionConsumesTheChosenDuplicateAndItsItems()
     {
         Player player = CrewGame();
         // 5402: one sailor: id, table id, upgrades, six upgrade values, level.
@@ -74,29 +74,15 @@ public class CrewTests
         Assert.Equal(1, Officers(player).GetOfficer(1).promotionStarlv);
         Assert.Null(Officers(player).GetOfficer(2));
         Assert.True(promote.currentDetail.starList[0].activeSelf);
+        // The first star takes one steel plate (Data/captain.xml: promotionNeedItemNums 1$2 of item 2001); no reply sends the backpack.
+        Assert.Equal(4, ((BackpackController)player.GetHandler(HandlerType.Backpack)).GetData(2001).num);
+        Assert.Equal("[00ff00]4/2", promote.labItemCount.text);
 
         PanelManager.GetInstance().ShowPreviousWindow();
         Assert.True(StartTests.RunUntil(() => PanelManager.GetInstance().GetCurrentPanel() == manage));
         UICamera.Notify(manage.tabSailor, "OnClick", null);
         Assert.Equal("1", manage.manageSailorsGroup.labCount.text);
         Assert.Equal("Gunner", manage.manageSailorsGroup.grid.GetComponentsInChildren<ShiphouseSailorItem>()[0].labName.text);
-    }
-
-    // Captain 1's first star takes one steel plate (Data/captain.xml: promotionNeedItemNums 1$2 of item 2001); no reply sends the backpack.
-    [Fact]
-    public void AStarPromotionTakesItsItems()
-    {
-        Player player = CrewGame();
-        MsgDispatcher.Dispatch(1702, Body(b => { b.WriteUInt16(1); b.WriteUInt16(2001); b.WriteUInt16(5); }));
-        ManagCaptainSailorPanel manage = Open<ManagCaptainSailorPanel>(Config.ManagCaptainSailorPanel);
-        CaptainPromotePanel promote = Promote(manage, Officers(player).GetOfficer(1));
-        UICamera.Notify(promote.prometConsumeCaptainItemList[0].gameObject, "OnClick", null);
-        UICamera.Notify(promote.grid.GetComponentsInChildren<ConsumeCaptainDetailItem>()[0].gameObject, "OnClick", null);
-        UICamera.Notify(promote.btnCloseAddCaptain, "OnClick", null);
-        UICamera.Notify(promote.btnPromote, "OnClick", null);
-        MsgDispatcher.Dispatch(42004, Body(b => { b.WriteInt32(1); b.WriteByte(1); b.WriteUInt16(1); b.WriteInt32(2); }));
-        Assert.Equal(4, ((BackpackController)player.GetHandler(HandlerType.Backpack)).GetData(2001).num);
-        Assert.Equal("[00ff00]4/2", promote.labItemCount.text);
     }
 
     [Fact]
