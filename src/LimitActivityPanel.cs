@@ -97,7 +97,7 @@ public class LimitActivityPanel : BasePanel
 		//打开特殊界面
 		LimitActivityData tLimitActivityData = limitActivityController.GetLimitActivityData ((byte)limitActivityController.currentLimitActivityType);
 		if (tLimitActivityData != null) {
-			if (tLimitActivityData.activityType == (byte)ActivityType.LIMIT_SHIP) {
+			if (tLimitActivityData.activityType == (byte)ActivityType.LIMIT_SHOP_DISCOUNT) {
 				LimitActivityAction.GetInstance ().ApplyLimitShip ();
 			} else if (tLimitActivityData.activityType == (byte)ActivityType.PURCHASE_LOTTERY) {
 				LimitActivityAction.GetInstance ().ApplyPurchaseLottery ();
@@ -190,7 +190,7 @@ public class LimitActivityPanel : BasePanel
 			limitActivityController.currentLimitActivityType = (ActivityType)limitActivityController.GetLimitActivityTypeList () [0].activityType;
 			LimitActivityData tLimitActivityData = limitActivityController.GetLimitActivityData ((byte)limitActivityController.currentLimitActivityType);
 			if (tLimitActivityData != null) {
-				if (tLimitActivityData.activityType == (byte)ActivityType.LIMIT_SHIP) {
+				if (tLimitActivityData.activityType == (byte)ActivityType.LIMIT_SHOP_DISCOUNT) {
 					LimitActivityAction.GetInstance ().ApplyLimitShip ();
 				} else if (tLimitActivityData.activityType == (byte)ActivityType.PURCHASE_LOTTERY) {
 					LimitActivityAction.GetInstance ().ApplyPurchaseLottery ();

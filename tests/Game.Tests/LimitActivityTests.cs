@@ -28,9 +28,16 @@ public class LimitActivityTests : IDisposable
             (byte)59, (ushort)1, "5-1", "5-8", (byte)7, 0, 1, (byte)1, (byte)0, (byte)1, (byte)3, (ushort)1001, 2, "", 3600, (byte)0));
     }
 
-    static LimitActivityPanel Open(int shopSeconds)
+    LimitActivityPanel Open(int shopSeconds, string script = null)
     {
         StartTests.InGame();
+        if (script != null)
+        {
+            server = new GameServer(script);
+            server.Start();
+            NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
+            Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        }
         C().currentLimitActivityType = ActivityType.None;
         PanelManager.GetInstance().ShowPanel(Config.LimitActivityPanel);
         LimitActivityPanel panel = null;
@@ -70,6 +77,14 @@ public class LimitActivityTests : IDisposable
         UICamera.Notify(goods[1].priceLabel.gameObject, "OnClick", null);
         Assert.True(StartTests.RunUntil(() => goods[1].limitCountLabel.text == "1"));
         Assert.Equal("0", goods[0].limitCountLabel.text);
+    }
+
+    [Fact]
+    public void OpenedOnALimitedShopThePanelListsItsGoodsWithoutATap()
+    {
+        LimitActivityPanel panel = Open(7200, "6205 6206 b:2 b:3 s:1001 i:1 i:40 i:30 s:1 b:3 s:2001 i:5 i:100 i:50 s:1");
+        Assert.True(StartTests.RunUntil(() => Goods(panel).Length == 2));
+        Assert.Equal(new[] { "30", "50" }, Goods(panel).Select(g => g.priceLabel.text));
     }
 
     [Fact]
