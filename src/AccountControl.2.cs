@@ -33,7 +33,6 @@ public partial class AccountControl : MonoBehaviour {
             yield break;
         }
 
-        LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject(loginWWW.text);
         // The reply is split on every comma with no escaping. A success reply reads: status,
         // account id, host:port, the value handed to InitPlayer, then an optional GM flag. A comma
         // inside any field shifts every later field, and a stray fifth piece reaches byte.Parse.
