@@ -692,9 +692,9 @@ public class ActivityAction : IAction
         int superReward;
         buffer.ReadInt32(out superReward);
 
-        // The gold value goes into Turn_SuperReward, while superReward goes into the count at
-        // position 13. In the single-spin reply, one value fills both.
-        activityController.Turn_SuperReward = gold;
+        // The superReward value goes into both Turn_SuperReward and the count at position 13, as
+        // in the single-spin reply, where one value fills both.
+        activityController.Turn_SuperReward = superReward;
         activityController.TurnReward_Dic[13].rewardCount = superReward;
         PanelManager.GetInstance().RefrushCurrentPanel();
         activityController.OnTurnForTen();

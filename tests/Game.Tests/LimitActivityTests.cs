@@ -88,6 +88,24 @@ public class LimitActivityTests : IDisposable
     }
 
     [Fact]
+    public void TheFruitMachinesTenSpinsShowTheSuperPrizeTheReplyNames()
+    {
+        // Ten spins land on slots 0 and 13; the reply's gold is 900, the super prize now 600.
+        LimitActivityPanel panel = Open(7200, "5705 5706 i:7 b:2 b:0 b:13 i:900 i:600");
+        // Wheel 7: slot 0 gives 100 gold, slot 13 (the super prize) 500; an hour left, a free spin.
+        MsgDispatcher.Dispatch(5702, ActivityTests.Body(7, (byte)2, (byte)0, (byte)1, 1, 100, (byte)13, (byte)1, 1, 500, 3600, (byte)1));
+        MsgDispatcher.Dispatch(MsgType.MT_RESP_LIMIT_ACTIVITY_LIST, ActivityTests.Body((byte)1,
+            (byte)6, (ushort)3, "5-1", "5-8", (byte)7, 0, 0, (byte)0, (byte)0, (byte)0, 7200, (byte)0));
+        UICamera.Notify(panel.grid.GetComponentsInChildren<LimitActivityButtonItem>()[0].gameObject, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => TurntableItemGroup.GetInstance() != null && TurntableItemGroup.GetInstance().tenBtn.activeInHierarchy, 50));
+        TurntableItemGroup wheel = TurntableItemGroup.GetInstance();
+        Assert.Equal("500", wheel.labSuperReward.text);
+        UICamera.Notify(wheel.tenBtn, "OnClick", null);
+        Assert.True(StartTests.RunUntil(() => ((ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY)).Ten_Reward.Count == 2, 200));
+        Assert.Equal("600", wheel.labSuperReward.text);
+    }
+
+    [Fact]
     public void ANewListReplacesTheOldOneAndARunOutTimerShowsTheEndedText()
     {
         LimitActivityPanel panel = Open(7200);
