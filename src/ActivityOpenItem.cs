@@ -71,12 +71,11 @@ public class ActivityOpenItem : MonoBehaviour
                     nameLabel2.text = Config.ConfigString[2010];
                 }
                 // For the America area the name moves to the _US labels. nameLabel2 and
-                // nameLabel2_US are disabled without a null check, so a prefab lacking them throws
-                // on this branch even though their text setters above are guarded.
+                // nameLabel2_US are only disabled when present, as with their text setters above.
                 if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                 {
                     nameLabel.enabled = false;
-                    nameLabel2.enabled = false;
+                    if (nameLabel2 != null) nameLabel2.enabled = false;
 
                     nameLabel_US.text = Config.ConfigString[2010];
                     if (nameLabel2_US != null)
@@ -87,7 +86,7 @@ public class ActivityOpenItem : MonoBehaviour
                 else
                 {
                     nameLabel_US.enabled = false;
-                    nameLabel2_US.enabled = false;
+                    if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                 }
                 break;
             case ActivityType.CLAIM_PRESTIGE:
@@ -116,7 +115,7 @@ public class ActivityOpenItem : MonoBehaviour
                 if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                 {
                     nameLabel.enabled = false;
-                    nameLabel2.enabled = false;
+                    if (nameLabel2 != null) nameLabel2.enabled = false;
 
                     nameLabel_US.text = Config.ConfigString[2009];
                     if (nameLabel2_US != null)
@@ -127,7 +126,7 @@ public class ActivityOpenItem : MonoBehaviour
                 else
                 {
                     nameLabel_US.enabled = false;
-                    nameLabel2_US.enabled = false;
+                    if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                 }
                 break;
             case ActivityType.LEVEL_REWARD:
@@ -164,7 +163,7 @@ public class ActivityOpenItem : MonoBehaviour
                 if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                 {
                     nameLabel.enabled = false;
-                    nameLabel2.enabled = false;
+                    if (nameLabel2 != null) nameLabel2.enabled = false;
 
                     nameLabel_US.text = Config.ConfigString[2008];
                     if (nameLabel2_US != null)
@@ -175,7 +174,7 @@ public class ActivityOpenItem : MonoBehaviour
                 else
                 {
                     nameLabel_US.enabled = false;
-                    nameLabel2_US.enabled = false;
+                    if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                 }
                 break;
             case ActivityType.BUILD_LEVEL_UP:     
@@ -192,7 +191,7 @@ public class ActivityOpenItem : MonoBehaviour
                 if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                 {
                     nameLabel.enabled = false;
-                    nameLabel2.enabled = false;
+                    if (nameLabel2 != null) nameLabel2.enabled = false;
 
                     nameLabel_US.text = Config.ConfigString[2685];
                     if (nameLabel2_US != null)
@@ -203,7 +202,7 @@ public class ActivityOpenItem : MonoBehaviour
                 else
                 {
                     nameLabel_US.enabled = false;
-                    nameLabel2_US.enabled = false;
+                    if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                 }
                 break;
             case ActivityType.SLOT_MACHINE:
@@ -242,7 +241,7 @@ public class ActivityOpenItem : MonoBehaviour
                 if (AccountControl.GetInstance().GetAreaType() == AreaType.America)
                 {
                     nameLabel.enabled = false;
-                    nameLabel2.enabled = false;
+                    if (nameLabel2 != null) nameLabel2.enabled = false;
 
                     nameLabel_US.text = Config.ConfigString[3584];
                     if (nameLabel2_US != null)
@@ -253,7 +252,7 @@ public class ActivityOpenItem : MonoBehaviour
                 else
                 {
                     nameLabel_US.enabled = false;
-                    nameLabel2_US.enabled = false;
+                    if (nameLabel2_US != null) nameLabel2_US.enabled = false;
                 }
                 break;
             case ActivityType.CAPTAIN_RECORD:
