@@ -50,12 +50,15 @@ public class ActivityRewardItem : MonoBehaviour, IItemValue
         guanQiaStarObj.SetActive(false);
         arenaRankObj.SetActive(false);
         buildLvObj.SetActive(false);
+        playerLvData = null;
+        guanQiaStarsData = null;
+        arenaRankData = null;
+        buildLvData = null;
         activityRewardData = (ActivityRewardData)item;
         if (item is PlayerLvData)
         {
-            // The typed fields are never cleared, so a reused row keeps an earlier data object and
-            // OnClaim may claim with that earlier id. They are checked in the order level, stars,
-            // rank, build.
+            // The typed fields are cleared above, so OnClaim only sees the current data object.
+            // They are checked in the order level, stars, rank, build.
             playerLvData = (PlayerLvData)item;
             playerLvObj.SetActive(true);
             labLv.text = "Lv." + playerLvData.rewardLv.ToString(); 
