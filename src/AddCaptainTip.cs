@@ -103,8 +103,8 @@ public class AddCaptainTip : MonoBehaviour
             label_ins.gameObject.SetActive(false);
         }
 
-        // Two independent ifs. For any channel other than CyteNia, the else branch hides ShareBT and
-        // overrides the Russian-area choice.
+        // Two independent ifs. For any channel other than CyteNia outside the Russian area, the else
+        // branch hides ShareBT.
         if (AccountControl.GetInstance().GetAreaType() == AreaType.Russian)
         {
             if (guankaController.MapList.Count > 6 )
@@ -137,7 +137,7 @@ public class AddCaptainTip : MonoBehaviour
             }
             curCaptain = captain;
         }
-        else
+        else if (AccountControl.GetInstance().GetAreaType() != AreaType.Russian)
         {
             ShareBT.SetActive(false);
         }
