@@ -148,14 +148,14 @@ public class AircraftCarrierExchange : MonoBehaviour
     /// </summary>
     public void AddNum()
     {
-        // Stays within 1..MaxCount; slider value = (sellNum-1)/(MaxCount-1), so MaxCount 1 would
-        // divide by zero, but the guard stops it first.
+        // Stays within 1..MaxCount; slider value = (sellNum-1)/(MaxCount-1), and with MaxCount 1
+        // the slider is set to its end instead of dividing by zero.
         if (selectItem != null)
         {
             if (sellNum < MaxCount)
             {
                 sellNum++;
-                silderNum.value = (float)(((sellNum - 1) * 1.0) / ((MaxCount - 1) * 1.0));
+                silderNum.value = MaxCount > 1 ? (float)(((sellNum - 1) * 1.0) / ((MaxCount - 1) * 1.0)) : 1f;
                 RefreshCurNum();
             }
         }
