@@ -34,7 +34,7 @@ public class AircraftCarrierQunTi : DrivingSpell
                 // unchanged, so more shells are fired.
                 while (count < 5)
                 {
-                    for (int i = 0; i < 5 - count && i < targetList.Count; i++)
+                    for (int i = 0; count < 5 && i < targetList.Count; i++)
                     {
                         targetList.Add(targetList[i]);
                         count++;
