@@ -35,9 +35,8 @@ public class AttendancePanel : BasePanel
     {
         if (instance == null)
         {
-            // Instantiating a MonoBehaviour with new gives an object that has no GameObject, not
-            // the panel in the scene.
-            instance = new AttendancePanel();
+            // Look up the panel in the scene; a MonoBehaviour created with new has no GameObject.
+            instance = FindObjectOfType<AttendancePanel>();
         }
         return instance;
     }
@@ -109,8 +108,8 @@ public class AttendancePanel : BasePanel
         {
             continuousTimeActivityPool.Refresh(lastOnLine(), "SetItemValue");
         }
-        // needTime and formerlyTime are never assigned, so mytime is always 0 here.
-        mytime = needTime - formerlyTime;
+        // mytime is the game time at which the online reward becomes ready.
+        mytime = Time.time + (float)activityController.onlineReward.currentTimeByDouble;
       
     }
     private LimitActivityController limitActivityController
