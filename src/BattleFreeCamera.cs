@@ -96,7 +96,7 @@ public class BattleFreeCamera : MonoBehaviour
 			// clamped back into minHight..maxHight.
 			if(pos.y >= minHight && pos.y <= maxHight)
 			{
-				float tempPos = Mathf.Lerp(0.0f , pos.y - dragAngleY * verticalRotateModulus ,rotateTime);
+				float tempPos = pos.y - Mathf.Lerp(0.0f , dragAngleY * verticalRotateModulus ,rotateTime);
 				pos.y = Mathf.Clamp(tempPos , minHight , maxHight);
 				transform.localPosition = pos;
 				transform.LookAt(targetTrans.position);
