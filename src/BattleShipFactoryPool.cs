@@ -17,6 +17,7 @@ public class BattleShipFactoryPool : IDatabase
     { 
 		factoryBlueMapTable.Clear();
         battleShipFactoryTable.Clear();
+        drawBlueMapTable.Clear();
         BattleShipFactoryInfo newFactory = new BattleShipFactoryInfo();
         yield return GameManager.GetInstance().StartCoroutine(XmlHelper.GetInstance().getContentsByFiledName(newFactory, "Data/warshipFactory"));
 		List<object> datas = XmlHelper.GetInstance().alList;
@@ -82,7 +83,7 @@ public class BattleShipFactoryPool : IDatabase
 		foreach (object obj in datas)
 		{
 			cvPageConvertInfo = (CvPageConvertInfo)obj;
-			if (!cvPageConvertMapTable.ContainsKey(cvPageConvertInfo.id))
+			if (!cvPageConvertMapTable.ContainsKey(cvPageConvertInfo.convertNeedItemId))
 			{
 				// The table is keyed by convertNeedItemId, which is the value GetCvPageConvertInfo
 				// looks up.
