@@ -250,9 +250,10 @@ public class BuffDecorator : AbsFightBuff
     /// </summary>
     public override void RemoveFightBuff()
     {
+        var component = this.component;
         this.CheckExpire(true);
-        if (this.component != null)
-            this.component.RemoveFightBuff();
+        if (component != null)
+            component.RemoveFightBuff();
     }
 
     public override int GetUnitAmplifyDamage(UnitType unitType)
@@ -1020,7 +1021,7 @@ public class VertigoBuff : BuffDecorator
         float durationTime = this.myBuffInfo.durationTime;
         // startTime is public and ReStart resets it, so an extended stun restarts this wait
         // without starting a new coroutine.
-        while (GetCurrentTime() - startTime < durationTime)
+        while (!isRemove && GetCurrentTime() - startTime < durationTime)
         {
             yield return 1;
         }
