@@ -77,12 +77,12 @@ public class BuffInfo{
 	}
 
 	/// <summary>
-	/// Lose conditions are added to the trigger list, so IsTrigger requires them too; loseContexts
-	/// stays empty.
+	/// Lose conditions are kept in loseContexts, apart from the trigger list, so IsTrigger does
+	/// not require them.
 	/// </summary>
 	public void AddBuffLoseCondition(ICondition condition , BuffTriggerConditionInfo buffTriggerConditionInfo){
 		
-		this.contexts.Add(new ConditionContext(condition , buffTriggerConditionInfo));
+		this.loseContexts.Add(new ConditionContext(condition , buffTriggerConditionInfo));
 	}
 
 	/// <summary>
