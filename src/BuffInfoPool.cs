@@ -88,10 +88,9 @@ public class BuffInfoPool : IDatabase
             }
 
             //有条件列表
-            string[] effectiveConditions = newObject.effectiveConditions.Split(',');
-            // Each ',' entry must be a numeric condition id. An empty string still yields one
-            // empty entry, so int.Parse throws. An unknown id returns null and the Kind read
-            // throws.
+            string[] effectiveConditions = newObject.effectiveConditions.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            // Each non-empty ',' entry must be a numeric condition id; empty entries are
+            // skipped. An unknown id returns null and the Kind read throws.
             for (int j = 0; j < effectiveConditions.Length; j++)
             {
                 BuffTriggerConditionInfo buffTriggerConditionInfo = BuffTriggerConditionPool.GetInfo(int.Parse(effectiveConditions[j]));
