@@ -63,7 +63,9 @@ public class BuildView : MonoBehaviour {
             PlayAni();
         }
         if (ClickOnMe != null) {
-            IslandPanel.GetInstance().ClickBuildView(this);
+            if (!BuildingCamera.instance.CanClick && IslandPanel.GetInstance() != null) {
+                IslandPanel.GetInstance().ClickBuildView(this);
+            }
             ClickOnMe(gameObject);
         }
     }
