@@ -136,10 +136,10 @@ public class BuildViewManager : MonoBehaviour {
 		Vector3 TarPos = BuildingCamera.instance.TargetVector3;
 		Vector3 y_anlge = Camera.main.transform.localEulerAngles;
 		Vector3 tar_angle = MovePosList [MovePosList.Count - 1].eulerAngles;
-		// Adding 360 to yaw lets the lerp toward 360 turn the short way instead of spinning back
-		// to 0.
-		BuildingCamera.instance.transform.eulerAngles = new Vector3 (BuildingCamera.instance.transform.eulerAngles.x, BuildingCamera.instance.transform.eulerAngles.y + 360, BuildingCamera.instance.transform.eulerAngles.z);
+		// Adding 360 to a yaw below 180 lets the lerp toward 360 turn the short way instead of
+		// spinning back to 0.
 		Vector3 yb_angle = BuildingCamera.instance.transform.eulerAngles;
+		if (yb_angle.y < 180) yb_angle.y += 360;
 		float t = 0f;
 		while(t<1){
 			// Duration comes from the last entry of GoTimeList, so that list must not be empty.
