@@ -57,10 +57,12 @@ public class CaptainForAcademyItem : MonoBehaviour, IItemValue
 		if (item != null)
 		{
 			this.captain = (Officer)item;
+			NGUITools.SetActive(this.icon.gameObject, true);
 			this.Refresh();
 			return;
 		}
 		// A null item clears the cell so a reused pooled cell shows no old captain.
+		this.captain = null;
 		NGUITools.SetActive(this.icon.gameObject, false);
 		this.nameLabel.text = string.Empty;
 	}
