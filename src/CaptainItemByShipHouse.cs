@@ -61,6 +61,7 @@ public class CaptainItemByShipHouse : MonoBehaviour, IItemValue
         {
             // Select and State are left as they were, so an emptied row can keep a marker from the
             // captain it showed before.
+            captain = null;
             NGUITools.SetActive(icon.gameObject, false);
             nameLabel.text = string.Empty;
             captainStar.SetStar(0 , 0);
