@@ -39,6 +39,7 @@ public class CaptainRefreshItem : MonoBehaviour ,IItemValue{
 		if (captain != null)
 		{
 			label_name.text = captain.officerInfo.name;
+			label_name.gameObject.SetActive(true);
 			State.SetActive(false);
 			GetComponent<BoxCollider>().enabled = true;
 			captainStar.SetStar((int)captain.star,captain.maxStar);
