@@ -71,9 +71,8 @@ public class ClimbingTowerPool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        // Read is started but not awaited, so the tables may still be loading after this returns.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Read is awaited, so the tables are fully loaded when this returns.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static ClimbingTowerInfo GetClimbingTowerInfo(ushort robotId)
