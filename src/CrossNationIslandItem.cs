@@ -48,9 +48,8 @@ public class CrossNationIslandItem : MonoBehaviour, IItemValue {
         }
 
         System.Collections.Generic.List<CrossNationIsland> list = unionIslands.GetCrossNationIslandList();
-        // Slots beyond the island count repeat the last island's icon; with no islands, slot 0 is
-        // hidden. The list must then not be empty if there is more than one slot, or list[i-1] is
-        // out of range.
+        // Slots beyond the island count repeat the last island's icon; with no islands, all slots
+        // are hidden.
         for (int i = 0; i < islandIconList.Count; i++)
         {
             islandIconList[i].gameObject.SetActive(false);
@@ -61,10 +60,10 @@ public class CrossNationIslandItem : MonoBehaviour, IItemValue {
             }
             else
             {
-                if (i != 0)
+                if (i != 0 && list.Count > 0)
                 {
                     islandIconList[i].gameObject.SetActive(true);
-                    islandIconList[i].SetIcon(list[i-1]);
+                    islandIconList[i].SetIcon(list[list.Count - 1]);
                 }
                 else
                 {
