@@ -77,6 +77,10 @@ public class HUDNumText : MonoBehaviour
                 mUnused.RemoveAt(mUnused.Count - 1);
                 newEntry.time = Time.realtimeSinceStartup;
                 NGUITools.SetActive(newEntry.obj, true);
+                if (newEntry.label != null)
+                {
+                    newEntry.label.enabled = true;
+                }
                 newEntry.offset = 0f;
                 mList.Add(newEntry);
                 return newEntry;
