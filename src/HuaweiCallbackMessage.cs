@@ -31,6 +31,7 @@ public class HuaweiCallbackMessage : MonoBehaviour {
 		switch (CallbackType) 
 		{
 			case "InitSDK":
+				this.OnInitResult(code, data);
 				break;
 			case "Login":
 				this.OnLoginResult(code,data);
