@@ -97,7 +97,7 @@ public class LimitActivityButtonItem : MonoBehaviour ,IItemValue
     {
         // Reads the type of the activity open before this click, because currentLimitActivityType
         // is set further down.
-        if (limitActivityController.currentLimitActivityType != ActivityType.SPRING_FESTIVAL)
+        if (limitActivityController.currentLimitActivityType == ActivityType.SPRING_FESTIVAL)
         {
             if (LimitActivityPanel.GetInstance() != null)
             {
