@@ -198,6 +198,14 @@ public class LimitActivityPanel : BasePanel
 					LimitActivityAction.GetInstance().ApplyRefreshSpringFestival();
 				}else if (tLimitActivityData.activityType == (byte)ActivityType.SCORE_SHOP) {
 					LimitActivityAction.GetInstance ().ApplyScoreShop ();
+				} else if (tLimitActivityData.activityType == (byte)ActivityType.VIP_DAY_GIFT) {
+					LimitActivityAction.GetInstance ().ApplyVipDayGift ();
+				} else if (tLimitActivityData.activityType == (byte)ActivityType.VIP_WEEK_GIFT) {
+					LimitActivityAction.GetInstance ().ApplyVipWeekGift ();
+				} else if (tLimitActivityData.activityType == (byte)ActivityType.RECHARGE_REBATE) {
+					LimitActivityAction.GetInstance ().ApplyRechargeRebate();
+				}else if (tLimitActivityData.activityType == (byte)ActivityType.Top_up_Ranking) {
+					StoredValueRankingAction.f_instance.GetStoreValueRankingData ();
 				}
 			}
 		}
