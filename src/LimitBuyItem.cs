@@ -26,6 +26,7 @@ public class LimitBuyItem : MonoBehaviour
 			proLabel.gameObject.SetActive (false);
 		} else {
 			// Scaled by 100 for display, e.g. 2 shows "+200%".
+			proLabel.gameObject.SetActive (true);
 			proLabel.text = "+" + data.proVaule*100 + "%";
 		}
 		timeLabel.text = TimeManager.TimeToString ((int)data.time.currentTime);
