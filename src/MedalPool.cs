@@ -125,10 +125,9 @@ public class MedalPool : IDatabase {
     }
 
     public override IEnumerator ReRead() {
-        // This starts Read as its own coroutine and returns at once, so the tables are empty while
-        // the reload is still running.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // This starts Read as its own coroutine and waits for it, so the caller resumes only once
+        // the reload has finished.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static Dictionary<byte, MedalLimitInfo> GetMedalLimitInfoDic() {
