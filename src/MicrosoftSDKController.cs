@@ -117,7 +117,7 @@ public class MicrosoftSDKController
         {
             yield return 10;
         }
-        WWW www = new WWW(imagePath + "/" + imageName);
+        WWW www = new WWW("file://" + imagePath + "/" + imageName);
         yield return www;
         byte[] imagebytes = www.bytes;
         string str = TipPool.GetTipInfo(42000).description;
