@@ -37,10 +37,9 @@ public class SailorPool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        // Read is started but not awaited, so a caller yielding on ReRead resumes while the tables
-        // may still be empty.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Read is awaited, so a caller yielding on ReRead resumes only once the tables
+        // are filled.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static SailorInfo GetSailorInfo(ushort infoId)
