@@ -24,12 +24,11 @@ public class ShipBookPool : IDatabase
     }
 
     /// <summary>
-    /// Read is not awaited, so callers resume before the table is refilled.
+    /// Read is awaited, so callers resume after the table is refilled.
     /// </summary>
     public override IEnumerator ReRead()
     {
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static ShipBookInfo GetShipBookInfo(ushort id)
