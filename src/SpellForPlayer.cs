@@ -331,16 +331,10 @@ public class SpellQunTiPaoJi : DrivingSpell
 
             for (int i = 0; i < targetList.Count; i++)
             {
-                // Wraps the cannon index twice, so this covers up to three times the cannon count;
-                // e.g. 2 cannons and 5 targets give indices 0,1,0,1,0. With more targets still, or
-                // with no cannon, the index runs out of range.
-                int mainCannonIndex = i;
-                if (mainCannonIndex >= mainCannon.Count)
-                    mainCannonIndex = i - mainCannon.Count;
-
-                if (mainCannonIndex >= mainCannon.Count)
-                    mainCannonIndex -= mainCannon.Count;
-
+                // Wraps the cannon index so any number of targets cycles through the cannons;
+                // e.g. 2 cannons and 5 targets give indices 0,1,0,1,0. With no cannon, the index
+                // cannot be computed.
+                int mainCannonIndex = i % mainCannon.Count;
                 GameManager.GetInstance().StartCoroutine(mainCannon[mainCannonIndex].SpellFireShell(targetList[i].warShip, damageFightProperty.atk, 1, 1, false));
                 // Short stagger so shells launch almost together.
                 yield return new WaitForSeconds(0.1f);
