@@ -111,15 +111,16 @@ public class Tools_UIWrapContent : UIWrapContent
         {
             the_realIndex = 0;
         }
-        // Child i shows row i + the_realIndex. Inactive children and rows past the end are
-        // skipped.
+        // Row i + the_realIndex goes to the child it wraps onto, as in SetListValue. Inactive
+        // children and rows past the end are skipped.
         for (int i = 0; i < m_GameObjectList.Count; i++)
         {
             int tIndex = i + the_realIndex;
             if (tIndex < list.Count)
             {
-                if (m_GameObjectList[i].activeInHierarchy)
-                    m_GameObjectList[i].SendMessage(itemFinishCall, m_list[tIndex]);
+                int goIndex = tIndex % m_GameObjectList.Count;
+                if (m_GameObjectList[goIndex].activeInHierarchy)
+                    m_GameObjectList[goIndex].SendMessage(itemFinishCall, m_list[tIndex]);
             }
         }
 
