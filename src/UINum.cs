@@ -119,11 +119,12 @@ public class UINum : MonoBehaviour
             // number.
             if (isHit || isAdd)
             {
-                if (offset < spriteList.Length)
+                int jIndex = Mathf.Max(offset, 1);
+                if (jIndex < spriteList.Length)
                 {
-                    spriteList[offset].spriteName = Prefix + ("J");
-                    NGUITools.SetActive(spriteList[offset].gameObject, true);
-                    spriteList[offset].MakePixelPerfect();
+                    spriteList[jIndex].spriteName = Prefix + ("J");
+                    NGUITools.SetActive(spriteList[jIndex].gameObject, true);
+                    spriteList[jIndex].MakePixelPerfect();
                 }
             }
             if (isComma)
