@@ -19,9 +19,7 @@ public class UserTermsPool : IDatabase {
         return null;
     }
     public override IEnumerator ReRead() {
-        // Read runs as its own coroutine, so waiting on ReRead does not wait for the reload;
-        // lookups may return null meanwhile.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Read runs as its own coroutine, and ReRead waits for the reload to finish.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 }
