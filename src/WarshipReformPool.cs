@@ -41,9 +41,8 @@ public class WarshipReformPool : IDatabase
     }
     public override IEnumerator ReRead()
     {
-        // Read is started but not awaited, so this returns before the tables are refilled.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Read is awaited, so callers resume with the tables refilled.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
     //根据ID读取信息
     public static WarshipReformInfo GetWarshipReformInfo(int reformId)
