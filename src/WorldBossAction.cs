@@ -362,7 +362,7 @@ public class WorldBossAction:IAction
     {
         ByteBuffer buffer = new ByteBuffer();
         buffer.WriteByte(1);
-        GameClientNet.NetMsg.SendMsg((ushort)GameClientNet.CS.CMSG_BOSS_TEAM, null);
+        GameClientNet.NetMsg.SendMsg((ushort)GameClientNet.CS.CMSG_BOSS_TEAM, buffer);
     }
     /// <summary>
     /// 获取玩家自己的队伍阵容
