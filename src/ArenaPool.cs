@@ -22,13 +22,12 @@ public class ArenaPool : IDatabase
         }
     }
     /// <summary>
-    /// Starts Read without waiting, so this returns while the table is still being refilled.
+    /// Waits for Read, so this returns once the table is refilled.
     /// </summary>
     public override IEnumerator ReRead()
     {
         InfoTabel.Clear();
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static ArenaRewardInfo GetInfo(int id)

@@ -44,12 +44,11 @@ public class AwardMedalsPool : IDatabase
     }
 
     /// <summary>
-    /// Starts Read without waiting, so this ends while the tables are still being refilled.
+    /// Waits for Read, so this ends once the tables are refilled.
     /// </summary>
     public override IEnumerator ReRead()
     {
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
     public static AwardMedalsInfo GetAwardMedalsInfo(ushort id)
     {

@@ -92,12 +92,11 @@ public class BattleShipFactoryPool : IDatabase
 		}
 	}
     /// <summary>
-    /// Starts Read without waiting, so this returns before the tables are refilled.
+    /// Waits for Read, so this returns once the tables are refilled.
     /// </summary>
     public override IEnumerator ReRead()
     {
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static BattleShipFactoryInfo GetBattleShipFactoryInfo(byte level)

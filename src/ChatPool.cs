@@ -67,13 +67,11 @@ public class ChatPool : IDatabase
     }
 
     /// <summary>
-    /// Read is started but not awaited, so the table is still empty or partly filled when this
-    /// returns.
+    /// Read is awaited, so the table is refilled when this returns.
     /// </summary>
     public override IEnumerator ReRead()
     {
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static ChatCommonInfo GetChatCommonInfo(ushort id)

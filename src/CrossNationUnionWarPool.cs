@@ -25,10 +25,8 @@ public class CrossNationUnionWarPool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        // Starts Read without waiting for it, so ReRead finishes at once and lookups can return
-        // null until the tables are refilled.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Waits for Read, so ReRead finishes once the tables are refilled.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static CrossNationIslandInfo GetCrossNationIslandInfo(int unionIslandLv)

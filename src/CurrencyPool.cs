@@ -26,9 +26,8 @@ public class CurrencyPool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        // Read is started but not awaited, so lookups may return null until it finishes.
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        // Read is awaited, so lookups after ReRead see the refilled table.
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static CurrencyRateInfo GetCurrencyRateInfo(byte typeId)

@@ -48,10 +48,8 @@ public class NationPool: IDatabase {
 	}
 
 	public override IEnumerator ReRead() {
-		// Read is started but not awaited, so ReRead ends before the tables are refilled, and
-		// lookups meanwhile see them empty or partial.
-		GameManager.GetInstance().StartCoroutine(Read());
-		yield break;
+		// Read is awaited, so ReRead ends once the tables are refilled.
+		yield return GameManager.GetInstance().StartCoroutine(Read());
 	}
 
 	/// <summary>

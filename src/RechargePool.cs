@@ -33,8 +33,7 @@ public class RechargePool : IDatabase
 
     public override IEnumerator ReRead()
     {
-        GameManager.GetInstance().StartCoroutine(Read());
-        yield break;
+        yield return GameManager.GetInstance().StartCoroutine(Read());
     }
 
     public static ChongZhiInfo GetChongZhiInfo(int id)
