@@ -47,7 +47,7 @@ public class BackpackPanel : BasePanel
 	{
 		if (instance == null)
 		{
-			instance = new BackpackPanel();
+			instance = FindObjectOfType<BackpackPanel>();
 		}
 		return instance;
 	}
@@ -69,8 +69,7 @@ public class BackpackPanel : BasePanel
 	
 	private void Start()
 	{
-		// Unity sets the instance on Start, which replaces any instance created through new in
-		// GetInstance.
+		// Unity sets the instance on Start; before that GetInstance looks the panel up in the scene.
 		instance = this;
 	}
 
