@@ -20,6 +20,7 @@ namespace Server
         private readonly List<TcpClient> clients = new List<TcpClient>();
         private TcpListener listener;
         private int port;
+        private bool stopped;
 
         public GameServer(string script, int port = 0)
         {
@@ -65,6 +66,7 @@ namespace Server
             listener.Stop();
             lock (clients)
             {
+                stopped = true;
                 foreach (TcpClient c in clients)
                 {
                     c.Close();
@@ -148,6 +150,12 @@ namespace Server
                     TcpClient c = listener.AcceptTcpClient();
                     lock (clients)
                     {
+                        // A connection accepted while Stop ran is closed like the others.
+                        if (stopped)
+                        {
+                            c.Close();
+                            return;
+                        }
                         clients.Add(c);
                     }
                     Thread thread = new Thread(() => Serve(c));
