@@ -28,19 +28,11 @@ public class LimitActivityTests : IDisposable
             (byte)59, (ushort)1, "5-1", "5-8", (byte)7, 0, 1, (byte)1, (byte)0, (byte)1, (byte)3, (ushort)1001, 2, "", 3600, (byte)0));
     }
 
-    void Connect(string script)
-    {
-        server = new GameServer(script);
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
-    }
-
     LimitActivityPanel Open(int shopSeconds, string script = null)
     {
         StartTests.InGame();
         if (script != null)
-            Connect(script);
+            server = StartTests.Serve(script);
         C().currentLimitActivityType = ActivityType.None;
         PanelManager.GetInstance().ShowPanel(Config.LimitActivityPanel);
         LimitActivityPanel panel = null;
@@ -64,7 +56,7 @@ public class LimitActivityTests : IDisposable
         Assert.Equal("01:59:59", panel.timeLabel.text);
 
         // Goods 1001 is sold out, 2001 has 2 buys left; a buy request answers for 2001.
-        Connect("6205 6206 b:2 b:3 s:1001 i:1 i:40 i:30 s:0 b:3 s:2001 i:5 i:100 i:50 s:2\n6207 6208 s:2001 s:1");
+        server = StartTests.Serve("6205 6206 b:2 b:3 s:1001 i:1 i:40 i:30 s:0 b:3 s:2001 i:5 i:100 i:50 s:2\n6207 6208 s:2001 s:1");
         StartTests.RunUntil(() => false, 1);
         LimitActivityButtonItem shop = panel.grid.GetComponentsInChildren<LimitActivityButtonItem>().First(b => b.labName.text == "Limited shop");
         UICamera.Notify(shop.gameObject, "OnClick", null);
@@ -101,7 +93,7 @@ public class LimitActivityTests : IDisposable
         TurntableItemGroup wheel = TurntableItemGroup.GetInstance();
         Assert.Equal("500", wheel.labSuperReward.text);
         UICamera.Notify(wheel.tenBtn, "OnClick", null);
-        Assert.True(StartTests.RunUntil(() => ((ActivityController)GameManager.GetInstance().GetPlayer().GetHandler(HandlerType.ACTIVITY)).Ten_Reward.Count == 2, 200));
+        Assert.True(StartTests.RunUntil(() => ActivityTests.Activities().Ten_Reward.Count == 2, 200));
         Assert.Equal("600", wheel.labSuperReward.text);
     }
 
@@ -121,10 +113,7 @@ public class LimitActivityTests : IDisposable
     public void AGoalRowClaimsAndAnEventPagesGoOpensTheStageMap()
     {
         LimitActivityPanel panel = Open(7200);
-        server = new GameServer("6203 6204 s:1");
-        server.Start();
-        NetManager.GetInstance().ConnectServer("127.0.0.1", (ushort)server.Port, (int)NetType.GATEWAY_NET);
-        Assert.True(StartTests.RunUntil(() => NetManager.GetInstance().Connected));
+        server = StartTests.Serve("6203 6204 s:1");
         StartTests.RunUntil(() => false, 1);
         // The single recharge's goal row.
         UICamera.Notify(panel.grid.GetComponentsInChildren<LimitActivityButtonItem>()[1].gameObject, "OnClick", null);
