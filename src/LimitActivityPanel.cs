@@ -82,7 +82,7 @@ public class LimitActivityPanel : BasePanel
 
 	public override IEnumerator Show()
 	{
-		// Requests the event list; the chain below asks for extra data only for event types that
+		// Requests the event list; ApplyExtraData asks for extra data only for event types that
 		// need their own server request.
 		limitActivityController.ApplyLimitActivityList ();
 
@@ -95,7 +95,15 @@ public class LimitActivityPanel : BasePanel
 		activityPanel.clipOffset = tOffsetPos;
 
 		//打开特殊界面
-		LimitActivityData tLimitActivityData = limitActivityController.GetLimitActivityData ((byte)limitActivityController.currentLimitActivityType);
+		ApplyExtraData (limitActivityController.GetLimitActivityData ((byte)limitActivityController.currentLimitActivityType));
+		yield break;
+	}
+
+	/// <summary>
+	/// Asks for the extra server data that some event types need; other types need none.
+	/// </summary>
+	void ApplyExtraData (LimitActivityData tLimitActivityData)
+	{
 		if (tLimitActivityData != null) {
 			if (tLimitActivityData.activityType == (byte)ActivityType.LIMIT_SHOP_DISCOUNT) {
 				LimitActivityAction.GetInstance ().ApplyLimitShip ();
@@ -116,7 +124,6 @@ public class LimitActivityPanel : BasePanel
 				StoredValueRankingAction.f_instance.GetStoreValueRankingData ();
 			}
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -188,26 +195,7 @@ public class LimitActivityPanel : BasePanel
 			// Assumes GetLimitActivityTypeList is not empty here; the openItemList check above is
 			// what guards it.
 			limitActivityController.currentLimitActivityType = (ActivityType)limitActivityController.GetLimitActivityTypeList () [0].activityType;
-			LimitActivityData tLimitActivityData = limitActivityController.GetLimitActivityData ((byte)limitActivityController.currentLimitActivityType);
-			if (tLimitActivityData != null) {
-				if (tLimitActivityData.activityType == (byte)ActivityType.LIMIT_SHOP_DISCOUNT) {
-					LimitActivityAction.GetInstance ().ApplyLimitShip ();
-				} else if (tLimitActivityData.activityType == (byte)ActivityType.PURCHASE_LOTTERY) {
-					LimitActivityAction.GetInstance ().ApplyPurchaseLottery ();
-				} else if (tLimitActivityData.activityType == (byte)ActivityType.SPRING_FESTIVAL) {
-					LimitActivityAction.GetInstance().ApplyRefreshSpringFestival();
-				}else if (tLimitActivityData.activityType == (byte)ActivityType.SCORE_SHOP) {
-					LimitActivityAction.GetInstance ().ApplyScoreShop ();
-				} else if (tLimitActivityData.activityType == (byte)ActivityType.VIP_DAY_GIFT) {
-					LimitActivityAction.GetInstance ().ApplyVipDayGift ();
-				} else if (tLimitActivityData.activityType == (byte)ActivityType.VIP_WEEK_GIFT) {
-					LimitActivityAction.GetInstance ().ApplyVipWeekGift ();
-				} else if (tLimitActivityData.activityType == (byte)ActivityType.RECHARGE_REBATE) {
-					LimitActivityAction.GetInstance ().ApplyRechargeRebate();
-				}else if (tLimitActivityData.activityType == (byte)ActivityType.Top_up_Ranking) {
-					StoredValueRankingAction.f_instance.GetStoreValueRankingData ();
-				}
-			}
+			ApplyExtraData (limitActivityController.GetLimitActivityData ((byte)limitActivityController.currentLimitActivityType));
 		}
 
 		LimitActivityData limitActivityData = limitActivityController.GetLimitActivityData ((byte)limitActivityController.currentLimitActivityType);
