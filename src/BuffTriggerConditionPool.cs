@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Trigger conditions are keyed by Kind, not by a row id. BuffInfoPool resolves its condition ids
+/// Trigger conditions are keyed by their row id. BuffInfoPool resolves its condition ids
 /// here, so this table must be loaded first.
 /// </summary>
 public class BuffTriggerConditionPool : IDatabase
@@ -32,8 +32,8 @@ public class BuffTriggerConditionPool : IDatabase
         for (int i = 0; i < datas.Count; i++)
         {
             newObject = (BuffTriggerConditionInfo)datas[i];
-            // Two rows with the same Kind throw ArgumentException and end the load.
-            excelTable.Add(newObject.Kind, newObject);
+            // Two rows with the same id throw ArgumentException and end the load.
+            excelTable.Add(newObject.id, newObject);
         }
     }
 
