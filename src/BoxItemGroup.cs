@@ -72,6 +72,7 @@ public class BoxItemGroup : AbsActivityItemGroup
 	bool IsCancel = false;
 	IEnumerator OpenBox()
 	{
+		IsCancel = false;
 		boxRewardObj.SetActive(true);
 		boxRewardObj.GetComponent<Animation>().Play();
 
@@ -79,7 +80,9 @@ public class BoxItemGroup : AbsActivityItemGroup
 		while(boxRewardObj.GetComponent<Animation>().isPlaying)
 			yield return 1;
 		
-		IsCancel = false;
+		// Closed while the animation played: the table is already cleared.
+		if(IsCancel)
+			yield break;
 		pos = Vector3.zero;
 		offset = Vector2.zero;
 		Dictionary<ushort, List<RewardData>> table = activityController.GetBoxRewardTable();

@@ -131,6 +131,16 @@ public class BackpackTests : IDisposable
         Assert.Equal(new[] { "Steel plate x 3", "Gold chest x 1" }, Array.ConvertAll(page.onlyBoxRewardGroup.GetComponentsInChildren<BoxRewardItem>(), r => r.labCount.text));
         Click(page.boxRewardObj.transform, "BtnCloseReward");
         Assert.False(page.boxRewardObj.activeSelf);
+
+        // Closed while the opening plays (the engine stops a hidden object's animation): nothing shows after it.
+        Animation opening = page.boxRewardObj.GetComponent<Animation>();
+        opening.AddClip(new AnimationClip { name = "open", length = 1 }, "open");
+        MsgDispatcher.Dispatch(5632, Reply(b => { foreach (int n in new[] { 1, 1, 2 }) b.WriteByte((byte)n); b.WriteUInt16(2001); b.WriteByte(3); b.WriteUInt16(1001); b.WriteByte(1); }));
+        Assert.True(opening.isPlaying);
+        Click(page.boxRewardObj.transform, "BtnCloseReward");
+        opening.Stop();
+        StartTests.RunUntil(() => false, 5);
+        Assert.False(page.onlyBoxRewardGroup.gameObject.activeSelf);
     }
 
     [Fact]
