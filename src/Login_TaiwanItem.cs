@@ -77,11 +77,12 @@ public class Login_TaiwanItem : BaseLoginItem
         if (loginName == null || loginName.Equals(string.Empty))
         {
             string name = FaceBookSdk.GetUUID();
-            GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().GuestRegist(name, "GuestPassword", string.Empty));
+            // Each guest has a password of its own, saved with the account as any other is.
+            GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().GuestRegist(name, System.Guid.NewGuid().ToString("N"), string.Empty));
         }
         else
         {
-            GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().Login(loginName, "GuestPassword", AccountControl.GetInstance().currentServerId, true)); //选服后再登入
+            GameManager.GetInstance().StartCoroutine(AccountControl.GetInstance().Login(loginName, PlayerPrefs.GetString("loginPassword"), AccountControl.GetInstance().currentServerId, true)); //选服后再登入
         }
     }
 

@@ -220,6 +220,21 @@ public class AccountTests : IDisposable
     }
 
     [Fact]
+    public void EachGuestRegistersWithAPasswordOfItsOwn()
+    {
+        Login_RussItem item = SignInItem<Login_RussItem>(ChannelType.Android_RusPrivaLor, "/regist 0,1003,127.0.0.1:PORT,tok", string.Empty);
+        string[] passwords = new string[2];
+        for (int i = 0; i < 2; i++)
+        {
+            PlayerPrefs.DeleteAll();
+            item.Login_Guest();
+            Assert.True(StartTests.RunUntil(() => PlayerPrefs.GetString("loginName") == FaceBookSdk.GetUUID()));
+            passwords[i] = PlayerPrefs.GetString("loginPassword");
+        }
+        Assert.NotEqual(passwords[0], passwords[1]);
+    }
+
+    [Fact]
     public void FaceBookSignInShowsTheSignedInBlockAndLogoutReturnsToTheStart()
     {
         Login_RussItem item = SignInItem<Login_RussItem>(ChannelType.Android_FaceBook, string.Empty, string.Empty);
